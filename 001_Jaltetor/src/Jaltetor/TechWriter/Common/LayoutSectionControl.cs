@@ -1,0 +1,78 @@
+using System;
+using System.Windows.Forms;
+using Jaltetor.TechWriter.Common;
+
+namespace Jaltetor.TechWriter.Common
+{
+	/// <summary>
+	/// Panel that allows settings to be changed for a Section-type property in the layout
+	/// </summary>
+	public partial class LayoutSectionControl : UserControl
+	{
+		/// <summary>
+		/// The heading to be displayed for the layout control
+		/// </summary>
+		public string SectionHeading
+		{
+			get { return mSectionHeading.Heading; }
+			set { mSectionHeading.Heading = value; }
+		}
+
+		/// <summary>
+		/// Create an instance of the control
+		/// </summary>
+		public LayoutSectionControl()
+		{
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Bind settings for for the given property to the controls on the dialog
+		/// </summary>
+		/// <param name="setting"></param>
+		/// <param name="property"></param>
+		/// <param name="isColumn">Adjust the display suitable for column options</param>
+		public void Bind(LayoutSetting setting, LayoutProperty property, bool isColumn)
+		{
+			BindField(mOmitIfEmpty, "Checked", setting, "OmitMissing");
+			BindField(mHeaderBox, "Text", setting, "Heading");
+			// A null Heading means the default heading is used; any non-null value, even empty,
+			// ticks the override box.
+			mOverrideHeader.Checked = setting.Heading != null;
+
+			// Column settings have no omit-if-empty option, so that checkbox is hidden.
+			if (isColumn)
+			{
+				mOmitIfEmpty.Visible = false;
+			}
+		}
+
+		/// <summary>
+		/// Helper bind the control to the member using the specified data binding property
+		/// </summary>
+		/// <param name="control"></param>
+		/// <param name="property"></param>
+		/// <param name="source"></param>
+		/// <param name="member"></param>
+		private void BindField(Control control, string property, object source, string member)
+		{
+			// Clears existing bindings first, since adding a second binding for the same property
+			// on a control throws.
+			control.DataBindings.Clear();
+			control.DataBindings.Add(property, source, member, false, DataSourceUpdateMode.OnPropertyChanged);
+		}
+
+		/// <summary>
+		/// Enabled/disable the text box that holds the custom heading
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void mOverrideHeader_CheckedChanged(object sender, EventArgs e)
+		{
+			mHeaderBox.Enabled = mOverrideHeader.Checked;
+			// Clearing the text also clears the bound Heading through the OnPropertyChanged
+			// binding, so an unticked override leaves no custom heading text.
+			if (!mHeaderBox.Enabled) mHeaderBox.Text = string.Empty;
+		}
+	}
+}

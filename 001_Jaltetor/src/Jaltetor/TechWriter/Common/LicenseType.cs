@@ -1,0 +1,23 @@
+namespace Jaltetor.TechWriter.Common
+{
+    /// <summary>
+    /// The license type, used by the object model
+    /// </summary>
+    public enum LicenseType
+    {
+        /// <summary>
+        /// Not set
+        /// </summary>
+        None,
+        
+        /// <summary>
+        /// Trial version
+        /// </summary>
+        Trial,
+        
+        /// <summary>
+        /// Full edition
+        /// </summary>
+        Full
+    }
+}

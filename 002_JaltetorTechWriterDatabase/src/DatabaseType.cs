@@ -1,0 +1,13 @@
+namespace Jaltetor.TechWriter.Database
+{
+    /// <summary>
+    /// None means no database kind has been chosen.
+    /// </summary>
+    public enum DatabaseType
+    {
+        None,
+        SqlServer,
+        Access,
+        Oracle,
+    }
+}
