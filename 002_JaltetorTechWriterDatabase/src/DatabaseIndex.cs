@@ -9,9 +9,8 @@ namespace Jaltetor.TechWriter.Database
     /// names in key order as given.
     /// </summary>
     [Serializable()]
-    public class DatabaseIndex
+    public class DatabaseIndex : DatabaseItem
     {
-        private string mName = null;
         private List<string> mColumns;
         private bool mIsUnique = false;
         private bool mIsClustered = false;
@@ -35,10 +34,20 @@ namespace Jaltetor.TechWriter.Database
             set { mIsPrimaryKey = value; }
         }
 
-        public string Name
+        /// <summary>
+        /// The kind shown in the index listing, e.g. "Primary Key, Unique, Clustered".
+        /// </summary>
+        [XmlIgnore]
+        public string Type
         {
-            get { return mName; }
-            set { mName = value; }
+            get
+            {
+                List<string> kinds = new List<string>();
+                if (mIsPrimaryKey) { kinds.Add("Primary Key"); }
+                if (mIsUnique) { kinds.Add("Unique"); }
+                if (mIsClustered) { kinds.Add("Clustered"); }
+                return string.Join(", ", kinds.ToArray());
+            }
         }
 
         /// <summary>
@@ -58,6 +67,6 @@ namespace Jaltetor.TechWriter.Database
         /// </summary>
         public DatabaseIndex() { mColumns = new List<string>(); }
 
-        public DatabaseIndex(string name) : this() { mName = name; }
+        public DatabaseIndex(string name) : this() { Name = name; }
     }
 }

@@ -59,8 +59,8 @@ namespace Jaltetor.TechWriter.Database
         {
             get
             {
-                // Normal maps to null, so a Normal setting has no property type text.
-                if (mDatabasePropertyType == DatabaseLayoutPropertyType.Normal)
+                // None maps to null, so a None setting has no property type text.
+                if (mDatabasePropertyType == DatabaseLayoutPropertyType.None)
                     return null;
                 return mDatabasePropertyType.ToString();
             }

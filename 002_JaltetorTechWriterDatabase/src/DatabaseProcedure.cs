@@ -9,12 +9,14 @@ namespace Jaltetor.TechWriter.Database
 	/// Describes one stored procedure with its parameters and source text for the generated
 	/// documentation.
 	/// </summary>
-	public class DatabaseProcedure: IDescribable
+	public class DatabaseProcedure: DatabaseItem
 		{
-		private string mName;
-		private string mDescription;
 		private List<DatabaseParameter> mParameters;
-		private bool mExclude;
+		private string mProcedureName;
+		private string mPackageName;
+		private ProcedureType mProcedureType = ProcedureType.Procedure;
+		private DatabaseParameter mReturnValue;
+		private List<ItemReference> mReferences = new List<ItemReference>();
 		private string mDefinition;
 
 		public string Definition
@@ -23,22 +25,15 @@ namespace Jaltetor.TechWriter.Database
 			set { mDefinition = value; }
 			}
 
-		public string Title
+		/// <summary>
+		/// For example "Procedure: GetOrders", or "Function: Total" for a function.
+		/// </summary>
+		protected override string DefaultTitle
 			{
 			get
 				{
-				return Content.FormatItemTitle( "Procedures", Name );
+				return Content.FormatItemTitle( mProcedureType == ProcedureType.Function ? DatabaseSource.FunctionItems : DatabaseSource.ProcedureItems, Name );
 				}
-			}
-
-		/// <summary>
-		/// Exclude is set at run time by filtering and is never written to or read from XML.
-		/// </summary>
-		[XmlIgnore]
-		public bool Exclude
-			{
-			get { return mExclude; }
-			set { mExclude = value; }
 			}
 
 		public DatabaseProcedure()
@@ -48,31 +43,47 @@ namespace Jaltetor.TechWriter.Database
 
 		public DatabaseProcedure( string name ) : this()
 			{
-			mName = name;
+			Name = name;
 			}
 
-		public string Name
+		/// <summary>
+		/// The routine's own name; Name may carry the signature, e.g. "total(integer)", to tell
+		/// overloads apart.
+		/// </summary>
+		public string ProcedureName
 			{
-			get
-				{
-				return mName;
-				}
-			set
-				{
-				mName = value;
-				}
+			get { return mProcedureName; }
+			set { mProcedureName = value; }
 			}
 
-		public string Description
+		/// <summary>
+		/// The package holding the routine (Oracle, DB2); null otherwise.
+		/// </summary>
+		public string PackageName
 			{
-			get
-				{
-				return mDescription;
-				}
-			set
-				{
-				mDescription = value;
-				}
+			get { return mPackageName; }
+			set { mPackageName = value; }
+			}
+
+		public ProcedureType ProcedureType
+			{
+			get { return mProcedureType; }
+			set { mProcedureType = value; }
+			}
+
+		/// <summary>
+		/// The result of a function; null for a procedure.
+		/// </summary>
+		public DatabaseParameter ReturnValue
+			{
+			get { return mReturnValue; }
+			set { mReturnValue = value; }
+			}
+
+		public List<ItemReference> References
+			{
+			get { return mReferences; }
+			set { mReferences = value; }
 			}
 
 		[XmlElement( typeof( DatabaseParameter ), ElementName = "Parameter" )]

@@ -6,6 +6,9 @@ using System.Xml.Serialization;
 using System.Data.OleDb;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 
 namespace Jaltetor.TechWriter.Database {
     public abstract class DatabaseSource : Source {
@@ -18,6 +21,15 @@ namespace Jaltetor.TechWriter.Database {
         private List<DatabaseTable> mTables;
         private List<DatabaseView> mViews;
         private List<DatabaseProcedure> mProcedures;
+        private List<DatabaseProcedure> mFunctions;
+        private List<DatabaseQuery> mQueries;
+        private List<DatabaseForm> mForms;
+        private List<DatabaseReport> mReports;
+        private List<DatabaseMacro> mMacros;
+        private List<DatabaseModule> mModules;
+        private string mTitle;
+        private string mWarning;
+        private DocBookFragment mDescription;
 
         //  Used to speed auto-filter implementation
         private bool mExcludeAllTables = false;
@@ -29,8 +41,40 @@ namespace Jaltetor.TechWriter.Database {
         /// <summary>
         /// Each concrete database source supplies its own connection string.
         /// </summary>
-        protected abstract string ConnectionString {
+        [XmlIgnore]
+        public abstract string ConnectionString {
             get;
+        }
+
+        /// <summary>
+        /// The client software the source needs, named by the verify page when it is missing.
+        /// </summary>
+        [XmlIgnore]
+        public virtual string RequiredComponent {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// A note from the last Load or Verify (for example a part of the catalogue that could not
+        /// be read), shown by the verify page.
+        /// </summary>
+        [XmlIgnore]
+        public string Warning {
+            get { return mWarning; }
+            set { mWarning = value; }
+        }
+
+        /// <summary>
+        /// False where the database has no place for comments.
+        /// </summary>
+        [XmlIgnore]
+        public virtual bool CanWriteAnnotationsToScript {
+            get { return true; }
+        }
+
+        [XmlIgnore]
+        public override string SourceFamily {
+            get { return "Database"; }
         }
 
         /// <summary>
@@ -79,6 +123,48 @@ namespace Jaltetor.TechWriter.Database {
             set { mProcedures = value; }
         }
 
+        [XmlElement(typeof(DatabaseProcedure), ElementName = "Function")]
+        public List<DatabaseProcedure> Functions
+        {
+            get { return mFunctions; }
+            set { mFunctions = value; }
+        }
+
+        [XmlElement(typeof(DatabaseQuery), ElementName = "Query")]
+        public List<DatabaseQuery> Queries
+        {
+            get { return mQueries; }
+            set { mQueries = value; }
+        }
+
+        [XmlElement(typeof(DatabaseForm), ElementName = "Form")]
+        public List<DatabaseForm> Forms
+        {
+            get { return mForms; }
+            set { mForms = value; }
+        }
+
+        [XmlElement(typeof(DatabaseReport), ElementName = "Report")]
+        public List<DatabaseReport> Reports
+        {
+            get { return mReports; }
+            set { mReports = value; }
+        }
+
+        [XmlElement(typeof(DatabaseMacro), ElementName = "Macro")]
+        public List<DatabaseMacro> Macros
+        {
+            get { return mMacros; }
+            set { mMacros = value; }
+        }
+
+        [XmlElement(typeof(DatabaseModule), ElementName = "Module")]
+        public List<DatabaseModule> Modules
+        {
+            get { return mModules; }
+            set { mModules = value; }
+        }
+
         public DatabaseType DatabaseType {
             get { return mDatabaseType; }
             set { mDatabaseType = value; }
@@ -103,11 +189,14 @@ namespace Jaltetor.TechWriter.Database {
             set { mSchema = value; }
         }
         /// <summary>
-        /// For example, a source named "Sales" has the title "Sales Database".
+        /// For example, a source named "Sales" has the title "Sales Database"; null restores it.
         /// </summary>
         public override string Title {
             get {
-                return Name + " Database";
+                return mTitle ?? Name + " Database";
+            }
+            set {
+                mTitle = value;
             }
         }
 
@@ -129,6 +218,13 @@ namespace Jaltetor.TechWriter.Database {
             mTables = new List<DatabaseTable>();
             mViews = new List<DatabaseView>();
             mProcedures = new List<DatabaseProcedure>();
+            mFunctions = new List<DatabaseProcedure>();
+            mQueries = new List<DatabaseQuery>();
+            mForms = new List<DatabaseForm>();
+            mReports = new List<DatabaseReport>();
+            mMacros = new List<DatabaseMacro>();
+            mModules = new List<DatabaseModule>();
+            mDescription = DocBookFragment.Empty;
         }
         #endregion
 
@@ -241,54 +337,87 @@ namespace Jaltetor.TechWriter.Database {
         }
 
         /// <summary>
-        /// Item types are returned in the fixed order tables, views, procedures. A collection with
-        /// no entries is left out, so an empty source returns an empty list.
+        /// Item types are returned in a fixed order: tables, views, functions, procedures, then the
+        /// Access queries, forms, reports, macros and modules. A collection with no entries is left
+        /// out, so an empty source returns an empty list.
         /// </summary>
         public override List<string> GetTopLevelItemTypes() {
-            List<string> result;
-
-            result = new List<string>();
-
-            if (Tables.Count > 0) {
-                result.Add(DatabaseSource.TableItems);
+            List<string> result = new List<string>();
+            foreach (string itemType in AllItemTypes) {
+                if (GetItemList(itemType).Count > 0) {
+                    result.Add(itemType);
+                }
             }
-
-            if (Views.Count > 0) {
-                result.Add(DatabaseSource.ViewItems);
-            }
-
-            if (Procedures.Count > 0) {
-                result.Add(DatabaseSource.ProcedureItems);
-            }
-
             return result;
         }
 
-        /// <summary>
-        /// Only the three top-level types have labels. ColumnItems and ParameterItems throw, like
-        /// any unknown string.
-        /// </summary>
-        public override string GetItemTypeLabel(string itemType) {
+        private static readonly string[] AllItemTypes = { TableItems, ViewItems, FunctionItems, ProcedureItems, QueryItems, FormItems, ReportItems, MacroItems, ModuleItems };
+
+        private System.Collections.IList GetItemList(string itemType) {
             switch (itemType) {
-                case DatabaseSource.TableItems:
-                    return "Table";
-                case DatabaseSource.ViewItems:
-                    return "View";
-                case DatabaseSource.ProcedureItems:
-                    return "Procedure";
+                case TableItems: return Tables;
+                case ViewItems: return Views;
+                case FunctionItems: return Functions;
+                case ProcedureItems: return Procedures;
+                case QueryItems: return Queries;
+                case FormItems: return Forms;
+                case ReportItems: return Reports;
+                case MacroItems: return Macros;
+                case ModuleItems: return Modules;
                 default:
                     throw new ArgumentException("Invalid item type", "itemType");
             }
-
         }
 
+        /// <summary>
+        /// The singular label of a top-level item type, e.g. "Table" for TableItems.
+        /// </summary>
+        public override string GetItemTypeLabel(string itemType) {
+            GetItemList(itemType);
+            return itemType == QueryItems ? "Query" : itemType.Substring(0, itemType.Length - 1);
+        }
+
+        /// <summary>
+        /// Sub-items are typed as well as top-level items, because annotations of listing entries
+        /// are keyed by the entry's type.
+        /// </summary>
         public override string GetTypeOfItem(IDescribable item) {
             if (item is DatabaseTable) {
                 return DatabaseSource.TableItems;
             } else if (item is DatabaseView) {
                 return DatabaseSource.ViewItems;
             } else if (item is DatabaseProcedure) {
-                return DatabaseSource.ProcedureItems;
+                return ((DatabaseProcedure)item).ProcedureType == ProcedureType.Function ? FunctionItems : ProcedureItems;
+            } else if (item is DatabaseQuery) {
+                return QueryItems;
+            } else if (item is DatabaseForm) {
+                return FormItems;
+            } else if (item is DatabaseReport) {
+                return ReportItems;
+            } else if (item is DatabaseMacro) {
+                return MacroItems;
+            } else if (item is DatabaseModule) {
+                return ModuleItems;
+            } else if (item is DatabaseColumn) {
+                return ColumnItems;
+            } else if (item is DatabaseParameter) {
+                return ParameterItems;
+            } else if (item is DatabaseIndex) {
+                return IndexItems;
+            } else if (item is DatabaseRelationship) {
+                return RelationshipItems;
+            } else if (item is DatabaseConstraint) {
+                return ConstraintItems;
+            } else if (item is DatabaseTrigger) {
+                return TriggerItems;
+            } else if (item is DatabaseFormControl) {
+                return ControlItems;
+            } else if (item is DatabaseMacroAction) {
+                return ActionItems;
+            } else if (item is DatabaseModuleProc) {
+                return ProcItems;
+            } else if (item is Source) {
+                return SourceItems;
             } else {
                 throw new ArgumentException("Invalid item", "item"); 
             }
@@ -299,52 +428,53 @@ namespace Jaltetor.TechWriter.Database {
         /// the source collections.
         /// </summary>
         public override List<IDescribable> GetTopLevelItems(string itemType) {
-            switch (itemType) {
-                case DatabaseSource.TableItems:
-                    return new List<IDescribable>(Tables.ToArray());
-            case DatabaseSource.ViewItems:
-                    return new List<IDescribable>(Views.ToArray());
-                case DatabaseSource.ProcedureItems:
-                    return new List<IDescribable>(Procedures.ToArray());
-                default:
-                    throw new ArgumentException("Invalid item type", "itemType");
+            List<IDescribable> result = new List<IDescribable>();
+            foreach (IDescribable item in GetItemList(itemType)) {
+                result.Add(item);
             }
-
+            return result;
         }
 
         /// <summary>
-        /// Tables and views both map to ColumnItems, so a column's type alone doesn't show which
+        /// Tables, views and queries map to ColumnItems, so a column's type alone doesn't show which
         /// kind of parent it has. Annotations record this in ParentType.
         /// </summary>
         public override string GetSubItemType(string itemType) {
             switch (itemType) {
-                case DatabaseSource.TableItems:
-                    return DatabaseSource.ColumnItems;
-                case DatabaseSource.ViewItems:
-                    return DatabaseSource.ColumnItems;
-                case DatabaseSource.ProcedureItems:
-                   return DatabaseSource.ParameterItems;
+                case TableItems:
+                case ViewItems:
+                case QueryItems:
+                    return ColumnItems;
+                case FunctionItems:
+                case ProcedureItems:
+                case ReportItems:
+                    return ParameterItems;
+                case FormItems:
+                    return ControlItems;
+                case MacroItems:
+                    return ActionItems;
+                case ModuleItems:
+                    return ProcItems;
                 default:
                     throw new ArgumentException("Invalid item type", "itemType");
             }
-
         }
 
         /// <summary>
-        /// itemType is the parent's type, not the sub-item type. The item is cast to the class for
-        /// that type, so a mismatched pair throws InvalidCastException.
+        /// itemType is the parent's type. The listing is taken from the parent's property named
+        /// after the sub-item type (Columns, Parameters, Indexes, Relationships, Constraints,
+        /// Triggers, Controls, Actions, Procs); an item without it has no sub-items.
         /// </summary>
-        public override List<IDescribable> GetSubItems(IDescribable item, string itemType) {
-            switch (itemType) {
-                case DatabaseSource.TableItems:
-                    return new List<IDescribable>(((DatabaseTable)item).Columns.ToArray());
-                case DatabaseSource.ViewItems:
-                    return new List<IDescribable>(((DatabaseView)item).Columns.ToArray());
-                case DatabaseSource.ProcedureItems:
-                    return new List<IDescribable>(((DatabaseProcedure)item).Parameters.ToArray());
-                default:
-                    throw new ArgumentException("Invalid item type", "itemType");
+        public override List<IDescribable> GetSubItems(IDescribable item, string itemType, string subItemType) {
+            List<IDescribable> result = new List<IDescribable>();
+            PropertyInfo property = item.GetType().GetProperty(subItemType);
+            System.Collections.IList list = property == null ? null : property.GetValue(item, null) as System.Collections.IList;
+            if (list != null) {
+                foreach (object subItem in list) {
+                    result.Add((IDescribable)subItem);
+                }
             }
+            return result;
         }
 
         /// <summary>
@@ -802,6 +932,338 @@ namespace Jaltetor.TechWriter.Database {
 
         #endregion
 
+        #region Current source API
+
+        public override Content CreateReferenceContent(Project project)
+        {
+            DatabaseReferenceContent content = new DatabaseReferenceContent(project);
+            content.Source = Name;
+            return content;
+        }
+
+        /// <summary>
+        /// Writes the annotations as a script in the database's own dialect. The base writes
+        /// nothing; the sources whose database keeps comments override it.
+        /// </summary>
+        public virtual void WriteAnnotationsToScript(StreamWriter writer, Project project, CommentModel commentModel, bool modifiedOnly)
+        {
+        }
+
+        /// <summary>
+        /// The layout kind of an item type: "Database" for the source itself, else the singular
+        /// label, e.g. "Table". It names the layout settings, properties and text ids.
+        /// </summary>
+        private string GetLayoutKind(string itemType)
+        {
+            return itemType == SourceItems ? "Database" : GetItemTypeLabel(itemType);
+        }
+
+        private static DatabaseReferenceSettings FindSettings(Project project)
+        {
+            foreach (object setting in project.GetOutputSettings())
+            {
+                if (setting is DatabaseReferenceSettings)
+                {
+                    return (DatabaseReferenceSettings)setting;
+                }
+            }
+            return null;
+        }
+
+        private static T GetNamed<T>(Type type, object target, string name)
+        {
+            return (T)type.GetProperty(name) .GetValue(target, null);
+        }
+
+        private static T CallFactory<T>(string name)
+        {
+            return (T)typeof(DatabaseLayoutFactory).GetMethod(name).Invoke(null, null);
+        }
+
+        /// <summary>
+        /// The first DatabaseReferenceSettings among the project outputs supplies the layouts.
+        /// </summary>
+        public override List<LayoutSetting> GetItemSettings(Project project, string itemType)
+        {
+            return GetNamed<List<LayoutSetting>>(typeof(DatabaseReferenceSettings), FindSettings(project), GetLayoutKind(itemType) + "LayoutSettings");
+        }
+
+        public override OrderedDictionary<string, LayoutProperty> GetItemProperties(string itemType)
+        {
+            return CallFactory<OrderedDictionary<string, LayoutProperty>>("Get" + GetLayoutKind(itemType) + "LayoutProperties");
+        }
+
+        public override List<LayoutSetting> GetSummarySettings(Project project, string itemType)
+        {
+            return GetNamed<List<LayoutSetting>>(typeof(DatabaseReferenceSettings), FindSettings(project), GetLayoutKind(itemType) + "SummaryLayoutSettings");
+        }
+
+        public override OrderedDictionary<string, LayoutProperty> GetSummaryProperties(string itemType)
+        {
+            return CallFactory<OrderedDictionary<string, LayoutProperty>>("Get" + GetLayoutKind(itemType) + "SummaryLayoutProperties");
+        }
+
+        /// <summary>
+        /// Records which items each view, query, form and report names, for "Referenced By".
+        /// </summary>
+        public override void CacheItemReferences(ItemCache cache)
+        {
+            foreach (string itemType in GetTopLevelItemTypes())
+            {
+                foreach (IDescribable item in GetTopLevelItems(itemType))
+                {
+                    PropertyInfo property = item.GetType().GetProperty("References");
+                    List<ItemReference> references = property == null ? null : property.GetValue(item, null) as List<ItemReference>;
+                    if (references != null)
+                    {
+                        foreach (ItemReference reference in references)
+                        {
+                            cache.AddReference(reference.Type, reference.Name, itemType, item.Name, item, this);
+                        }
+                    }
+                }
+            }
+        }
+
+        public override SortedDictionary<string, string> GetCustomLanguageText(string customFile)
+        {
+            return GetLanguageText(customFile);
+        }
+
+        /// <summary>
+        /// The part's default language text, overlaid with the custom file when one is given.
+        /// </summary>
+        public static SortedDictionary<string, string> GetLanguageText(string customFile)
+        {
+            using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Jaltetor.TechWriter.Database.DefaultLanguageText.xml"))
+            {
+                return Content.LoadCustomTextMap(Content.LoadTextMap(stream), customFile);
+            }
+        }
+
+        #endregion
+
+        #region Comments and annotations
+
+        /// <summary>
+        /// Parses a database comment into the item's description, remarks and user-defined
+        /// sections; a null comment leaves the item unchanged.
+        /// </summary>
+        public void ParseComments(string comments, DatabaseItem item)
+        {
+            CommentBlock block = ParseCommentBlock(comments);
+            if (block != null)
+            {
+                item.Description = block.Summary ?? DocBookFragment.Empty;
+                item.Remarks = block.Remarks ?? DocBookFragment.Empty;
+                item.UserDefinedComments = block.UserDefined;
+            }
+        }
+
+        public void ParseComments(string comments, DatabaseSource source)
+        {
+            CommentBlock block = ParseCommentBlock(comments);
+            if (block != null)
+            {
+                source.Description = block.Summary ?? DocBookFragment.Empty;
+                source.Remarks = block.Remarks ?? DocBookFragment.Empty;
+                source.UserDefinedComments = block.UserDefined;
+            }
+        }
+
+        public void ParseComments(string comments, DatabaseQuery item)
+        {
+            CommentBlock block = ParseCommentBlock(comments);
+            if (block != null) { item.Description = block.Summary ?? DocBookFragment.Empty; item.Remarks = block.Remarks ?? DocBookFragment.Empty; item.UserDefinedComments = block.UserDefined; }
+        }
+
+        public void ParseComments(string comments, DatabaseForm item)
+        {
+            CommentBlock block = ParseCommentBlock(comments);
+            if (block != null) { item.Description = block.Summary ?? DocBookFragment.Empty; item.Remarks = block.Remarks ?? DocBookFragment.Empty; item.UserDefinedComments = block.UserDefined; }
+        }
+
+        public void ParseComments(string comments, DatabaseFormControl item)
+        {
+            CommentBlock block = ParseCommentBlock(comments);
+            if (block != null) { item.Description = block.Summary ?? DocBookFragment.Empty; item.UserDefinedComments = block.UserDefined; }
+        }
+
+        public void ParseComments(string comments, DatabaseReport item)
+        {
+            CommentBlock block = ParseCommentBlock(comments);
+            if (block != null) { item.Description = block.Summary ?? DocBookFragment.Empty; item.Remarks = block.Remarks ?? DocBookFragment.Empty; item.UserDefinedComments = block.UserDefined; }
+        }
+
+        public void ParseComments(string comments, DatabaseMacro item)
+        {
+            CommentBlock block = ParseCommentBlock(comments);
+            if (block != null) { item.Description = block.Summary ?? DocBookFragment.Empty; item.Remarks = block.Remarks ?? DocBookFragment.Empty; item.UserDefinedComments = block.UserDefined; }
+        }
+
+        public void ParseComments(string comments, DatabaseMacroAction item)
+        {
+            CommentBlock block = ParseCommentBlock(comments);
+            if (block != null) { item.Description = block.Summary ?? DocBookFragment.Empty; item.UserDefinedComments = block.UserDefined; }
+        }
+
+        public void ParseComments(string comments, DatabaseModule item)
+        {
+            CommentBlock block = ParseCommentBlock(comments);
+            if (block != null) { item.Description = block.Summary ?? DocBookFragment.Empty; item.Remarks = block.Remarks ?? DocBookFragment.Empty; item.UserDefinedComments = block.UserDefined; }
+        }
+
+        public void ParseComments(string comments, DatabaseModuleProc item)
+        {
+            CommentBlock block = ParseCommentBlock(comments);
+            if (block != null) { item.Description = block.Summary ?? DocBookFragment.Empty; item.UserDefinedComments = block.UserDefined; }
+        }
+
+        private CommentBlock ParseCommentBlock(string comments)
+        {
+            return string.IsNullOrEmpty(comments) ? null : CommentBlock.Parse(comments, CommentModel);
+        }
+
+        /// <summary>
+        /// Builds the block of an item's annotations for export: one section per editable layout
+        /// setting, and for each listing setting (Columns, Indexes...) the annotations of each
+        /// listed entry, keyed by the listing's property type and the entry's name. Without an
+        /// annotation the item's own value is taken, unless modifiedOnly is set.
+        /// </summary>
+        public AnnotationBlock ApplyAnnotations(IDescribable item, Dictionary<string, Annotation> annotationMap, string name, List<LayoutSetting> settings, OrderedDictionary<string, LayoutProperty> propertyMap, bool modifiedOnly)
+        {
+            AnnotationBlock block = new AnnotationBlock();
+            string itemType = GetTypeOfItem(item);
+            block.Title = Annotation.GetText(annotationMap, new Annotation(itemType, name, Annotation.TitleType), null);
+            foreach (LayoutSetting setting in settings)
+            {
+                if (!propertyMap.ContainsKey(setting.PropertyType))
+                {
+                    continue;
+                }
+                LayoutProperty property = propertyMap[setting.PropertyType];
+                if (property.Properties.Count > 0)
+                {
+                    Dictionary<string, Dictionary<string, DocBookFragment>> listing = new Dictionary<string, Dictionary<string, DocBookFragment>>();
+                    foreach (IDescribable entry in GetSubItems(item, itemType, setting.PropertyType))
+                    {
+                        Dictionary<string, DocBookFragment> sections = new Dictionary<string, DocBookFragment>();
+                        foreach (LayoutSetting column in setting.Settings)
+                        {
+                            if (property.Properties.ContainsKey(column.PropertyType) && property.Properties[column.PropertyType].CanEdit)
+                            {
+                                string annotationType = column.PropertyType == "UserDefined" ? column.UserDefined : column.PropertyType;
+                                AddAnnotation(sections, entry, Annotation.GetXml(annotationMap, new Annotation(GetTypeOfItem(entry), entry.Name, itemType, name, annotationType), null), annotationType, modifiedOnly);
+                            }
+                        }
+                        listing[entry.Name] = sections;
+                    }
+                    block.ListingAnnotations[setting.PropertyType] = listing;
+                }
+                else if (property.CanEdit)
+                {
+                    string annotationType = setting.PropertyType == "UserDefined" ? setting.UserDefined : setting.PropertyType;
+                    AddAnnotation(block.SectionAnnotations, item, Annotation.GetXml(annotationMap, new Annotation(itemType, name, annotationType), null), annotationType, modifiedOnly);
+                }
+            }
+            return block;
+        }
+
+        private static void AddAnnotation(Dictionary<string, DocBookFragment> sections, IDescribable item, DocBookFragment xml, string annotationType, bool modifiedOnly)
+        {
+            if (xml == null && !modifiedOnly)
+            {
+                PropertyInfo property = item.GetType().GetProperty(annotationType);
+                xml = (property == null ? null : property.GetValue(item, null) as DocBookFragment) ?? DocBookFragment.Empty;
+            }
+            if (xml != null)
+            {
+                sections[annotationType] = xml;
+            }
+        }
+
+        /// <summary>
+        /// Formats the block's sections, leaving out the named listings, as comment text in the
+        /// given model (Inline is plain text). Null when the block holds no section at all.
+        /// </summary>
+        public string FormatComments(AnnotationBlock block, CommentModel model, List<string> excludedListings)
+        {
+            if (block.SectionAnnotations.Count == 0)
+            {
+                return null;
+            }
+            AnnotationBlock sections = new AnnotationBlock();
+            foreach (KeyValuePair<string, DocBookFragment> section in block.SectionAnnotations)
+            {
+                if (section.Value.Nodes.Count > 0)
+                {
+                    sections.SectionAnnotations.Add(section.Key, section.Value);
+                }
+            }
+            foreach (KeyValuePair<string, Dictionary<string, Dictionary<string, DocBookFragment>>> listing in block.ListingAnnotations)
+            {
+                if (!excludedListings.Contains(listing.Key))
+                {
+                    sections.ListingAnnotations.Add(listing.Key, listing.Value);
+                }
+            }
+            if (sections.IsEmpty())
+            {
+                return string.Empty;
+            }
+            return sections.Format(model == CommentModel.Inline ? CommentModel.PlainText : model).Trim();
+        }
+
+        #endregion
+
+        #region View references
+
+        /// <summary>
+        /// Joins the item maps into one, keyed by upper-case name; the first map wins a name.
+        /// </summary>
+        public Dictionary<string, IDescribable> BuildItemMap(Dictionary<string, IDescribable>[] maps)
+        {
+            Dictionary<string, IDescribable> result = new Dictionary<string, IDescribable>();
+            foreach (Dictionary<string, IDescribable> map in maps)
+            {
+                foreach (KeyValuePair<string, IDescribable> entry in map)
+                {
+                    if (!result.ContainsKey(entry.Key.ToUpperInvariant()))
+                    {
+                        result.Add(entry.Key.ToUpperInvariant(), entry.Value);
+                    }
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// The items of the map that the definition names, each once, in order of appearance.
+        /// </summary>
+        public List<ItemReference> ParseViewReferences(string definition, Dictionary<string, IDescribable> map)
+        {
+            List<ItemReference> result = new List<ItemReference>();
+            List<IDescribable> found = new List<IDescribable>();
+            if (definition == null)
+            {
+                return result;
+            }
+            SqlTextReader reader = SqlTextReader.CreateReader(definition, this);
+            while (reader.Read())
+            {
+                IDescribable item;
+                if ((reader.TokenType == TokenType.Identifier || reader.TokenType == TokenType.QuotedIdentifier)
+                    && map.TryGetValue(reader.UnquotedValue.ToUpperInvariant(), out item) && !found.Contains(item))
+                {
+                    found.Add(item);
+                    result.Add(new ItemReference(item.Name, GetTypeOfItem(item)));
+                }
+            }
+            return result;
+        }
+
+        #endregion
+
         #region Constants
         /// <summary>
         /// These strings are the item-type keys compared with Filter.ItemType, Annotation.ItemType
@@ -813,17 +1275,27 @@ namespace Jaltetor.TechWriter.Database {
         public const string ViewItems = "Views";
         public const string ProcedureItems = "Procedures";
         public const string ParameterItems = "Parameters";
+        public const string FunctionItems = "Functions";
+        public const string QueryItems = "Queries";
+        public const string FormItems = "Forms";
+        public const string ReportItems = "Reports";
+        public const string MacroItems = "Macros";
+        public const string ModuleItems = "Modules";
+        public const string IndexItems = "Indexes";
+        public const string RelationshipItems = "Relationships";
+        public const string ConstraintItems = "Constraints";
+        public const string TriggerItems = "Triggers";
+        public const string ControlItems = "Controls";
+        public const string ActionItems = "Actions";
+        public const string ProcItems = "Procs";
         #endregion
 
         /// <summary>
-        /// The text is always built from Name, and assigned values are dropped.
+        /// The database's own comment, read by Load.
         /// </summary>
-        public override string Description {
-            get {
-                return "This database reference documents the " + Name + " database."; 
-            }
-            set {
-            }
+        public override DocBookFragment Description {
+            get { return mDescription; }
+            set { mDescription = value; }
         }
     }
 }

@@ -1,20 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
+using Jaltetor.TechWriter.Common;
 
 namespace Jaltetor.TechWriter.Database
 {
     /// <summary>
     /// Represents a table within a database.
     /// </summary>
-    public class DatabaseTable : Jaltetor.TechWriter.Common.IDescribable
+    public class DatabaseTable : DatabaseItem, IComparable<DatabaseTable>
     {
         /// <summary>
         /// Besides its columns, this holds keys, indexes and relationships gathered while reading
         /// the database.
         /// </summary>
-        private string mName;
-        private string mDescription;
         private List<DatabaseColumn> mColumns;
         private List<DatabaseRelationship> mRelationships;
         private List<DatabaseTrigger> mTriggers;
@@ -22,7 +21,8 @@ namespace Jaltetor.TechWriter.Database
         private List<DatabaseIndex> mIndexes;
 
         // Temporary storage fields
-        private bool mExclude;
+        private string mDefinition;
+        private int mRecordCount = -1;
         /// <summary>
         /// This holds view names, not view objects, and is filled while views are read.
         /// </summary>
@@ -33,14 +33,6 @@ namespace Jaltetor.TechWriter.Database
         /// <summary>
         /// Gets whether this table is being excluded from the export.
         /// </summary>
-        [XmlIgnore]
-        public bool Exclude
-        {
-            // This is marked XmlIgnore, so the flag is not saved when the model is serialized.
-            get { return mExclude; }
-            set { mExclude = value; }
-        }
-
         /// <summary>
         /// Creates a new instance of the class.
         /// </summary>
@@ -64,43 +56,42 @@ namespace Jaltetor.TechWriter.Database
             :
             this()
         {
-            mName = name;
+            Name = name;
         }
 
         /// <summary>
-        /// Gets or sets the name of the table.
+        /// The CREATE TABLE text the source builds from the catalogue.
         /// </summary>
-        public string Name
+        public string Definition
         {
-            get { return mName; }
-            set { mName = value; }
+            get { return mDefinition; }
+            set { mDefinition = value; }
         }
 
         /// <summary>
-        /// Gets or sets the description of the table.
+        /// -1 when the source cannot count the rows.
         /// </summary>
-        public string Description
+        public int RecordCount
         {
-            get { return mDescription; }
-            set { mDescription = value; }
+            get { return mRecordCount; }
+            set { mRecordCount = value; }
         }
 
         /// <summary>
-        /// Gets the formalize title for this table.
+        /// For example "Table: Orders".
         /// </summary>
-        public string Title
+        protected override string DefaultTitle
         {
-            get
-            {
-                // A table with no name has a null title, not "Table: ".
-                if (Name != null)
-                {
-                    return "Table: " + Name;
-                }
-                return null;
-            }
+            get { return Content.FormatItemTitle(DatabaseSource.TableItems, Name); }
         }
 
+        /// <summary>
+        /// Tables sort by name, ignoring case.
+        /// </summary>
+        public int CompareTo(DatabaseTable other)
+        {
+            return string.Compare(Name, other.Name, StringComparison.OrdinalIgnoreCase);
+        }
         #endregion
 
         #region Lists

@@ -2,8 +2,7 @@ namespace Jaltetor.TechWriter.Database {
 	/// <summary>
 	/// Holds the name, definition and firing events of one database trigger.
 	/// </summary>
-	public class DatabaseTrigger {
-		private string mName;
+	public class DatabaseTrigger : DatabaseItem {
 		private string mDefinition;
 		private bool mOnUpdate;
 		private bool mOnInsert;
@@ -26,10 +25,6 @@ namespace Jaltetor.TechWriter.Database {
 			get { return mOnDelete; }
 			set { mOnDelete = value; }
 		}
-		public string Name {
-			get { return mName; }
-			set { mName = value; }
-		}
 		public string Definition {
 			get { return mDefinition; }
 			set { mDefinition = value; }
@@ -37,7 +32,7 @@ namespace Jaltetor.TechWriter.Database {
 		public DatabaseTrigger() {
 		}
 		public DatabaseTrigger(string name) {
-			mName = name;
+			Name = name;
 		}
 	}
 }

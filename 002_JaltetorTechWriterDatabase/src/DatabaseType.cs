@@ -9,5 +9,10 @@ namespace Jaltetor.TechWriter.Database
         SqlServer,
         Access,
         Oracle,
+        MySql,
+        PostgreSql,
+        DB2,
+        Sas,
+        SqlServerCE,
     }
 }

@@ -6,26 +6,13 @@ using System.Xml.Serialization;
 namespace Jaltetor.TechWriter.Database
 {
     [Serializable()]
-    public class DatabaseView : IDescribable
+    public class DatabaseView : DatabaseItem
     {
-        private string mName = null;
-        private string mDescription = null;
         private string mDefinition;
         private List<DatabaseColumn> mColumns = null;
         private List<DatabaseTrigger> mTriggers = null;
-        private bool mExclude = false;
+        private List<ItemReference> mReferences;
         private List<string> mTables;
-
-        /// <summary>
-        /// Exclude is left out of the XML, so it is never saved and always reads false after
-        /// loading.
-        /// </summary>
-        [XmlIgnore()]
-        public bool Exclude
-        {
-            get { return mExclude; }
-            set { mExclude = value; }
-        }
 
         /// <summary>
         /// All three lists start empty so callers can add to them without null checks.
@@ -35,9 +22,10 @@ namespace Jaltetor.TechWriter.Database
             mColumns = new List<DatabaseColumn>(); 
             mTriggers = new List<DatabaseTrigger>();
             mTables = new List<string>();
+            mReferences = new List<ItemReference>();
         }
 
-        public DatabaseView(string name) : this() { mName = name; }
+        public DatabaseView(string name) : this() { Name = name; }
 
         public string Definition
         {
@@ -45,28 +33,22 @@ namespace Jaltetor.TechWriter.Database
             set { mDefinition = value; }
         }
 
-        public string Name
+        /// <summary>
+        /// For example "View: Orders".
+        /// </summary>
+        protected override string DefaultTitle
         {
-            get { return mName; }
-            set { mName = value; }
+            get { return Content.FormatItemTitle(DatabaseSource.ViewItems, Name); }
         }
 
-        #region IDescribable Members
-
-        public string Description
+        /// <summary>
+        /// The tables, views and functions the definition names.
+        /// </summary>
+        public List<ItemReference> References
         {
-            get { return mDescription; }
-            set { mDescription = value; }
+            get { return mReferences; }
+            set { mReferences = value; }
         }
-
-        public string Title
-        {
-            // Title is null when there is no name, otherwise the name prefixed with "View: ", e.g.
-            // "View: Orders".
-            get { return mName == null ? null : "View: " + mName; }
-        }
-
-        #endregion
 
         [XmlElement(ElementName = "Column", Type = typeof(DatabaseColumn))]
         public List<DatabaseColumn> Columns

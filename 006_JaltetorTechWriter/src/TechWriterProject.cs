@@ -468,7 +468,7 @@ namespace Jaltetor.TechWriter
 
                 // The file lives inside the temporary folder, so it is removed with that folder.
                 // Every output in the loop below reads the same file.
-                textWriter = new XmlTextWriter(folder + @"\output.xml", System.Text.Encoding.UTF8);
+                textWriter = new XmlTextWriter(System.IO.Path.Combine(folder, "output.xml"), System.Text.Encoding.UTF8);
                 textWriter.WriteStartElement("article");
                 textWriter.WriteAttributeString("xmlns", "http://docbook.org/ns/docbook");
                 textWriter.WriteAttributeString("version", "5.0");
@@ -535,7 +535,7 @@ namespace Jaltetor.TechWriter
                         // Captions come from the first source's reference content, so this line
                         // needs at least one source. An empty Sources list throws here after the
                         // intermediate file has been written.
-                        output.Publish(license, this, folder + @"\output.xml", Sources[0].CreateReferenceContent(this).TextMap, ImageCache.CacheFolder, styles, title);
+                        output.Publish(license, this, System.IO.Path.Combine(folder, "output.xml"), Sources[0].CreateReferenceContent(this).TextMap, ImageCache.CacheFolder, styles, title);
                         if (view)
                             output.LaunchViewer();
                         if (outputName != null)

@@ -35,7 +35,9 @@ namespace Jaltetor.TechWriter.Schema
         [EnumMember]
         Substitution,
         [EnumMember]
-        List
+        List,
+        [EnumMember]
+        New
     }
 
     /// <summary>
@@ -158,7 +160,13 @@ namespace Jaltetor.TechWriter.Schema
         [EnumMember]
         Value,
         [EnumMember]
-        UserDefined
+        UserDefined,
+        [EnumMember]
+        AttributeName,
+        [EnumMember]
+        ParticleName,
+        [EnumMember]
+        References
     }
 
     /// <summary>

@@ -717,6 +717,11 @@ public class SchemaProject : Project, ISchemaProject, ISchemaReferenceSettings
 		return MemberwiseClone() as IDescribable;
 	}
 
+	public override bool Build(IProductLicense license, string outputName, bool view)
+	{
+		throw new NotSupportedException();
+	}
+
 	#endregion
 
 	#region Methods

@@ -81,9 +81,9 @@ namespace Jaltetor.TechWriter.Schema
             }
 
             // Project namespaces are mapped before the file is read.
-            if (project is SchemaProject)
+            if (project is ISchemaProject)
             {
-                this.MapNamespaces((project as SchemaProject).Namespaces);
+                this.MapNamespaces((project as ISchemaProject).Namespaces);
             }
 
             // An explicitly chosen comment model is kept; only Undefined is replaced with VC.
@@ -95,7 +95,7 @@ namespace Jaltetor.TechWriter.Schema
             this.Load(this.SchemaPath);
         }
 
-        public void Load(string path)
+        public virtual void Load(string path)
         {
             // Status becomes "Connected" only after a full load, so any exception leaves
             // "Offline".

@@ -78,7 +78,7 @@ namespace Jaltetor.TechWriter.Schema
 			if(project == null) throw new ArgumentNullException("project");
 			if(SchemaPath == null) throw new InvalidOperationException("SchemaPath property not set.");
 
-			if(project is SchemaProject) this.MapNamespaces((project as SchemaProject).Namespaces);
+			if(project is ISchemaProject) this.MapNamespaces((project as ISchemaProject).Namespaces);
 
 			Status = "Offline";
 
@@ -1628,7 +1628,7 @@ namespace Jaltetor.TechWriter.Schema
 				file = file.Substring(commonRoot.Length);
 			// The placeholder file name makes the folder the base directory when the relative path
 			// is resolved.
-			Uri baseUri = new Uri(folder + "\\foo.xsd");
+			Uri baseUri = new Uri(Path.Combine(folder, "foo.xsd"));
 			Uri result = new Uri(baseUri, file);
 			return result.LocalPath;
 		}

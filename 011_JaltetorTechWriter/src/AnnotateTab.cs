@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Diagnostics;
 using System.IO;
+using System.Drawing.Printing;
 using Jaltetor.TechWriter.Common;
 using Jaltetor.TechWriter.XmlEditor;
 using DevComponents.DotNetBar;
@@ -148,8 +149,34 @@ namespace Jaltetor.TechWriter
             mXmlEditor.CutSelection();
         }
 
+        /// <summary>
+        /// File > Print Topic: prints the topic as the editor shows it, through the print dialog;
+        /// with no printer installed, the print preview is shown instead.
+        /// </summary>
         public void Print()
         {
+            System.Drawing.Bitmap page = new System.Drawing.Bitmap(mXmlEditor.Width, mXmlEditor.Height);
+            mXmlEditor.DrawToBitmap(page, new System.Drawing.Rectangle(0, 0, page.Width, page.Height));
+            PrintDocument document = new PrintDocument();
+            document.DocumentName = mContentsTree.SelectedNode == null ? "Topic" : mContentsTree.SelectedNode.Text;
+            document.PrintPage += delegate(object sender, PrintPageEventArgs e)
+            {
+                float scale = Math.Min(1f, (float)e.MarginBounds.Width / page.Width);
+                e.Graphics.DrawImage(page, e.MarginBounds.Left, e.MarginBounds.Top, page.Width * scale, page.Height * scale);
+            };
+            if (PrinterSettings.InstalledPrinters.Count == 0)
+            {
+                PrintPreviewDialog preview = new PrintPreviewDialog();
+                preview.Document = document;
+                preview.ShowDialog(this);
+                return;
+            }
+            PrintDialog dialog = new PrintDialog();
+            dialog.Document = document;
+            if (dialog.ShowDialog(this) == DialogResult.OK)
+            {
+                document.Print();
+            }
         }
         
         public void Copy()

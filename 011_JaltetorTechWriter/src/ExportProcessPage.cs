@@ -8,7 +8,6 @@ using Jaltetor.TechWriter.Database;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Text;
-using Jaltetor.TechWriter.Model;
 using Jaltetor.TechWriter.WebService;
 using Jaltetor.TechWriter.Schema;
 

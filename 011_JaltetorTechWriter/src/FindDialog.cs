@@ -71,12 +71,14 @@ namespace Jaltetor.TechWriter
     }
 
     /// <summary>
-    /// 0 is "Current Topic", 1 is "Entire Project", and 2 is "Current Source" while
-    /// AllowSourceScope is true.
+    /// The scope list's entries in order: "Current Topic" (Design), "Entire Project", and
+    /// "Current Source" while AllowSourceScope is true.
     /// </summary>
-    public int Scope
+    public enum SearchScope { Design, Project, Source }
+
+    public SearchScope Scope
     {
-      get { return mScopeList.SelectedIndex; }
+      get { return (SearchScope)mScopeList.SelectedIndex; }
     }
 
     public FindDialog(XmlEditorControl editor)

@@ -199,29 +199,29 @@ namespace Jaltetor.TechWriter
 
                 switch (topic.TopicType)
                 {
-                    case TopicType.Documentation:
+                    case TopicType.StaticSubtopic:
                         // Setting the text shows a label and raises TextChanged. The link itself
                         // is taken from mReference.
                         mUrl.Text = source.Name + " " + topic.SubtopicId;
                         mReference = source.GenerateSubtopicReference(topic.SubtopicId);
                         break;
-                    case TopicType.DocumentationDescription:
+                    case TopicType.StaticText:
                         mUrl.Text = source.Name;
                         mReference = source.GenerateTopicReference();
                         break;
-                    case TopicType.DocumentationDescriptionSubtopic:
+                    case TopicType.Subtopic:
                         mUrl.Text = source.Name + " " + describable.Title + ": " + topic.SubtopicId;
                         mReference = source.GenerateSubtopicReference(describable, topic.SubtopicId);
                         break;
-                    case TopicType.DocumentationDescriptionTopic:
+                    case TopicType.Item:
                         mUrl.Text = source.Name + " " + describable.Title;
                         mReference = source.GenerateTopicReference(describable);
                         break;
-                    case TopicType.DocumentationTopic:
+                    case TopicType.Summary:
                         mUrl.Text = source.Name + " " + topicName;
                         mReference = source.GenerateTopicReference(topicName);
                         break;
-                    case TopicType.DocumentationTopicSubtopic:
+                    case TopicType.SummarySubtopic:
                         mUrl.Text = source.Name + " " + topicName + ": " + topic.SubtopicId;
                         mReference = source.GenerateSubtopicReference(topicName, topic.SubtopicId);
                         break;

@@ -237,7 +237,7 @@ namespace Jaltetor.TechWriter
             this.mFilterTab = new Jaltetor.TechWriter.FilterTab();
             this.mFilterPage = new DevComponents.DotNetBar.SuperTabItem();
             this.mCancelButton = new System.Windows.Forms.Button();
-            this.mSpinner = new Jaltetor.TechWriter.LoadingCircle();
+            this.mSpinner = new Jaltetor.TechWriter.Common.LoadingCircle();
             this.mStatus = new System.Windows.Forms.Label();
             this.mBuildButton = new System.Windows.Forms.Button();
             this.mMainMenu = new System.Windows.Forms.MenuStrip();
@@ -625,7 +625,7 @@ namespace Jaltetor.TechWriter
             this.mSpinner.RotationSpeed = 80;
             this.mSpinner.Size = new System.Drawing.Size(38, 38);
             this.mSpinner.SpokeThickness = 2;
-            this.mSpinner.StylePreset = Jaltetor.TechWriter.LoadingCircle.StylePresets.MacOSX;
+            this.mSpinner.StylePreset = Jaltetor.TechWriter.Common.LoadingCircle.StylePresets.MacOSX;
             this.mSpinner.TabIndex = 4;
             this.mSpinner.Visible = false;
             // 
@@ -1157,6 +1157,7 @@ namespace Jaltetor.TechWriter
             this.mSuperscriptItem.Name = "mSuperscriptItem";
             this.mSuperscriptItem.Size = new System.Drawing.Size(221, 22);
             this.mSuperscriptItem.Text = "Superscript";
+            this.mSuperscriptItem.Click += new System.EventHandler(this.mSuperscriptButton_Click);
             // 
             // mSubscriptItem
             // 
@@ -1164,6 +1165,7 @@ namespace Jaltetor.TechWriter
             this.mSubscriptItem.Name = "mSubscriptItem";
             this.mSubscriptItem.Size = new System.Drawing.Size(221, 22);
             this.mSubscriptItem.Text = "Subscript";
+            this.mSubscriptItem.Click += new System.EventHandler(this.mSubscriptButton_Click);
             // 
             // mAlignItem
             // 

@@ -302,13 +302,4 @@ namespace Jaltetor.TechWriter
             ShowControl(e.Node.Tag as UserControl);
         }
 	} 
-
-	/// <summary>
-	/// Takes its message from the wrapped exception, so innerException must not be null.
-	/// </summary>
-	class BackgroundException : Exception
-	{
-        public BackgroundException(Exception innerException)
-            : base(innerException.Message, innerException) { }
-	}
 }

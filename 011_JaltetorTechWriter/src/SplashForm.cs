@@ -214,7 +214,7 @@ namespace Jaltetor.TechWriter
             {
                 // The splash closes only if the license is saved. If the wizard is cancelled or
                 // the save fails, the form stays open for another try.
-                if (!mLicense.Update(mProduct, wizard.LicenseKey, LicenseType.Registered, wizard.EmailAddress, wizard.ProductCode, wizard.FeatureCodes, wizard.SupportExpires))
+                if (!mLicense.Update(mProduct, wizard.LicenseKey, TechWriterLicenseManager.CurrentVersion, wizard.EmailAddress, wizard.ProductCode, wizard.FeatureCodes, wizard.SupportExpires))
                 {
                     MessageBox.Show("Failed to save license.");
                 }

@@ -18,7 +18,7 @@ namespace Jaltetor.TechWriter.Activation
         /// <remarks/>
         public Activation()
         {
-            this.Url = "https://www.vendor.example/services/Activation.asmx";
+            this.Url = "https://127.0.0.1/services/Activation.asmx";
             if ((this.IsLocalFileSystemWebService(this.Url) == true))
             {
                 this.UseDefaultCredentials = true;
@@ -332,4 +332,7 @@ namespace Jaltetor.TechWriter.Activation
             }
         }
     }
+
+    /// <remarks/>
+    public delegate void ActivateCompletedEventHandler(object sender, ActivateCompletedEventArgs e);
 }

@@ -19,7 +19,7 @@ namespace Jaltetor.TechWriter.CrashReport
         /// <remarks/>
         public CrashReport()
         {
-            this.Url = "https://www.jaltetor.example/services/CrashReport.asmx";
+            this.Url = "https://127.0.0.1/services/CrashReport.asmx";
             if ((this.IsLocalFileSystemWebService(this.Url) == true))
             {
                 this.UseDefaultCredentials = true;

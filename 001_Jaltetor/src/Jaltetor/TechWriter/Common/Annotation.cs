@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Xml;
 using System.Xml.Serialization;
 
 namespace Jaltetor.TechWriter.Common
@@ -12,12 +13,22 @@ namespace Jaltetor.TechWriter.Common
 	/// </summary>
 	public class Annotation
 	{
+		public const string TitleType = "Title";
+		public const string DescriptionType = "Description";
+		public const string RemarksType = "Remarks";
+		public const string ExampleType = "Example";
+
 		private string mText;
+		private DocBookFragment mXml;
+		private DocBookFragment mDefaultXml;
+		private string mDefaultText;
+		private bool mHasUserEdits = true;
+		private AnnotationChange mPendingChange;
  		private string mItemType;
 		private string mItemName;
 		private string mParentName;
 		private string mParentType;
-		private AnnotationType mAnnotationType;
+		private string mAnnotationType;
 
 		[NonSerialized(), XmlIgnore()]
 		private bool mOverride;
@@ -46,6 +57,105 @@ namespace Jaltetor.TechWriter.Common
 			{
 				mText = value;
 			}
+		}
+
+		/// <summary>
+		/// The DocBook content of a note that is not plain text (all kinds but Title).
+		/// </summary>
+		public DocBookFragment Xml
+		{
+			get
+			{
+				return mXml;
+			}
+			set
+			{
+				mXml = value;
+			}
+		}
+
+		[XmlIgnore()]
+		public bool IsXml
+		{
+			get
+			{
+				return mXml != null;
+			}
+		}
+
+		/// <summary>
+		/// The content the item itself gives, set each time a topic is generated.
+		/// </summary>
+		[XmlIgnore()]
+		public DocBookFragment DefaultXml
+		{
+			get
+			{
+				return mDefaultXml;
+			}
+			set
+			{
+				mDefaultXml = value;
+			}
+		}
+
+		[XmlIgnore()]
+		public string DefaultText
+		{
+			get
+			{
+				return mDefaultText;
+			}
+			set
+			{
+				mDefaultText = value;
+			}
+		}
+
+		/// <summary>
+		/// True when the note holds the user's own content rather than the item's default. Once a
+		/// default is known the content is compared with it; until then (a note just loaded or
+		/// imported) the stored flag answers, and it is saved with the project.
+		/// </summary>
+		public bool HasUserEdits
+		{
+			get
+			{
+				if (mDefaultXml != null)
+				{
+					return mXml == null || mXml.InnerXml != mDefaultXml.InnerXml;
+				}
+				if (mDefaultText != null)
+				{
+					return mText != mDefaultText;
+				}
+				return mHasUserEdits;
+			}
+			set
+			{
+				mHasUserEdits = value;
+			}
+		}
+
+		/// <summary>
+		/// An edit waiting to be written into this note.
+		/// </summary>
+		[XmlIgnore()]
+		public AnnotationChange PendingChange
+		{
+			get
+			{
+				return mPendingChange;
+			}
+			set
+			{
+				mPendingChange = value;
+			}
+		}
+
+		public void QueueChange(AnnotationChange change)
+		{
+			mPendingChange = change;
 		}
 
 		public string ItemType
@@ -116,7 +226,7 @@ namespace Jaltetor.TechWriter.Common
 			}
 		}
 
-		public AnnotationType AnnotationType
+		public string AnnotationType
 		{
 			get
 			{
@@ -133,7 +243,7 @@ namespace Jaltetor.TechWriter.Common
 		{
 		}
 
-		public Annotation(string itemType, string itemName, AnnotationType annotationType)
+		public Annotation(string itemType, string itemName, string annotationType)
 		{
 			if (itemType == null)
 			{
@@ -150,7 +260,7 @@ namespace Jaltetor.TechWriter.Common
 			mAnnotationType = annotationType;
 		}
 
-		public Annotation(string itemType, string itemName, string parentType, string parentName, AnnotationType annotationType)
+		public Annotation(string itemType, string itemName, string parentType, string parentName, string annotationType)
 		{
 			if (itemType == null)
 			{
@@ -180,8 +290,7 @@ namespace Jaltetor.TechWriter.Common
 		}
 
 		/// <summary>
-		/// Shallow copy; only strings and an enum are copied, and strings are immutable, so the
-		/// copy is independent.
+		/// Shallow copy; the copy shares the content fragments and any pending change.
 		/// </summary>
 		public Annotation Clone()
 		{
@@ -209,7 +318,7 @@ namespace Jaltetor.TechWriter.Common
 			return result;
 		}
 
-		public static string GetText(Dictionary<string, Annotation> annotations, string itemType, string itemName, AnnotationType annotationType, string defaultText)
+		public static string GetText(Dictionary<string, Annotation> annotations, string itemType, string itemName, string annotationType, string defaultText)
 		{
 			if (annotations == null)
 			{
@@ -230,7 +339,7 @@ namespace Jaltetor.TechWriter.Common
 			return GetText(annotations, annotation, defaultText);
 		}
 
-		public static string GetText(Dictionary<string, Annotation> annotations, string itemType, string itemName, string parentType, string parentName, AnnotationType annotationType, string defaultText)
+		public static string GetText(Dictionary<string, Annotation> annotations, string itemType, string itemName, string parentType, string parentName, string annotationType, string defaultText)
 		{
 			if (annotations == null)
 			{
@@ -283,6 +392,29 @@ namespace Jaltetor.TechWriter.Common
 			{
 				return defaultText;
 			}
+		}
+
+		/// <summary>
+		/// The stored content of the note, or defaultXml when there is no such note.
+		/// </summary>
+		public static DocBookFragment GetXml(Dictionary<string, Annotation> annotations, Annotation annotation, DocBookFragment defaultXml)
+		{
+			if (annotations == null)
+			{
+				throw new ArgumentNullException("annotations");
+			}
+
+			if (annotation == null)
+			{
+				throw new ArgumentNullException("annotation");
+			}
+
+			Annotation found;
+			if (annotation.Key != null && annotations.TryGetValue(annotation.Key, out found) && found.Xml != null)
+			{
+				return found.Xml;
+			}
+			return defaultXml;
 		}
 
 		public static void Export(ISettings project, string fileName)
@@ -392,17 +524,26 @@ namespace Jaltetor.TechWriter.Common
 			this.ParentType = fields[3];
 			this.ParentName = fields[4];
 			
-			try
-			{
-				// Enum.Parse is case-sensitive here and also accepts numeric strings.
-				this.AnnotationType = (AnnotationType)Enum.Parse(typeof(AnnotationType), fields[5]);
-			}
-			catch (ArgumentException)
+			if (fields[5].Length == 0)
 			{
 				throw new InvalidDataException(String.Format("Invalid AnnotationType value: {0}", fields[5]));
 			}
+			this.AnnotationType = fields[5];
 
+			// Notes other than titles were written as DocBook markup.
 			this.Text = fields[6];
+			if (this.AnnotationType != TitleType && fields[6].StartsWith("<"))
+			{
+				try
+				{
+					this.Xml = DocBookFragment.ParseXml(fields[6]);
+					this.Text = null;
+				}
+				catch (XmlException)
+				{
+					// Not markup after all; kept as text.
+				}
+			}
 
 			return sourceName;
 		}
@@ -421,8 +562,8 @@ namespace Jaltetor.TechWriter.Common
 				EncodeAsDelimited(this.ItemName),
 				EncodeAsDelimited(this.ParentType),
 				EncodeAsDelimited(this.ParentName),
-				EncodeAsDelimited(this.AnnotationType.ToString()),
-				EncodeAsDelimited(this.Text)
+				EncodeAsDelimited(this.AnnotationType),
+				EncodeAsDelimited(this.IsXml ? this.Xml.InnerXml : this.Text)
 				);
 
 			writer.WriteLine(text);
@@ -517,12 +658,8 @@ namespace Jaltetor.TechWriter.Common
 
 					if (end)
 					{
-						// Steps past the comma that separates this field from the next.
-						if (i < characters.Length)
-						{
-							i++;
-						}
-
+						// i is on the comma that separates this field from the next; the loop steps
+						// past it.
 						values.Add(tempValue.ToString());
 						tempValue.Length = 0;
 						insideQuote = false;

@@ -20,6 +20,10 @@ namespace Jaltetor.TechWriter.Common
 		private Dictionary<string, string> mIds;
 		private Dictionary<string, string> mIdRefs;
 		private string mTitle;
+		private Project mProject;
+		private string mImageFolder;
+		private string mSource;
+		private bool mAutonumberTopics;
 		
 
 		public Content()
@@ -28,18 +32,144 @@ namespace Jaltetor.TechWriter.Common
 			mIdRefs = new Dictionary<string, string>();
 		}
 
+		public Content(Project project) : this()
+		{
+			mProject = project;
+		}
+
 
 		/// <summary>
 		/// Implementations write the mapped sources into the given writer; the link and cell
-		/// helpers below emit DocBook-style elements for them.
+		/// helpers below emit DocBook-style elements for them. Content that has no sources of
+		/// its own writes nothing.
 		/// </summary>
-		public abstract void Map(List<Source> sources, XmlWriter writer);
+		public virtual void Map(List<Source> sources, XmlWriter writer)
+		{
+		}
 
 		/// <summary>
 		/// Must be deterministic: GenerateId and GenerateIdRef only match when the same name and
 		/// type give the same string.
 		/// </summary>
-		public abstract string GenerateItemId(string itemName, string itemType);
+		public virtual string GenerateItemId(string itemName, string itemType)
+		{
+			return Common.Source.EncodeTopic(itemType) + "." + Common.Source.EncodeTopic(itemName);
+		}
+
+		[XmlIgnore]
+		[Browsable(false)]
+		public Project Project
+		{
+			get { return mProject; }
+		}
+
+		/// <summary>
+		/// The language text by key (headings, titles, messages).
+		/// </summary>
+		[XmlIgnore]
+		[Browsable(false)]
+		public virtual SortedDictionary<string, string> TextMap
+		{
+			get { return null; }
+			set { }
+		}
+
+		/// <summary>
+		/// The name of the source the content documents.
+		/// </summary>
+		public virtual string Source
+		{
+			get { return mSource; }
+			set { mSource = value; }
+		}
+
+		/// <summary>
+		/// The folder the images of the project are read from.
+		/// </summary>
+		[XmlIgnore]
+		[Browsable(false)]
+		public string ImageFolder
+		{
+			get { return mImageFolder; }
+			set { mImageFolder = value; }
+		}
+
+		/// <summary>
+		/// Whether the published topics are numbered.
+		/// </summary>
+		[XmlIgnore]
+		[Browsable(false)]
+		public bool AutonumberTopics
+		{
+			get { return mAutonumberTopics; }
+			set { mAutonumberTopics = value; }
+		}
+
+		/// <summary>
+		/// Writes the topic of an item and returns its id.
+		/// </summary>
+		public virtual string GenerateItemTopic(XmlWriter writer, Source source, IDescribable item, bool forEditing, Dictionary<string, int> boundAnnotationIds, Dictionary<int, Annotation> boundAnnotations)
+		{
+			throw new NotSupportedException("This content has no item topics.");
+		}
+
+		/// <summary>
+		/// Writes the summary topic of an item type and returns its id.
+		/// </summary>
+		public virtual string GenerateSummaryTopic(XmlWriter writer, Source source, string itemType, bool forEditing, Dictionary<string, int> boundAnnotationIds, Dictionary<int, Annotation> boundAnnotations)
+		{
+			throw new NotSupportedException("This content has no summary topics.");
+		}
+
+		/// <summary>
+		/// A subtopic is part of its item's topic, so the whole topic is written.
+		/// </summary>
+		public virtual string GenerateItemSubtopic(XmlWriter writer, Source source, IDescribable item, string subtopicId, bool forEditing, Dictionary<string, int> boundAnnotationIds, Dictionary<int, Annotation> boundAnnotations)
+		{
+			return GenerateItemTopic(writer, source, item, forEditing, boundAnnotationIds, boundAnnotations);
+		}
+
+		public virtual string GenerateSummarySubtopic(XmlWriter writer, Source source, string itemType, string subtopicId, bool forEditing, Dictionary<string, int> boundAnnotationIds, Dictionary<int, Annotation> boundAnnotations)
+		{
+			return GenerateSummaryTopic(writer, source, itemType, forEditing, boundAnnotationIds, boundAnnotations);
+		}
+
+		/// <summary>
+		/// Writes a cached image (screenshot) by its id; nothing when there is none.
+		/// </summary>
+		public void WriteScreenshot(XmlWriter writer, string imageId)
+		{
+			if (String.IsNullOrEmpty(imageId))
+			{
+				return;
+			}
+			writer.WriteStartElement("mediaobject");
+			writer.WriteStartElement("imageobject");
+			writer.WriteStartElement("imagedata");
+			writer.WriteAttributeString("fileref", imageId);
+			writer.WriteAttributeString("format", System.IO.Path.GetExtension(imageId).TrimStart('.').ToUpperInvariant());
+			writer.WriteEndElement();
+			writer.WriteEndElement();
+			writer.WriteEndElement();
+		}
+
+		public void WriteThumbnail(XmlWriter writer, string imageId)
+		{
+			WriteScreenshot(writer, imageId);
+		}
+
+		public virtual bool AreTopicsMerged(string itemType)
+		{
+			return false;
+		}
+
+		/// <summary>
+		/// The table of contents entries of a source.
+		/// </summary>
+		public virtual List<Topic> GetTopics(Source source, bool showFiltered)
+		{
+			return new List<Topic>();
+		}
 
 	
 		public string Name
@@ -259,6 +389,77 @@ namespace Jaltetor.TechWriter.Common
 			}
 		}
 
+		/// <summary>
+		/// Escapes text for use inside XML markup.
+		/// </summary>
+		public static string XmlEncode(string text)
+		{
+			return System.Security.SecurityElement.Escape(text);
+		}
+
+		/// <summary>
+		/// The markup of a link element, for text that is written as XML.
+		/// </summary>
+		public static string FormatLinkElement(string text, string target)
+		{
+			return "<link linkend=\"" + XmlEncode(target) + "\">" + XmlEncode(text) + "</link>";
+		}
+
+		/// <summary>
+		/// Unifies line breaks and trims every line and the whole text; null stays null.
+		/// </summary>
+		public static string NormalizeDescription(string text)
+		{
+			if (text == null)
+			{
+				return null;
+			}
+			string[] lines = text.Replace("\r\n", "\n").Replace('\r', '\n').Split('\n');
+			for (int i = 0; i < lines.Length; i++)
+			{
+				lines[i] = lines[i].Trim();
+			}
+			return String.Join("\n", lines).Trim();
+		}
+
+		/// <summary>
+		/// Unifies line breaks and removes the indentation all lines share, keeping the relative
+		/// indentation (of code samples, for example); null stays null.
+		/// </summary>
+		public static string NormalizeComments(string text)
+		{
+			if (text == null)
+			{
+				return null;
+			}
+			string[] lines = text.Replace("\r\n", "\n").Replace('\r', '\n').Split('\n');
+			int indent = int.MaxValue;
+			foreach (string line in lines)
+			{
+				if (line.Trim().Length > 0)
+				{
+					indent = Math.Min(indent, line.Length - line.TrimStart().Length);
+				}
+			}
+			for (int i = 0; i < lines.Length; i++)
+			{
+				lines[i] = lines[i].Trim().Length == 0 ? String.Empty : lines[i].Substring(indent).TrimEnd();
+			}
+			return String.Join("\n", lines).Trim('\n');
+		}
+
+		/// <summary>
+		/// Reverses Source.EncodeTopic.
+		/// </summary>
+		public static string DecodeTopic(string text)
+		{
+			if (text == null)
+			{
+				return null;
+			}
+			return text.Replace("%2E", ".").Replace("%23", "#").Replace("%25", "%");
+		}
+
 		public static string FormatReferenceTitle(string type, string name)
 		{
 			return String.Format("{0}: {1}", type, name);
@@ -278,6 +479,55 @@ namespace Jaltetor.TechWriter.Common
 			}
 		}
 
+
+		/// <summary>
+		/// Load a text map: an XML document whose root holds one Text element a key
+		/// (&lt;Text key="ReferenceTitle"&gt;{0} Reference&lt;/Text&gt;). A later Text with the
+		/// same key replaces an earlier one.
+		/// </summary>
+		public static SortedDictionary<string, string> LoadTextMap(System.IO.Stream stream)
+		{
+			SortedDictionary<string, string> map = new SortedDictionary<string, string>();
+			XmlDocument doc = new XmlDocument();
+			doc.Load(stream);
+			foreach (XmlElement text in doc.SelectNodes("/*/Text"))
+			{
+				map[text.GetAttribute("key")] = text.InnerText;
+			}
+			return map;
+		}
+
+		/// <summary>
+		/// Lay a custom language file (same form as LoadTextMap) over the map: its keys replace or
+		/// add to the map's. No file (null or empty) leaves the map as it is; a missing or invalid
+		/// file throws.
+		/// </summary>
+		public static SortedDictionary<string, string> LoadCustomTextMap(SortedDictionary<string, string> map, string customFile)
+		{
+			if (!String.IsNullOrEmpty(customFile))
+			{
+				using (System.IO.Stream stream = System.IO.File.OpenRead(customFile))
+				{
+					foreach (KeyValuePair<string, string> pair in LoadTextMap(stream))
+					{
+						map[pair.Key] = pair.Value;
+					}
+				}
+			}
+			return map;
+		}
+
+		/// <summary>
+		/// The common text map (Jaltetor.TechWriter.Common.DefaultLanguageText.xml) with the custom
+		/// language file laid over it.
+		/// </summary>
+		public static SortedDictionary<string, string> LoadCommonTextMap(string customFile)
+		{
+			using (System.IO.Stream stream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("Jaltetor.TechWriter.Common.DefaultLanguageText.xml"))
+			{
+				return LoadCustomTextMap(LoadTextMap(stream), customFile);
+			}
+		}
 
 		/// <summary>
 		/// Each id may be defined only once per instance; a second definition throws instead of

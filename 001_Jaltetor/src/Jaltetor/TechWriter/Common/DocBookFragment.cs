@@ -206,6 +206,11 @@ namespace Jaltetor.TechWriter.Common
 			}
 		}
 
+		public override string ToString()
+		{
+			return InnerXml;
+		}
+
 		/// <summary>
 		/// Convert this instance to a plain text representation
 		/// </summary>

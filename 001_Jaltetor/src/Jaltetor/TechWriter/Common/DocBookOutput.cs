@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Xml;
 using System.Xml.Xsl;
 
 namespace Jaltetor.TechWriter.Common
@@ -17,7 +19,6 @@ namespace Jaltetor.TechWriter.Common
 		// Empty constructor is required in order to facilitate serialization.
 		public DocBookOutput()
 		{
-			this.OutputType = Common.OutputType.DocBook;
 			this.IncludeIndex = true;
 			this.IncludeToc = true;
 		}
@@ -85,16 +86,16 @@ namespace Jaltetor.TechWriter.Common
 		}
 
 
-		public override void Publish(TechWriterLicense license, ISettings settings, string input)
+		public override void Publish(IProductLicense license, Project project, string input, SortedDictionary<string, string> textMap, string imageFolder, XmlDocument styles, string title)
 		{
 			if (license == null)
 			{
 				throw new ArgumentNullException("license");
 			}
 
-			if (settings == null)
+			if (project == null)
 			{
-				throw new ArgumentNullException("settings");
+				throw new ArgumentNullException("project");
 			}
 
 			if (input == null)
@@ -102,25 +103,27 @@ namespace Jaltetor.TechWriter.Common
 				throw new ArgumentNullException("input");
 			}
 
-			string tempFolder = null;
-
 			try
 			{
-				// Reserves a unique name, then turns it into a folder for the images the
-				// stylesheet references.
-				tempFolder = Path.GetTempFileName();
-				File.Delete(tempFolder);
-				Directory.CreateDirectory(tempFolder);
+				// The images the document references go to a folder beside it, which stays after
+				// the build.
+				string filesFolder = Path.Combine(this.OutputFolder, Path.GetFileNameWithoutExtension(this.FileName) + "_files");
+				Directory.CreateDirectory(filesFolder);
 
-				CopyResource("watermark.png", tempFolder);
+				CopyResource("watermark.png", filesFolder);
+
+				foreach (string imageFile in Directory.GetFiles(imageFolder))
+				{
+					File.Copy(imageFile, Path.Combine(filesFolder, Path.GetFileName(imageFile)), true);
+				}
 
 				XsltArgumentList arguments = new XsltArgumentList();
 				arguments.AddParam("includeIndex", "", this.IncludeIndex);
 				arguments.AddParam("includeToc", "", this.IncludeToc);
-				arguments.AddParam("imageFolder", "", tempFolder);
+				arguments.AddParam("imageFolder", "", Path.GetFileName(filesFolder));
 				arguments.AddParam("license", "", license.LicenseType == LicenseType.Trial ? "trial" : "full");
 
-				Transform(input, "GenerateDocBook.xslt", this.OutputFolder + "\\" + this.FileName, arguments);
+				Transform(input, "GenerateDocBook.xslt", Path.Combine(this.OutputFolder, this.FileName), arguments);
 			}
 			catch (FileNotFoundException)
 			{
@@ -129,15 +132,6 @@ namespace Jaltetor.TechWriter.Common
 			catch (IOException e)
 			{
 				throw new InvalidOperationException("TechWriter was unable to create the DocBook output file due to the following system error:\n\n" + e.Message + "\n\nThis problem is usually caused by having the DocBook file open for viewing. Please close your DocBook application and try the build again.");
-			}
-			finally
-			{
-				if (tempFolder != null)
-				{
-					// Deletes the image folder even if the transform fails. The DocBook output
-					// references imageFolder, so it points to a deleted path afterwards.
-					Directory.Delete(tempFolder, true);
-				}
 			}
 		}
 	}

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Xml;
 using System.Xml.XPath;
 using System.Xml.Xsl;
 using System.Drawing.Printing;
@@ -35,7 +37,6 @@ namespace Jaltetor.TechWriter.Common
 
         public Help1Output()
         {
-            this.OutputType = OutputType.Help1;
             this.IncludeIndex = true;
             this.IncludeSearch = true;
         }
@@ -76,8 +77,8 @@ namespace Jaltetor.TechWriter.Common
         /// </summary>
         private static string GetTopicPath(string folder, string topicFile)
         {
-            string topicPath = folder + "\\" + topicFile;
-            string baseDir = Path.GetFullPath(folder + "\\");
+            string topicPath = Path.Combine(folder, topicFile);
+            string baseDir = Path.GetFullPath(folder + Path.DirectorySeparatorChar);
             if (!Path.GetFullPath(topicPath).StartsWith(baseDir, StringComparison.OrdinalIgnoreCase))
             {
                 throw new InvalidOperationException("The topic file '" + topicFile + "' does not lie within the output folder.");
@@ -85,16 +86,16 @@ namespace Jaltetor.TechWriter.Common
             return topicPath;
         }
 
-        public override void Publish(TechWriterLicense license, ISettings settings, string input)
+        public override void Publish(IProductLicense license, Project project, string input, SortedDictionary<string, string> textMap, string imageFolder, XmlDocument styles, string title)
         {
             // Check parameters
             if (license == null)
             {
                 throw new ArgumentNullException("license");
             }
-            else if (settings == null)
+            else if (project == null)
             {
-                throw new ArgumentNullException("settings");
+                throw new ArgumentNullException("project");
             }
             else if (input == null)
             {
@@ -122,24 +123,33 @@ namespace Jaltetor.TechWriter.Common
 
                 XsltArgumentList args = new XsltArgumentList();
                 args.AddParam("license", "", license.LicenseType == LicenseType.Trial ? "trial" : "full");
+                args.AddParam("styles", "", styles.CreateNavigator());
                 // The single transform output holds every topic. Each topic is preceded by a snip
                 // marker line naming its file.
-                Output.Transform(input, "GenerateHelp1.xslt", path + "\\techwriter.html", args);
+                Output.Transform(input, "GenerateHelp1.xslt", Path.Combine(path, "techwriter.html"), args);
 
-                TextWriter projectFile = new StreamWriter(path + @"\techwriter.hhp");
+                TextWriter projectFile = new StreamWriter(Path.Combine(path, "techwriter.hhp"));
                 projectFile.WriteLine("[FILES]");
                 // The support files are listed by full path so the compiler packs them into the
                 // .chm.
-                projectFile.WriteLine(path + @"\techwriter.css");
-                projectFile.WriteLine(path + @"\key.gif");
-                projectFile.WriteLine(path + @"\watermark.png");
-                projectFile.WriteLine(path + @"\TopTab.gif");
-                projectFile.WriteLine(path + @"\BottomTab.gif");
-                projectFile.WriteLine(path + @"\AllHelp1.gif");
-                projectFile.WriteLine(path + @"\ChoiceHelp1.gif");
-                projectFile.WriteLine(path + @"\SequenceHelp1.gif");
+                projectFile.WriteLine(Path.Combine(path, "techwriter.css"));
+                projectFile.WriteLine(Path.Combine(path, "key.gif"));
+                projectFile.WriteLine(Path.Combine(path, "watermark.png"));
+                projectFile.WriteLine(Path.Combine(path, "TopTab.gif"));
+                projectFile.WriteLine(Path.Combine(path, "BottomTab.gif"));
+                projectFile.WriteLine(Path.Combine(path, "AllHelp1.gif"));
+                projectFile.WriteLine(Path.Combine(path, "ChoiceHelp1.gif"));
+                projectFile.WriteLine(Path.Combine(path, "SequenceHelp1.gif"));
 
-                reader = new StreamReader(path + @"\techwriter.html");
+                // The project's images are packed beside the topics, which refer to them by name.
+                foreach (string imageFile in Directory.GetFiles(imageFolder))
+                {
+                    string target = Path.Combine(path, Path.GetFileName(imageFile));
+                    File.Copy(imageFile, target, true);
+                    projectFile.WriteLine(target);
+                }
+
+                reader = new StreamReader(Path.Combine(path, "techwriter.html"));
                 string topicLine = reader.ReadLine();
                 string defaultTopic = null;
                 while (topicLine != null)
@@ -185,10 +195,10 @@ namespace Jaltetor.TechWriter.Common
                 reader.Close();
 
                 projectFile.WriteLine("[OPTIONS]");
-                projectFile.WriteLine("Title=" + settings.Title);
+                projectFile.WriteLine("Title=" + title);
                 projectFile.WriteLine("Binary TOC=Yes");
                 projectFile.WriteLine("Compatibility=1.1 or later");
-                projectFile.WriteLine("Compiled file=" + this.OutputFolder + @"\" + this.FileName);
+                projectFile.WriteLine("Compiled file=" + Path.Combine(this.OutputFolder, this.FileName));
                 projectFile.WriteLine("Default Window=MsdnHelp");
                 projectFile.WriteLine("Default topic=" + defaultTopic);
                 projectFile.WriteLine("Display compile progress=No");
@@ -220,7 +230,7 @@ namespace Jaltetor.TechWriter.Common
                 }
                 
                 projectFile.WriteLine("MsdnHelp=\"" +
-                    settings.Title + "\",\"techwriter.hhc\",\"" + idx + "\",\"" + defaultTopic + "\",\"" + defaultTopic + "\",,,,,{0},220,0x387e,[86,51,872,558],,,,,,,0", buttons);
+                    title + "\",\"techwriter.hhc\",\"" + idx + "\",\"" + defaultTopic + "\",\"" + defaultTopic + "\",,,,,{0},220,0x387e,[86,51,872,558],,,,,,,0", buttons);
                 projectFile.WriteLine("");
                 projectFile.WriteLine("[INFOTYPES]");
                 // The project must be closed and flushed before hhc.exe reads it.
@@ -230,11 +240,11 @@ namespace Jaltetor.TechWriter.Common
                 hhweKey = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\App Paths\hhw.exe");
                 if (hhweKey != null)
                 {
-                    string hhc = hhweKey.GetValue("Path") + @"\hhc.exe";
+                    string hhc = Path.Combine((string)hhweKey.GetValue("Path"), "hhc.exe");
                     Process process = new Process();
                     process.EnableRaisingEvents = false;
                     process.StartInfo.FileName = hhc;
-                    process.StartInfo.Arguments = String.Format("\"{0}{1}\"", path, @"\techwriter.hhp");
+                    process.StartInfo.Arguments = String.Format("\"{0}\"", Path.Combine(path, "techwriter.hhp"));
                     process.StartInfo.CreateNoWindow = true;
                     process.StartInfo.UseShellExecute = false;
                     process.StartInfo.RedirectStandardOutput = true;

@@ -245,8 +245,8 @@ namespace Jaltetor.TechWriter.Common
 
                 // Copy supporting files.
 
-                string filesFolder = OutputFolder + "\\" +
-                    Path.GetFileNameWithoutExtension(FileName) + "_files";
+                string filesFolder = Path.Combine(OutputFolder,
+                    Path.GetFileNameWithoutExtension(FileName) + "_files");
 
                 Directory.CreateDirectory(filesFolder);
                 CopyResource("TopTab.gif", filesFolder);
@@ -254,12 +254,12 @@ namespace Jaltetor.TechWriter.Common
 
                 // The screen GIFs are copied only when the project's image folder holds the
                 // matching marker image.
-                if (File.Exists(imageFolder + "\\PrimaryKeyScreen.gif"))
+                if (File.Exists(Path.Combine(imageFolder, "PrimaryKeyScreen.gif")))
                 {
                     CopyResource("PrimaryKeyScreen.gif", filesFolder);
                 }
 
-                if (File.Exists(imageFolder + "\\AllScreen.gif"))
+                if (File.Exists(Path.Combine(imageFolder, "AllScreen.gif")))
                 {
                     CopyResource("AllScreen.gif", filesFolder);
                     CopyResource("ChoiceScreen.gif", filesFolder);
@@ -268,7 +268,7 @@ namespace Jaltetor.TechWriter.Common
 
                 foreach (string imageFile in imageFiles)
                 {
-                    string destination = filesFolder + "\\" + Path.GetFileName(imageFile);
+                    string destination = Path.Combine(filesFolder, Path.GetFileName(imageFile));
 
                     // File.Copy without overwrite throws if the target exists, so a previous
                     // build's copy is removed first.
@@ -303,11 +303,11 @@ namespace Jaltetor.TechWriter.Common
 
                 args.AddParam("imageFolder", "", Path.GetFileName(filesFolder));
 
-                Transform(input, "GenerateHtml.xslt", temp + "\\techwriter.html", args);
+                Transform(input, "GenerateHtml.xslt", Path.Combine(temp, "techwriter.html"), args);
 
                 // Write to output file.
 
-                reader = new StreamReader(temp + "\\techwriter.html");
+                reader = new StreamReader(Path.Combine(temp, "techwriter.html"));
 
                 string line = reader.ReadLine();
 

@@ -8,7 +8,7 @@ namespace Jaltetor.TechWriter.Common
         /// <summary>
         /// Full descript on
         /// </summary>
-        string Description
+        DocBookFragment Description
         {
             // Only a getter is required, so consumers of this interface read descriptions but
             // cannot set them through it.
@@ -41,6 +41,25 @@ namespace Jaltetor.TechWriter.Common
             get;
         }
 
-        
+        /// <summary>
+        /// The name that identifies the element across sources
+        /// </summary>
+        string GlobalName
+        {
+            get;
+        }
+
+        /// <summary>
+        /// Comment sections whose tags the user defined, by tag name
+        /// </summary>
+        DocBookFragmentMap UserDefinedComments
+        {
+            get;
+        }
+
+        /// <summary>
+        /// A copy of the element
+        /// </summary>
+        IDescribable Clone();
     }
 }

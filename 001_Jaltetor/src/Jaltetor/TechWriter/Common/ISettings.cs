@@ -94,7 +94,7 @@ namespace Jaltetor.TechWriter.Common
         /// </summary>
         /// <param name="license">The license to build which determines the output</param>
         /// <param name="view">To view after building (if false then install)</param>
-        void Build(TechWriterLicense license, bool view);
+        void Build(IProductLicense license, bool view);
 
         /// <summary>
         /// Build the documentation
@@ -102,7 +102,7 @@ namespace Jaltetor.TechWriter.Common
         /// <param name="license">The license to build which determines the output</param>
         /// <param name="outputName">Output for testing</param>
         /// <param name="view">To view after building (if false then install)</param>
-        void Build(TechWriterLicense license, string outputName, bool view);
+        void Build(IProductLicense license, string outputName, bool view);
 
 
     }

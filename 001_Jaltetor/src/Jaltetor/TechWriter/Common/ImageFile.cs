@@ -44,6 +44,11 @@ namespace Jaltetor.TechWriter.Common
             // name in different groups get different keys.
             get { return Source.EncodeSourceName(mGroup) + "#" + mName; }
         }
+        public string Extension
+        {
+            get { return mExtension; }
+            set { mExtension = value; }
+        }
         public string Type
         {
             get { return mType; }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Xml.XPath;
-using Jaltetor.TechWriter.DocBook;
 
 namespace Jaltetor.TechWriter.Common
 {

@@ -77,7 +77,18 @@ namespace Jaltetor.TechWriter.Common
             /// <summary>
             /// Unkown property.
             /// </summary>
-            Unknown
+            Unknown,
+
+            // Names the parts use for the same states.
+            Ok = Handled,
+            Written = Handled,
+            Exists = Handled,
+            Empty = Missing,
+            NotExists = Missing,
+            Disabled = ReadOnly,
+            Default = Unknown,
+            Excluded = Unknown,
+            NotDefined = Unknown
         }
 
         #endregion

@@ -18,6 +18,29 @@ namespace Jaltetor.TechWriter.Common
         Grid,
         Section,
         List,
-        UserDefined
+        UserDefined,
+
+        // Names the parts use for the same kinds.
+        HeadingOrListOrTable = Section,
+        InheritedFromReader = Section,
+        CaptionAndValue = Section,
+        Required = Section,
+        RequiredOnly = Section,
+        Table = Grid,
+        Row = Grid,
+        DisplayAlways = Grid,
+        CaptionAndLayout = Grid,
+        LayoutAndUserProperties = Grid,
+        Detail = Grid,
+        Custom = List,
+        Subheading = List,
+        Basic = List,
+        InlineCaption = List,
+        Text = UserDefined,
+        Vertical = UserDefined,
+        Advanced = UserDefined,
+        HeadingOrTable = UserDefined,
+        CaptionAndUserProperties = UserDefined,
+        Optional = UserDefined
     }
 }

@@ -18,6 +18,7 @@ namespace Jaltetor.TechWriter.Common
         /// <summary>
         /// Full edition
         /// </summary>
-        Full
+        Full,
+        Expired, Beta, Site, Starter, Demo, LimitedVolume, NormalLicense = Full, Registered = Full, Evaluation = Trial, BetaTest = Beta
     }
 }

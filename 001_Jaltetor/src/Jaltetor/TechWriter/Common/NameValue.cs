@@ -37,6 +37,8 @@ namespace Jaltetor.TechWriter.Common
 		}
 
 
+		public NameValue() { }
+
 		public NameValue(string name, object value)
 		{
 			if (name == null)

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
@@ -7,6 +9,7 @@ using System.Xml.Xsl;
 using System.Drawing.Design;
 using System.Windows.Forms.Design;
 using System.Reflection;
+using System.Windows.Forms;
 
 namespace Jaltetor.TechWriter.Common
 {
@@ -18,25 +21,53 @@ namespace Jaltetor.TechWriter.Common
 	{
 		private string mName;
 		private string mOutputFolder;
-		[NonSerialized()]
-		private ISettings mSettings;
 		private string mFileName;
-		private OutputType mOutputType;
 
 
-		public abstract void Publish(TechWriterLicense license, ISettings settings, string input);
-		
+		public abstract void Publish(IProductLicense license, Project project, string input, SortedDictionary<string, string> textMap, string imageFolder, XmlDocument styles, string title);
 
-		public OutputType OutputType
+		/// <summary>
+		/// Gets a control that edits this output's options. Outputs without a control of their own
+		/// get a property grid.
+		/// </summary>
+		[Browsable(false)]
+		public virtual Control PropertyControl
 		{
 			get
 			{
-				return mOutputType;
+				PropertyGrid grid = new PropertyGrid();
+				grid.SelectedObject = this;
+				return grid;
 			}
-			set
+		}
+
+		/// <summary>
+		/// Windows' reserved characters are refused on every platform, so a project stays portable.
+		/// </summary>
+		public static bool IsFileNameValid(string fileName)
+		{
+			if (String.IsNullOrEmpty(fileName) || fileName.IndexOfAny("<>:\"/\\|?*".ToCharArray()) >= 0)
 			{
-				mOutputType = value;
+				return false;
 			}
+
+			foreach (char c in fileName)
+			{
+				if (c < ' ')
+				{
+					return false;
+				}
+			}
+
+			return true;
+		}
+
+		/// <summary>
+		/// Opens the published file in the application associated with it.
+		/// </summary>
+		public void LaunchViewer()
+		{
+			Process.Start(Path.Combine(OutputFolder, FileName));
 		}
 
 		[Editor(typeof(FolderNameEditor), typeof(UITypeEditor))]
@@ -86,36 +117,6 @@ namespace Jaltetor.TechWriter.Common
 
 
 		/// <summary>
-		/// Gets or sets the customization settings.
-		/// </summary>
-		/// <value>The customization settings.</value>
-		[Browsable(false), XmlIgnore()]
-		public ISettings Settings
-		{
-			get
-			{
-				return mSettings;
-			}
-			set
-			{
-				mSettings = value;
-
-				if (value != null)
-				{
-					// Set the default output folder to the target folder but only if there is
-					// a Settings object in this special case. Reason is that this methods can 
-					// be called by the XmlSerializer and in that case Settings is null so we 
-					// don't want to override the value.
-					if (mOutputFolder == null || mOutputFolder.Trim().Length == 0)
-					{
-						mOutputFolder = mSettings.Path;
-					}
-				}
-			}
-		}
-
-
-		/// <summary>
 		/// The stylesheet comes from this assembly's embedded resources, not from disk. Any
 		/// existing output file is deleted first so leftover bytes never remain.
 		/// </summary>
@@ -160,9 +161,7 @@ namespace Jaltetor.TechWriter.Common
 			{
 				Assembly assembly = Assembly.GetExecutingAssembly();
 				inputStream = assembly.GetManifestResourceStream("Jaltetor.TechWriter.Common." + resourceFile);
-				// OpenWrite does not truncate; a longer existing file at the target keeps its tail
-				// bytes.
-				outputStream = File.OpenWrite(targetFolder + "\\" + resourceFile);
+				outputStream = File.Create(Path.Combine(targetFolder, resourceFile));
 
 				byte[] buffer = new byte[32768];
 				int count = inputStream.Read(buffer, 0, buffer.Length);

@@ -1,43 +1,60 @@
+using System;
+using System.Drawing;
+
 namespace Jaltetor.TechWriter.Common
 {
     /// <summary>
-    /// The kind of output with which this project is associated
+    /// Describes one kind of output and the publisher class that writes it.
     /// </summary>
-    public enum OutputType
+    public class OutputType
     {
-        /// <summary>
-        /// Not set
-        /// </summary>
-        None,
-        
-        /// <summary>
-        /// Compiled help version 1
-        /// </summary>
-        Help1,
-        
-        /// <summary>
-        /// Compiled help version 2
-        /// </summary>
-        Help2,
-        
-        /// <summary>
-        /// Adobe PDF
-        /// </summary>
-        Pdf,
-        
-        /// <summary>
-        /// HMTL for the web
-        /// </summary>
-        Web,
+        private string mName;
+        private string mDescription;
+        private Bitmap mIcon;
+        private Type mPublisherType;
 
         /// <summary>
-        /// Rich text format
+        /// The publisher type for this output type
         /// </summary>
-        Rtf,
+        public Type PublisherType
+        {
+            get { return mPublisherType; }
+            set { mPublisherType = value; }
+        }
 
         /// <summary>
-        /// DocBook
+        /// The user-friendly name of the output format
         /// </summary>
-        DocBook
+        public string Name
+        {
+            get { return mName; }
+            set { mName = value; }
+        }
+
+        /// <summary>
+        /// Description of the output format
+        /// </summary>
+        public string Description
+        {
+            get { return mDescription; }
+            set { mDescription = value; }
+        }
+
+        /// <summary>
+        /// Icon used to represent the output in a gallery
+        /// </summary>
+        public Bitmap Icon
+        {
+            get { return mIcon; }
+            set { mIcon = value; }
+        }
+
+        /// <summary>
+        /// A string identifier for the output type: the publisher class name, such as "HtmlOutput"
+        /// </summary>
+        public string Id
+        {
+            get { return mPublisherType.Name; }
+        }
     }
 }

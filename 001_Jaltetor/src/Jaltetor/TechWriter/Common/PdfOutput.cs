@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Xsl;
 using Siberix.Report;
@@ -20,7 +22,6 @@ namespace Jaltetor.TechWriter.Common
 		// Empty constructor is required in order to facilitate serialization.
 		public PdfOutput()
 		{
-			this.OutputType = Common.OutputType.Pdf;
 			this.IncludeIndex = true;
 			this.IncludeToc = true;
 			this.IncludeBookmarks = true;
@@ -99,16 +100,16 @@ namespace Jaltetor.TechWriter.Common
 		}
 
 
-		public override void Publish(TechWriterLicense license, ISettings settings, string input)
+		public override void Publish(IProductLicense license, Project project, string input, SortedDictionary<string, string> textMap, string imageFolder, XmlDocument styles, string title)
 		{
 			if (license == null)
 			{
 				throw new ArgumentNullException("license");
 			}
 
-			if (settings == null)
+			if (project == null)
 			{
-				throw new ArgumentNullException("settings");
+				throw new ArgumentNullException("project");
 			}
 
 			if (input == null)
@@ -132,6 +133,11 @@ namespace Jaltetor.TechWriter.Common
 				CopyResource("ChoicePdf.gif", tempFolder);
 				CopyResource("SequencePdf.gif", tempFolder);
 
+				foreach (string imageFile in Directory.GetFiles(imageFolder))
+				{
+					File.Copy(imageFile, Path.Combine(tempFolder, Path.GetFileName(imageFile)));
+				}
+
 				XsltArgumentList arguments = new XsltArgumentList();
 				arguments.AddParam("includeIndex", "", this.IncludeIndex);
 				arguments.AddParam("includeToc", "", this.IncludeToc);
@@ -139,13 +145,19 @@ namespace Jaltetor.TechWriter.Common
 				arguments.AddParam("imageFolder", "", tempFolder);
 				arguments.AddParam("license", "", license.LicenseType == LicenseType.Trial ? "trial" : "full");
 
-				Transform(input, "GeneratePdf.xslt", tempFolder + "\\techwriter.xml", arguments);
+				if (textMap != null)
+				{
+					arguments.AddParam("tocText", "", textMap["ReferenceTableOfContents"]);
+					arguments.AddParam("indexText", "", textMap["ReferenceIndex"]);
+				}
+
+				Transform(input, "GeneratePdf.xslt", Path.Combine(tempFolder, "techwriter.xml"), arguments);
 
 				// Rendering must finish before finally deletes tempFolder with the intermediate
 				// XML and images.
 				Report report = new Report();
-				report.Load(tempFolder + "\\techwriter.xml");
-				report.Publish(this.OutputFolder + "\\" + this.FileName, FileFormat.PDF);
+				report.Load(Path.Combine(tempFolder, "techwriter.xml"));
+				report.Publish(Path.Combine(this.OutputFolder, this.FileName), FileFormat.PDF);
 			}
 			catch (FileNotFoundException)
 			{

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Xml;
 using System.Drawing;
 using System.IO;
@@ -6,14 +7,14 @@ using System.IO;
 namespace Jaltetor.TechWriter.Common
 {
     /// <summary>
-    /// Renders a DocBook book as an RTF document saved with a .doc or .rtf extension. Trial
+    /// Renders a DocBook article as an RTF document saved with a .doc or .rtf extension. Trial
     /// licenses get a notice after every topic.
     /// </summary>
     public class RtfOutput : Output
     {
         private bool mIncludeIndex;
         private bool mIncludeToc;
-        private TechWriterLicense mLicense;
+        private IProductLicense mLicense;
         private string mImagePath;
         private XmlNamespaceManager mNsMgr;
 
@@ -36,7 +37,6 @@ namespace Jaltetor.TechWriter.Common
 
         public RtfOutput()
         {
-            this.OutputType = OutputType.Rtf;
             this.mIncludeIndex = true;
             this.mIncludeToc = true;
 
@@ -141,14 +141,14 @@ namespace Jaltetor.TechWriter.Common
                     // cell are skipped.
                     if (media != null)
                     {
-                        table.Rows[row + 1][i].PutImage(this.mImagePath + "\\" + media.Attributes["fileref"].Value, 90);
+                        table.Rows[row + 1][i].PutImage(Path.Combine(this.mImagePath, media.Attributes["fileref"].Value), 90);
                     }
 
                     if (dataItem.Attributes["class"] != null && dataItem.Attributes["class"].Value == "keyIcon")
                     {
                         // Key-icon cells use the copy of PrimaryKey.jpg extracted into the
                         // temporary image folder by Publish.
-                        string path = this.mImagePath + "\\PrimaryKey.jpg";
+                        string path = Path.Combine(this.mImagePath, "PrimaryKey.jpg");
                         table.Rows[row + 1][i].PutImage(path, 90);
                     }
 
@@ -233,14 +233,14 @@ namespace Jaltetor.TechWriter.Common
             }
             else
             {
-                XmlNode description = section.SelectSingleNode("d:refpurpose", this.mNsMgr);
-                // A section with neither a title nor a non-empty refpurpose produces only a blank
-                // line.
-                if (description != null && description.ChildNodes.Count > 0)
-                {
-                    doc.WriteLine("Description");
-                    RenderBody(doc, description.ChildNodes);
-                }
+                // An untitled section, such as the comments of a description, renders its body
+                // under the heading of the section that holds it.
+                RenderBody(doc, section.ChildNodes);
+            }
+
+            foreach (XmlNode child in section.SelectNodes("d:section", this.mNsMgr))
+            {
+                RenderSection(doc, child);
             }
 
         }
@@ -267,7 +267,7 @@ namespace Jaltetor.TechWriter.Common
                 RenderBody(doc, body);
             }
 
-            XmlNodeList sections = topic.SelectNodes("d:simplesect|d:refsection|d:refnamediv", this.mNsMgr);
+            XmlNodeList sections = topic.SelectNodes("d:section[@role = 'inline']", this.mNsMgr);
             foreach (XmlNode section in sections)
             {
                 RenderSection(doc,section);
@@ -285,7 +285,7 @@ namespace Jaltetor.TechWriter.Common
                 RenderPart(doc, ref_, depth + 1);
             }
 
-		    XmlNodeList refentries = topic.SelectNodes( "d:section|d:refentry", this.mNsMgr);
+		    XmlNodeList refentries = topic.SelectNodes( "d:section[@role = 'topic' or @role = 'inline-topic']", this.mNsMgr);
             foreach (XmlNode refentry in refentries)
             {
                 RenderTopic(doc, refentry, depth + 1);
@@ -332,16 +332,16 @@ namespace Jaltetor.TechWriter.Common
             doc.WriteLine("This document was created with the trial version of TechWriter.  This notice is removed once a valid license is purchased.  Visit www.vendor.example for purchase options.");
         }
 
-        public override void Publish(TechWriterLicense license, ISettings settings, string input)
+        public override void Publish(IProductLicense license, Project project, string input, SortedDictionary<string, string> textMap, string imageFolder, XmlDocument styles, string title)
         {
             // Check parameters
             if (license == null)
             {
                 throw new ArgumentNullException("license");
             }
-            else if (settings == null)
+            else if (project == null)
             {
-                throw new ArgumentNullException("settings");
+                throw new ArgumentNullException("project");
             }
             else if (input == null)
             {
@@ -373,7 +373,7 @@ namespace Jaltetor.TechWriter.Common
                 xdoc.Load(input);
 
                 // Record Copyright
-                XmlNode copyright = xdoc.SelectSingleNode("d:book/d:titleabbrev", this.mNsMgr);
+                XmlNode copyright = xdoc.SelectSingleNode("d:article/d:titleabbrev", this.mNsMgr);
                 if (copyright != null)
                 {
                     doc.FooterStart();
@@ -382,27 +382,9 @@ namespace Jaltetor.TechWriter.Common
                     doc.FooterEnd();
                 }
 
-                XmlNode topic = xdoc.SelectSingleNode("d:book/d:preface", this.mNsMgr);
-                XmlNode title = xdoc.SelectSingleNode("d:book/d:preface/d:title", this.mNsMgr);
-                // Falls back from the preface title to the first part title, then to the first
-                // chapter title. If none exists, the title access below throws.
-                if (title == null)
-                {
-                    title = xdoc.SelectSingleNode("d:book/d:part/d:title", this.mNsMgr);
-                    // Without a preface title, the preface body is not rendered and the book
-                    // renders from its chapters and parts instead.
-                    topic = null;
-                }
-
-                if (title == null)
-                {
-                    title = xdoc.SelectSingleNode("d:book/d:chapter/d:title", this.mNsMgr);
-                    topic = null;
-                }
-
                 doc.HeaderStart();
                 doc.SetTextAlignment(Jaltetor.TechWriter.Rtf.RtfTextAlignment.Left);
-                doc.Write(title.InnerText); 
+                doc.Write(title); 
                 doc.HeaderEnd();
 
                 // Twelve blank lines push the cover title down the first page.
@@ -414,36 +396,19 @@ namespace Jaltetor.TechWriter.Common
                 Font titleFont = new Font("Helvetica", 20, FontStyle.Bold);
                 doc.SetFont(titleFont);
                 doc.SetTextAlignment(Jaltetor.TechWriter.Rtf.RtfTextAlignment.Center);
-                doc.WriteLine(title.InnerText);
+                doc.WriteLine(title);
                 doc.SetTextAlignment(Jaltetor.TechWriter.Rtf.RtfTextAlignment.Left);
 
-                // With a preface, only parts follow it; chapters are rendered only in the fallback
-                // branch.
-                if (topic != null)
+                // The overview and each source's reference are the top-level topics of the
+                // article.
+                XmlNodeList children = xdoc.SelectNodes("d:article/d:section", this.mNsMgr);
+                foreach (XmlNode topicChild in children)
                 {
-                    this.RenderTopic(doc, topic, 0);
-                    XmlNodeList parts = xdoc.SelectNodes("d:book/d:part", this.mNsMgr);
-                    foreach (XmlNode part in parts)
-                    {
-                        this.RenderPart(doc, part, 0);
-                    }
-                }
-                else
-                {
-                    XmlNodeList children = xdoc.SelectNodes("d:book/d:chapter", this.mNsMgr);
-                    foreach (XmlNode topicChild in children)
-                    {
-                        RenderTopic(doc, topicChild, 0);
-                    }
-                    XmlNodeList parts = xdoc.SelectNodes("d:book/d:part", this.mNsMgr);
-                    foreach (XmlNode part in parts)
-                    {
-                        RenderPart(doc, part, 0);
-                    }
+                    RenderTopic(doc, topicChild, 0);
                 }
                 try
                 {
-                    doc.SaveToFile(this.OutputFolder + "\\" + this.FileName);
+                    doc.SaveToFile(Path.Combine(this.OutputFolder, this.FileName));
                 }
                 catch (IOException e)
                 {

@@ -12,6 +12,27 @@ namespace Jaltetor.TechWriter.Common
         ItemSummary,
         ItemSummarySubtopic,
         Item,
-        ItemSubtopic
+        ItemSubtopic,
+
+        // Names the parts use for the same kinds.
+        StaticText = SourceOverview,
+        Source = SourceOverview,
+        DocumentationDescription = SourceOverview,
+        StaticSubtopic = SourceOverviewSubtopic,
+        SourceSubtopic = SourceOverviewSubtopic,
+        SubtopicSource = SourceOverviewSubtopic,
+        Documentation = SourceOverviewSubtopic,
+        Summary = ItemSummary,
+        Group = ItemSummary,
+        DocumentationTopic = ItemSummary,
+        SummarySubtopic = ItemSummarySubtopic,
+        SubtopicGroup = ItemSummarySubtopic,
+        DocumentationTopicSubtopic = ItemSummarySubtopic,
+        Page = Item,
+        DocumentationDescriptionTopic = Item,
+        Subtopic = ItemSubtopic,
+        SubtopicItem = ItemSubtopic,
+        Section = ItemSubtopic,
+        DocumentationDescriptionSubtopic = ItemSubtopic
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Text;
+using System.Xml;
 using System.IO;
 using System.Xml.XPath;
 using System.Xml.Xsl;
@@ -38,7 +40,6 @@ namespace Jaltetor.TechWriter.Common
 
         public WebOutput()
         {
-            this.OutputType = OutputType.Web;
         }
 
         public override string FileName
@@ -61,8 +62,8 @@ namespace Jaltetor.TechWriter.Common
 
         private static string GetTopicPath(string folder, string topicFile)
         {
-            string topicPath = folder + "\\" + topicFile;
-            string baseDir = Path.GetFullPath(folder + "\\");
+            string topicPath = Path.Combine(folder, topicFile);
+            string baseDir = Path.GetFullPath(folder + Path.DirectorySeparatorChar);
             if (!Path.GetFullPath(topicPath).StartsWith(baseDir, StringComparison.OrdinalIgnoreCase))
             {
                 throw new InvalidOperationException("The topic file '" + topicFile + "' does not lie within the output folder.");
@@ -70,16 +71,16 @@ namespace Jaltetor.TechWriter.Common
             return topicPath;
         }
 
-        public override void Publish(TechWriterLicense license, ISettings settings, string input)
+        public override void Publish(IProductLicense license, Project project, string input, SortedDictionary<string, string> textMap, string imageFolder, XmlDocument styles, string title)
         {
             // Check parameters
             if (license == null)
             {
                 throw new ArgumentNullException("license");
             }
-            else if (settings == null)
+            else if (project == null)
             {
-                throw new ArgumentNullException("settings");
+                throw new ArgumentNullException("project");
             }
             else if (input == null)
             {
@@ -126,6 +127,12 @@ namespace Jaltetor.TechWriter.Common
                 Output.CopyResource("ChoiceHelp1.gif", this.OutputFolder);
                 Output.CopyResource("SequenceHelp1.gif", this.OutputFolder);
 
+                // The project's images go beside the pages, which refer to them by name.
+                foreach (string imageFile in Directory.GetFiles(imageFolder))
+                {
+                    File.Copy(imageFile, Path.Combine(this.OutputFolder, Path.GetFileName(imageFile)), true);
+                }
+
                 path = Path.GetTempFileName();
                 File.Delete(path);
                 Directory.CreateDirectory(path);
@@ -134,10 +141,11 @@ namespace Jaltetor.TechWriter.Common
                 args.AddParam("license", "", license.LicenseType == LicenseType.Trial ? "trial" : "full");
                 args.AddParam("default", "", Path.GetFileNameWithoutExtension(this.FileName));
                 args.AddParam("extension", "", Path.GetExtension(this.FileName));
+                args.AddParam("styles", "", styles.CreateNavigator());
 
-                Output.Transform(input, "GenerateWeb.xslt", path + @"\techwriter.html", args);
+                Output.Transform(input, "GenerateWeb.xslt", Path.Combine(path, "techwriter.html"), args);
 
-                reader = new StreamReader(path + @"\techwriter.html");
+                reader = new StreamReader(Path.Combine(path, "techwriter.html"));
                 string topicLine = reader.ReadLine();
                 StringWriter temp = new StringWriter();
                 while (topicLine != null)

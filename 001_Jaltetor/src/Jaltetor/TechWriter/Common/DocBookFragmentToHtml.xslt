@@ -1,0 +1,64 @@
+<?xml version="1.0" encoding="utf-8"?>
+<!-- DocBook comment article (sections by role, see CommentBlock and AnnotationBlock WriteContentTo)
+     to HTML, read back by HtmlUtility: the description and remarks are paragraphs; the example,
+     return value, parameters, columns, enums, exceptions and user-defined sections are
+     <div class="role" title="name"> blocks. -->
+<xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform"
+    xmlns:d="http://docbook.org/ns/docbook" xmlns:xlink="http://www.w3.org/1999/xlink"
+    exclude-result-prefixes="d xlink">
+  <xsl:output method="xml" omit-xml-declaration="yes"/>
+
+  <xsl:template match="/d:article"><xsl:apply-templates select="d:section"/></xsl:template>
+
+  <xsl:template match="d:section[@role = 'Description' or @role = 'Remarks']"><xsl:call-template name="blocks"/></xsl:template>
+  <xsl:template match="d:section[@role = 'annotation']"><xsl:apply-templates/></xsl:template>
+  <xsl:template match="d:section[@role = 'Example']"><div class="example"><xsl:apply-templates/></div></xsl:template>
+  <xsl:template match="d:section[@role = 'ReturnValue']"><div class="returns"><xsl:apply-templates/></div></xsl:template>
+
+  <xsl:template match="d:section[d:title]">
+    <div title="{d:title}">
+      <xsl:attribute name="class">
+        <xsl:choose>
+          <xsl:when test="@role = 'Parameters'">param</xsl:when>
+          <xsl:when test="@role = 'Columns'">column</xsl:when>
+          <xsl:when test="@role = 'Enumerations'">enum</xsl:when>
+          <xsl:when test="@role = 'Faults'">exception</xsl:when>
+          <xsl:otherwise><xsl:value-of select="@role"/></xsl:otherwise>
+        </xsl:choose>
+      </xsl:attribute>
+      <xsl:apply-templates select="d:section/node()"/>
+    </div>
+  </xsl:template>
+
+  <xsl:template match="d:section" priority="-1">
+    <div class="user-defined" title="{@role}"><xsl:apply-templates/></div>
+  </xsl:template>
+
+  <!-- Loose text becomes a paragraph, so that HtmlUtility reads it as one. -->
+  <xsl:template name="blocks">
+    <xsl:choose>
+      <xsl:when test="d:para|d:itemizedlist|d:orderedlist|d:informaltable|d:programlisting|d:bridgehead"><xsl:apply-templates/></xsl:when>
+      <xsl:otherwise><p><xsl:apply-templates/></p></xsl:otherwise>
+    </xsl:choose>
+  </xsl:template>
+
+  <xsl:template match="d:para"><p><xsl:apply-templates/></p></xsl:template>
+  <xsl:template match="d:listitem/d:para[count(../d:para) = 1]"><xsl:apply-templates/></xsl:template>
+  <xsl:template match="d:emphasis[@role = 'strong']"><b><xsl:apply-templates/></b></xsl:template>
+  <xsl:template match="d:emphasis"><i><xsl:apply-templates/></i></xsl:template>
+  <xsl:template match="d:subscript"><sub><xsl:apply-templates/></sub></xsl:template>
+  <xsl:template match="d:superscript"><sup><xsl:apply-templates/></sup></xsl:template>
+  <xsl:template match="d:code|d:literal"><code><xsl:apply-templates/></code></xsl:template>
+  <xsl:template match="d:programlisting"><pre><xsl:apply-templates/></pre></xsl:template>
+  <xsl:template match="d:programlisting/processing-instruction('lb')"><xsl:text>&#10;</xsl:text></xsl:template>
+  <xsl:template match="processing-instruction('lb')"><br/></xsl:template>
+  <xsl:template match="d:bridgehead"><h4><xsl:apply-templates/></h4></xsl:template>
+  <xsl:template match="d:itemizedlist"><ul><xsl:apply-templates select="d:listitem"/></ul></xsl:template>
+  <xsl:template match="d:orderedlist"><ol><xsl:apply-templates select="d:listitem"/></ol></xsl:template>
+  <xsl:template match="d:listitem"><li><xsl:apply-templates/></li></xsl:template>
+  <xsl:template match="d:informaltable"><table><xsl:apply-templates/></table></xsl:template>
+  <xsl:template match="d:thead|d:tbody|d:tr|d:th|d:td"><xsl:element name="{local-name()}"><xsl:apply-templates/></xsl:element></xsl:template>
+  <xsl:template match="d:imagedata"><img src="{@fileref}"/></xsl:template>
+  <xsl:template match="d:link[@xlink:href]"><a href="{@xlink:href}"><xsl:apply-templates/></a></xsl:template>
+  <xsl:template match="d:link"><a href="#{@linkend}"><xsl:apply-templates/></a></xsl:template>
+</xsl:stylesheet>

@@ -1,0 +1,12 @@
+namespace Jaltetor.TechWriter
+{
+    /// <summary>
+    /// The button that closed a MessageDialog.
+    /// </summary>
+    public enum MessageDialogResult
+    {
+        Yes,
+        YesToAll,
+        No
+    }
+}

@@ -1,0 +1,294 @@
+// Stand-in for Siberix Report Writer's Report (commercial PDF report engine). It reads the layout
+// XML that TechWriter's GeneratePdf.xslt writes and draws it with PDFsharp. The layout format:
+//   <report> holds <header>/<footer> (children <left>, <center>, <right>: text and <page/> for the
+//   page number), <watermark src="image">text</watermark> (drawn on every page),
+//   <cover> (<top>, <middle>, <bottom> blocks on a page of its own) and the blocks:
+//   <h level="1-4" id="" bookmark="true">, <p indent="n" ref="heading id" style="bold|error">
+//   (ref puts the page of that heading at the right edge), <code> (newlines kept),
+//   <li label="" indent="n">, <img src="">, <break/> (new page) and
+//   <table><col width="percent"/><tr head="true"><td><img src=""/>text</td></tr></table>.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using PdfSharp.Drawing;
+using PdfSharp.Fonts;
+using PdfSharp.Pdf;
+
+namespace Siberix.Report
+{
+	public class Report
+	{
+		const double Margin = 50, Pad = 3;
+		static readonly string FontFolder = "/usr/share/fonts/truetype/dejavu/";
+		XmlDocument mLayout;
+		PdfDocument mPdf;
+		XGraphics mG;
+		double mY;
+		readonly List<XGraphics> mPages = new List<XGraphics>();
+		readonly Dictionary<string, int> mTargets = new Dictionary<string, int>();
+		readonly List<Tuple<XGraphics, double, string>> mRefs = new List<Tuple<XGraphics, double, string>>();
+		readonly PdfOutline[] mOutlines = new PdfOutline[6];
+
+		static Report()
+		{
+			GlobalFontSettings.FontResolver = new DejaVuFontResolver();
+		}
+
+		public void Load(string fileName)
+		{
+			mLayout = new XmlDocument();
+			mLayout.Load(fileName);
+		}
+
+		public void Publish(string fileName, FileFormat format)
+		{
+			mPdf = new PdfDocument();
+			XmlElement root = mLayout.DocumentElement;
+			XmlNode cover = root.SelectSingleNode("cover");
+			NewPage();
+			if (cover != null)
+			{
+				double[] at = { Margin, Bottom * 0.4, Bottom * 0.75 };
+				string[] parts = { "top", "middle", "bottom" };
+				for (int i = 0; i < 3; i++)
+				{
+					mY = Math.Max(mY, at[i]);
+					Blocks(cover.SelectSingleNode(parts[i]));
+				}
+				NewPage();
+			}
+			Blocks(root);
+			XFont small = Font(8, XFontStyleEx.Regular);
+			for (int n = 0; n < mPages.Count; n++)
+			{
+				Band(mPages[n], root.SelectSingleNode("header"), Margin / 2, n + 1, small);
+				Band(mPages[n], root.SelectSingleNode("footer"), Bottom + Margin / 2 - 8, n + 1, small);
+			}
+			foreach (Tuple<XGraphics, double, string> pageRef in mRefs)
+			{
+				int page;
+				mTargets.TryGetValue(pageRef.Item3, out page);
+				pageRef.Item1.DrawString(page.ToString(), Font(9, XFontStyleEx.Regular), XBrushes.Black, new XRect(Margin, pageRef.Item2, Width, 12), XStringFormats.TopRight);
+			}
+			mPages.ForEach(g => g.Dispose());
+			mPdf.Save(fileName);
+		}
+
+		double Width { get { return mPdf.Pages[0].Width.Point - 2 * Margin; } }
+
+		double Bottom { get { return mPdf.Pages[0].Height.Point - Margin; } }
+
+		static XFont Font(double size, XFontStyleEx style, string family = "DejaVu Sans")
+		{
+			return new XFont(family, size, style);
+		}
+
+		void NewPage()
+		{
+			mG = XGraphics.FromPdfPage(mPdf.AddPage());
+			mPages.Add(mG);
+			mY = Margin;
+			XmlNode watermark = mLayout.DocumentElement.SelectSingleNode("watermark");
+			if (watermark != null)
+			{
+				XImage image = Picture(watermark.Attributes["src"].Value);
+				mG.DrawImage(image, Margin, Margin, Width, Bottom - Margin);
+				mG.DrawString(watermark.InnerText, Font(36, XFontStyleEx.Bold), new XSolidBrush(XColor.FromArgb(60, 128, 128, 128)), new XRect(0, 0, mG.PageSize.Width, mG.PageSize.Height), XStringFormats.Center);
+			}
+		}
+
+		void Need(double height)
+		{
+			if (mY + height > Bottom && mY > Margin)
+				NewPage();
+		}
+
+		void Blocks(XmlNode parent)
+		{
+			foreach (XmlElement e in parent.ChildNodes.OfType<XmlElement>())
+			{
+				double indent = 18 * Number(e, "indent");
+				switch (e.Name)
+				{
+					case "h":
+						int level = Math.Min(Math.Max((int)Number(e, "level"), 1), 4);
+						XFont font = Font(new[] { 18, 15, 13, 11 }[level - 1], XFontStyleEx.Bold);
+						mY += 8;
+						Need(font.Height * 3);
+						if (e.HasAttribute("id"))
+							mTargets[e.GetAttribute("id")] = mPages.Count;
+						if (e.GetAttribute("bookmark") == "true")
+						{
+							PdfOutline parentOutline = level > 1 ? mOutlines[level - 1] : null;
+							mOutlines[level] = (parentOutline != null ? parentOutline.Outlines : mPdf.Outlines).Add(e.InnerText, mG.PdfPage, true);
+						}
+						Text(e.InnerText, font, XBrushes.Black, 0, Width);
+						mY += 4;
+						break;
+					case "p":
+						XFont pFont = Font(10, e.GetAttribute("style") == "bold" ? XFontStyleEx.Bold : XFontStyleEx.Regular);
+						if (e.HasAttribute("ref"))
+						{
+							Need(pFont.Height);
+							mRefs.Add(Tuple.Create(mG, mY, e.GetAttribute("ref")));
+						}
+						Text(e.InnerText, pFont, e.GetAttribute("style") == "error" ? XBrushes.Red : XBrushes.Black, indent, Width - indent - (e.HasAttribute("ref") ? 30 : 0));
+						mY += 4;
+						break;
+					case "code":
+						Text(e.InnerText, Font(9, XFontStyleEx.Regular, "DejaVu Sans Mono"), XBrushes.Black, indent + 10, Width - indent - 10);
+						mY += 4;
+						break;
+					case "li":
+						XFont liFont = Font(10, XFontStyleEx.Regular);
+						Need(liFont.Height);
+						mG.DrawString(e.GetAttribute("label"), liFont, XBrushes.Black, Margin + indent, mY, XStringFormats.TopLeft);
+						Text(e.InnerText, liFont, XBrushes.Black, indent + 18, Width - indent - 18);
+						mY += 2;
+						break;
+					case "img":
+						XImage image = Picture(e.GetAttribute("src"));
+						Need(image.PointHeight);
+						mG.DrawImage(image, Margin + indent, mY, Math.Min(image.PointWidth, Width), image.PointHeight * Math.Min(1, Width / image.PointWidth));
+						mY += image.PointHeight + 4;
+						break;
+					case "table":
+						Table(e);
+						break;
+					case "break":
+						NewPage();
+						break;
+				}
+			}
+		}
+
+		static double Number(XmlElement e, string name)
+		{
+			return e.HasAttribute(name) ? double.Parse(e.GetAttribute(name), System.Globalization.CultureInfo.InvariantCulture) : 0;
+		}
+
+		void Text(string text, XFont font, XBrush brush, double x, double width)
+		{
+			foreach (string line in Lines(text, font, width))
+			{
+				Need(font.Height);
+				mG.DrawString(line, font, brush, Margin + x, mY, XStringFormats.TopLeft);
+				mY += font.Height;
+			}
+		}
+
+		List<string> Lines(string text, XFont font, double width)
+		{
+			List<string> lines = new List<string>();
+			foreach (string paragraph in text.Replace("\r", "").Split('\n'))
+			{
+				string line = "";
+				foreach (string word in paragraph.Split(' '))
+				{
+					string next = line.Length == 0 ? word : line + " " + word;
+					if (line.Length > 0 && mG.MeasureString(next, font).Width > width)
+					{
+						lines.Add(line);
+						next = word;
+					}
+					line = next;
+				}
+				lines.Add(line);
+			}
+			return lines;
+		}
+
+		void Table(XmlElement table)
+		{
+			XmlNodeList rows = table.SelectNodes("tr");
+			List<double> widths = table.SelectNodes("col").Cast<XmlElement>().Select(c => Width * Number(c, "width") / 100).ToList();
+			if (widths.Count == 0 && rows.Count > 0)
+				widths = Enumerable.Repeat(Width / rows[0].SelectNodes("td").Count, rows[0].SelectNodes("td").Count).ToList();
+			XFont font = Font(9, XFontStyleEx.Regular), bold = Font(9, XFontStyleEx.Bold);
+			mY += 4;
+			foreach (XmlElement row in rows)
+			{
+				XmlNodeList cells = row.SelectNodes("td");
+				bool head = row.GetAttribute("head") == "true";
+				double height = 0;
+				for (int i = 0; i < cells.Count && i < widths.Count; i++)
+				{
+					double images = cells[i].SelectNodes("img").Cast<XmlElement>().Sum(img => Picture(img.GetAttribute("src")).PointHeight);
+					height = Math.Max(height, images + Lines(cells[i].InnerText, font, widths[i] - 2 * Pad).Count * font.Height + 2 * Pad);
+				}
+				Need(height);
+				double x = Margin;
+				for (int i = 0; i < cells.Count && i < widths.Count; i++)
+				{
+					if (head)
+						mG.DrawRectangle(XBrushes.LightGray, x, mY, widths[i], height);
+					mG.DrawRectangle(new XPen(XColors.Black, 0.5), x, mY, widths[i], height);
+					double y = mY + Pad;
+					foreach (XmlElement img in cells[i].SelectNodes("img"))
+					{
+						XImage image = Picture(img.GetAttribute("src"));
+						mG.DrawImage(image, x + Pad, y, image.PointWidth, image.PointHeight);
+						y += image.PointHeight;
+					}
+					XBrush brush = ((XmlElement)cells[i]).GetAttribute("style") == "error" ? XBrushes.Red : XBrushes.Black;
+					foreach (string line in Lines(cells[i].InnerText, font, widths[i] - 2 * Pad))
+					{
+						mG.DrawString(line, head ? bold : font, brush, x + Pad, y, XStringFormats.TopLeft);
+						y += font.Height;
+					}
+					x += widths[i];
+				}
+				mY += height;
+			}
+			mY += 6;
+		}
+
+		/// <summary>
+		/// Any image System.Drawing reads (GIF too) is handed to PDFsharp as PNG.
+		/// </summary>
+		static XImage Picture(string path)
+		{
+			MemoryStream png = new MemoryStream();
+			using (System.Drawing.Image image = System.Drawing.Image.FromFile(path))
+				image.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+			png.Position = 0;
+			return XImage.FromStream(png);
+		}
+
+		static void Band(XGraphics g, XmlNode band, double y, int page, XFont font)
+		{
+			if (band == null)
+				return;
+			string[] parts = { "left", "center", "right" };
+			XStringFormat[] formats = { XStringFormats.TopLeft, XStringFormats.TopCenter, XStringFormats.TopRight };
+			for (int i = 0; i < 3; i++)
+			{
+				XmlNode part = band.SelectSingleNode(parts[i]);
+				if (part == null)
+					continue;
+				string text = string.Concat(part.ChildNodes.Cast<XmlNode>().Select(n => n.Name == "page" ? page.ToString() : n.InnerText));
+				g.DrawString(text, font, XBrushes.Black, new XRect(Margin, y, g.PageSize.Width - 2 * Margin, 10), formats[i]);
+			}
+		}
+
+		/// <summary>
+		/// Resolves every family to Debian's DejaVu fonts (package fonts-dejavu-core): the
+		/// monospaced family for names holding "Mono" or "Courier", DejaVu Sans otherwise.
+		/// </summary>
+		class DejaVuFontResolver : IFontResolver
+		{
+			public FontResolverInfo ResolveTypeface(string familyName, bool bold, bool italic)
+			{
+				string face = familyName.Contains("Mono") || familyName.Contains("Courier") ? "DejaVuSansMono" : "DejaVuSans";
+				return new FontResolverInfo(face + (bold || italic ? "-" : "") + (bold ? "Bold" : "") + (italic ? "Oblique" : ""));
+			}
+
+			public byte[] GetFont(string faceName)
+			{
+				return File.ReadAllBytes(FontFolder + faceName + ".ttf");
+			}
+		}
+	}
+}

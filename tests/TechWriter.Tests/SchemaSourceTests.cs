@@ -1,0 +1,60 @@
+using System.IO;
+using System.Linq;
+using Jaltetor.TechWriter.Common;
+using Jaltetor.TechWriter.Schema;
+using Xunit;
+
+namespace TechWriter.Tests
+{
+    public partial class SchemaTests
+    {
+        [Fact]
+        public void XsdLoadsIncludedAndImportedSchemasAndMergesAnnotations()
+        {
+            XsdSource source = new XsdSource { SchemaPath = DataFile("order.xsd") };
+            source.Load(new SchemaProject());
+            SchemaElement order = source.Elements.Single(e => e.LocalName == "order");
+            Assert.Contains(order.ContentModel.Particles, p => p is SchemaAny);
+            Assert.Contains(source.ComplexTypes, t => t.LocalName == "ItemType");
+            Assert.Contains(source.SimpleTypes, t => t.LocalName == "Quantity");
+            Assert.DoesNotContain(source.Elements, e => e.LocalName == "address");
+
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            source.MergeAnnotations(DataFile("order.xsd"), folder, Path.GetDirectoryName(DataFile("order.xsd")) + "/", CommentModel.VC);
+            Assert.Contains("An order.", File.ReadAllText(Path.Combine(folder, "order.xsd")));
+        }
+
+        [Fact]
+        public void XmlInstanceInfersElementsAndAttributes()
+        {
+            XmlSource source = new XmlSource { SchemaPath = DataFile("order.xml") };
+            source.Load(new SchemaProject());
+            Assert.Equal(new[] { "item", "note", "order" }, source.Elements.Select(e => e.LocalName).Distinct().OrderBy(n => n));
+            Assert.Contains(source.Attributes, a => a.LocalName == "qty");
+        }
+
+        [Fact]
+        public void JsonInstanceInfersElementsWithoutTypeAttributes()
+        {
+            JsonSource source = new JsonSource { SchemaPath = DataFile("order.json") };
+            source.Load(new SchemaProject());
+            Assert.Equal(new[] { "id", "item", "items", "name", "paid", "qty", "root" }, source.Elements.Select(e => e.LocalName).Distinct().OrderBy(n => n));
+            Assert.Empty(source.Attributes);
+        }
+
+        [Fact]
+        public void DtdLoadsElementsAttributesAndExternalDeclarations()
+        {
+            DtdSource source = new DtdSource { SchemaPath = DataFile("book.dtd") };
+            source.Load(new SchemaProject());
+            SchemaElement Element(string name) => source.Elements.Single(e => e.LocalName == name);
+            Assert.Contains("root of a book", Element("book").Description.InnerText);
+            Assert.Equal(new[] { "en", "de" }, source.Attributes.Single(a => a.LocalName == "lang").Enumerations.Select(e => e.Name));
+            Assert.Equal(SchemaContentType.Mixed, Element("para").ContentType);
+            Assert.Equal("em", Element("para").ContentModel.Particles.Single().Name);
+            Assert.Equal(SchemaContentType.Empty, Element("br").ContentType);
+            Assert.IsType<SchemaAny>(Element("note").ContentModel.Particles.Single());
+            Assert.StartsWith("<!ELEMENT chapter", Element("chapter").Definition);
+        }
+    }
+}
