@@ -1694,7 +1694,7 @@ namespace Jaltetor.TechWriter.WebService
             WebServiceReferenceSettings serviceSettings = null;
             SchemaReferenceSettings schemaSettings = null;
 
-            foreach (IOutputSettings settings in project.GetOutputSettings())
+            foreach (object settings in project.GetOutputSettings())
             {
                 if (serviceSettings == null)
                 {
@@ -1761,7 +1761,7 @@ namespace Jaltetor.TechWriter.WebService
             WebServiceReferenceSettings serviceSettings = null;
             SchemaReferenceSettings schemaSettings = null;
 
-            foreach (IOutputSettings settings in project.GetOutputSettings())
+            foreach (object settings in project.GetOutputSettings())
             {
                 if (serviceSettings == null)
                 {
@@ -2344,6 +2344,31 @@ namespace Jaltetor.TechWriter.WebService
                     DocBookFragment.Empty : block.Remarks;
 
                 source.UserDefinedComments = block.UserDefined;
+            }
+        }
+
+        /// <summary>
+        /// Parses the comments of an argument or fault: the summary becomes its description and
+        /// unknown tags its user-defined comments. Null comments leave the item untouched.
+        /// </summary>
+        public void ParseComments(string comments, IDescribable item)
+        {
+            if (comments != null)
+            {
+                CommentBlock block = CommentBlock.Parse(comments, CommentModel);
+                DocBookFragment description = block.Summary == null ? DocBookFragment.Empty : block.Summary;
+                WebServiceArgument argument = item as WebServiceArgument;
+                WebServiceFault fault = item as WebServiceFault;
+                if (argument != null)
+                {
+                    argument.Description = description;
+                    argument.UserDefinedComments = block.UserDefined;
+                }
+                else if (fault != null)
+                {
+                    fault.Description = description;
+                    fault.UserDefinedComments = block.UserDefined;
+                }
             }
         }
 

@@ -166,7 +166,7 @@ namespace Jaltetor.TechWriter.Common
 			get { return mRenamedItems; }
 		}
 
-		public abstract String Title { get; }
+		public abstract String Title { get; set; }
 
 		public abstract String SourceType { get; }
 
