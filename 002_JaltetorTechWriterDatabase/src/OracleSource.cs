@@ -5,7 +5,8 @@ using System.Data.OleDb;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 using Jaltetor.TechWriter.Common;
-using Oracle = System.Data.OracleClient;
+using System.Data.Common;
+using System.Windows.Forms;
 using System.ComponentModel;
 
 namespace Jaltetor.TechWriter.Database
@@ -29,7 +30,7 @@ namespace Jaltetor.TechWriter.Database
 			Name = name;
 			}
 
-		protected override string ConnectionString
+		public override string ConnectionString
 			{
 			get
 				{
@@ -72,7 +73,53 @@ namespace Jaltetor.TechWriter.Database
 
 		// Methods
 
-		public override void Load( ISettings settings )
+		public bool IncludeMaterializedViews { get; set; }
+
+		public override string RequiredComponent
+			{
+			get { return "Devart dotConnect for Oracle"; }
+			}
+
+		public override Control[] GetPropertyControls()
+			{
+			return new Control[] { new OracleSourcePage( this ), new VerifyDatabasePage( this ) };
+			}
+
+		public override string SuggestName()
+			{
+			return mDataSource;
+			}
+
+		public override List<IDescribable> Verify( Project project )
+			{
+			try
+				{
+				using ( IOracleHelper helper = new OracleHelper() )
+					{
+					helper.ConnectionString = ConnectionString;
+					using ( IDbConnection connection = helper.GetConnection() )
+						{
+						return new List<IDescribable>( FindTables( connection ).ToArray() );
+						}
+					}
+				}
+			catch ( DbException error )
+				{
+				throw new DataException( "Connection failed.", error );
+				}
+			}
+
+		/// <summary>
+		/// A command on the helper's connection, as the Oracle client made them.
+		/// </summary>
+		private static IDbCommand Command( string sql, IDbConnection connection )
+			{
+			IDbCommand command = connection.CreateCommand();
+			command.CommandText = sql;
+			return command;
+			}
+
+		public override void Load( Project project )
 			{
 			// DataSource is the only required setting; Name falls back to it when blank or
 			// whitespace.
@@ -91,11 +138,14 @@ namespace Jaltetor.TechWriter.Database
 			// load never reports "Connected".
 			Status = "Offline";
 
-			Oracle.OracleConnection connection = null;
+			IDbConnection connection = null;
 			try
 				{
-				connection = new Oracle.OracleConnection( ConnectionString );
-				connection.Open();
+				using ( IOracleHelper helper = new OracleHelper() )
+					{
+					helper.ConnectionString = ConnectionString;
+					connection = helper.GetConnection();
+					}
 
 				Tables = FindTables( connection );
 				Views = FindViews( connection );
@@ -103,11 +153,12 @@ namespace Jaltetor.TechWriter.Database
 
 				// Filters run after all three lists are loaded, so they see complete tables, views
 				// and procedures.
+				Title = null;
 				ApplyFilters();
 
 				Status = "Connected";
 				}
-			catch ( Oracle.OracleException error )
+			catch ( DbException error )
 				{
 				// Only OracleException is wrapped; a missing dictionary key or an unknown trigger
 				// type propagates unchanged.
@@ -122,17 +173,17 @@ namespace Jaltetor.TechWriter.Database
 				}
 			}
 
-		private List<DatabaseTable> FindTables( Oracle.OracleConnection connection )
+		private List<DatabaseTable> FindTables( IDbConnection connection )
 			{
-			Oracle.OracleCommand command = null;
-			Oracle.OracleDataReader reader = null;
+			IDbCommand command = null;
+			IDataReader reader = null;
 			List<DatabaseTable> tables = new List<DatabaseTable>();
 			try
 				{
 				//
 				// Read tables.
 				//
-				command = new Oracle.OracleCommand(
+				command = Command(
 					"select C.TABLE_NAME, C.COMMENTS " +
 					"from USER_TAB_COMMENTS C " +
 					"WHERE TABLE_TYPE = 'TABLE' " +
@@ -147,7 +198,7 @@ namespace Jaltetor.TechWriter.Database
 
 					if ( !reader.IsDBNull( 1 ) )
 						{
-						table.Description = reader.GetString( 1 );
+						ParseComments( reader.GetString( 1 ), table );
 						}
 
 					tables.Add( table );
@@ -161,7 +212,7 @@ namespace Jaltetor.TechWriter.Database
 				//
 				// Read columns.
 				//
-				command = new Oracle.OracleCommand(
+				command = Command(
 					"select C.COLUMN_NAME, C.COMMENTS, D.DATA_TYPE, C.TABLE_NAME, D.NULLABLE, D.DATA_LENGTH, D.DATA_PRECISION, D.DATA_SCALE, D.DATA_DEFAULT " +
 					"from USER_COL_COMMENTS C, USER_TAB_COLUMNS D, USER_TAB_COMMENTS T " +
 					"where T.TABLE_TYPE = 'TABLE' and C.COLUMN_NAME = D.COLUMN_NAME and C.TABLE_NAME = D.TABLE_NAME and T.TABLE_NAME = D.TABLE_NAME " +
@@ -183,7 +234,7 @@ namespace Jaltetor.TechWriter.Database
 					DatabaseColumn column = new DatabaseColumn( columnName );
 					if ( !reader.IsDBNull( 1 ) )
 						{
-						column.Description = reader.GetString( 1 );
+						ParseComments( reader.GetString( 1 ), column );
 						}
 					column.NativeType = nativeType;
 					column.DataType = GetOleDbType( nativeType );
@@ -216,7 +267,7 @@ namespace Jaltetor.TechWriter.Database
 				//
 				// Read primary keys.
 				//
-				command = new Oracle.OracleCommand(
+				command = Command(
 					"select C.COLUMN_NAME,C.TABLE_NAME from USER_CONSTRAINTS T left join USER_CONS_COLUMNS C on T.CONSTRAINT_NAME = C.CONSTRAINT_NAME " +
 					"where T.CONSTRAINT_TYPE = 'P'", connection );
 				reader = command.ExecuteReader();
@@ -243,7 +294,7 @@ namespace Jaltetor.TechWriter.Database
 				//
 				// Read foreign keys.
 				//
-				command = new Oracle.OracleCommand(
+				command = Command(
 					"select P.TABLE_NAME,P.COLUMN_NAME,F.TABLE_NAME,F.COLUMN_NAME " +
 					"from USER_CONSTRAINTS C left join USER_CONS_COLUMNS P on C.CONSTRAINT_NAME = P.CONSTRAINT_NAME left join USER_CONS_COLUMNS F on C.R_CONSTRAINT_NAME = F.CONSTRAINT_NAME " +
 					"where C.CONSTRAINT_TYPE = 'R'", connection );
@@ -252,9 +303,9 @@ namespace Jaltetor.TechWriter.Database
 					{
 					DatabaseRelationship relationship = new DatabaseRelationship();
 					relationship.PrimaryTable = reader.GetString( 0 );
-					relationship.PrimaryColumn = reader.GetString( 1 );
+					relationship.PrimaryColumns.Add( reader.GetString( 1 ) );
 					relationship.ForeignTable = reader.GetString( 2 );
-					relationship.ForeignColumn = reader.GetString( 3 );
+					relationship.ForeignColumns.Add( reader.GetString( 3 ) );
 
 					// The same relationship object is added to both tables, so a change through
 					// one table shows in the other.
@@ -266,7 +317,7 @@ namespace Jaltetor.TechWriter.Database
 				//
 				// Read table triggers.
 				//
-				command = new Oracle.OracleCommand(
+				command = Command(
 					"select TRIGGER_NAME,TRIGGER_TYPE,TRIGGERING_EVENT,TABLE_NAME,TRIGGER_BODY from USER_TRIGGERS where STATUS='ENABLED'", connection );
 				reader = command.ExecuteReader();
 				while ( reader.Read() )
@@ -290,7 +341,7 @@ namespace Jaltetor.TechWriter.Database
 				// Read constraints.
 				//
 				Regex unwantedConstraint = new Regex( "^\".*\" IS NOT NULL$" );
-				command = new Oracle.OracleCommand(
+				command = Command(
 					"select TABLE_NAME,SEARCH_CONDITION,CONSTRAINT_NAME from USER_CONSTRAINTS where CONSTRAINT_TYPE = 'C' and GENERATED = 'USER NAME'", connection );
 				reader = command.ExecuteReader();
 				while ( reader.Read() )
@@ -311,7 +362,7 @@ namespace Jaltetor.TechWriter.Database
 				//
 				// Read indexes.
 				//
-				command = new Oracle.OracleCommand(
+				command = Command(
 					"select INDEX_NAME,TABLE_NAME,UNIQUENESS,TABLE_TYPE from USER_INDEXES order by INDEX_NAME", connection );
 				reader = command.ExecuteReader();
 				while ( reader.Read() )
@@ -333,7 +384,7 @@ namespace Jaltetor.TechWriter.Database
 				//
 				// Read index columns.
 				//
-				command = new Oracle.OracleCommand(
+				command = Command(
 					"select INDEX_NAME,TABLE_NAME,COLUMN_NAME from USER_IND_COLUMNS order by INDEX_NAME,COLUMN_POSITION", connection );
 				reader = command.ExecuteReader();
 				while ( reader.Read() )
@@ -371,7 +422,7 @@ namespace Jaltetor.TechWriter.Database
 		/// Expects a reader positioned on a row shaped as TRIGGER_NAME, TRIGGER_TYPE,
 		/// TRIGGERING_EVENT, TABLE_NAME, TRIGGER_BODY.
 		/// </summary>
-		private DatabaseTrigger ReadTrigger(Oracle.OracleDataReader reader)
+		private DatabaseTrigger ReadTrigger(IDataReader reader)
 			{
 			// Create trigger object.
 			DatabaseTrigger trigger = new DatabaseTrigger( reader.GetString( 0 ) );
@@ -417,17 +468,17 @@ namespace Jaltetor.TechWriter.Database
 			return trigger;
 			}
 
-		private List<DatabaseView> FindViews( Oracle.OracleConnection connection )
+		private List<DatabaseView> FindViews( IDbConnection connection )
 			{
-			Oracle.OracleCommand command = null;
-			Oracle.OracleDataReader reader = null;
+			IDbCommand command = null;
+			IDataReader reader = null;
 			List<DatabaseView> views = new List<DatabaseView>();
 			try
 				{
 				//
 				// Read views.
 				//
-				command = new Oracle.OracleCommand(
+				command = Command(
 					"select C.TABLE_NAME, C.COMMENTS " +
 					"from USER_TAB_COMMENTS C " +
 					"WHERE TABLE_TYPE = 'VIEW'", connection );
@@ -441,7 +492,7 @@ namespace Jaltetor.TechWriter.Database
 
 					if ( !reader.IsDBNull( 1 ) )
 						{
-						view.Description = reader.GetString( 1 );
+						ParseComments( reader.GetString( 1 ), view );
 						}
 
 					views.Add( view );
@@ -453,7 +504,7 @@ namespace Jaltetor.TechWriter.Database
 				//
 				// Read columns.
 				//
-				command = new Oracle.OracleCommand(
+				command = Command(
 					"select C.COLUMN_NAME, C.COMMENTS, D.DATA_TYPE, C.TABLE_NAME, D.NULLABLE " +
 					"from USER_COL_COMMENTS C, USER_TAB_COLUMNS D, USER_TAB_COMMENTS T " +
 					"where T.TABLE_TYPE = 'VIEW' and C.COLUMN_NAME = D.COLUMN_NAME and C.TABLE_NAME = D.TABLE_NAME and T.TABLE_NAME = D.TABLE_NAME", connection );
@@ -470,7 +521,7 @@ namespace Jaltetor.TechWriter.Database
 					DatabaseColumn column = new DatabaseColumn( columnName );
 					if ( !reader.IsDBNull( 1 ) )
 						{
-						column.Description = reader.GetString( 1 );
+						ParseComments( reader.GetString( 1 ), column );
 						}
 					column.NativeType = nativeType;
 					column.DataType = GetOleDbType( nativeType );
@@ -483,7 +534,7 @@ namespace Jaltetor.TechWriter.Database
 				//
 				// Read definitions.
 				//
-				command = new Oracle.OracleCommand( "select VIEW_NAME, TEXT from USER_VIEWS", connection );
+				command = Command( "select VIEW_NAME, TEXT from USER_VIEWS", connection );
 				reader = command.ExecuteReader();
 				while ( reader.Read() )
 					{
@@ -502,7 +553,7 @@ namespace Jaltetor.TechWriter.Database
 				//
 				// Read view triggers.
 				//
-				command = new Oracle.OracleCommand (
+				command = Command(
 					"select TRIGGER_NAME,TRIGGER_TYPE,TRIGGERING_EVENT,TABLE_NAME,TRIGGER_BODY from USER_TRIGGERS where STATUS='ENABLED'", connection );
 				reader = command.ExecuteReader();
 				while ( reader.Read() )
@@ -530,17 +581,17 @@ namespace Jaltetor.TechWriter.Database
 				}
 			}
 
-		private List<DatabaseProcedure> FindProcedures( Oracle.OracleConnection connection )
+		private List<DatabaseProcedure> FindProcedures( IDbConnection connection )
 			{
-			Oracle.OracleCommand command = null;
-			Oracle.OracleDataReader reader = null;
+			IDbCommand command = null;
+			IDataReader reader = null;
 			List<DatabaseProcedure> procedures = new List<DatabaseProcedure>();
 			try
 				{
 				//
 				// Read procedures.
 				//
-				command = new Oracle.OracleCommand(
+				command = Command(
 					"select OBJECT_NAME from USER_OBJECTS where OBJECT_TYPE = 'PROCEDURE'", connection );
 				reader = command.ExecuteReader();
 
@@ -560,7 +611,7 @@ namespace Jaltetor.TechWriter.Database
 				//
 				// Read procedure parameters.
 				//
-				command = new Oracle.OracleCommand(
+				command = Command(
 					"select OBJECT_NAME, ARGUMENT_NAME, DATA_TYPE, IN_OUT from USER_ARGUMENTS where ARGUMENT_NAME is not NULL order by POSITION", connection );
 				reader = command.ExecuteReader();
 
@@ -589,7 +640,7 @@ namespace Jaltetor.TechWriter.Database
 				//
 				// Read procedure definitions.
 				//
-				command = new Oracle.OracleCommand(
+				command = Command(
 					"select NAME, TEXT from USER_SOURCE where TYPE = 'PROCEDURE' order by NAME, LINE", connection );
 				reader = command.ExecuteReader();
 

@@ -9,7 +9,6 @@ using DbConnection = System.Data.SqlClient.SqlConnection;
 
 using WM = Jaltetor.TechWriter.Common.WindowsMessages;
 
-using Jaltetor.TechWriter.Database.Properties;
 
 namespace Jaltetor.TechWriter.Database
 {

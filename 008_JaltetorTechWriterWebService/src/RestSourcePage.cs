@@ -250,7 +250,6 @@ namespace Jaltetor.TechWriter.WebService
     private void InitializeComponent()
     {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RestSourcePage));
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
             this.mOpenFileDialog = new System.Windows.Forms.OpenFileDialog();
             this.mContextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
@@ -295,11 +294,7 @@ namespace Jaltetor.TechWriter.WebService
             // 
             // mImageList
             // 
-            this.mImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("mImageList.ImageStream")));
             this.mImageList.TransparentColor = System.Drawing.Color.Transparent;
-            this.mImageList.Images.SetKeyName(0, "Topic");
-            this.mImageList.Images.SetKeyName(1, "Closed");
-            this.mImageList.Images.SetKeyName(2, "Open");
             // 
             // mRestMethods
             // 

@@ -182,6 +182,10 @@ namespace Jaltetor.TechWriter.Website
         {
             // The buffer is 1024 characters. If the cookies do not fit, the call fails and an
             // empty string is returned rather than a partial cookie list.
+            // Without the browser engine the WebsiteBrowser stand-in holds the cookies.
+            if (!WebsiteBrowser.HasEngine)
+                return( WebsiteBrowser.Cookies.GetCookieHeader(new Uri(uri)).Replace(';', ',') );
+
             uint datasize = 1024;
             StringBuilder cookieData = new StringBuilder((int)datasize);
             if (GenericSource.InternetGetCookieEx(uri, null, cookieData, ref datasize,
@@ -353,7 +357,9 @@ namespace Jaltetor.TechWriter.Website
 
             // This local shadows the class constant of the same value.
             int FEATURE_DISABLE_NAVIGATION_SOUNDS = 21;
-            GenericSource.CoInternetSetFeatureEnabled(FEATURE_DISABLE_NAVIGATION_SOUNDS, SET_FEATURE_ON_PROCESS, true);
+            // urlmon and the user32 window calls below exist on Windows only.
+            if (os.Platform == PlatformID.Win32NT)
+                GenericSource.CoInternetSetFeatureEnabled(FEATURE_DISABLE_NAVIGATION_SOUNDS, SET_FEATURE_ON_PROCESS, true);
 
             this.mBrowser = new WebsiteBrowser();
             this.mBrowser.Height = this.ScreenHeight;
@@ -378,12 +384,15 @@ namespace Jaltetor.TechWriter.Website
             this.mContainer.Width = 1;
             this.mContainer.Show();
             IntPtr hWnd = this.mContainer.Handle;
+            if (os.Platform == PlatformID.Win32NT)
+            {
             // Adding WS_EX_TOOLWINDOW and removing WS_EX_APPWINDOW keeps the hidden form out of
             // the taskbar and the Alt+Tab list.
             SetWindowLong(hWnd, (int)GenericSource.GWL_EXSTYLE, (GetWindowLong(hWnd, GenericSource.GWL_EXSTYLE) | WS_EX_TOOLWINDOW) & ~WS_EX_APPWINDOW);
             // Moves the window so that it starts one pixel above the bottom of the primary screen
             // and hangs below it. The window is sized to the requested screen dimensions.
             SetWindowPos(hWnd, 0, 0, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 1, ScreenWidth, ScreenHeight, 84);
+            }
 
             // Add the Web Browser to the container
             this.mContainer.Controls.Add(this.mBrowser);
@@ -1010,7 +1019,7 @@ namespace Jaltetor.TechWriter.Website
                                 break;
                         }
 
-                        foreach (PropertyItem prop in bitmap.PropertyItems)
+                        foreach (System.Drawing.Imaging.PropertyItem prop in bitmap.PropertyItems)
                         {
                             // The property value is UTF-16 text. Trailing NUL characters are
                             // removed before the comment is parsed.
@@ -2214,7 +2223,7 @@ namespace Jaltetor.TechWriter.Website
                 }
 
                 // Needed to handle redirects after Login.
-                this.mLandingPage = this.mBrowser.Document.Url.AbsoluteUri;
+                this.mLandingPage = this.mBrowser.Url.AbsoluteUri;
             }
             else
             {
@@ -2225,8 +2234,8 @@ namespace Jaltetor.TechWriter.Website
             this.mCookies = new CookieContainer();
             // Cookies are taken for whatever URL the browser ended on. Cookies scoped to other
             // paths or hosts are not copied.
-            this.mCookies.SetCookies(this.mBrowser.Document.Url, 
-                    GetGlobalCookies(this.mBrowser.Document.Url.AbsoluteUri));
+            this.mCookies.SetCookies(this.mBrowser.Url, 
+                    GetGlobalCookies(this.mBrowser.Url.AbsoluteUri));
         }
 
         /// <summary>
@@ -2248,6 +2257,10 @@ namespace Jaltetor.TechWriter.Website
 
         private IHTMLInputElement GetInputElementByName(string name)
         {
+            // The WebsiteBrowser stand-in has no DOM, so no input element is found.
+            if (this.mBrowser.Document == null)
+                return null;
+
             HtmlElementCollection elements = this.mBrowser.Document.GetElementsByTagName("INPUT");
 
             foreach (HtmlElement element in elements)
@@ -2356,6 +2369,10 @@ namespace Jaltetor.TechWriter.Website
         /// </summary>
         public Bitmap GetScreenshot()
         {
+            // The WebsiteBrowser stand-in renders nothing: a blank image of the browser's size.
+            if (!WebsiteBrowser.HasEngine)
+                return new Bitmap(this.mBrowser.Width, this.mBrowser.Height);
+
             // This format is best for Print Window API
             Bitmap bitmap = new Bitmap(this.mBrowser.Width, this.mBrowser.Height, PixelFormat.Format16bppRgb555);
             Graphics g = Graphics.FromImage(bitmap);

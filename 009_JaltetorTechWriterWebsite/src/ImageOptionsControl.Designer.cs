@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using Jaltetor.TechWriter.Common;
 namespace Jaltetor.TechWriter.Website {
 	partial class ImageOptionsControl {
 		/// <summary> 

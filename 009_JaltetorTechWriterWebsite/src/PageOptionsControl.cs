@@ -43,7 +43,7 @@ namespace Jaltetor.TechWriter.Website
       /// </summary>
       public void Bind(Project project)
       {
-         foreach (OutputSettings setting in project.GetOutputSettings())
+         foreach (object setting in project.GetOutputSettings())
          {
             mSettings = setting as WebsiteReferenceSettings;
 
@@ -54,11 +54,11 @@ namespace Jaltetor.TechWriter.Website
          }
 
          OrderedDictionary<string, LayoutProperty> pageProperties = WebsiteLayoutFactory.GetPageLayoutProperties();
-         Dictionary<string, string> defaultTopicLayout = WebsiteLayoutFactory.GetDefaultPageSettings();
+         List<LayoutSetting> defaultTopicLayout = WebsiteLayoutFactory.GetDefaultPageSettings();
          mTopicLayout.Bind(mSettings.PageLayoutSettings, pageProperties, defaultTopicLayout, false, false);
 
          OrderedDictionary<string, LayoutProperty> pageSummaryProperties = WebsiteLayoutFactory.GetPageSummaryLayoutProperties();
-         Dictionary<string, string> defaultSummaryLayout = WebsiteLayoutFactory.GetDefaultPageSummarySettings();
+         List<LayoutSetting> defaultSummaryLayout = WebsiteLayoutFactory.GetDefaultPageSummarySettings();
          mSummaryLayout.Bind(mSettings.PageSummaryLayoutSettings, pageSummaryProperties, defaultSummaryLayout, false, false);
 
          BindField(mMergePageTopics, "Checked", mSettings, "MergePageTopics");

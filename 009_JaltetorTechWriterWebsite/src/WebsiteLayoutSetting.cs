@@ -29,12 +29,12 @@ namespace Jaltetor.TechWriter.Website {
         }
 
         /// <summary>
-        /// Unknown is reported as null. The setter parses a case-sensitive enum name and throws on
+        /// None is reported as null. The setter parses a case-sensitive enum name and throws on
         /// a null or unrecognized name.
         /// </summary>
         public override string PropertyType {
             get {
-                if (mWebsitePropertyType == WebsiteLayoutPropertyType.Unknown) {
+                if (mWebsitePropertyType == WebsiteLayoutPropertyType.None) {
                     return null;
                 } else {
                     return mWebsitePropertyType.ToString();

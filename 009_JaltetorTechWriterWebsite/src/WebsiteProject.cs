@@ -1054,5 +1054,10 @@ namespace Jaltetor.TechWriter.Website
             
             return wrs;
         }
+
+        public override bool Build(IProductLicense license, string outputName, bool view)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

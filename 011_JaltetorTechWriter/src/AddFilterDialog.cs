@@ -63,15 +63,15 @@ namespace Jaltetor.TechWriter {
         /// </summary>
         public FilterType FilterType {
             get {
-                // Exclude takes precedence; Undefined means neither radio is checked yet, as for a
+                // Exclude takes precedence; None means neither radio is checked yet, as for a
                 // new filter.
                 return mFilterTypeExclude.Checked
                     ? FilterType.Exclude 
                     : mFilterTypeInclude.Checked 
                         ? FilterType.Include
-                        : FilterType.Undefined;
+                        : FilterType.None;
             }
-            // Undefined leaves both radios unchanged.
+            // None leaves both radios unchanged.
             set {
                 if (value == FilterType.Exclude) {
                     mFilterTypeExclude.Checked = true;

@@ -38,7 +38,7 @@ namespace TechWriter.Tests
             Directory.CreateDirectory(Path.Combine(folder, "images"));
             File.WriteAllText(Path.Combine(folder, "output.xml"), Article);
             output.OutputFolder = folder;
-            output.Publish(new License { LicenseType = type }, new TechWriterProject(), Path.Combine(folder, "output.xml"), null, Path.Combine(folder, "images"), new XmlDocument(), "Shop");
+            output.Publish(new License { LicenseType = type }, TechWriterProject.Create(), Path.Combine(folder, "output.xml"), null, Path.Combine(folder, "images"), new XmlDocument(), "Shop");
             return Path.Combine(folder, output.FileName);
         }
 

@@ -54,4 +54,19 @@ namespace mshtml
 
         string value {    [param: In] [param: MarshalAs(UnmanagedType.BStr)] [DispId(-2147413011)] set; [DispId(-2147413011)][return: MarshalAs(UnmanagedType.BStr)] get; }
     }
+
+    /// <summary>
+    /// The input element object the login form's items are cast to; only the submit-button test
+    /// and the click are used. Embedded the same way as the interfaces above.
+    /// </summary>
+    [ComImport()]
+    [Guid("3050F57D-98B5-11CF-BB82-00AA00BDCE0B")]
+    [TypeIdentifier()]
+    public interface HTMLInputElement
+    {
+        string type {    [param: In] [param: MarshalAs(UnmanagedType.BStr)] [DispId(2000)] set; [DispId(2000)][return: MarshalAs(UnmanagedType.BStr)] get; }
+
+        [DispId(-2147417612)]
+        void click();
+    }
 }

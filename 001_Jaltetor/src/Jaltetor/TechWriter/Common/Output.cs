@@ -22,6 +22,7 @@ namespace Jaltetor.TechWriter.Common
 		private string mName;
 		private string mOutputFolder;
 		private string mFileName;
+		private bool mBuild = true;
 
 
 		public abstract void Publish(IProductLicense license, Project project, string input, SortedDictionary<string, string> textMap, string imageFolder, XmlDocument styles, string title);
@@ -109,6 +110,16 @@ namespace Jaltetor.TechWriter.Common
 			}
 		}
 
+
+		/// <summary>
+		/// Whether Build All builds this output; chosen in the build preferences.
+		/// </summary>
+		[Browsable(false)]
+		public bool Build
+		{
+			get { return mBuild; }
+			set { mBuild = value; }
+		}
 
 		public override string ToString()
 		{

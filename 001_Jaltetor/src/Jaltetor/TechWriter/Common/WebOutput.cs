@@ -15,6 +15,16 @@ namespace Jaltetor.TechWriter.Common
     public class WebOutput : Output
     {
         private string mTemplate;
+        private int mTocLevels;
+
+        /// <summary>
+        /// Levels shown in the table of contents; upgraded legacy projects get one more.
+        /// </summary>
+        public int TocLevels
+        {
+            get { return this.mTocLevels; }
+            set { this.mTocLevels = value; }
+        }
 
         public string Template
         {

@@ -100,7 +100,8 @@ namespace Jaltetor.TechWriter.Common
 			thread.Start();
 			thread.Join();
 
-			if (error is IOException)
+			// A missing WPF assembly (FileNotFoundException) passes through unchanged, as in PdfOutput.
+			if (error is IOException && !(error is FileNotFoundException))
 			{
 				throw new InvalidOperationException("TechWriter was unable to create the XPS output file due to the following system error:\n\n" + error.Message + "\n\nThis problem is usually caused by having the document open in your XPS viewer. Please close your XPS viewer and try the build again.");
 			}

@@ -1,0 +1,117 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
+using Jaltetor.TechWriter.Common;
+using Jaltetor.TechWriter.WebService;
+using Xunit;
+
+namespace TechWriter.Tests
+{
+    public class WebServiceTests
+    {
+        static string Data(string name) => Path.Combine(AppContext.BaseDirectory, "Data", "WebService", name);
+
+        // Sources are made the way the source wizard makes them: through the factory, by tag, with its comment model.
+        static T Create<T>(string tag) where T : Source
+        {
+            T source = (T)WebServiceSourceFactory.CreateSourceProvider(WebServiceSourceFactory.GetSourceTypes().Values.Single(t => t.Tag == tag));
+            source.CommentModel = CommentModel.LocationNotes;
+            return source;
+        }
+
+        [Fact]
+        public void WsdlFileLoadsOperationsFaultAndEmbeddedTypes()
+        {
+            WsdlSource source = Create<WsdlSource>("WebServiceSource");
+            source.ServicePath = Data("orders.wsdl");
+            WebServiceProject project = new WebServiceProject();
+            Assert.Equal(2, source.Verify(project).Count);
+            source.Load(project);
+            WebServiceMethod place = source.Methods.Single(m => m.Name == "PlaceOrder");
+            Assert.Equal("urn:orders/PlaceOrder", place.Action);
+            Assert.Contains("Places an order.", place.Description.InnerText);
+            Assert.Equal("OrderFault", place.Faults.Single().Name);
+            Assert.Contains(source.ComplexTypes, t => t.LocalName == "Order");
+        }
+
+        [Fact]
+        public void WadlFileLoadsMethodsWithGrammarParametersAndFaults()
+        {
+            WadlSource source = Create<WadlSource>("WadlSource");
+            source.ServicePath = Data("orders.wadl");
+            WebServiceMethod method = (WebServiceMethod)source.Verify(new WebServiceProject()).Single();
+            Assert.Equal("getOrder", method.Name);
+            Assert.Equal("HTTP GET", method.Style);
+            Assert.Equal("http://127.0.0.1/api/orders/{id}?fields={fields}", method.Action);
+            Assert.Equal(new[] { "fields", "id" }, method.Parameters.Select(p => p.Name));
+            Assert.Contains("The order number.", method.Parameters[1].Description.InnerText);
+            Assert.Equal("urn:orders:order", method.ReturnValue.Element);
+            Assert.Contains("No such order.", method.Faults.Single().Description.InnerText);
+            Assert.EndsWith("orders.xsd", source.GetDependencies().Single().Location);
+        }
+
+        [Fact]
+        public void RestMethodIsVerifiedAgainstLocalServerAndLoaded()
+        {
+            string content = Path.GetTempFileName();
+            File.WriteAllText(content, "<order/>");
+            RestSource source = Create<RestSource>("RestSource");
+            RestSourceMethod method = new RestSourceMethod { MethodUrl = "http://127.0.0.1/api/orders/{id}?q={q}", MethodName = "Orders",
+                HttpMethod = "POST", SampleContentPath = content, SampleContentType = "text/xml", AuthenticationMode = "Basic",
+                LoginUsername = "ann", LoginPassword = "pw" };
+            method.HttpHeaders.Add(new NameValue("X-Key", "k1"));
+            source.RestMethods.Add(method);
+            string response = Serve(method, r => string.Join("|", r.HttpMethod, r.Headers["X-Key"], r.Headers["Authorization"], r.ContentType,
+                new StreamReader(r.InputStream).ReadToEnd()), 200);
+            Assert.Equal("POST|k1|Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("ann:pw")) + "|text/xml|<order/>", response);
+
+            WebServiceMethod loaded = (WebServiceMethod)source.Verify(new WebServiceProject()).Single();
+            Assert.Equal("Orders (POST)", loaded.Name);
+            Assert.Equal("HTTP POST", loaded.Style);
+            Assert.Equal(new[] { "id", "q" }, loaded.Parameters.Select(p => p.Name));
+        }
+
+        [Fact]
+        public void RestVerifyFailsWithDataExceptionOnErrorStatus()
+        {
+            RestSourceMethod method = new RestSourceMethod { HttpMethod = "GET" };
+            Assert.Throws<DataException>(() => Serve(method, r => "missing", 404));
+        }
+
+        [Fact]
+        public void LanguageTextLaysWebServiceTextsOverSchemaTexts()
+        {
+            var text = WebServiceSource.GetLanguageText(null);
+            Assert.Equal("{0} Method", text["MethodTitle"]);
+            Assert.Equal("Elements", text["ElementsTopicTitle"]);
+        }
+
+        // Answers one request of the method's sample URL on 127.0.0.1 and returns what Verify gives back.
+        static string Serve(RestSourceMethod method, Func<HttpListenerRequest, string> answer, int status)
+        {
+            int port = new Random().Next(20000, 40000);
+            method.SampleUrl = "http://127.0.0.1:" + port + "/api/orders/7";
+            using (HttpListener listener = new HttpListener())
+            {
+                listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                listener.Start();
+                Task server = Task.Run(() =>
+                {
+                    HttpListenerContext context = listener.GetContext();
+                    byte[] body = Encoding.UTF8.GetBytes(answer(context.Request));
+                    context.Response.StatusCode = status;
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                });
+                string error;
+                string result = new RestSource().Verify(method, out error);
+                server.Wait();
+                return result;
+            }
+        }
+    }
+}
