@@ -1253,7 +1253,7 @@ namespace Jaltetor.TechWriter.Database {
             {
                 IDescribable item;
                 if ((reader.TokenType == TokenType.Identifier || reader.TokenType == TokenType.QuotedIdentifier)
-                    && map.TryGetValue(reader.UnquotedValue.ToUpperInvariant(), out item) && !found.Contains(item))
+                    && map.TryGetValue((reader.UnquotedValue ?? reader.Value).ToUpperInvariant(), out item) && !found.Contains(item))
                 {
                     found.Add(item);
                     result.Add(new ItemReference(item.Name, GetTypeOfItem(item)));

@@ -1110,7 +1110,7 @@ namespace Jaltetor.TechWriter.Database
                 "JOIN pg_type t1 ON p.prorettype=t1.oid " +
                 "JOIN pg_catalog.pg_namespace n ON n.oid = p.pronamespace "+
                 "LEFT JOIN pg_description d ON d.objoid = p.oid " +
-                "WHERE p.proisagg = FALSE " +
+                "WHERE p.prokind <> 'a' " +
                 "AND t1.typname <> 'trigger' " +
                 "AND p.pronamespace IN " +
                 "(SELECT oid FROM pg_namespace WHERE n.nspname = :schemaName) ORDER BY p.proname, p.oid";

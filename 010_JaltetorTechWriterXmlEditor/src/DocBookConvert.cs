@@ -177,8 +177,8 @@ namespace Jaltetor.TechWriter.XmlEditor
 		}
 
 		/// <summary>
-		/// An image refers to its file relative to the image folder; width and depth become its
-		/// size.
+		/// An image refers to its file relative to the image folder (unless it is a full URI);
+		/// width and depth become its size.
 		/// </summary>
 		private static void WriteImage(XmlWriter writer, XmlElement media, string baseUri)
 		{
@@ -186,7 +186,8 @@ namespace Jaltetor.TechWriter.XmlEditor
 			if (data == null)
 				return;
 			writer.WriteStartElement("img", XhtmlNs);
-			writer.WriteAttributeString("src", baseUri + data.GetAttribute("fileref"));
+			string fileref = data.GetAttribute("fileref");
+			writer.WriteAttributeString("src", Uri.IsWellFormedUriString(fileref, UriKind.Absolute) ? fileref : baseUri + fileref);
 			string style = "display: block;";
 			if (data.HasAttribute("depth"))
 				style += " height: " + data.GetAttribute("depth") + ";";

@@ -57,7 +57,7 @@ namespace C1.Win.C1Editor
         public bool KeyboardShortcutsEnabled { get; set; }
         public string XmlExtensions { get; set; }
         /// <summary>The design-view stylesheet; kept, not applied.</summary>
-        public string DesignCss { get; private set; }
+        private string mDesignCss;
         public XmlDocument Document { get { return mDocument; } }
 
         public string Xml
@@ -92,7 +92,7 @@ namespace C1.Win.C1Editor
 
         public void LoadDesignCSS(Stream stream)
         {
-            DesignCss = new StreamReader(stream).ReadToEnd();
+            mDesignCss = new StreamReader(stream).ReadToEnd();
         }
 
         public int SelectionStart { get { return Position(mStart); } }

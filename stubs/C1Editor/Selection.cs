@@ -88,7 +88,6 @@ namespace C1.Win.C1Editor
         /// <summary>Replaces the range with XHTML markup; the range then covers the new nodes.</summary>
         public string XmlText
         {
-            get { return null; }
             set
             {
                 XmlDocument doc = mEditor.Document;

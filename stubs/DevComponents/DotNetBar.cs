@@ -60,8 +60,10 @@ namespace DevComponents.DotNetBar
         public string Tooltip { get => ToolTipText; set => ToolTipText = value; }
     }
 
-    public class Bar : ToolStrip
+    public class Bar : ToolStrip, System.ComponentModel.ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public bool AntiAlias { get; set; }
         public bool Stretch { get; set; }
         public eDotNetBarStyle Style { get; set; }

@@ -58,7 +58,7 @@ namespace TechWriter.Tests
                     || (context.Request.Headers["Cookie"] ?? "").Contains("session=ok");
                 if (path.StartsWith("/secure/") && !authorized)
                     response.StatusCode = 401;
-                else if (path == "/secure/login.html")
+                else if (path == "/secure/")
                 {
                     response.AppendHeader("Set-Cookie", "session=ok; path=/");
                     text = Page("Login", "<a href='area.html'>area</a>");
@@ -125,12 +125,12 @@ namespace TechWriter.Tests
             source.AuthenticationMode = "Basic";
             source.LoginUsername = "bob";
             source.LoginPassword = "pw";
-            source.LoginPage = mRoot + "secure/login.html";
+            source.LoginPage = mRoot + "secure/";
             source.LogoutPage = mRoot + "secure/logout.html";
             source.Load(project);
 
             // deep2 lies beyond depth 2; old.html is recorded under its redirect; missing.html is broken.
-            Assert.Equal(new[] { "about.html", "deep1.html", "index.html", "news.html", "secure/area.html", "secure/login.html", "secure/logout.html" }, Names(source));
+            Assert.Equal(new[] { "about.html", "deep1.html", "index.html", "news.html", "secure", "secure/area.html", "secure/logout.html" }, Names(source));
             WebsitePage home = source.Pages.Single(p => p.Name == "index.html");
             Assert.Equal("Home", home.PageTitle);
             Assert.True(home.Links.Single(l => l.Name == "missing.html").NotAvailable);

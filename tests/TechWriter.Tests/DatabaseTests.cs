@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.IO;
+using System.Xml;
+using Jaltetor.TechWriter.Common;
+using Jaltetor.TechWriter.Database;
+using Xunit;
+
+namespace TechWriter.Tests
+{
+    public class DatabaseTests
+    {
+        // A legacy database project whose layouts come from its own upgraded settings.
+        class TestProject : DatabaseProject
+        {
+            public DatabaseReferenceSettings Settings;
+            public override object[] GetOutputSettings() { return new object[] { Settings ?? (Settings = UpgradeSettings()) }; }
+        }
+
+        static string Build(DatabaseSource source, TestProject project)
+        {
+            project.Sources.Add(source);
+            project.BuildItemCache();
+            project.BuildAnnotationCache();
+            StringWriter text = new StringWriter();
+            using (XmlTextWriter writer = new XmlTextWriter(text))
+                source.CreateReferenceContent(project).Map(project.Sources, writer);
+            return text.ToString();
+        }
+
+        [Fact]
+        public void InMemoryModelBuildsIntoItsTopics()
+        {
+            PostgreSqlSource source = new PostgreSqlSource { Name = "Shop", SchemaName = "public" };
+            DatabaseTable customer = new DatabaseTable("customer");
+            customer.Columns.Add(new DatabaseColumn("id") { NativeType = "int4", PrimaryKey = true });
+            customer.Indexes.Add(new DatabaseIndex("customer_pkey") { IsPrimaryKey = true, IsUnique = true, Columns = { "id" } });
+            customer.Constraints.Add(new DatabaseConstraint("id_positive") { Condition = "id > 0" });
+            customer.Triggers.Add(new DatabaseTrigger("audit") { OnInsert = true, Definition = "EXECUTE audit()" });
+            DatabaseTable orders = new DatabaseTable("orders");
+            orders.Columns.Add(new DatabaseColumn("customer_id") { NativeType = "int4" });
+            orders.Relationships.Add(new DatabaseRelationship("fk_customer") { PrimaryTable = "customer", ForeignTable = "orders", PrimaryColumns = { "id" }, ForeignColumns = { "customer_id" } });
+            source.Tables = new List<DatabaseTable> { customer, orders };
+            source.Views = new List<DatabaseView> { new DatabaseView("big_orders") { Definition = "SELECT * FROM orders" } };
+            source.Functions = new List<DatabaseProcedure> { new DatabaseProcedure("order_count(integer)") { ProcedureName = "order_count", ProcedureType = ProcedureType.Function } };
+            source.Procedures = new List<DatabaseProcedure> { new DatabaseProcedure("archive") { ProcedureName = "archive", ProcedureType = ProcedureType.Procedure } };
+            string xml = Build(source, new TestProject());
+            foreach (string expected in new[] { "customer", "orders", "customer_pkey", "id_positive", "audit", "fk_customer", "big_orders", "order_count", "archive" })
+                Assert.Contains(expected, xml);
+        }
+
+        [Fact]
+        public void LegacyProjectOpensAndUpgrades()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, "<?xml version=\"1.0\"?><DatabaseProject Version=\"7\"><IncludeIndexes>false</IncludeIndexes>" +
+                "<Sources><PostgreSqlSource><Name>Shop</Name><HostName>127.0.0.1</HostName></PostgreSqlSource></Sources></DatabaseProject>");
+            DatabaseProject project = DatabaseProject.Open(path);
+            Assert.Equal("127.0.0.1", ((PostgreSqlSource)project.Sources[0]).HostName);
+            DatabaseReferenceSettings settings = project.UpgradeSettings();
+            Assert.DoesNotContain(settings.TableLayoutSettings, s => s.PropertyType == "Indexes");
+            Assert.Contains(settings.TableLayoutSettings, s => s.PropertyType == "Columns");
+        }
+
+        // Connection settings of a seeded server (.ci/databases.sh); null skips the test.
+        static DbConnectionStringBuilder Server(string variable)
+        {
+            string value = Environment.GetEnvironmentVariable(variable);
+            return string.IsNullOrEmpty(value) ? null : new DbConnectionStringBuilder { ConnectionString = value };
+        }
+
+        static void LoadsSeededDatabase(DatabaseSource source, string functionName)
+        {
+            source.CommentModel = CommentModel.PlainText;
+            Assert.Contains(source.Verify(new TestProject()), t => t.Name == "customer");
+            TestProject project = new TestProject();
+            source.Load(project);
+            DatabaseTable customer = source.Tables.Find(t => t.Name == "customer"), orders = source.Tables.Find(t => t.Name == "orders");
+            Assert.Equal("People who order.", customer.Description.ToString().Trim());
+            Assert.True(customer.Columns.Find(c => c.Name == "id").PrimaryKey);
+            DatabaseRelationship fk = orders.Relationships[0];
+            Assert.Equal(new[] { "customer", "customer_id", "id" }, new[] { fk.PrimaryTable, fk.ForeignColumns[0], fk.PrimaryColumns[0] });
+            Assert.Contains(orders.Indexes, i => i.Name.StartsWith("ix_orders"));
+            Assert.Contains(source.Views[0].References, r => r.Name == "customer");
+            Assert.Contains(source.Functions.Count > 0 ? source.Functions : source.Procedures, f => f.Name.StartsWith(functionName));
+            Assert.Contains("customer", Build(source, project));
+            StringWriter script = new StringWriter();
+            using (StreamWriter writer = new StreamWriter(new MemoryStream()))
+            {
+                source.WriteAnnotationsToScript(writer, project, CommentModel.Inline, false);
+                writer.Flush();
+                writer.BaseStream.Position = 0;
+                Assert.Contains("People who order.", new StreamReader(writer.BaseStream).ReadToEnd());
+            }
+        }
+
+        [Fact]
+        public void PostgreSqlDatabaseLoads()
+        {
+            DbConnectionStringBuilder s = Server("TW_PG");
+            if (s == null) return;
+            LoadsSeededDatabase(new PostgreSqlSource { HostName = (string)s["Host"], Port = (string)s["Port"], DatabaseName = (string)s["Database"],
+                SchemaName = "public", UserName = (string)s["User"], Password = (string)s["Password"] }, "order_count");
+        }
+
+        [Fact]
+        public void MariaDbDatabaseLoads()
+        {
+            DbConnectionStringBuilder s = Server("TW_MYSQL");
+            if (s == null) return;
+            LoadsSeededDatabase(new MySqlSource { HostName = (string)s["Host"], Port = (string)s["Port"], SchemaName = (string)s["Database"],
+                UserName = (string)s["User"], Password = (string)s["Password"] }, "order_count");
+        }
+
+        [Fact]
+        public void SourcesWithoutServerReportConnectionFailure()
+        {
+            DatabaseSource[] sources = {
+                new SqlServerSource { ServerName = "127.0.0.1,1", DatabaseName = "shop", UserName = "sa" },
+                new OracleSource { DataSource = "127.0.0.1/shop" },
+                new DB2Source { HostName = "127.0.0.1", Port = "50000", DatabaseName = "shop" },
+                new SqlServerCESource { SqlServerCEFile = "shop.sdf" },
+            };
+            foreach (DatabaseSource source in sources)
+                Assert.StartsWith("Connection failed", Assert.Throws<DataException>(() => source.Verify(new TestProject())).Message);
+            Assert.Throws<FileNotFoundException>(() => new AccessSource { AccessFile = "shop.accdb" }.Verify(new TestProject()));
+        }
+    }
+}
