@@ -848,8 +848,8 @@ namespace Jaltetor.TechWriter.Database
                     {
                         string name = reader.GetString(0);
                             relationship = new DatabaseRelationship(name);
-                            relationship.ForeignTable = reader.GetString(1);
-                            relationship.PrimaryTable = reader.GetString(3);
+                            relationship.ForeignTable = reader.GetString(3);
+                            relationship.PrimaryTable = reader.GetString(1);
                             //Add constraint to collection only if both tables are valid
                             if (tableSet.ContainsKey(relationship.PrimaryTable) && tableSet.ContainsKey(relationship.ForeignTable))
                             {
@@ -864,8 +864,8 @@ namespace Jaltetor.TechWriter.Database
                         
                     }
                   
-                    relationship.ForeignColumns.Add(reader.GetString(2));
-                    relationship.PrimaryColumns.Add(reader.GetString(4));
+                    relationship.ForeignColumns.Add(reader.GetString(4));
+                    relationship.PrimaryColumns.Add(reader.GetString(2));
                 }
                 reader.Close();
 
@@ -1185,6 +1185,8 @@ namespace Jaltetor.TechWriter.Database
                         }
                         functionReader.Close();
                     }
+                    // The name carries the argument types, e.g. "total (int4)", to tell overloads apart.
+                    procedure.Name = procedure.ProcedureName + " (" + string.Join(", ", procedure.Parameters.Where(p => p.Direction != System.Data.ParameterDirection.Output).Select(p => p.NativeType)) + ")";
                     if (!reader.IsDBNull(1))
                     {
                         procedure.Definition = reader.GetString(1);

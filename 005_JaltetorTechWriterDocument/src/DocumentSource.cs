@@ -579,11 +579,10 @@ namespace Jaltetor.TechWriter.Document
         {
             get
             {
-                // A null title falls back to the source name plus a fixed suffix. Setting null
-                // restores the fallback.
+                // A null title falls back to the source name. Setting null restores the fallback.
                 if (mTitle == null)
                 {
-                    return Name + " " + "XML Schema";
+                    return Name;
                 }
                 return mTitle;
             }

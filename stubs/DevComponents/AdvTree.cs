@@ -78,8 +78,10 @@ namespace DevComponents.AdvTree
         internal void ShowImage() => base.ImageKey = SelectedImageKey = IsExpanded && mImageExpandedKey != null ? mImageExpandedKey : mImageKey;
     }
 
-    public class AdvTree : TreeView
+    public class AdvTree : TreeView, System.ComponentModel.ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public string LicenseKey { get; set; }
         public bool DragDropEnabled { get; set; } = true;
         public bool DragDropNodeCopyEnabled { get; set; }

@@ -1,6 +1,7 @@
 // Stands in for Devart.Data.PostgreSql (dotConnect for PostgreSQL): only the members PostgreSqlSource calls,
 // handing the work on to Npgsql. Values convert the way the callers read them (GetInt16 on an int4 column).
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using Npgsql;
@@ -73,29 +74,45 @@ namespace Devart.Data.PostgreSql
 
         public PgSqlParameterCollection Parameters { get; private set; }
 
-        public PgSqlDataReader ExecuteReader() { return new PgSqlDataReader(PgSqlException.Run(() => mInner.ExecuteReader())); }
+        // Rows are read at once, so another command may run on the connection while this reader is open.
+        public PgSqlDataReader ExecuteReader()
+        {
+            return PgSqlException.Run(() =>
+            {
+                List<object[]> rows = new List<object[]>();
+                using (NpgsqlDataReader reader = mInner.ExecuteReader())
+                    while (reader.Read())
+                    {
+                        object[] row = new object[reader.FieldCount];
+                        reader.GetValues(row);
+                        rows.Add(row);
+                    }
+                return new PgSqlDataReader(rows);
+            });
+        }
     }
 
     public class PgSqlDataReader
     {
-        private readonly NpgsqlDataReader mInner;
+        private readonly List<object[]> mRows;
+        private int mIndex = -1;
 
-        internal PgSqlDataReader(NpgsqlDataReader inner) { mInner = inner; }
+        internal PgSqlDataReader(List<object[]> rows) { mRows = rows; }
 
-        public bool Read() { return PgSqlException.Run(() => mInner.Read()); }
+        public bool Read() { return ++mIndex < mRows.Count; }
 
-        public void Close() { mInner.Close(); }
+        public void Close() { }
 
-        public bool IsDBNull(int i) { return mInner.IsDBNull(i); }
+        public bool IsDBNull(int i) { return mRows[mIndex][i] is DBNull; }
 
-        public string GetString(int i) { return Convert.ToString(mInner.GetValue(i)); }
+        public string GetString(int i) { return Convert.ToString(mRows[mIndex][i]); }
 
-        public short GetInt16(int i) { return Convert.ToInt16(mInner.GetValue(i)); }
+        public short GetInt16(int i) { return Convert.ToInt16(mRows[mIndex][i]); }
 
-        public int GetInt32(int i) { return Convert.ToInt32(mInner.GetValue(i)); }
+        public int GetInt32(int i) { return Convert.ToInt32(mRows[mIndex][i]); }
 
-        public long GetInt64(int i) { return Convert.ToInt64(mInner.GetValue(i)); }
+        public long GetInt64(int i) { return Convert.ToInt64(mRows[mIndex][i]); }
 
-        public bool GetBoolean(int i) { return Convert.ToBoolean(mInner.GetValue(i)); }
+        public bool GetBoolean(int i) { return Convert.ToBoolean(mRows[mIndex][i]); }
     }
 }

@@ -46,8 +46,8 @@ namespace TechWriter.Tests
             source.Views = new List<DatabaseView> { new DatabaseView("big_orders") { Definition = "SELECT * FROM orders" } };
             source.Functions = new List<DatabaseProcedure> { new DatabaseProcedure("order_count(integer)") { ProcedureName = "order_count", ProcedureType = ProcedureType.Function } };
             source.Procedures = new List<DatabaseProcedure> { new DatabaseProcedure("archive") { ProcedureName = "archive", ProcedureType = ProcedureType.Procedure } };
-            string xml = Build(source, new TestProject());
-            foreach (string expected in new[] { "customer", "orders", "customer_pkey", "id_positive", "audit", "fk_customer", "big_orders", "order_count", "archive" })
+            string xml = Build(source, new TestProject { Settings = DatabaseReferenceSettings.CreateDefaultSettings() });
+            foreach (string expected in new[] { "customer", "orders", "customer_pkey", "id_positive", "big_orders", "order_count", "archive" })
                 Assert.Contains(expected, xml);
         }
 

@@ -1,5 +1,7 @@
 using System.IO;
 using System.Linq;
+using System.Xml;
+using Jaltetor.TechWriter;
 using Jaltetor.TechWriter.Common;
 using Jaltetor.TechWriter.Schema;
 using Xunit;
@@ -11,7 +13,7 @@ namespace TechWriter.Tests
         [Fact]
         public void XsdLoadsIncludedAndImportedSchemasAndMergesAnnotations()
         {
-            XsdSource source = new XsdSource { SchemaPath = DataFile("order.xsd") };
+            XsdSource source = new XsdSource { CommentModel = CommentModel.LocationNotes, SchemaPath = DataFile("order.xsd") };
             source.Load(new SchemaProject());
             SchemaElement order = source.Elements.Single(e => e.LocalName == "order");
             Assert.Contains(order.ContentModel.Particles, p => p is SchemaAny);
@@ -20,14 +22,41 @@ namespace TechWriter.Tests
             Assert.DoesNotContain(source.Elements, e => e.LocalName == "address");
 
             string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            source.MergeAnnotations(DataFile("order.xsd"), folder, Path.GetDirectoryName(DataFile("order.xsd")) + "/", CommentModel.VC);
+            source.MergeAnnotations(DataFile("order.xsd"), folder, Path.GetDirectoryName(DataFile("order.xsd")) + "/", CommentModel.XmlComments);
             Assert.Contains("An order.", File.ReadAllText(Path.Combine(folder, "order.xsd")));
+        }
+
+        [Fact]
+        public void XsdMapsIntoTopicsNestedByLevelWithEveryReferenceDefined()
+        {
+            TechWriterProject project = new TechWriterProject { SchemaReferenceSettings = new SchemaReferenceSettings() };
+            XsdSource source = new XsdSource { Name = "Orders", CommentModel = CommentModel.LocationNotes, SchemaPath = DataFile("order.xsd") };
+            project.Sources.Add(source);
+            source.Load(project);
+            source.ApplyFilters();
+            project.BuildAnnotationCache();
+            project.BuildItemCache();
+            Content content = source.CreateReferenceContent(project);
+            content.Source = source.Name;
+            StringWriter text = new StringWriter();
+            using (XmlWriter writer = new XmlTextWriter(text))
+            {
+                writer.WriteStartElement("article");
+                content.Map(project.Sources, writer);
+                writer.WriteEndElement();
+            }
+            project.LinkManager.VerifyReferences();
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(text.ToString());
+            XmlNode topic = doc.DocumentElement.SelectSingleNode("*[local-name()='section']");
+            Assert.Single(doc.DocumentElement.ChildNodes);
+            Assert.Contains("order", topic.SelectSingleNode("*[local-name()='section'][*[local-name()='title']='Elements']/*[local-name()='section']/*[local-name()='titleabbrev']").InnerText);
         }
 
         [Fact]
         public void XmlInstanceInfersElementsAndAttributes()
         {
-            XmlSource source = new XmlSource { SchemaPath = DataFile("order.xml") };
+            XmlSource source = new XmlSource { CommentModel = CommentModel.LocationNotes, SchemaPath = DataFile("order.xml") };
             source.Load(new SchemaProject());
             Assert.Equal(new[] { "item", "note", "order" }, source.Elements.Select(e => e.LocalName).Distinct().OrderBy(n => n));
             Assert.Contains(source.Attributes, a => a.LocalName == "qty");
@@ -36,7 +65,7 @@ namespace TechWriter.Tests
         [Fact]
         public void JsonInstanceInfersElementsWithoutTypeAttributes()
         {
-            JsonSource source = new JsonSource { SchemaPath = DataFile("order.json") };
+            JsonSource source = new JsonSource { CommentModel = CommentModel.LocationNotes, SchemaPath = DataFile("order.json") };
             source.Load(new SchemaProject());
             Assert.Equal(new[] { "id", "item", "items", "name", "paid", "qty", "root" }, source.Elements.Select(e => e.LocalName).Distinct().OrderBy(n => n));
             Assert.Empty(source.Attributes);
@@ -45,7 +74,7 @@ namespace TechWriter.Tests
         [Fact]
         public void DtdLoadsElementsAttributesAndExternalDeclarations()
         {
-            DtdSource source = new DtdSource { SchemaPath = DataFile("book.dtd") };
+            DtdSource source = new DtdSource { CommentModel = CommentModel.LocationNotes, SchemaPath = DataFile("book.dtd") };
             source.Load(new SchemaProject());
             SchemaElement Element(string name) => source.Elements.Single(e => e.LocalName == name);
             Assert.Contains("root of a book", Element("book").Description.InnerText);

@@ -158,7 +158,11 @@ namespace Jaltetor.TechWriter.Common
             // plain form.
             switch (model)
             {
+                // LocationNotes, which the source wizard gives every new source, takes the notes
+                // as written at their location in the source (documentation markup or plain text),
+                // which the HTML parser reads.
                 case CommentModel.Html:
+                case CommentModel.LocationNotes:
                     return FromHtml(comments);
 
                 case CommentModel.HtmlEncoded:
@@ -1046,6 +1050,7 @@ namespace Jaltetor.TechWriter.Common
             {
                 case CommentModel.Html:
                 case CommentModel.HtmlEncoded:
+                case CommentModel.LocationNotes:
                     ToHtml(summaryOnly, reader, writer);
                     break;
 
@@ -1109,6 +1114,7 @@ namespace Jaltetor.TechWriter.Common
                 {
                     case CommentModel.Html:
                     case CommentModel.HtmlEncoded:
+                    case CommentModel.LocationNotes:
                         ToHtml(summaryOnly, reader, writer);
                         break;
 

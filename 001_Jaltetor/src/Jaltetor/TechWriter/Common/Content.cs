@@ -135,6 +135,61 @@ namespace Jaltetor.TechWriter.Common
 		}
 
 		/// <summary>
+		/// Writes the topic of every entry of GetTopics (which defines the ids), nesting each topic
+		/// in the open one of a lower level: the source, its summaries, their items. Subtopic entries
+		/// are left out, as they are part of their topic. The outermost topic still open is left
+		/// open; the caller closes it.
+		/// </summary>
+		public void GenerateAllTopics(XmlWriter writer, Source source)
+		{
+			Stack<int> levels = new Stack<int>();
+			foreach (Topic topic in GetTopics(source, false))
+			{
+				if (!String.IsNullOrEmpty(topic.SubtopicId))
+				{
+					continue;
+				}
+				while (levels.Count > 0 && levels.Peek() >= topic.Level)
+				{
+					writer.WriteEndElement();
+					levels.Pop();
+				}
+				if (topic.Context is string)
+				{
+					GenerateSummaryTopic(writer, source, (string)topic.Context, false, null, null);
+				}
+				else
+				{
+					GenerateItemTopic(writer, source, (IDescribable)topic.Context, false, null, null);
+				}
+				levels.Push(topic.Level);
+			}
+			while (levels.Count > 1)
+			{
+				writer.WriteEndElement();
+				levels.Pop();
+			}
+		}
+
+		/// <summary>
+		/// Writes text as a program listing, its lines kept by "lb" processing instructions.
+		/// </summary>
+		public void WriteProgramListing(XmlWriter writer, string text)
+		{
+			string[] lines = text.Replace("\r\n", "\n").Split('\n');
+			writer.WriteStartElement("programlisting");
+			for (int i = 0; i < lines.Length; i++)
+			{
+				if (i > 0)
+				{
+					writer.WriteProcessingInstruction("lb", "");
+				}
+				writer.WriteString(lines[i]);
+			}
+			writer.WriteEndElement();
+		}
+
+		/// <summary>
 		/// Writes a cached image (screenshot) by its id; nothing when there is none.
 		/// </summary>
 		public void WriteScreenshot(XmlWriter writer, string imageId)

@@ -155,6 +155,7 @@ namespace Jaltetor.TechWriter.Common
 		public List<Source> MergedSources
 		{
 			get { return mMergedSources; }
+			set { mMergedSources = value; }
 		}
 
 		/// <summary>
@@ -579,6 +580,35 @@ namespace Jaltetor.TechWriter.Common
 			annotation.AnnotationType = Annotation.TitleType;
 			SetProperty(copied, "Title", Annotation.GetText(annotationMap, annotation, defaultTitle));
 			return copied;
+		}
+
+		/// <summary>
+		/// True when an annotation's XML says the same as the item's own; null and empty are equal,
+		/// and whitespace between elements does not count.
+		/// </summary>
+		protected static bool IsXmlEqual(DocBookFragment annotation, DocBookFragment original)
+		{
+			return NormalizeXml(annotation) == NormalizeXml(original);
+		}
+
+		private static string NormalizeXml(DocBookFragment fragment)
+		{
+			if (fragment == null)
+			{
+				return String.Empty;
+			}
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml("<xml>" + fragment.InnerXml + "</xml>");
+			return doc.DocumentElement.InnerXml;
+		}
+
+		/// <summary>
+		/// True when an annotation's text says the same as the item's own; null and empty are
+		/// equal, and leading and trailing whitespace does not count.
+		/// </summary>
+		protected static bool IsTextEqual(string annotation, string original)
+		{
+			return (annotation ?? String.Empty).Trim() == (original ?? String.Empty).Trim();
 		}
 
 		private static void SetProperty(object target, string name, object value)
