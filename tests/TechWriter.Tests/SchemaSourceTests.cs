@@ -29,7 +29,7 @@ namespace TechWriter.Tests
         [Fact]
         public void XsdMapsIntoTopicsNestedByLevelWithEveryReferenceDefined()
         {
-            TechWriterProject project = new TechWriterProject { SchemaReferenceSettings = new SchemaReferenceSettings() };
+            TechWriterProject project = TechWriterProject.Create();
             XsdSource source = new XsdSource { Name = "Orders", CommentModel = CommentModel.LocationNotes, SchemaPath = DataFile("order.xsd") };
             project.Sources.Add(source);
             source.Load(project);
