@@ -675,7 +675,7 @@ namespace Jaltetor.TechWriter.Schema
             case SchemaLayoutPropertyType.ReferencedBy: {
                string complexTypeName = complexType.QualifiedName;
                SortedDictionary<string, ItemReferer> referers = itemCache.GetReferencedBy("Complex Types", complexTypeName, myContent.mSource);
-               length = referers.Count;
+               length = referers == null ? 0 : referers.Count;
                break;
             }
          }
@@ -1002,7 +1002,7 @@ namespace Jaltetor.TechWriter.Schema
          switch (mySetting.SchemaPropertyType) {
             case SchemaLayoutPropertyType.ReferencedBy: {
                SortedDictionary<string, ItemReferer> referers = itemCache.GetReferencedBy("Simple Types", simpleType.QualifiedName, myContent.mSource);
-               length = referers.Count;
+               length = referers == null ? 0 : referers.Count;
                break;
             }
          }
@@ -1413,9 +1413,10 @@ namespace Jaltetor.TechWriter.Schema
                      throw new InvalidOperationException("Unrecognized content type: " + element.ContentType.ToString());
                }
 
-               // The table is written for any complex-type element. GetElementPropertyStatus only
-               // marks this property Ok when the resolved model has at least one particle.
-               if (element.IsComplexType) {
+               // The table is written for any complex-type element with a resolved model; a
+               // simple-content type has none. GetElementPropertyStatus only marks this property
+               // Ok when the resolved model has at least one particle.
+               if (element.IsComplexType && myContent.GetContentModel(element) != null) {
                   myContent.WriteContentModelTable(generator, writer, content, setting, property, item, myContent.GetContentModel(element), true);
                }
                break;
@@ -1496,7 +1497,7 @@ namespace Jaltetor.TechWriter.Schema
             case SchemaLayoutPropertyType.ReferencedBy: {
                string elementName = element.QualifiedName;
                SortedDictionary<string, ItemReferer> referencedBy = itemCache.GetReferencedBy("Elements", elementName, myContent.mSource);
-               length = referencedBy.Count;
+               length = referencedBy == null ? 0 : referencedBy.Count;
                break;
             }
 
@@ -1907,7 +1908,7 @@ namespace Jaltetor.TechWriter.Schema
             case SchemaLayoutPropertyType.ReferencedBy: {
                string attributeName = attribute.QualifiedName;
                SortedDictionary<string, ItemReferer> referers = itemCache.GetReferencedBy("Attributes", attributeName, myContent.mSource);
-               length = referers.Count;
+               length = referers == null ? 0 : referers.Count;
                break;
             }
          }
