@@ -8,6 +8,7 @@ using System.IO;
 using Jaltetor.TechWriter.Common;
 using System.Data;
 using System.Diagnostics;
+using System.Runtime.InteropServices;
 
 namespace Jaltetor.TechWriter.Database
 {
@@ -123,9 +124,8 @@ namespace Jaltetor.TechWriter.Database
             }
             Status = "Offline";
             Project = project;
-            using (IAccessHelper helper = CreateHelper())
+            using (IAccessHelper helper = Connect(false))
             {
-                helper.Connect(this, false);
                 // Tables first, then the query kinds, then forms (which closes DAO), then the rest.
                 Tables = helper.FindTables(false);
                 Views = helper.FindViews();
@@ -144,12 +144,30 @@ namespace Jaltetor.TechWriter.Database
 
         public override List<IDescribable> Verify(Project project)
         {
-            using (IAccessHelper helper = CreateHelper())
+            using (IAccessHelper helper = Connect(true))
             {
-                helper.Connect(this, true);
                 List<IDescribable> tables = new List<IDescribable>(helper.FindTables(true).ToArray());
                 Warning = helper.Warning;
                 return tables;
+            }
+        }
+
+        /// <summary>
+        /// Opening the database reports its failures (no Access database engine registered, a bad
+        /// file or password) as COMException, which becomes the DataException the pages show.
+        /// </summary>
+        private IAccessHelper Connect(bool verify)
+        {
+            IAccessHelper helper = CreateHelper();
+            try
+            {
+                helper.Connect(this, verify);
+                return helper;
+            }
+            catch (COMException e)
+            {
+                helper.Dispose();
+                throw new DataException("Connection failed.", e);
             }
         }
 

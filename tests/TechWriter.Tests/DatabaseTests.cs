@@ -122,10 +122,10 @@ namespace TechWriter.Tests
                 new OracleSource { DataSource = "127.0.0.1/shop" },
                 new DB2Source { HostName = "127.0.0.1", Port = "50000", DatabaseName = "shop" },
                 new SqlServerCESource { SqlServerCEFile = "shop.sdf" },
+                new AccessSource { AccessFile = "shop.accdb" },
             };
             foreach (DatabaseSource source in sources)
                 Assert.StartsWith("Connection failed", Assert.Throws<DataException>(() => source.Verify(new TestProject())).Message);
-            Assert.Throws<FileNotFoundException>(() => new AccessSource { AccessFile = "shop.accdb" }.Verify(new TestProject()));
         }
     }
 }

@@ -26,13 +26,10 @@ namespace TechWriter.Tests
             Assert.Contains("An order.", File.ReadAllText(Path.Combine(folder, "order.xsd")));
         }
 
-        [Fact]
-        public void XsdMapsIntoTopicsNestedByLevelWithEveryReferenceDefined()
+        // Maps a loaded source the way TechWriterProject.Build does and checks every link target is defined.
+        internal static XmlDocument Map(TechWriterProject project, Source source)
         {
-            TechWriterProject project = TechWriterProject.Create();
-            XsdSource source = new XsdSource { Name = "Orders", CommentModel = CommentModel.LocationNotes, SchemaPath = DataFile("order.xsd") };
-            project.Sources.Add(source);
-            source.Load(project);
+            project.LinkManager.Clear();
             source.ApplyFilters();
             project.BuildAnnotationCache();
             project.BuildItemCache();
@@ -48,9 +45,38 @@ namespace TechWriter.Tests
             project.LinkManager.VerifyReferences();
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(text.ToString());
-            XmlNode topic = doc.DocumentElement.SelectSingleNode("*[local-name()='section']");
+            return doc;
+        }
+
+        [Fact]
+        public void XsdMapsIntoTopicsNestedByLevelWithEveryReferenceDefined()
+        {
+            TechWriterProject project = TechWriterProject.Create();
+            XsdSource source = new XsdSource { Name = "Orders", CommentModel = CommentModel.LocationNotes, SchemaPath = DataFile("order.xsd") };
+            project.Sources.Add(source);
+            source.Load(project);
+            XmlDocument doc = Map(project, source);
             Assert.Single(doc.DocumentElement.ChildNodes);
-            Assert.Contains("order", topic.SelectSingleNode("*[local-name()='section'][*[local-name()='title']='Elements']/*[local-name()='section']/*[local-name()='titleabbrev']").InnerText);
+            XmlNodeList summaries = doc.DocumentElement.FirstChild.SelectNodes("*[@role='topic']");
+            Assert.Equal(new[] { "Elements", "Attributes", "Complex Types", "Simple Types" }, summaries.Cast<XmlNode>().Select(n => n["titleabbrev"].InnerText));
+            Assert.Equal(new[] { "item [element order]", "order" }, summaries[0].SelectNodes("*[@role='topic']/*[local-name()='titleabbrev']").Cast<XmlNode>().Select(n => n.InnerText));
+        }
+
+        [Fact]
+        public void MinimizeAnnotationsDropsOnlyNotesThatRepeatTheSchema()
+        {
+            XsdSource source = new XsdSource { CommentModel = CommentModel.LocationNotes, SchemaPath = DataFile("order.xsd") };
+            source.Load(new SchemaProject());
+            SchemaElement order = source.Elements.Single(e => e.LocalName == "order");
+            Annotation Note(string type, DocBookFragment xml, string text = null) => new Annotation("Elements", order.Name, type) { Xml = xml, Text = text };
+            XmlDocument spaced = new XmlDocument { PreserveWhitespace = true };
+            spaced.LoadXml("<x><para><emphasis>An</emphasis>\n  <emphasis>order.</emphasis></para></x>");
+            order.Remarks = new DocBookFragment(spaced.DocumentElement.ChildNodes);
+            source.Annotations.AddRange(new[] { Note("Description", new DocBookFragment(order.Description.Nodes)),
+                Note("Remarks", DocBookFragment.ParseXml("<para><emphasis>An</emphasis><emphasis>order.</emphasis></para>")),
+                Note("Example", DocBookFragment.ParseXml("<para>Changed.</para>")), Note("Title", null, order.Title + " ") });
+            source.MinimizeAnnotations();
+            Assert.Equal("Example", source.Annotations.Single().AnnotationType);
         }
 
         [Fact]

@@ -6,6 +6,8 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
+using System.Xml;
+using Jaltetor.TechWriter;
 using Jaltetor.TechWriter.Website;
 using Xunit;
 
@@ -145,6 +147,18 @@ namespace TechWriter.Tests
             Assert.Contains("Application script", source.Scripts.Single().Description.ToString());
             WebsiteEmbeddedMedia media = source.Media.Single();
             Assert.Equal(new object[] { "movie.swf", "Shockwave/Flash", 100L }, new object[] { media.Name, media.MediaType, media.FileLength });
+        }
+
+        [Fact]
+        public void CrawledSiteMapsIntoASummaryTopicPerItemType()
+        {
+            TechWriterProject project = TechWriterProject.Create();
+            GenericSource source = NewSource();
+            project.Sources.Add(source);
+            source.Load(project);
+            XmlDocument doc = SchemaTests.Map(project, source);
+            Assert.Equal(new[] { "Pages", "Images", "Style Sheets", "Scripts", "Embedded Media" },
+                doc.DocumentElement.FirstChild.SelectNodes("*[@role='topic']").Cast<XmlNode>().Select(n => n["titleabbrev"].InnerText));
         }
 
         [Fact]

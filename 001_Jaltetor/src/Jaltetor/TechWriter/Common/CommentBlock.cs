@@ -162,6 +162,7 @@ namespace Jaltetor.TechWriter.Common
                 // as written at their location in the source (documentation markup or plain text),
                 // which the HTML parser reads.
                 case CommentModel.Html:
+                case CommentModel.XHTML:
                 case CommentModel.LocationNotes:
                     return FromHtml(comments);
 
@@ -1049,6 +1050,7 @@ namespace Jaltetor.TechWriter.Common
             switch (model)
             {
                 case CommentModel.Html:
+                case CommentModel.XHTML:
                 case CommentModel.HtmlEncoded:
                 case CommentModel.LocationNotes:
                     ToHtml(summaryOnly, reader, writer);
@@ -1113,6 +1115,7 @@ namespace Jaltetor.TechWriter.Common
                 switch (model)
                 {
                     case CommentModel.Html:
+                    case CommentModel.XHTML:
                     case CommentModel.HtmlEncoded:
                     case CommentModel.LocationNotes:
                         ToHtml(summaryOnly, reader, writer);

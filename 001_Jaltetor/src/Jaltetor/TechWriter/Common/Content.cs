@@ -219,11 +219,48 @@ namespace Jaltetor.TechWriter.Common
 		}
 
 		/// <summary>
-		/// The table of contents entries of a source.
+		/// The table of contents entries of a source, defining their ids: the source overview
+		/// (level 0), then for each item type a summary (level 1) and its items (level 2). Filtered
+		/// items and fully filtered types are left out unless showFiltered.
 		/// </summary>
 		public virtual List<Topic> GetTopics(Source source, bool showFiltered)
 		{
-			return new List<Topic>();
+			List<Topic> topics = new List<Topic>();
+			if (source.HasOverview())
+			{
+				topics.Add(CreateTopic(source, source, source.Title, mProject.LinkManager.GenerateId(Common.Source.SourceItems, source), 0, TopicType.SourceOverview));
+			}
+			foreach (string itemType in source.GetTopLevelItemTypes())
+			{
+				if (!showFiltered && source.AllItemsFiltered(itemType))
+				{
+					continue;
+				}
+				if (source.HasSummary(itemType))
+				{
+					topics.Add(CreateTopic(source, itemType, source.GetItemTypeLabel(itemType), mProject.LinkManager.GenerateId(itemType, source), 1, TopicType.ItemSummary));
+				}
+				foreach (IDescribable item in source.GetTopLevelItems(itemType))
+				{
+					if (!item.Exclude || showFiltered)
+					{
+						topics.Add(CreateTopic(source, item, item.Title ?? item.Name, mProject.LinkManager.GenerateId(item.Name, itemType, source), 2, TopicType.Item));
+					}
+				}
+			}
+			return topics;
+		}
+
+		private static Topic CreateTopic(Source source, object context, string title, string id, int level, TopicType topicType)
+		{
+			Topic topic = new Topic();
+			topic.Source = source;
+			topic.Context = context;
+			topic.Title = title;
+			topic.Id = id;
+			topic.Level = level;
+			topic.TopicType = topicType;
+			return topic;
 		}
 
 	
