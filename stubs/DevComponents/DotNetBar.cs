@@ -147,9 +147,9 @@ namespace DevComponents.DotNetBar
             SuspendLayout();
             TabPages.Clear();
             foreach (BaseItem item in Tabs)
-                if (item is SuperTabItem tab && tab.Visible && tab.AttachedControl is TabPage page)
+                // Every tab learns its owner, so a page attached after the tab was added still shows.
+                if (item is SuperTabItem tab && (tab.Owner = this) != null && tab.Visible && tab.AttachedControl is TabPage page)
                 {
-                    tab.Owner = this;
                     page.Text = tab.Text;
                     page.ImageIndex = tab.ImageIndex;
                     TabPages.Add(page);
