@@ -157,7 +157,8 @@ namespace DevComponents.DotNetBar
             if (selected != null && selected.Visible) SelectedTab = selected;
             ResumeLayout();
             mShowing = false;
-            OnSelectedIndexChanged(EventArgs.Empty);
+            // Not while the form is still being built (its handlers' state is not there yet).
+            if (IsHandleCreated) OnSelectedIndexChanged(EventArgs.Empty);
         }
 
         protected override void OnSelectedIndexChanged(EventArgs e)

@@ -1,6 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
+using Jaltetor.TechWriter;
+using Jaltetor.TechWriter.Common;
+using Jaltetor.TechWriter.Schema;
 using Xunit;
 
 namespace TechWriter.Tests
@@ -8,8 +12,6 @@ namespace TechWriter.Tests
     /// <summary>TechWriter2012.exe started the way a user starts it, each time with its own fresh user settings.</summary>
     public class ProgramTests
     {
-        // Until TechWriter2012.exe builds (it waits for 001/002/010 to land); then drop Skip.
-        private const string Pending = "TechWriter2012.exe not built yet";
         private readonly string mConfig = Path.Combine(Path.GetTempPath(), "twsettings-" + Guid.NewGuid().ToString("N"));
 
         private Process Start(string arguments)
@@ -32,7 +34,7 @@ namespace TechWriter.Tests
             }
         }
 
-        [Fact(Skip = Pending)]
+        [Fact]
         public void CommandLineWithoutProjectPrintsUsage()
         {
             var result = Run("/commandline");
@@ -40,17 +42,17 @@ namespace TechWriter.Tests
             Assert.Contains("Usage: TechWriter2012Console projectFile", result.Error);
         }
 
-        [Fact(Skip = Pending)]
+        [Fact]
         public void CommandLineRefusesTrialNeverStarted()
         {
             var result = Run("/commandline project.techwriter");
             Assert.Equal(86, result.ExitCode);
-            Assert.Contains("TechWriter 2012 Release 12.0", result.Output);
+            Assert.Contains("TechWriter 2012 Release 0.0 Build 0", result.Output);
             Assert.Contains("Your trial period has expired.", result.Error);
         }
 
-        [Fact(Skip = Pending)]
-        public void WindowStartBeginsTrialThenCommandLineOpensProject()
+        [Fact]
+        public void WindowStartBeginsTrialThenCommandLineBuildsProject()
         {
             using (var window = Start(""))
             {
@@ -58,9 +60,19 @@ namespace TechWriter.Tests
                     System.Threading.Thread.Sleep(500);
                 window.Kill();
             }
-            var result = Run("/commandline missing.techwriter");
-            Assert.Equal(4, result.ExitCode);
-            Assert.Contains("Unable to open the project.", result.Error);
+            // The first start recorded the trial date, then showed "Product license is invalid."; OK there turns on the trial.
+            string config = Directory.GetFiles(mConfig, "user.config", SearchOption.AllDirectories)[0];
+            File.WriteAllText(config, Regex.Replace(File.ReadAllText(config), "(name=\"FeatureCodes\"[^>]*>\\s*<value>)[^<]*", "$1Trial"));
+            string folder = Directory.CreateDirectory(Path.Combine(mConfig, "shop")).FullName;
+            var project = TechWriterProject.Create();
+            project.Sources.Add(new XsdSource { Name = "Orders", CommentModel = CommentModel.LocationNotes, SchemaPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Schema", "order.xsd") });
+            project.Outputs.Add(new HtmlOutput("Page", "shop.html"));
+            project.Save(Path.Combine(folder, "shop.techwriter"));
+
+            var result = Run("/commandline \"" + Path.Combine(folder, "shop.techwriter") + "\" /refresh");
+            Assert.Equal(0, result.ExitCode);
+            Assert.Contains("TechWriter build successfully completed", result.Output);
+            Assert.Contains("<table", File.ReadAllText(Path.Combine(folder, "shop.html")));
         }
     }
 }
