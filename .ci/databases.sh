@@ -6,7 +6,7 @@ export DEBIAN_FRONTEND=noninteractive
 apt-get install -y -qq postgresql mariadb-server >/dev/null
 v=$(ls /usr/lib/postgresql | sort -n | tail -1)
 pg_lsclusters -h | grep -q "^$v main" || pg_createcluster "$v" main >/dev/null
-pg_ctlcluster "$v" main start -o "-c listen_addresses=127.0.0.1 -c port=5432" 2>/dev/null || true
+pg_ctlcluster "$v" main start -o "-c listen_addresses=127.0.0.1 -c port=5432" >/dev/null 2>&1 || true
 mkdir -p /run/mysqld && chown mysql:mysql /run/mysqld
 pgrep -x mariadbd >/dev/null || (mysqld_safe --bind-address=127.0.0.1 --port=3306 >/dev/null 2>&1 &)
 for i in $(seq 30); do mysqladmin ping >/dev/null 2>&1 && pg_isready -q -h 127.0.0.1 && break; sleep 1; done

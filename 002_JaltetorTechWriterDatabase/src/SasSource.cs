@@ -1,3 +1,4 @@
+extern alias OleDbStandIn;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -9,7 +10,8 @@ using System.Text;
 
 using Jaltetor.TechWriter.Common;
 
-using System.Data.OleDb;
+using OleDbStandIn::System.Data.OleDb;
+using OleDbType = System.Data.OleDb.OleDbType;
 
 namespace Jaltetor.TechWriter.Database
 {

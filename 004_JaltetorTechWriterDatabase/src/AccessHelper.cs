@@ -1,7 +1,9 @@
+extern alias OleDbStandIn;
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.OleDb;
+using OleDbStandIn::System.Data.OleDb;
+using OleDbType = System.Data.OleDb.OleDbType;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;

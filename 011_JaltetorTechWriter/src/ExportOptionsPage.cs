@@ -38,8 +38,8 @@ namespace Jaltetor.TechWriter
         }
 
         /// <summary>
-        /// Only AccessModule, SqlScript and MergedXsd make the native button visible; every other
-        /// value hides it.
+        /// Only AccessModule, SqlScript, MergedXsd and WsdlFile make the native button visible; every
+        /// other value hides it.
         /// </summary>
         public FileFormat NativeFileFormat
         {
@@ -58,6 +58,7 @@ namespace Jaltetor.TechWriter
                         mNativeFormat.Text = "SQL Script";
                         break;
                     case FileFormat.MergedXsd:
+                    case FileFormat.WsdlFile:
                         mNativeFormat.Visible = true;
                         mNativeFormat.Text = "XSD with merged annotations";
                         break;
@@ -198,8 +199,6 @@ namespace Jaltetor.TechWriter
                 }
                 else if (sources[0] is WsdlSource)
                 {
-                    // WsdlFile hits the setter's default branch, which hides the button, so the
-                    // Visible assignment above is undone here.
                     NativeFileFormat = FileFormat.WsdlFile;
                     mNativeFormat.Text = "XSDs with merged annotations";
                 }

@@ -3413,7 +3413,8 @@ namespace Jaltetor.TechWriter
         {
             if (e.Error != null)
             {
-                throw new BackgroundException(e.Error);
+                // Handed to Application.ThreadException directly: Mono drops exceptions thrown here.
+                Application.OnThreadException(new BackgroundException(e.Error));
             }
         }
 

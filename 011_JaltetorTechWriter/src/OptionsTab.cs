@@ -224,7 +224,10 @@ namespace Jaltetor.TechWriter
             // Preload the controls with the data.  Does't matter if they are
             // associated yet.
             foreach (IOptionsControl control in optionsArray)
+            {
                 control.Bind(project);
+                control.OptionChanged += delegate { ((MainForm)FindForm()).UpdateProject(); };
+            }
 
             // Add the controls to the collection
             mOptionTree.Nodes.Clear();

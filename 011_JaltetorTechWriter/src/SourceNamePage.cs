@@ -28,16 +28,18 @@ namespace Jaltetor.TechWriter
             mName.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
             mLocation.SetBounds(8, 40, 320, 60);
             Controls.AddRange(new Control[] { label, mName, mLocation });
+            // Edits go to the bound source only; a cleared data binding still writes back under Mono.
+            mName.TextChanged += delegate { if (mSource != null) mSource.Name = mName.Text; };
         }
 
         public void Bind(Project project, Source source, List<Source> newSources)
         {
             mProject = project;
+            mSource = null;
+            mName.Text = source.Name;
             mSource = source;
             mNewSources = newSources;
             mLocation.Text = source.Location;
-            mName.DataBindings.Clear();
-            mName.DataBindings.Add("Text", source, "Name", false, DataSourceUpdateMode.OnPropertyChanged);
         }
 
         public override bool IsValid(bool suppressMessages)

@@ -20,12 +20,13 @@ namespace TechWriterConsole
                 builder.Append(arg);
                 builder.Append("\"");
 
-                if (!arg.StartsWith("/"))
+                if (!arg.StartsWith("/") || System.IO.File.Exists(arg))
                 {
-                    // Any argument not starting with "/" counts as the project, but what is stored
+                    // Any argument not starting with "/" (or an existing file, as a Unix absolute
+                    // path also starts with "/") counts as the project, but what is stored
                     // is the path of the executable beside this assembly; the argument itself
                     // reaches it only through the quoted command line.
-                    project = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + @"\TechWriter2012.exe";
+                    project = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "TechWriter2012.exe");
                 }
             }
 

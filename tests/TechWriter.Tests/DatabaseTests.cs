@@ -123,6 +123,7 @@ namespace TechWriter.Tests
                 new DB2Source { HostName = "127.0.0.1", Port = "50000", DatabaseName = "shop" },
                 new SqlServerCESource { SqlServerCEFile = "shop.sdf" },
                 new AccessSource { AccessFile = "shop.accdb" },
+                new SasSource { DataSource = "shop" },
             };
             foreach (DatabaseSource source in sources)
                 Assert.StartsWith("Connection failed", Assert.Throws<DataException>(() => source.Verify(new TestProject())).Message);

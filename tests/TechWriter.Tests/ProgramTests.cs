@@ -1,7 +1,6 @@
 using System;
-using System.Diagnostics;
+using System.Collections.Generic;
 using System.IO;
-using System.Text.RegularExpressions;
 using Jaltetor.TechWriter;
 using Jaltetor.TechWriter.Common;
 using Jaltetor.TechWriter.Schema;
@@ -9,35 +8,30 @@ using Xunit;
 
 namespace TechWriter.Tests
 {
-    /// <summary>TechWriter2012.exe started the way a user starts it, each time with its own fresh user settings.</summary>
+    /// <summary>TechWriter2012.exe /commandline, each time with its own fresh user settings and project folder.</summary>
     public class ProgramTests
     {
-        private readonly string mConfig = Path.Combine(Path.GetTempPath(), "twsettings-" + Guid.NewGuid().ToString("N"));
+        private readonly string mFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "twproject-" + Guid.NewGuid().ToString("N"))).FullName;
 
-        private Process Start(string arguments)
+        /// <summary>Saves a project in the test's folder: the Orders schema source (not loaded) and the given outputs.</summary>
+        internal static string SaveProject(string folder, string schema = "order.xsd", params Output[] outputs)
         {
-            var info = new ProcessStartInfo("mono", "\"" + Path.Combine(ProgramRunner.OutputFolder, "TechWriter2012.exe") + "\" " + arguments)
-            { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-            info.EnvironmentVariables["XDG_DATA_HOME"] = mConfig;
-            info.EnvironmentVariables["MONO_IOMAP"] = "all";
-            return Process.Start(info);
+            var project = TechWriterProject.Create();
+            project.Sources.Add(new XsdSource { Name = "Orders", CommentModel = CommentModel.LocationNotes, SchemaPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Schema", schema) });
+            project.Outputs.AddRange(outputs.Length > 0 ? outputs : new[] { new HtmlOutput("Page", "shop.html") });
+            project.Save(Path.Combine(folder, "shop.techwriter"));
+            return Path.Combine(folder, "shop.techwriter");
         }
 
-        private (int ExitCode, string Output, string Error) Run(string arguments)
+        private static (int ExitCode, string Output, string Error) Build(string arguments, Dictionary<string, string> settings = null)
         {
-            using (var process = Start(arguments))
-            {
-                var error = process.StandardError.ReadToEndAsync();
-                string output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                return (process.ExitCode, output, error.Result);
-            }
+            return ProgramRunner.Run("TechWriter2012.exe", "/commandline " + arguments, null, settings ?? ProgramRunner.Settings("Trial"));
         }
 
         [Fact]
         public void CommandLineWithoutProjectPrintsUsage()
         {
-            var result = Run("/commandline");
+            var result = Build("");
             Assert.Equal(1, result.ExitCode);
             Assert.Contains("Usage: TechWriter2012Console projectFile", result.Error);
         }
@@ -45,34 +39,100 @@ namespace TechWriter.Tests
         [Fact]
         public void CommandLineRefusesTrialNeverStarted()
         {
-            var result = Run("/commandline project.techwriter");
+            var result = Build("project.techwriter", ProgramRunner.Settings());
             Assert.Equal(86, result.ExitCode);
             Assert.Contains("TechWriter 2012 Release 0.0 Build 0", result.Output);
             Assert.Contains("Your trial period has expired.", result.Error);
         }
 
         [Fact]
-        public void WindowStartBeginsTrialThenCommandLineBuildsProject()
+        public void CommandLineRefusesFullLicenceWithoutKey()
         {
-            using (var window = Start(""))
-            {
-                for (int i = 0; i < 60 && Directory.GetFiles(Directory.CreateDirectory(mConfig).FullName, "user.config", SearchOption.AllDirectories).Length == 0; i++)
-                    System.Threading.Thread.Sleep(500);
-                window.Kill();
-            }
-            // The first start recorded the trial date, then showed "Product license is invalid."; OK there turns on the trial.
-            string config = Directory.GetFiles(mConfig, "user.config", SearchOption.AllDirectories)[0];
-            File.WriteAllText(config, Regex.Replace(File.ReadAllText(config), "(name=\"FeatureCodes\"[^>]*>\\s*<value>)[^<]*", "$1Trial"));
-            string folder = Directory.CreateDirectory(Path.Combine(mConfig, "shop")).FullName;
-            var project = TechWriterProject.Create();
-            project.Sources.Add(new XsdSource { Name = "Orders", CommentModel = CommentModel.LocationNotes, SchemaPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Schema", "order.xsd") });
-            project.Outputs.Add(new HtmlOutput("Page", "shop.html"));
-            project.Save(Path.Combine(folder, "shop.techwriter"));
+            var result = Build("project.techwriter", ProgramRunner.Settings("STE"));
+            Assert.Equal(10, result.ExitCode);
+            Assert.Contains("Product license is invalid.", result.Error);
+        }
 
-            var result = Run("/commandline \"" + Path.Combine(folder, "shop.techwriter") + "\" /refresh");
+        [Theory]
+        [InlineData("missing.techwriter", 4, "Could not find file")]
+        [InlineData("folder.techwriter", 5, "is denied")]
+        [InlineData("plain.techwriter", 13, "appears to be corrupted")]
+        public void CommandLineReportsProjectThatDoesNotOpen(string name, int exitCode, string message)
+        {
+            string path = Path.Combine(mFolder, name);
+            if (exitCode == 5) Directory.CreateDirectory(path);
+            if (exitCode == 13) File.WriteAllText(path, "<Project/>");
+            var result = Build("\"" + path + "\"");
+            Assert.Equal(exitCode, result.ExitCode);
+            Assert.Contains("Unable to open the project.  ", result.Error);
+            Assert.Contains(message, result.Error);
+        }
+
+        [Fact]
+        public void CommandLineUnknownProjectTypeIsUnhandled()
+        {
+            var result = Build("project.txt");
+            Assert.Equal(-1 & 0xFF, result.ExitCode);   // -1 as the system reports it
+            Assert.Contains("Unknown project type.", result.Error);
+        }
+
+        [Theory]
+        [InlineData(true, "custom language file could not be loaded")]
+        [InlineData(false, "custom stylesheet could not be loaded")]
+        public void CommandLineRefusesCustomFileThatDoesNotLoad(bool language, string message)
+        {
+            string path = SaveProject(mFolder);
+            var project = TechWriterProject.Open(path);
+            if (language) project.Language = Path.Combine(mFolder, "missing.xml");
+            else project.OutputStyles = Path.Combine(mFolder, "missing.xsl");
+            project.Save(path);
+            var result = Build("\"" + path + "\"");
+            Assert.Equal(4, result.ExitCode);
+            Assert.Contains(message, result.Error);
+        }
+
+        [Fact]
+        public void CommandLineRefreshRefusesSourceThatDoesNotLoad()
+        {
+            var result = Build("\"" + SaveProject(mFolder, "missing.xsd") + "\" /refresh");
+            Assert.Equal(55, result.ExitCode);
+            Assert.Contains("Unable to refresh Orders", result.Error);
+        }
+
+        [Fact]
+        public void CommandLineRefreshesSourcesThenBuildsAllOutputs()
+        {
+            var result = Build("\"" + SaveProject(mFolder) + "\" /REFRESH");
             Assert.Equal(0, result.ExitCode);
+            Assert.Contains("Opening Orders", result.Output);
             Assert.Contains("TechWriter build successfully completed", result.Output);
-            Assert.Contains("<table", File.ReadAllText(Path.Combine(folder, "shop.html")));
+            Assert.Contains("<table", File.ReadAllText(Path.Combine(mFolder, "shop.html")));
+        }
+
+        [Fact]
+        public void CommandLineBuildsNamedOutputOnly()
+        {
+            var result = Build("\"" + SaveProject(mFolder, "order.xsd", new HtmlOutput("Page", "shop.html"), new HtmlOutput("Other", "other.html")) + "\" /build:Other");
+            Assert.Equal(0, result.ExitCode);
+            Assert.Contains("Generating output Other", result.Output);
+            Assert.True(File.Exists(Path.Combine(mFolder, "other.html")));
+            Assert.False(File.Exists(Path.Combine(mFolder, "shop.html")));
+        }
+
+        [Fact]
+        public void CommandLineReportsOutputNameNotFound()
+        {
+            var result = Build("\"" + SaveProject(mFolder) + "\" /build:Nope");
+            Assert.Equal(1, result.ExitCode);
+            Assert.Contains("Specified output type not found", result.Error);
+        }
+
+        [Fact]
+        public void CommandLineReportsBuildError()
+        {
+            var result = Build("\"" + SaveProject(mFolder, "order.xsd", new HtmlOutput("Page", "shop?.html")) + "\"");
+            Assert.Equal(32, result.ExitCode);
+            Assert.Contains("The output file name contains invalid characters.", result.Error);
         }
     }
 }

@@ -592,18 +592,33 @@ namespace Jaltetor.TechWriter.Common
 		/// <summary>
 		/// Lay a custom language file (same form as LoadTextMap) over the map: its keys replace or
 		/// add to the map's. No file (null or empty) leaves the map as it is; a missing or invalid
-		/// file throws.
+		/// file throws ApplicationException, which is what the callers catch.
 		/// </summary>
 		public static SortedDictionary<string, string> LoadCustomTextMap(SortedDictionary<string, string> map, string customFile)
 		{
 			if (!String.IsNullOrEmpty(customFile))
 			{
-				using (System.IO.Stream stream = System.IO.File.OpenRead(customFile))
+				try
 				{
-					foreach (KeyValuePair<string, string> pair in LoadTextMap(stream))
+					using (System.IO.Stream stream = System.IO.File.OpenRead(customFile))
 					{
-						map[pair.Key] = pair.Value;
+						foreach (KeyValuePair<string, string> pair in LoadTextMap(stream))
+						{
+							map[pair.Key] = pair.Value;
+						}
 					}
+				}
+				catch (UnauthorizedAccessException e)
+				{
+					throw new ApplicationException("Unable to access language file.", e);
+				}
+				catch (System.IO.IOException e)
+				{
+					throw new ApplicationException("Unable to open language file.", e);
+				}
+				catch (XmlException e)
+				{
+					throw new ApplicationException("Unable to parse custom language file.", e);
 				}
 			}
 			return map;

@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Jaltetor.TechWriter;
+using Jaltetor.TechWriter.Common;
+using Jaltetor.TechWriter.Schema;
+using Xunit;
+using static TechWriter.Tests.WindowDriver;
+
+namespace TechWriter.Tests
+{
+    /// <summary>File menu project jobs, through the real main window.</summary>
+    public class JobsProjectTests
+    {
+        private readonly string mFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "twjobs-" + Guid.NewGuid().ToString("N"))).FullName;
+
+        /// <summary>A project (new or legacy) documenting Data/Schema/order.xsd, saved in the test folder.</summary>
+        private string Shop(Project project, string name)
+        {
+            project.Sources.Add(new XsdSource { Name = "Orders", CommentModel = CommentModel.LocationNotes, SchemaPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Schema", "order.xsd") });
+            project.Save(Path.Combine(mFolder, name));
+            return Path.Combine(mFolder, name);
+        }
+
+        /// <summary>Answers the open dialog (File > Open Project) with path.</summary>
+        private static Func<Form, bool> Open(string path) => d => Get<object>(d, "owner") is OpenFileDialog && AnswerFile(d, path);
+        private static Func<Form, bool> SaveTo(string path) => d => Get<object>(d, "owner") is SaveFileDialog && AnswerFile(d, path);
+        private static Project Current(MainForm form) => Get<Project>(form, "mProject");
+
+        [Fact]
+        public void NewProjectFromFileMenu()
+        {
+            Project first = null, second = null;
+            Run(null, form =>
+            {
+                first = Current(form);
+                Click(form, "mNewProjectItem");
+                second = Current(form);
+            });
+            Assert.NotNull(first);
+            Assert.NotSame(first, second);
+            Assert.Empty(second.Sources);
+        }
+
+        [Fact]
+        public void OpenProjectLoadsItsSources()
+        {
+            string path = Shop(TechWriterProject.Create(), "shop.techwriter");
+            Project project = null;
+            Run(null, form => { Click(form, "mOpenProjectItem"); project = Current(form); }, Open(path));
+            Assert.Equal(path, project.Path);
+            Assert.NotEmpty(project.Sources[0].GetPreviewItems());
+        }
+
+        [Fact]
+        public void SaveAsksNameForNewProject()
+        {
+            string path = Path.Combine(mFolder, "new.techwriter");
+            Project project = null;
+            Run(null, form => { Click(form, "mSaveProjectItem"); project = Current(form); }, SaveTo(path));
+            Assert.Equal(path, project.Path);
+            Assert.False(project.IsDirty);
+            Assert.NotNull(TechWriterProject.Open(path));
+        }
+
+        [Fact]
+        public void SaveAsWritesNewFile()
+        {
+            string path = Shop(TechWriterProject.Create(), "shop.techwriter"), copy = Path.Combine(mFolder, "copy.techwriter");
+            Project project = null;
+            Run(path, form => { Click(form, "mSaveProjectAsItem"); project = Current(form); }, SaveTo(copy));
+            Assert.Equal(copy, project.Path);
+            Assert.Equal("Orders", TechWriterProject.Open(copy).Sources[0].Name);
+        }
+
+        [Fact]
+        public void CloseProjectLeavesNone()
+        {
+            Project project = null;
+            Run(Shop(TechWriterProject.Create(), "shop.techwriter"), form => { Click(form, "mCloseProjectItem"); project = Current(form); });
+            Assert.Null(project);
+        }
+
+        [Fact]
+        public void RecentProjectsReopenAfterRestart()
+        {
+            string path = Shop(TechWriterProject.Create(), "shop.techwriter");
+            Run(null, form => Click(form, "mOpenProjectItem"), Open(path));
+            Project project = null;
+            Run(null, form =>
+            {
+                Assert.Equal(path, form.Settings["RecentProject0"]);
+                Click(form, path);
+                project = Current(form);
+            });
+            Assert.Equal(path, project.Path);
+        }
+
+        [Fact]
+        public void LegacySchemaProjectOpensUpgradedAndSavesAsNewFile()
+        {
+            string legacy = Shop(new SchemaProject { Version = 8 }, "order.xswriter"), path = Path.Combine(mFolder, "order.techwriter");
+            Project project = null;
+            Run(null, form =>
+            {
+                Click(form, "mOpenProjectItem");
+                Assert.IsType<TechWriterProject>(Current(form));
+                Click(form, "mSaveProjectItem");
+                project = Current(form);
+            }, d => Open(legacy)(d) || SaveTo(path)(d));
+            Assert.Equal(12, project.Version);
+            Assert.Equal("Orders", TechWriterProject.Open(path).Sources[0].Name);
+        }
+    }
+}

@@ -1,0 +1,157 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using C1.Win.C1Editor;
+using DevComponents.AdvTree;
+using DevComponents.DotNetBar;
+using Jaltetor.TechWriter;
+using Jaltetor.TechWriter.Common;
+using Jaltetor.TechWriter.Schema;
+using Jaltetor.TechWriter.XmlEditor;
+using Xunit;
+using static TechWriter.Tests.WindowDriver;
+
+namespace TechWriter.Tests
+{
+    /// <summary>The Filters, Annotations and Options tabs, through the real main window.</summary>
+    public class JobsTabsTests
+    {
+        private readonly string mFile = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "twtabs-" + Guid.NewGuid().ToString("N"))).FullName, "shop.techwriter");
+
+        private string Shop(params Annotation[] annotations)
+        {
+            var project = TechWriterProject.Create();
+            var source = new XsdSource { Name = "Orders", CommentModel = CommentModel.LocationNotes, SchemaPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Schema", "order.xsd") };
+            source.Annotations.AddRange(annotations);
+            project.Sources.Add(source);
+            project.Save(mFile);
+            return mFile;
+        }
+
+        private static void Tab(MainForm form, string page) => Get<SuperTabControl>(form, "mMainTabs").SelectedTab = Get<SuperTabItem>(form, page);
+        private static AnnotateTab Annotate(MainForm form) => Get<AnnotateTab>(form, "mAnnotateTab");
+        private static AdvTree Topics(MainForm form) => Get<AdvTree>(Annotate(form), "mContentsTree");
+        private static void Protected(object target, string method, object args) => target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new[] { args });
+
+        /// <summary>Edit > Find (scope as given), then Find Next once.</summary>
+        private static string Find(MainForm form, string text, int scope = 0)
+        {
+            Click(form, "mFindItem");
+            var find = Get<FindDialog>(Annotate(form), "mFindDialog");
+            Get<TextBox>(find, "mTextBox").Text = text;
+            Get<ComboBox>(find, "mScopeList").SelectedIndex = scope;
+            Click(find, "mFindButton");
+            var editor = Get<C1Editor>(Get<XmlEditorControl>(Annotate(form), "mXmlEditor"), "mEditor");
+            return editor.Text.Substring(editor.SelectionStart, editor.SelectionLength);
+        }
+
+        [Fact]
+        public void FiltersTabHidesFilteredTopics()
+        {
+            string pattern = "order";
+            Run(Shop(), form =>
+            {
+                var filters = Get<FilterTab>(form, "mFilterTab");
+                Tab(form, "mFilterPage");
+                Click(filters, "&Add...");
+                Tab(form, "mAnnotatePage");
+                Assert.Null(Topics(form).FindNodeByText("order"));
+                Tab(form, "mFilterPage");
+                Get<ListView>(filters, "mFilterList").Items[0].Selected = true;
+                pattern = "item";
+                Click(filters, "&Edit...");
+                Tab(form, "mAnnotatePage");
+                Assert.NotNull(Topics(form).FindNodeByText("order"));
+                Assert.Null(Topics(form).FindNodeByText("item"));
+                Tab(form, "mFilterPage");
+                Get<ListView>(filters, "mFilterList").Items[0].Selected = true;
+                Click(filters, "&Remove");
+                Tab(form, "mAnnotatePage");
+                Assert.NotNull(Topics(form).FindNodeByText("item"));
+                Assert.True(Get<Project>(form, "mProject").IsDirty);
+            }, d =>
+            {
+                if (!(d is AddFilterDialog dialog)) return false;
+                dialog.ItemType = "Elements";
+                dialog.FilterType = FilterType.Exclude;
+                dialog.Pattern = pattern;
+                Click(dialog, "mOkayButton");
+                return true;
+            });
+        }
+
+        [Fact]
+        public void AnnotationEditedWithFormatMenuIsSavedInProject()
+        {
+            Run(Shop(), form =>
+            {
+                Tab(form, "mAnnotatePage");
+                Topics(form).SelectedNode = Topics(form).FindNodeByText("order");
+                Click(form, "mInsertTableItem");
+                Assert.Equal("order.", Find(form, "order."));
+                Click(form, "mBoldItem");
+                Click(form, "mBulletsItem");
+                Click(form, "mSaveProjectItem");
+            }, d =>
+            {
+                if (!(d is InsertTableDialog)) return false;
+                Click(d, "OK");
+                return true;
+            });
+            string xml = TechWriterProject.Open(mFile).Sources[0].Annotations.Single(a => a.ItemName == "order").Xml.InnerXml;
+            Assert.StartsWith("<itemizedlist xmlns=\"http://docbook.org/ns/docbook\"><listitem><para>An <emphasis role=\"strong\">order.</emphasis></para></listitem></itemizedlist><informaltable", xml);
+            Assert.Contains("<tbody><tr><td /><td /></tr><tr><td /><td /></tr><tr><td /><td /></tr></tbody>", xml);
+        }
+
+        [Fact]
+        public void FindSearchesOnThroughTheProjectTopics()
+        {
+            Run(Shop(), form =>
+            {
+                Tab(form, "mAnnotatePage");
+                Assert.Equal("Quantity", Find(form, "quantity", 1));
+                Assert.Equal("Topic", Topics(form).SelectedNode.Tag.GetType().Name);
+            });
+        }
+
+        [Fact]
+        public void MismatchedAnnotationsAreRemappedAndRemoved()
+        {
+            Shop(new Annotation("Elements", "gone", "Description") { Text = "Kept" }, new Annotation("Elements", "lost", "Description") { Text = "Dropped" });
+            Run(mFile, form =>
+            {
+                Assert.Equal("Mismatched Annotations", Topics(form).SelectedNode.Text);
+                var grid = Get<AnnotationGrid>(Annotate(form), "mListingGrid");
+                Click(grid, "mEditButton");
+                Click(grid, "mRemoveButton");
+                Click(form, "mSaveProjectItem");
+            }, d =>
+            {
+                if (!(d is RemapAnnotationDialog)) return false;
+                Get<ListBox>(d, "mItems").SelectedItem = Get<ListBox>(d, "mItems").Items.Cast<IDescribable>().First(i => i.Name == "order");
+                Click(d, "OK");
+                return true;
+            });
+            Assert.Equal("order:Kept", string.Join(",", TechWriterProject.Open(mFile).Sources[0].Annotations.Select(a => a.ItemName + ":" + a.Text)));
+        }
+
+        [Fact]
+        public void OptionsTabKeepsChangedOption()
+        {
+            Run(Shop(), form =>
+            {
+                Tab(form, "mOptionsPage");
+                var tree = Get<AdvTree>(Get<OptionsTab>(form, "mOptionsTab"), "mOptionTree");
+                Node node = tree.FindNodeByText("XML Schema");
+                Assert.Equal(new[] { "Elements", "Attributes", "Complex Types", "Simple Types" }, node.Nodes.Cast<Node>().Select(n => n.Text));
+                Protected(tree, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
+                Protected(Get<CheckBox>(node.Tag, "mIncludePrefixOnObjects"), "OnClick", EventArgs.Empty);
+                Assert.True(Get<Project>(form, "mProject").IsDirty);
+                Click(form, "mSaveProjectItem");
+            });
+            Assert.True(TechWriterProject.Open(mFile).GetOutputSettings().OfType<SchemaReferenceSettings>().Single().IncludePrefixOnObjects);
+        }
+    }
+}
