@@ -81,9 +81,10 @@ namespace Jaltetor.TechWriter.Database
 
         public bool CaptureFormScreenshots { get; set; }
 
-        public int ScreenshotWidth { get; set; }
+        // The screenshots page's boxes start at these sizes (their minimum) and reject 0.
+        public int ScreenshotWidth { get; set; } = 160;
 
-        public int ScreenshotHeight { get; set; }
+        public int ScreenshotHeight { get; set; } = 120;
 
         /// <summary>
         /// The project being loaded, whose image cache keeps the form screenshots.

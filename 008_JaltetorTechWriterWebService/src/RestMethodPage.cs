@@ -176,6 +176,8 @@ namespace Jaltetor.TechWriter.WebService
             Summary = "Specify the URL template and HTTP method for the REST method.";
 
             Bind( source, method );
+            // Mono's data binding never pushes a combo selection, so the verb is written as it changes.
+            mHttpMethod.SelectedIndexChanged += delegate { mMethod.HttpMethod = mHttpMethod.Text; };
         }
         #endregion
 

@@ -121,7 +121,7 @@ namespace Jaltetor.TechWriter
                 if (item != null) 
                 {
                     item.Remove();
-                    mGrid.Rows.Remove(row);
+                    ((SortableBindingList<AnnotationGridItem>)mGrid.DataSource).Remove(item);
 
                     UpdateProject();
                 }
@@ -177,7 +177,7 @@ namespace Jaltetor.TechWriter
                         {
                             if (item.RemapTo(dialog.CorrectItem))
                             {
-                                mGrid.Rows.Remove(row);
+                                ((SortableBindingList<AnnotationGridItem>)mGrid.DataSource).Remove(item);
 
                                 UpdateProject();
                             }

@@ -68,7 +68,7 @@ namespace Jaltetor.TechWriter
             if (mProject.AnnotationManager.GetAnnotationByReference(target, mSource) != null) return false;
             mProject.AnnotationManager.RemoveAnnotation(mAnnotation, mSource);
             mAnnotation.ItemName = item.Name;
-            mProject.AnnotationManager.PutAnnotation(mAnnotation, mSource);
+            mProject.AnnotationManager.AddAnnotation(mAnnotation, mSource);
             if (mSourceAnnotations != null) mSourceAnnotations.Remove(mAnnotation);
             return true;
         }

@@ -24,7 +24,7 @@ namespace TechWriter.Tests
             // Message boxes the pages show from their workers' threads; the driver answers this thread's.
             timer.Tick += (s, e) =>
             {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.InvokeRequired && f.Modal && f.Visible && seen.Add(f)).ToList())
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.InvokeRequired && f.GetType().Name == "MessageBoxForm" && f.Modal && f.Visible && seen.Add(f)).ToList())
                 {
                     mCaptions.Add(box.Text);
                     box.BeginInvoke((Action)(() => box.DialogResult = DialogResult.OK));
@@ -43,7 +43,7 @@ namespace TechWriter.Tests
                     wizard.BeginInvoke((Action)(() => { try { script(wizard); } finally { Click(wizard, "Cancel"); } }));
                     return true;
                 }
-                mCaptions.Add(dialog.Text);
+                if (Application.OpenForms.OfType<ActivationWizard>().Any()) mCaptions.Add(dialog.Text);
                 return false;
             });
             return license;

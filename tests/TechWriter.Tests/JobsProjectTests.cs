@@ -3,7 +3,10 @@ using System.IO;
 using System.Windows.Forms;
 using Jaltetor.TechWriter;
 using Jaltetor.TechWriter.Common;
+using Jaltetor.TechWriter.Database;
 using Jaltetor.TechWriter.Schema;
+using Jaltetor.TechWriter.WebService;
+using Jaltetor.TechWriter.Website;
 using Xunit;
 using static TechWriter.Tests.WindowDriver;
 
@@ -101,15 +104,30 @@ namespace TechWriter.Tests
         {
             string legacy = Shop(new SchemaProject { Version = 8 }, "order.xswriter"), path = Path.Combine(mFolder, "order.techwriter");
             Project project = null;
-            Run(null, form =>
+            Run(legacy, form =>
             {
-                Click(form, "mOpenProjectItem");
                 Assert.IsType<TechWriterProject>(Current(form));
                 Click(form, "mSaveProjectItem");
                 project = Current(form);
-            }, d => Open(legacy)(d) || SaveTo(path)(d));
+            }, SaveTo(path));
             Assert.Equal(12, project.Version);
             Assert.Equal("Orders", TechWriterProject.Open(path).Sources[0].Name);
+        }
+
+        [Theory]
+        [InlineData(".dbwriter")]
+        [InlineData(".wswriter")]
+        [InlineData(".wbwriter")]
+        public void OtherLegacyKindsOpenUpgraded(string extension)
+        {
+            Project legacy = extension == ".dbwriter" ? new DatabaseProject() : extension == ".wswriter" ? (Project)new WebServiceProject() : new WebsiteProject();
+            string file = Path.Combine(mFolder, "old" + extension);
+            legacy.Version = 8;
+            legacy.Save(file);
+            Project project = null;
+            Run(file, form => project = Current(form));
+            Assert.IsType<TechWriterProject>(project);
+            Assert.Equal(Path.ChangeExtension(file, ".techwriter"), project.Path);
         }
     }
 }

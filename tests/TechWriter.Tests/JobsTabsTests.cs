@@ -60,7 +60,7 @@ namespace TechWriter.Tests
                 Assert.Null(Topics(form).FindNodeByText("order"));
                 Tab(form, "mFilterPage");
                 Get<ListView>(filters, "mFilterList").Items[0].Selected = true;
-                pattern = "item";
+                pattern = "item*";
                 Click(filters, "&Edit...");
                 Tab(form, "mAnnotatePage");
                 Assert.NotNull(Topics(form).FindNodeByText("order"));

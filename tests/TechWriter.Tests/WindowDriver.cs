@@ -30,6 +30,12 @@ namespace TechWriter.Tests
                 sError = null;
                 var thread = new Thread(() =>
                 {
+                    // Mono's WindowsFormsSynchronizationContext posts to one static control, made on the first UI thread;
+                    // give it one of this thread, or BackgroundWorkers started here never complete.
+                    new WindowsFormsSynchronizationContext().Dispose();
+                    var marshal = new Control();
+                    marshal.CreateControl();
+                    typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, marshal);
                     MainForm form = null;
                     bool closing = false;
                     var seen = new HashSet<Form>();
@@ -64,6 +70,7 @@ namespace TechWriter.Tests
         // (No while the window closes), and any other dialog is cancelled.
         private static void Answer(Form main, Func<Form, bool> onDialog, HashSet<Form> seen, bool closing)
         {
+            seen.RemoveWhere(f => f.IsDisposed || !f.Visible);   // Mono reuses a file dialog's form
             Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != main && !f.InvokeRequired && f.Modal && f.Visible && !seen.Contains(f));
             if (dialog == null) return;
             seen.Add(dialog);
