@@ -69,34 +69,31 @@ namespace TechWriter.Tests
             Button next = Get<Button>(wizard, "mNextButton"), finish = Get<Button>(wizard, "mFinishButton");
             try
             {
-            if (wizard is SourceWizard && !((SourceWizard)wizard).EditSource)
-            {
-                var list = Get<ListBox>(Get<object>(wizard, "mAddSourcePage"), "mTypeList");
-                list.SelectedItem = list.Items.Cast<SourceType>().First(t => t.Name == kind);
-                next.PerformClick();
-            }
-            var clicked = new HashSet<string>();
-            for (int step = 0; step < 15 && (step == 0 || next.Enabled); step++)
-            {
-                if (step > 0) next.PerformClick();
-                Console.WriteLine("DBG " + wizard.GetType().Name + " " + step + " " + Get<Label>(wizard, "mHeading").Text);
-                foreach (string[] field in fields.Select(f => f.Split(new[] { '=' }, 2)))
+                if (wizard is SourceWizard && !((SourceWizard)wizard).EditSource)
                 {
-                    Control control = Named(wizard, field[0].TrimStart('!'));
-                    if (field[0].StartsWith("!")) { if (wizard is SourceWizard && clicked.Add(field[0])) Click(wizard, field[0].Substring(1)); }
-                    else if (control is RadioButton || control is CheckBox) control.GetType().GetProperty("Checked").SetValue(control, bool.Parse(field[1]));
-                    else if (control != null) control.Text = field[1];
+                    var list = Get<ListBox>(Get<object>(wizard, "mAddSourcePage"), "mTypeList");
+                    list.SelectedItem = list.Items.Cast<SourceType>().First(t => t.Name == kind);
+                    next.PerformClick();
                 }
-                wizard.ValidateChildren(); // as focus leaving the fields does
-                if (Named(wizard, "mVerifyButton") is Button verify)
+                var clicked = new HashSet<string>();
+                for (int step = 0; step < 15 && (step == 0 || next.Enabled); step++)
                 {
-                    verify.PerformClick();
-                    results.Add(Named(wizard, "mResultLabel").Text + " " + Named(wizard, "mMessageLabel").Text);
-                    if (results.Last().StartsWith("Testing failed")) break;
+                    if (step > 0) next.PerformClick();
+                    foreach (string[] field in fields.Select(f => f.Split(new[] { '=' }, 2)))
+                    {
+                        Control control = Named(wizard, field[0].TrimStart('!'));
+                        if (field[0].StartsWith("!")) { if (wizard is SourceWizard && clicked.Add(field[0])) Click(wizard, field[0].Substring(1)); }
+                        else if (control is RadioButton || control is CheckBox) control.GetType().GetProperty("Checked").SetValue(control, bool.Parse(field[1]));
+                        else if (control != null) control.Text = field[1];
+                    }
+                    if (Named(wizard, "mVerifyButton") is Button verify)
+                    {
+                        verify.PerformClick();
+                        results.Add(Named(wizard, "mResultLabel").Text + " " + Named(wizard, "mMessageLabel").Text);
+                        if (results.Last().StartsWith("Testing failed")) break;
+                    }
                 }
-            }
-            Console.WriteLine("DBG end " + string.Join(";", results) + " finish " + finish.Enabled);
-            if (finish.Enabled) finish.PerformClick();
+                if (finish.Enabled) finish.PerformClick();
             }
             finally { if (wizard.DialogResult == DialogResult.None) Get<Button>(wizard, "mCancelButton").PerformClick(); }
         }
@@ -133,16 +130,16 @@ namespace TechWriter.Tests
         }
 
         [Theory]
-        [InlineData("PostgreSQL", "TW_PG", "mDatabaseName")]
-        [InlineData("MySQL", "TW_MYSQL", "mSchemaName")]
-        public void WizardAddsDatabaseFromServer(string kind, string variable, string databaseField)
+        [InlineData("PostgreSQL", "TW_PG", "mDatabaseName={0}|mSchemaName=public")]
+        [InlineData("MySQL", "TW_MYSQL", "mSchemaName={0}")]
+        public void WizardAddsDatabaseFromServer(string kind, string variable, string database)
         {
             string setting = Environment.GetEnvironmentVariable(variable);
             if (string.IsNullOrEmpty(setting)) return;
             var s = new DbConnectionStringBuilder { ConnectionString = setting };
             var results = new List<string>();
-            List<Source> sources = Add(kind, new[] { "mHostName=" + s["Host"], "mPort=" + s["Port"], databaseField + "=" + s["Database"], "mSchemaName=public",
-                "mUserName=" + s["User"], "mPassword=" + s["Password"] }.Where(f => kind == "PostgreSQL" || !f.StartsWith("mSchemaName=public")).ToArray(), results);
+            List<Source> sources = Add(kind, string.Format("mHostName={1}|mPort={2}|mUserName={3}|mPassword={4}|" + database,
+                s["Database"], s["Host"], s["Port"], s["User"], s["Password"]).Split('|'), results);
             Assert.StartsWith("Testing succeeded", results.Single());
             Assert.Contains(sources.Single().GetPreviewItems(), i => i.Name == "customer");
         }

@@ -84,6 +84,7 @@ namespace Jaltetor.TechWriter.Common
 			switch (model)
 			{
 				case CommentModel.Html:
+				case CommentModel.XHTML:
 					return AnnotationBlock.ParseHtml(xml);
 				case CommentModel.HtmlEncoded:
 					return AnnotationBlock.ParseHtmlEncoded(xml);
@@ -394,6 +395,7 @@ namespace Jaltetor.TechWriter.Common
 			switch (model)
 			{
 				case CommentModel.Html:
+				case CommentModel.XHTML:
 				case CommentModel.HtmlEncoded:
 					this.ToHtml(writer,reader1);
 					break;

@@ -1,0 +1,212 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Jaltetor.TechWriter;
+using Jaltetor.TechWriter.Common;
+using Jaltetor.TechWriter.Schema;
+using Xunit;
+using static TechWriter.Tests.WindowDriver;
+
+namespace TechWriter.Tests
+{
+    /// <summary>Output tab, Build menu and annotation export/import, through the real main window.</summary>
+    public class JobsOutputTests
+    {
+        private readonly string mFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "twout-" + Guid.NewGuid().ToString("N"))).FullName;
+
+        /// <summary>A saved project documenting Data/Schema/order.xsd, with a cover page annotation.</summary>
+        private string Shop(params Output[] outputs) => Save(new XsdSource { Name = "Orders", CommentModel = CommentModel.LocationNotes, SchemaPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Schema", "order.xsd") }, outputs);
+
+        private string Save(Source source, params Output[] outputs)
+        {
+            var project = TechWriterProject.Create();
+            project.Sources.Add(source);
+            project.Sources[0].Annotations.Add(new Annotation("Elements", "order", "Description") { Xml = DocBookFragment.ParseXml("<para>Spring order</para>") });
+            project.Annotations.Add(new Annotation("CoverPage", "", "TopSection") { Xml = DocBookFragment.ParseXml("<para>Spring catalogue</para>") });
+            project.Outputs.AddRange(outputs);
+            project.Save(Path.Combine(mFolder, "shop.techwriter"));
+            return Path.Combine(mFolder, "shop.techwriter");
+        }
+
+        private static T Find<T>(Control root, Func<T, bool> match) where T : Control =>
+            root.Controls.OfType<T>().FirstOrDefault(match) ?? root.Controls.Cast<Control>().Select(c => Find(c, match)).FirstOrDefault(c => c != null);
+
+        private static void Press(Form form, string text) => Find<Button>(form, b => b.Text == text).PerformClick();
+        private static string Message(Form dialog) => dialog.GetType().Name == "MessageBoxForm" ? Get<string>(dialog, "msgbox_text") : null;
+
+        /// <summary>Answers a folder dialog with path, as if browsed to and accepted.</summary>
+        private static bool AnswerFolder(Form dialog, string path)
+        {
+            var owner = Get<object>(dialog, "owner") as FolderBrowserDialog;
+            if (owner == null) return false;
+            typeof(FolderBrowserDialog).GetField("selectedPath", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(owner, path);
+            dialog.DialogResult = DialogResult.OK;
+            return true;
+        }
+
+        private static bool AddOutput(Form wizard, string type)
+        {
+            Find<ListView>(wizard, l => true).Items[type].Selected = true;
+            Press(wizard, "&Finish");
+            return true;
+        }
+
+        private static void ShowOutputTab(MainForm form) =>
+            Get<DevComponents.DotNetBar.SuperTabControl>(form, "mMainTabs").SelectedTab = Get<DevComponents.DotNetBar.SuperTabItem>(form, "mOutputPage");
+
+        [Theory]
+        [InlineData("PdfOutput", "shop.pdf")]
+        [InlineData("Help1Output", "shop.chm")]
+        [InlineData("HtmlOutput", "shop.html")]
+        [InlineData("WebOutput", "shop.html")]
+        [InlineData("RtfOutput", "shop.doc")]
+        [InlineData("DocBookOutput", "shop.xml")]
+        public void OutputTabAddsEachKindIntoAFolderAndItsBuildItemBuildsIt(string type, string file)
+        {
+            string shop = Shop(), folder = Path.Combine(mFolder, "out");
+            Run(shop, form =>
+            {
+                ShowOutputTab(form);
+                var tab = Get<OutputTab>(form, "mOutputTab");
+                Click(tab, "mAddButton");
+                Click(tab, "mFolderBrowseButton");
+                Click(form, "Build " + Get<Project>(form, "mProject").Outputs[0].Name);
+            }, d => d is OutputWizard ? AddOutput(d, type) : AnswerFolder(d, folder));
+            Assert.True(new FileInfo(Path.Combine(folder, file)).Length > 0);
+        }
+
+        [Fact]
+        public void XpsBuildFailureReachesTheProgramsErrorHandler()
+        {
+            string shop = Shop(new XpsOutput("XPS", "shop"));
+            var error = Assert.Throws<Exception>(() => Run(shop, form => Click(form, "Build XPS")));
+            Assert.IsType<BackgroundException>(error.InnerException);
+            Assert.Contains("PresentationFramework", error.Message);
+        }
+
+        [Fact]
+        public void CustomStylesheetIsCheckedThenStylesBuildAllWhichAddsTheMissingOutput()
+        {
+            string shop = Shop(), styles = Path.Combine(mFolder, "styles.xsl"), rejected = null;
+            var solution = new DirectoryInfo(ProgramRunner.OutputFolder).Parent.FullName;
+            File.WriteAllText(styles, File.ReadAllText(Path.Combine(solution, "001_Jaltetor", "src", "Jaltetor", "TechWriter", "Common", "OutputStyles.xsl")).Replace("18pt", "27pt"));
+            Project project = null;
+            Run(shop, form =>
+            {
+                ShowOutputTab(form);
+                var tab = Get<OutputTab>(form, "mOutputTab");
+                Click(tab, "mOutputStylesButton");
+                Click(tab, "mOutputStylesButton");
+                Click(form, "mBuildProjectItem");
+                project = Get<Project>(form, "mProject");
+            }, d =>
+            {
+                if (d is OutputWizard) AddOutput(d, "HtmlOutput");
+                else if (d.Text == "Invalid Style Sheet File") { rejected = Message(d); return false; }
+                else if (Message(d) == null) return AnswerFile(d, rejected == null ? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Schema", "order.xml") : styles);
+                else return false;
+                return true;
+            });
+            Assert.Contains("should be called stylesheet not order", rejected);
+            Assert.Equal(styles, project.OutputStyles);
+            Assert.Contains("font-size: 27pt", File.ReadAllText(Path.Combine(mFolder, "shop.html")));
+        }
+
+        [Fact]
+        public void BuildPreferencesChooseWhatBuildAllBuilds()
+        {
+            string shop = Shop(new HtmlOutput("Page", "shop"), new DocBookOutput("Book", "shop"));
+            int asked = 0;
+            Run(shop, form =>
+            {
+                Click(form, "mBuildPreferences");
+                Click(form, "mBuildProjectItem");
+            }, d =>
+            {
+                if (!(d is BuildDialog)) return false;
+                if (asked++ == 0)
+                {
+                    Find<CheckBox>(d, c => c.Name == "mShowDialog").Checked = true;
+                    Find<CheckedListBox>(d, c => true).SetItemChecked(1, false);
+                    Press(d, "Save");
+                }
+                else
+                {
+                    Find<CheckBox>(d, c => c.Name == "mShowDialog").Checked = false;
+                    Press(d, "Start Build");
+                }
+                return true;
+            });
+            Assert.Equal(2, asked);
+            Assert.True(File.Exists(Path.Combine(mFolder, "shop.html")));
+            Assert.False(File.Exists(Path.Combine(mFolder, "shop.xml")));
+        }
+
+        /// <summary>Steps through the export wizard: sources, options (format and comment model), location, export.</summary>
+        private static string Export(Form wizard, string format, string model, string location)
+        {
+            Press(wizard, "Select All");
+            Press(wizard, "&Next >");
+            Find<RadioButton>(wizard, r => r.Text == format && r.Visible).Checked = true;
+            if (model != null) Find<RadioButton>(wizard, r => r.Text == model).Checked = true;
+            Press(wizard, "&Next >");
+            Find<TextBox>(wizard, t => t.Name == "mLocationBox").Text = location;
+            Press(wizard, "&Next >");
+            Press(wizard, "Start Export");
+            string result = Find<Label>(wizard, l => l.Name == "mResultLabel").Text + " " + Find<Label>(wizard, l => l.Name == "mMessageLabel").Text;
+            Press(wizard, "&Finish");
+            return result;
+        }
+
+        [Theory]
+        [InlineData("Comma-Delimited", null, "notes.csv")]
+        [InlineData("XML", "XHTML", "notes.xml")]
+        public void ExportedAnnotationsImportBack(string format, string model, string name)
+        {
+            string shop = Shop(), file = Path.Combine(mFolder, name), exported = null, imported = null;
+            Project project = null;
+            Run(shop, form =>
+            {
+                Click(form, "mExportItem");
+                File.WriteAllText(file, File.ReadAllText(file).Replace("Spring", "Autumn"));
+                Click(form, "mImportItem");
+                project = Get<Project>(form, "mProject");
+            }, d =>
+            {
+                if (d is ExportWizard) exported = Export(d, format, model, file);
+                else if (d is ImportWizard)
+                {
+                    Find<TextBox>(d, t => t.Name == "mLocationBox").Text = file;
+                    Press(d, "&Next >");
+                    Press(d, "&Next >");
+                    Press(d, "&Next >");
+                    Press(d, "Start Import");
+                    imported = Find<Label>(d, l => l.Name == "mMessageLabel").Text;
+                    Press(d, "&Finish");
+                }
+                else return false;
+                return true;
+            });
+            Assert.StartsWith("Export successfully completed.", exported);
+            Assert.Equal("All annotations successfully imported.", imported);
+            Assert.Contains("Autumn catalogue", project.Annotations.Single(a => a.ItemType == "CoverPage").Xml.ToString());
+        }
+    
+        [Theory]
+        [InlineData("xsd", "XML Comments")]
+        [InlineData("pg", "Plain Text")]
+        public void ExportWritesTheSourcesOwnFormat(string kind, string model)
+        {
+            var pg = Environment.GetEnvironmentVariable("TW_PG");
+            if (kind == "pg" && string.IsNullOrEmpty(pg)) return;   // needs the seeded server of .ci/databases.sh
+            var server = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = pg ?? "" };
+            string shop = kind == "xsd" ? Shop() : Save(new Jaltetor.TechWriter.Database.PostgreSqlSource { Name = "Shop", CommentModel = CommentModel.PlainText, HostName = "127.0.0.1",
+                Port = (string)server["Port"], DatabaseName = (string)server["Database"], SchemaName = "public", UserName = (string)server["User"], Password = (string)server["Password"] });
+            string location = Path.Combine(mFolder, kind == "xsd" ? "merged" : "notes.sql"), result = null;
+            Run(shop, form => Click(form, "mExportItem"), d => d is ExportWizard && (result = Export(d, kind == "xsd" ? "XSDs with merged annotations" : "SQL script that updates annotations", model, location)) != null);
+            Assert.StartsWith("Export successfully completed.", result);
+            Assert.Contains(kind == "xsd" ? "Spring order" : "People who order.", File.ReadAllText(kind == "xsd" ? Path.Combine(location, "order.xsd") : location));
+        }
+    }
+}
