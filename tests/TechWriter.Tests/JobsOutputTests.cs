@@ -208,5 +208,41 @@ namespace TechWriter.Tests
             Assert.StartsWith("Export successfully completed.", result);
             Assert.Contains(kind == "xsd" ? "Spring order" : "People who order.", File.ReadAllText(kind == "xsd" ? Path.Combine(location, "order.xsd") : location));
         }
+
+        /// <summary>Sources tab Add... picks WSDL, types Data/WebService/shop.wsdl, merges its imported schemas, finishes.</summary>
+        private static bool AddWsdl(Form wizard)
+        {
+            wizard.BeginInvoke((Action)(() =>
+            {
+                var list = Get<ListBox>(Get<object>(wizard, "mAddSourcePage"), "mTypeList");
+                list.SelectedItem = list.Items.Cast<SourceType>().First(t => t.Name == "Web Service Definition (WSDL)");
+                for (int step = 0; step < 9 && Get<Button>(wizard, "mNextButton").Enabled; step++)
+                {
+                    Get<Button>(wizard, "mNextButton").PerformClick();
+                    var file = Find<TextBox>(wizard, t => t.Name == "mWsdlFile");
+                    if (file != null) file.Text = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "WebService", "shop.wsdl");
+                    var merge = Find<RadioButton>(wizard, r => r.Name == "mMergeTogether");
+                    if (merge != null) merge.Checked = true;
+                    Find<Button>(wizard, b => b.Name == "mVerifyButton")?.PerformClick();
+                }
+                Get<Button>(wizard, Get<Button>(wizard, "mFinishButton").Enabled ? "mFinishButton" : "mCancelButton").PerformClick();
+            }));
+            return true;
+        }
+
+        [Fact]
+        public void WsdlExportMergesAnnotationsIntoTheSchemaItImports()
+        {
+            string location = Path.Combine(mFolder, "merged"), result = null;
+            Run(null, form =>
+            {
+                Click(Get<Control>(form, "mSourceTab"), "mAddButton");
+                var wsdl = (Jaltetor.TechWriter.WebService.WsdlSource)Get<Project>(form, "mProject").Sources.Single();
+                wsdl.Annotations.Add(new Annotation("Elements", wsdl.Elements.Single(e => e.LocalName == "order").Name, "Description") { Xml = DocBookFragment.ParseXml("<para>Spring order</para>") });
+                Click(form, "mExportItem");
+            }, d => d is SourceWizard ? AddWsdl(d) : d is ExportWizard && (result = Export(d, "XSDs with merged annotations", "XML Comments", location)) != null);
+            Assert.StartsWith("Export successfully completed.", result);
+            Assert.Contains("Spring order", File.ReadAllText(Path.Combine(location, "Schema", "order.xsd")));
+        }
     }
 }
