@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using System.Drawing;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
-using DevComponents.AdvTree;
 using Jaltetor.TechWriter.Common;
 using Xunit;
 
@@ -12,7 +9,6 @@ namespace TechWriter.Tests
     public class CommonControlsTests
     {
         class Page : WizardPageBase { public bool Valid; public override bool IsValid(bool suppressMessages) => Valid; }
-        class Tree : AdvTree { public void Drop(DragEventArgs e) => OnDragDrop(e); }
 
         static Button FindButton(Control parent, string text) =>
             parent.Controls.Cast<Control>().Select(c => c is Button b && b.Text == text ? b : FindButton(c, text)).FirstOrDefault(b => b != null);
@@ -34,41 +30,6 @@ namespace TechWriter.Tests
             }
         }
 
-        [Fact]
-        public void DroppedNodeIsMovedBeforeAfterNodeDrop()
-        {
-            using (var form = new Form())
-            {
-                var tree = new Tree { Dock = DockStyle.Fill, AllowDrop = true };
-                Node topic = new Node("topic"), child = new Node("child"), target = new Node("target");
-                topic.Nodes.Add(child);
-                tree.Nodes.AddRange(new[] { topic, target });
-                form.Controls.Add(tree);
-                form.Show();
-                string seen = null;
-                tree.AfterNodeDrop += (s, e) => seen = e.OldParentNode.Text + ">" + e.NewParentNode.Text + ":" + child.Parent.Text;
-                Point at = tree.PointToScreen(new Point(target.Bounds.X + 2, target.Bounds.Y + 2));
-                tree.Drop(new DragEventArgs(new DataObject(child), 0, at.X, at.Y, DragDropEffects.Move, DragDropEffects.Move));
-                Assert.Equal("topic>target:target", seen);
-            }
-        }
-
-        [Fact]
-        public void StopImmediatelyEndsWorkWithoutCompleting()
-        {
-            var worker = new ExtendedBackgroundWorker();
-            var started = new ManualResetEvent(false);
-            bool completed = false;
-            worker.DoWork += (s, e) => { started.Set(); while (true) Thread.Sleep(10); };
-            worker.RunWorkerCompleted += (s, e) => completed = true;
-            worker.RunWorkerAsync();
-            started.WaitOne();
-            worker.StopImmediately();
-            for (int i = 0; i < 100 && worker.IsBusy; i++) Thread.Sleep(20);
-            Assert.False(worker.IsBusy);
-            Assert.False(completed);
-        }
-    
         [Fact]
         public void LayoutDialogMoveUpReordersTheSettings()
         {

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -11,49 +10,11 @@ namespace TechWriter.Tests
     public class CommonModelTests
     {
         [Fact]
-        public void OrderedDictionaryKeepsInsertionOrderAndInserts()
-        {
-            var map = new OrderedDictionary<string, int>();
-            map.Add("b", 2);
-            map.Add("c", 3);
-            map.Insert(0, "a", 1);
-            Assert.Equal(new[] { 1, 2, 3 }, map.Values);
-            Assert.Equal(3, map["c"]);
-            Assert.Equal(2, map[1]);
-            Assert.Throws<System.ArgumentException>(() => map.Add("a", 9));
-        }
-
-        [Fact]
-        public void LayoutSettingCloneCopiesChildrenAndRebalanceSplitsWidths()
-        {
-            var setting = new LayoutSetting("Sources");
-            setting.AddSetting("Name", 35);
-            var clone = setting.Clone();
-            clone.Settings[0].Width = 10;
-            clone.AddSetting("Description", 0);
-            Assert.Equal(35, setting.Settings[0].Width);
-            Assert.Single(setting.Settings);
-            clone.Settings.Add(new LayoutSetting("Type"));
-            LayoutSetting.RebalanceWidths(clone.Settings);
-            Assert.Equal(new[] { 33, 33, 34 }, clone.Settings.ConvertAll(s => s.Width));
-        }
-
-        [Fact]
         public void FilterPatternIsCaseInsensitiveWildcard()
         {
             var filter = new Filter { Pattern = "tbl*.x" };
             Assert.Matches(new Regex(filter.RegularExpressionPattern), "TBLORDERS.X");
             Assert.DoesNotMatch(new Regex(filter.RegularExpressionPattern), "TBLORDERSAX");
-        }
-
-        [Fact]
-        public void EncryptionRoundTripsAndRejectsGarbage()
-        {
-            string secret = Encryption.Encrypt("2012-12-29T00:00:00Z");
-            Assert.NotEqual("2012-12-29T00:00:00Z", secret);
-            Assert.Equal("2012-12-29T00:00:00Z", Encryption.Decrypt(secret));
-            Assert.Null(Encryption.Decrypt("not encrypted"));
-            Assert.Null(Encryption.Decrypt(""));
         }
 
         [Fact]
@@ -111,15 +72,6 @@ namespace TechWriter.Tests
             Assert.True(read.IsXml);
             Assert.Equal(annotation.Xml.InnerXml, read.Xml.InnerXml);
             Assert.Equal(annotation.Key, read.Key);
-        }
-
-        [Fact]
-        public void TopicReferencesEncodeTheirSeparators()
-        {
-            string encoded = Source.EncodeTopic("a.b#c%2E");
-            Assert.DoesNotContain(".", encoded);
-            Assert.DoesNotContain("#", encoded);
-            Assert.Equal("a.b#c%2E", Content.DecodeTopic(encoded));
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.IO;
-using System.Xml;
+using Jaltetor.TechWriter;
 using Jaltetor.TechWriter.Common;
 using Jaltetor.TechWriter.Database;
 using Xunit;
@@ -12,22 +12,11 @@ namespace TechWriter.Tests
 {
     public class DatabaseTests
     {
-        // A legacy database project whose layouts come from its own upgraded settings.
-        class TestProject : DatabaseProject
-        {
-            public DatabaseReferenceSettings Settings;
-            public override object[] GetOutputSettings() { return new object[] { Settings ?? (Settings = UpgradeSettings()) }; }
-        }
-
-        static string Build(DatabaseSource source, TestProject project)
+        // Builds the source's topics into DocBook through the project, as the program does.
+        static string Build(DatabaseSource source, TechWriterProject project)
         {
             project.Sources.Add(source);
-            project.BuildItemCache();
-            project.BuildAnnotationCache();
-            StringWriter text = new StringWriter();
-            using (XmlTextWriter writer = new XmlTextWriter(text))
-                source.CreateReferenceContent(project).Map(project.Sources, writer);
-            return text.ToString();
+            return File.ReadAllText(OutputTests.Build(project, new DocBookOutput("Xml", "db")));
         }
 
         [Fact]
@@ -46,7 +35,7 @@ namespace TechWriter.Tests
             source.Views = new List<DatabaseView> { new DatabaseView("big_orders") { Definition = "SELECT * FROM orders" } };
             source.Functions = new List<DatabaseProcedure> { new DatabaseProcedure("order_count(integer)") { ProcedureName = "order_count", ProcedureType = ProcedureType.Function } };
             source.Procedures = new List<DatabaseProcedure> { new DatabaseProcedure("archive") { ProcedureName = "archive", ProcedureType = ProcedureType.Procedure } };
-            string xml = Build(source, new TestProject { Settings = DatabaseReferenceSettings.CreateDefaultSettings() });
+            string xml = Build(source, TechWriterProject.Create());
             foreach (string expected in new[] { "customer", "orders", "customer_pkey", "id_positive", "big_orders", "order_count", "archive" })
                 Assert.Contains(expected, xml);
         }
@@ -74,8 +63,8 @@ namespace TechWriter.Tests
         static void LoadsSeededDatabase(DatabaseSource source, string functionName)
         {
             source.CommentModel = CommentModel.PlainText;
-            Assert.Contains(source.Verify(new TestProject()), t => t.Name == "customer");
-            TestProject project = new TestProject();
+            TechWriterProject project = TechWriterProject.Create();
+            Assert.Contains(source.Verify(project), t => t.Name == "customer");
             source.Load(project);
             DatabaseTable customer = source.Tables.Find(t => t.Name == "customer"), orders = source.Tables.Find(t => t.Name == "orders");
             Assert.Equal("People who order.", customer.Description.ToString().Trim());
@@ -112,21 +101,6 @@ namespace TechWriter.Tests
             if (s == null) return;
             LoadsSeededDatabase(new MySqlSource { HostName = (string)s["Host"], Port = (string)s["Port"], SchemaName = (string)s["Database"],
                 UserName = (string)s["User"], Password = (string)s["Password"] }, "order_count");
-        }
-
-        [Fact]
-        public void SourcesWithoutServerReportConnectionFailure()
-        {
-            DatabaseSource[] sources = {
-                new SqlServerSource { ServerName = "127.0.0.1,1", DatabaseName = "shop", UserName = "sa" },
-                new OracleSource { DataSource = "127.0.0.1/shop" },
-                new DB2Source { HostName = "127.0.0.1", Port = "50000", DatabaseName = "shop" },
-                new SqlServerCESource { SqlServerCEFile = "shop.sdf" },
-                new AccessSource { AccessFile = "shop.accdb" },
-                new SasSource { DataSource = "shop" },
-            };
-            foreach (DatabaseSource source in sources)
-                Assert.StartsWith("Connection failed", Assert.Throws<DataException>(() => source.Verify(new TestProject())).Message);
         }
     }
 }

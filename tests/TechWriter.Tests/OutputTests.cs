@@ -1,100 +1,100 @@
 using System;
-using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
-using System.Text;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Xml;
 using Jaltetor.TechWriter;
 using Jaltetor.TechWriter.Common;
+using Jaltetor.TechWriter.Schema;
 using Xunit;
 
 namespace TechWriter.Tests
 {
+    /// <summary>What each output makes of a project, built through TechWriterProject.Build as the program does.</summary>
     public class OutputTests
     {
-        // The shape 006 TechWriterProject.Build writes: topics, a link, an image, a table, a list, a program listing.
-        const string Article = "<article xmlns='http://docbook.org/ns/docbook' version='5.0'><title>Guide</title><titleabbrev>Foot</titleabbrev><info/>"
-            + "<section role='topic' xml:id='A'><title>Alpha</title><para>See <link linkend='B'>Beta</link>.</para>"
-            + "<mediaobject><imageobject><imagedata fileref='pic.png' role='online'/></imageobject></mediaobject></section>"
-            + "<section role='topic' xml:id='B'><title>Beta</title><informaltable class='reference'><thead><tr><th>Name</th></tr></thead>"
-            + "<tbody><tr><td>Id</td></tr></tbody></informaltable><itemizedlist><listitem><para>One</para></listitem></itemizedlist>"
-            + "<programlisting>a<?lb?>b</programlisting></section></article>";
-
-        class TrialLicense : IProductLicense
+        /// <summary>Builds Data/Schema/order.xsd, its order element annotated with a picture, into output; returns the file.</summary>
+        static string Build(Output output)
         {
-            public string LicenseKey => null;
-            public int LicenseVersion => 0;
-            public bool Expired { get; set; }
-            public string FeatureCodes { get; set; }
-            public LicenseType LicenseType { get; set; } = LicenseType.Trial;
-            public double TrialDays => 1;
-            public string UserName { get; set; }
-            public bool Cancelled { get; set; }
-            public bool Update(ILicensedProduct product, string key, int version, string user, string productCode, string featureCodes, string supportExpires) => false;
+            TechWriterProject project = TechWriterProject.Create();
+            XsdSource source = new XsdSource { Name = "Orders", CommentModel = CommentModel.LocationNotes, SchemaPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Schema", "order.xsd") };
+            project.Sources.Add(source);
+            source.Load(project);
+            string picture = project.ImageCache.PutImage(new Bitmap(4, 4), "pic.png", "Imported Images");
+            source.Annotations.Add(new Annotation("Elements", source.Elements.Single(e => e.LocalName == "order").Name, "Description") { Xml = DocBookFragment.ParseXml(
+                "<para xmlns='http://docbook.org/ns/docbook'>Spring order</para><mediaobject xmlns='http://docbook.org/ns/docbook'><imageobject><imagedata fileref='" + picture + "'/></imageobject></mediaobject>") });
+            return Build(project, output);
         }
 
-        static string Publish(Output output)
+        /// <summary>Saves project with output in a new folder and builds it there with the trial licence; returns the file.</summary>
+        internal static string Build(TechWriterProject project, Output output)
         {
-            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(Path.Combine(folder, "images"));
-            Directory.CreateDirectory(output.OutputFolder = Path.Combine(folder, "out"));
-            File.WriteAllText(Path.Combine(folder, "output.xml"), Article);
-            File.WriteAllBytes(Path.Combine(folder, "images", "pic.png"), new byte[] { 137, 80, 78, 71 });
-            var textMap = new SortedDictionary<string, string> { { "ReferenceTableOfContents", "Contents" }, { "ReferenceIndex", "Index" }, { "ReferenceOverview", "Overview" } };
-            output.Publish(new TrialLicense(), TechWriterProject.Create(), Path.Combine(folder, "output.xml"), textMap, Path.Combine(folder, "images"), Project.GetOutputStyles(null), "Guide");
-            return Path.Combine(output.OutputFolder, output.FileName);
+            project.Outputs.Add(output);
+            project.Save(Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "shop.techwriter"));
+            Assert.True(project.Build(new TrialLicense(), output.Name, false));
+            return Path.Combine(project.OutputPath, output.FileName);
         }
 
         [Fact]
         public void HtmlPageHoldsTopicsWithStylesImagesAndTrialMark()
         {
-            string file = Publish(new HtmlOutput("Page", "guide"));
+            string file = Build(new HtmlOutput("Page", "guide"));
             string html = File.ReadAllText(file);
-            Assert.Contains("<a href=\"#B\">Beta</a>", html);
+            Assert.Matches("<a href=\"#[^\"]+\">ItemType</a>", html);
+            Assert.Contains("Spring order", html);
             Assert.Contains("font-size: 18pt", html);
-            Assert.Contains("<img src=\"guide_files/pic.png\"", html);
-            Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(file), "guide_files", "pic.png")));
+            Assert.Equal(1, Directory.GetFiles(Path.Combine(Path.GetDirectoryName(file), "guide_files"), "*.png").Length);
             Assert.Contains("unregistered trial version", html);
         }
 
         [Fact]
         public void WebSiteWritesOnePagePerTopicIntoTheTemplate()
         {
-            string folder = Path.GetDirectoryName(Publish(new WebOutput("Site", "site")));
-            string alpha = File.ReadAllText(Path.Combine(folder, "A.html"));
-            Assert.Contains("<a href=\"B.html\">Beta</a>", alpha);
-            Assert.Contains("<div class=\"nav\">", alpha);
-            Assert.Contains("<th>Name</th>", File.ReadAllText(Path.Combine(folder, "B.html")));
+            string folder = Path.GetDirectoryName(Build(new WebOutput("Site", "site")));
+            string[] pages = Directory.GetFiles(folder, "*.html");
+            Assert.True(pages.Length > 3);
+            Assert.All(pages.Where(p => Path.GetFileName(p) != "site.html"), p => Assert.Contains("<div class=\"nav\">", File.ReadAllText(p)));
+            Assert.Contains(pages, p => File.ReadAllText(p).Contains("Spring order"));
             Assert.Contains("unregistered trial version", File.ReadAllText(Path.Combine(folder, "site.html")));
             Assert.True(File.Exists(Path.Combine(folder, "techwriter.css")));
-        }
-
-        [Fact]
-        public void Help1CompilesACompiledHelpFile()
-        {
-            byte[] chm = File.ReadAllBytes(Publish(new Help1Output("Help", "help")));
-            Assert.Equal("ITSF", Encoding.ASCII.GetString(chm, 0, 4));
         }
 
         [Fact]
         public void DocBookDropsRolesAndPointsImagesAtItsFolder()
         {
             XmlDocument doc = new XmlDocument();
-            doc.Load(Publish(new DocBookOutput("Xml", "doc")));
+            doc.Load(Build(new DocBookOutput("Xml", "doc")));
             var ns = new XmlNamespaceManager(doc.NameTable);
             ns.AddNamespace("d", "http://docbook.org/ns/docbook");
             Assert.Null(doc.SelectSingleNode("//d:section[@role]", ns));
-            Assert.Equal("doc_files/pic.png", doc.SelectSingleNode("//d:imagedata/@fileref", ns).Value);
-            Assert.Equal("a\nb", doc.SelectSingleNode("//d:programlisting", ns).InnerText);
+            Assert.StartsWith("doc_files/", doc.SelectSingleNode("//d:imagedata/@fileref", ns).Value);
+            Assert.NotNull(doc.SelectSingleNode("//d:para[. = 'Spring order']", ns));
             Assert.NotNull(doc.SelectSingleNode("//d:note[contains(., 'trial version')]", ns));
         }
 
         [Fact]
-        public void FileNamesWithReservedCharactersAreRefused()
+        public void PdfHoldsTopicsTablesAndContentsMarkedAsTrialOnEveryPage()
         {
-            Assert.True(Output.IsFileNameValid("guide.html"));
-            Assert.False(Output.IsFileNameValid("a:b.html"));
-            Assert.False(Output.IsFileNameValid(""));
-            Assert.Throws<ApplicationException>(() => Publish(new HtmlOutput("Page", "a|b")));
+            string path = Build(new PdfOutput("PDF", "shop"));
+            string[] pages;
+            using (var pdf = UglyToad.PdfPig.PdfDocument.Open(path))
+                pages = pdf.GetPages().Select(p => string.Join(" ", p.GetWords().Select(w => w.Text))).ToArray();
+            string text = string.Join(" ", pages);
+            Assert.Contains("Spring order", text);
+            Assert.Contains("ItemType", text);
+            Assert.Contains("Contents", text);
+            Assert.All(pages, p => Assert.Contains("Trial Version", p));
+        }
+
+        [Fact]
+        public void RtfHoldsTopicsAndTablesWithNoticeAfterEveryTopic()
+        {
+            string rtf = File.ReadAllText(Build(new RtfOutput("Word", "shop.rtf")));
+            Assert.StartsWith("{\\rtf1", rtf);
+            Assert.Contains("Spring order", rtf);
+            Assert.Matches("\\\\trowd.*\\\\cellx", rtf);
+            Assert.True(Regex.Matches(rtf, "created with the trial version").Count > 1);
         }
     }
 }

@@ -11,22 +11,22 @@ using Xunit;
 
 namespace TechWriter.Tests
 {
+    /// <summary>A trial licence, as the program holds before any purchase.</summary>
+    internal class TrialLicense : IProductLicense
+    {
+        public string LicenseKey => null;
+        public int LicenseVersion => 0;
+        public bool Expired { get; set; }
+        public string FeatureCodes { get; set; }
+        public LicenseType LicenseType { get; set; } = LicenseType.Trial;
+        public double TrialDays => 1;
+        public string UserName { get; set; }
+        public bool Cancelled { get; set; }
+        public bool Update(ILicensedProduct product, string key, int version, string user, string productCode, string featureCodes, string supportExpires) => false;
+    }
+
     public class ProjectTests
     {
-        /// <summary>A trial licence, as the program holds before any purchase.</summary>
-        private class TrialLicense : IProductLicense
-        {
-            public string LicenseKey => null;
-            public int LicenseVersion => 0;
-            public bool Expired { get; set; }
-            public string FeatureCodes { get; set; }
-            public LicenseType LicenseType { get; set; } = LicenseType.Trial;
-            public double TrialDays => 1;
-            public string UserName { get; set; }
-            public bool Cancelled { get; set; }
-            public bool Update(ILicensedProduct product, string key, int version, string user, string productCode, string featureCodes, string supportExpires) => false;
-        }
-
         /// <summary>Guide: Intro > Setup > Usage, plus Notes at the top level.</summary>
         private static UserDefinedSource Guide()
         {

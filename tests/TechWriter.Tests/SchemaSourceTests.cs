@@ -8,8 +8,13 @@ using Xunit;
 
 namespace TechWriter.Tests
 {
-    public partial class SchemaTests
+    public class SchemaTests
     {
+        static string DataFile(string name)
+        {
+            return Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Data", "Schema", name);
+        }
+
         [Fact]
         public void XsdLoadsIncludedAndImportedSchemasAndMergesAnnotations()
         {

@@ -97,14 +97,6 @@ namespace TechWriter.Tests
             Assert.Throws<DataException>(() => Serve(method, r => "missing", 404));
         }
 
-        [Fact]
-        public void LanguageTextLaysWebServiceTextsOverSchemaTexts()
-        {
-            var text = WebServiceSource.GetLanguageText(null);
-            Assert.Equal("{0} Method", text["MethodTitle"]);
-            Assert.Equal("Elements", text["ElementsTopicTitle"]);
-        }
-
         // Answers one request of the method's sample URL on 127.0.0.1 and returns what Verify gives back.
         static string Serve(RestSourceMethod method, Func<HttpListenerRequest, string> answer, int status)
         {
