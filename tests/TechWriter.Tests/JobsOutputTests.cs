@@ -56,13 +56,13 @@ namespace TechWriter.Tests
             Get<DevComponents.DotNetBar.SuperTabControl>(form, "mMainTabs").SelectedTab = Get<DevComponents.DotNetBar.SuperTabItem>(form, "mOutputPage");
 
         [Theory]
-        [InlineData("PdfOutput", "shop.pdf")]
-        [InlineData("Help1Output", "shop.chm")]
-        [InlineData("HtmlOutput", "shop.html")]
-        [InlineData("WebOutput", "shop.html")]
-        [InlineData("RtfOutput", "shop.doc")]
-        [InlineData("DocBookOutput", "shop.xml")]
-        public void OutputTabAddsEachKindIntoAFolderAndItsBuildItemBuildsIt(string type, string file)
+        [InlineData("PdfOutput", "shop.pdf", "%PDF")]
+        [InlineData("Help1Output", "shop.chm", "ITSF")]
+        [InlineData("HtmlOutput", "shop.html", "<!DOCTYPE")]
+        [InlineData("WebOutput", "shop.html", "<!DOCTYPE")]
+        [InlineData("RtfOutput", "shop.doc", "{\\rtf1")]
+        [InlineData("DocBookOutput", "shop.xml", "<?xml")]
+        public void OutputTabAddsEachKindIntoAFolderAndItsBuildItemBuildsIt(string type, string file, string start)
         {
             string shop = Shop(), folder = Path.Combine(mFolder, "out");
             Run(shop, form =>
@@ -73,7 +73,7 @@ namespace TechWriter.Tests
                 Click(tab, "mFolderBrowseButton");
                 Click(form, "Build " + Get<Project>(form, "mProject").Outputs[0].Name);
             }, d => d is OutputWizard ? AddOutput(d, type) : AnswerFolder(d, folder));
-            Assert.True(new FileInfo(Path.Combine(folder, file)).Length > 0);
+            Assert.StartsWith(start, File.ReadAllText(Path.Combine(folder, file)).TrimStart('\uFEFF'));
         }
 
         [Fact]
