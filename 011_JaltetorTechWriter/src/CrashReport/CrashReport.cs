@@ -19,7 +19,7 @@ namespace Jaltetor.TechWriter.CrashReport
         /// <remarks/>
         public CrashReport()
         {
-            this.Url = "https://127.0.0.1/services/CrashReport.asmx";
+            this.Url = global::Jaltetor.TechWriter.Properties.Settings.Default.CrashReportUrl;
             if ((this.IsLocalFileSystemWebService(this.Url) == true))
             {
                 this.UseDefaultCredentials = true;

@@ -1,6 +1,5 @@
 // The request, response and completion types of the crash-report web service client
-// (CrashReport.cs), in the form of the generated Activation proxy. The service is not reachable
-// here; ExceptionDialog's own error handling answers.
+// (CrashReport.cs), in the form of the generated Activation proxy.
 namespace Jaltetor.TechWriter.CrashReport
 {
     /// <remarks/>

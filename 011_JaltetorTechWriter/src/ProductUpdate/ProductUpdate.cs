@@ -1,6 +1,5 @@
-// Stands in for the vendor's product update web service client (ProductUpdate.asmx), in the form
-// of the generated Activation proxy. The service is not reachable here: the address is 127.0.0.1,
-// so every call fails with a WebException, which MainForm.CheckForUpdates already handles.
+// The vendor's product update web service client (ProductUpdate.asmx), in the form of the generated
+// Activation proxy; its address is the ProductUpdateUrl setting.
 namespace Jaltetor.TechWriter.ProductUpdate
 {
     /// <remarks/>
@@ -12,7 +11,7 @@ namespace Jaltetor.TechWriter.ProductUpdate
         /// <remarks/>
         public ProductUpdate()
         {
-            this.Url = "https://127.0.0.1/services/ProductUpdate.asmx";
+            this.Url = global::Jaltetor.TechWriter.Properties.Settings.Default.ProductUpdateUrl;
         }
 
         /// <remarks/>

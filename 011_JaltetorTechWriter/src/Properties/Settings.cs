@@ -3,7 +3,7 @@ using System.Configuration;
 namespace Jaltetor.TechWriter.Properties
 {
     /// <summary>
-    /// The program's user settings: every key the code reads, user-scoped. A fresh install is a
+    /// The program's settings: every key the code reads, user-scoped but for the service addresses. A fresh install is a
     /// trial (FeatureCodes "Trial") whose start date the first window start records (CallUpgrade).
     /// </summary>
     internal sealed class Settings : ApplicationSettingsBase
@@ -80,5 +80,13 @@ namespace Jaltetor.TechWriter.Properties
 
         [UserScopedSetting, DefaultSettingValue("")]
         public string RegisteredEmail { get { return (string)this["RegisteredEmail"]; } set { this["RegisteredEmail"] = value; } }
+
+        // The addresses of the product update and crash-report services, as generated web service proxies read theirs:
+        // the stand-in server (stubs/VendorServices) on this machine.
+        [ApplicationScopedSetting, SpecialSetting(SpecialSetting.WebServiceUrl), DefaultSettingValue("http://127.0.0.1:8424/services/ProductUpdate.asmx")]
+        public string ProductUpdateUrl { get { return (string)this["ProductUpdateUrl"]; } }
+
+        [ApplicationScopedSetting, SpecialSetting(SpecialSetting.WebServiceUrl), DefaultSettingValue("http://127.0.0.1:8424/services/CrashReport.asmx")]
+        public string CrashReportUrl { get { return (string)this["CrashReportUrl"]; } }
     }
 }
