@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Jaltetor.TechWriter;
 using Jaltetor.TechWriter.Common;
@@ -10,7 +12,7 @@ using static TechWriter.Tests.WindowDriver;
 
 namespace TechWriter.Tests
 {
-    /// <summary>Help/File menu licence jobs: the activation wizard and Check for Updates, all refused (no licence server here).</summary>
+    /// <summary>Help/File menu licence jobs: the activation wizard, refused (no licence server here); Check for Updates and Send Error Report, on the vendor services stand-in.</summary>
     public class JobsLicenceTests
     {
         private readonly List<string> mCaptions = new List<string>();
@@ -94,7 +96,7 @@ namespace TechWriter.Tests
         }
 
         [Fact]
-        public void CheckForUpdatesReportsServerNotReachable()
+        public void CheckForUpdatesFindsNoNewerBuild()
         {
             string message = null;
             Run(null, form => Click(form, "mUpdateItem"), dialog =>
@@ -102,7 +104,20 @@ namespace TechWriter.Tests
                 message = dialog is UpdateDialog ? Get<Label>(dialog, "mMessage").Text : message;
                 return false;
             });
-            Assert.StartsWith("Unable to check server for updates at this time:", message);
+            Assert.Equal("There are no new updates at this time.", message);
+        }
+
+        [Fact]
+        public void SendErrorReportLeavesTheReportWithTheServer()
+        {
+            string status = null;
+            Run(null, form => new ExceptionDialog(new InvalidOperationException("XPS writer missing"), "Ann Lee", "ann@example.com").ShowDialog(), dialog =>
+            {
+                if (dialog is ExceptionDialog) dialog.BeginInvoke((Action)(() => Click(dialog, "mOkayButton")));
+                status = status ?? (dialog.GetType().Name == "MessageBoxForm" ? Get<string>(dialog, "msgbox_text") : null);
+                return dialog is ExceptionDialog;
+            });
+            Assert.Contains("SendMessage: XPS writer missing", File.ReadAllText(Regex.Match(status, "kept as (.+)\\.$").Groups[1].Value));
         }
     }
 }
