@@ -934,8 +934,7 @@ namespace Jaltetor.TechWriter.Database {
 
         #region Current source API
 
-        public override Content CreateReferenceContent(Project project)
-        {
+        public override Content CreateReferenceContent(Project project) {
             DatabaseReferenceContent content = new DatabaseReferenceContent(project);
             content.Source = Name;
             return content;
@@ -945,79 +944,63 @@ namespace Jaltetor.TechWriter.Database {
         /// Writes the annotations as a script in the database's own dialect. The base writes
         /// nothing; the sources whose database keeps comments override it.
         /// </summary>
-        public virtual void WriteAnnotationsToScript(StreamWriter writer, Project project, CommentModel commentModel, bool modifiedOnly)
-        {
+        public virtual void WriteAnnotationsToScript(StreamWriter writer, Project project, CommentModel commentModel, bool modifiedOnly) {
         }
 
         /// <summary>
         /// The layout kind of an item type: "Database" for the source itself, else the singular
         /// label, e.g. "Table". It names the layout settings, properties and text ids.
         /// </summary>
-        private string GetLayoutKind(string itemType)
-        {
+        private string GetLayoutKind(string itemType) {
             return itemType == SourceItems ? "Database" : GetItemTypeLabel(itemType);
         }
 
-        private static DatabaseReferenceSettings FindSettings(Project project)
-        {
-            foreach (object setting in project.GetOutputSettings())
-            {
-                if (setting is DatabaseReferenceSettings)
-                {
+        private static DatabaseReferenceSettings FindSettings(Project project) {
+            foreach (object setting in project.GetOutputSettings()) {
+                if (setting is DatabaseReferenceSettings) {
                     return (DatabaseReferenceSettings)setting;
                 }
             }
             return null;
         }
 
-        private static T GetNamed<T>(Type type, object target, string name)
-        {
+        private static T GetNamed<T>(Type type, object target, string name) {
             return (T)type.GetProperty(name) .GetValue(target, null);
         }
 
-        private static T CallFactory<T>(string name)
-        {
+        private static T CallFactory<T>(string name) {
             return (T)typeof(DatabaseLayoutFactory).GetMethod(name).Invoke(null, null);
         }
 
         /// <summary>
         /// The first DatabaseReferenceSettings among the project outputs supplies the layouts.
         /// </summary>
-        public override List<LayoutSetting> GetItemSettings(Project project, string itemType)
-        {
+        public override List<LayoutSetting> GetItemSettings(Project project, string itemType) {
             return GetNamed<List<LayoutSetting>>(typeof(DatabaseReferenceSettings), FindSettings(project), GetLayoutKind(itemType) + "LayoutSettings");
         }
 
-        public override OrderedDictionary<string, LayoutProperty> GetItemProperties(string itemType)
-        {
+        public override OrderedDictionary<string, LayoutProperty> GetItemProperties(string itemType) {
             return CallFactory<OrderedDictionary<string, LayoutProperty>>("Get" + GetLayoutKind(itemType) + "LayoutProperties");
         }
 
-        public override List<LayoutSetting> GetSummarySettings(Project project, string itemType)
-        {
+        public override List<LayoutSetting> GetSummarySettings(Project project, string itemType) {
             return GetNamed<List<LayoutSetting>>(typeof(DatabaseReferenceSettings), FindSettings(project), GetLayoutKind(itemType) + "SummaryLayoutSettings");
         }
 
-        public override OrderedDictionary<string, LayoutProperty> GetSummaryProperties(string itemType)
-        {
+        public override OrderedDictionary<string, LayoutProperty> GetSummaryProperties(string itemType) {
             return CallFactory<OrderedDictionary<string, LayoutProperty>>("Get" + GetLayoutKind(itemType) + "SummaryLayoutProperties");
         }
 
         /// <summary>
         /// Records which items each view, query, form and report names, for "Referenced By".
         /// </summary>
-        public override void CacheItemReferences(ItemCache cache)
-        {
-            foreach (string itemType in GetTopLevelItemTypes())
-            {
-                foreach (IDescribable item in GetTopLevelItems(itemType))
-                {
+        public override void CacheItemReferences(ItemCache cache) {
+            foreach (string itemType in GetTopLevelItemTypes()) {
+                foreach (IDescribable item in GetTopLevelItems(itemType)) {
                     PropertyInfo property = item.GetType().GetProperty("References");
                     List<ItemReference> references = property == null ? null : property.GetValue(item, null) as List<ItemReference>;
-                    if (references != null)
-                    {
-                        foreach (ItemReference reference in references)
-                        {
+                    if (references != null) {
+                        foreach (ItemReference reference in references) {
                             cache.AddReference(reference.Type, reference.Name, itemType, item.Name, item, this);
                         }
                     }
@@ -1025,18 +1008,15 @@ namespace Jaltetor.TechWriter.Database {
             }
         }
 
-        public override SortedDictionary<string, string> GetCustomLanguageText(string customFile)
-        {
+        public override SortedDictionary<string, string> GetCustomLanguageText(string customFile) {
             return GetLanguageText(customFile);
         }
 
         /// <summary>
         /// The part's default language text, overlaid with the custom file when one is given.
         /// </summary>
-        public static SortedDictionary<string, string> GetLanguageText(string customFile)
-        {
-            using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Jaltetor.TechWriter.Database.DefaultLanguageText.xml"))
-            {
+        public static SortedDictionary<string, string> GetLanguageText(string customFile) {
+            using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Jaltetor.TechWriter.Database.DefaultLanguageText.xml")) {
                 return Content.LoadCustomTextMap(Content.LoadTextMap(stream), customFile);
             }
         }
@@ -1049,78 +1029,65 @@ namespace Jaltetor.TechWriter.Database {
         /// Parses a database comment into the item's description, remarks and user-defined
         /// sections; a null comment leaves the item unchanged.
         /// </summary>
-        public void ParseComments(string comments, DatabaseItem item)
-        {
+        public void ParseComments(string comments, DatabaseItem item) {
             CommentBlock block = ParseCommentBlock(comments);
-            if (block != null)
-            {
+            if (block != null) {
                 item.Description = block.Summary ?? DocBookFragment.Empty;
                 item.Remarks = block.Remarks ?? DocBookFragment.Empty;
                 item.UserDefinedComments = block.UserDefined;
             }
         }
 
-        public void ParseComments(string comments, DatabaseSource source)
-        {
+        public void ParseComments(string comments, DatabaseSource source) {
             CommentBlock block = ParseCommentBlock(comments);
-            if (block != null)
-            {
+            if (block != null) {
                 source.Description = block.Summary ?? DocBookFragment.Empty;
                 source.Remarks = block.Remarks ?? DocBookFragment.Empty;
                 source.UserDefinedComments = block.UserDefined;
             }
         }
 
-        public void ParseComments(string comments, DatabaseQuery item)
-        {
+        public void ParseComments(string comments, DatabaseQuery item) {
             CommentBlock block = ParseCommentBlock(comments);
             if (block != null) { item.Description = block.Summary ?? DocBookFragment.Empty; item.Remarks = block.Remarks ?? DocBookFragment.Empty; item.UserDefinedComments = block.UserDefined; }
         }
 
-        public void ParseComments(string comments, DatabaseForm item)
-        {
+        public void ParseComments(string comments, DatabaseForm item) {
             CommentBlock block = ParseCommentBlock(comments);
             if (block != null) { item.Description = block.Summary ?? DocBookFragment.Empty; item.Remarks = block.Remarks ?? DocBookFragment.Empty; item.UserDefinedComments = block.UserDefined; }
         }
 
-        public void ParseComments(string comments, DatabaseFormControl item)
-        {
+        public void ParseComments(string comments, DatabaseFormControl item) {
             CommentBlock block = ParseCommentBlock(comments);
             if (block != null) { item.Description = block.Summary ?? DocBookFragment.Empty; item.UserDefinedComments = block.UserDefined; }
         }
 
-        public void ParseComments(string comments, DatabaseReport item)
-        {
+        public void ParseComments(string comments, DatabaseReport item) {
             CommentBlock block = ParseCommentBlock(comments);
             if (block != null) { item.Description = block.Summary ?? DocBookFragment.Empty; item.Remarks = block.Remarks ?? DocBookFragment.Empty; item.UserDefinedComments = block.UserDefined; }
         }
 
-        public void ParseComments(string comments, DatabaseMacro item)
-        {
+        public void ParseComments(string comments, DatabaseMacro item) {
             CommentBlock block = ParseCommentBlock(comments);
             if (block != null) { item.Description = block.Summary ?? DocBookFragment.Empty; item.Remarks = block.Remarks ?? DocBookFragment.Empty; item.UserDefinedComments = block.UserDefined; }
         }
 
-        public void ParseComments(string comments, DatabaseMacroAction item)
-        {
+        public void ParseComments(string comments, DatabaseMacroAction item) {
             CommentBlock block = ParseCommentBlock(comments);
             if (block != null) { item.Description = block.Summary ?? DocBookFragment.Empty; item.UserDefinedComments = block.UserDefined; }
         }
 
-        public void ParseComments(string comments, DatabaseModule item)
-        {
+        public void ParseComments(string comments, DatabaseModule item) {
             CommentBlock block = ParseCommentBlock(comments);
             if (block != null) { item.Description = block.Summary ?? DocBookFragment.Empty; item.Remarks = block.Remarks ?? DocBookFragment.Empty; item.UserDefinedComments = block.UserDefined; }
         }
 
-        public void ParseComments(string comments, DatabaseModuleProc item)
-        {
+        public void ParseComments(string comments, DatabaseModuleProc item) {
             CommentBlock block = ParseCommentBlock(comments);
             if (block != null) { item.Description = block.Summary ?? DocBookFragment.Empty; item.UserDefinedComments = block.UserDefined; }
         }
 
-        private CommentBlock ParseCommentBlock(string comments)
-        {
+        private CommentBlock ParseCommentBlock(string comments) {
             return string.IsNullOrEmpty(comments) ? null : CommentBlock.Parse(comments, CommentModel);
         }
 
@@ -1130,28 +1097,21 @@ namespace Jaltetor.TechWriter.Database {
         /// listed entry, keyed by the listing's property type and the entry's name. Without an
         /// annotation the item's own value is taken, unless modifiedOnly is set.
         /// </summary>
-        public AnnotationBlock ApplyAnnotations(IDescribable item, Dictionary<string, Annotation> annotationMap, string name, List<LayoutSetting> settings, OrderedDictionary<string, LayoutProperty> propertyMap, bool modifiedOnly)
-        {
+        public AnnotationBlock ApplyAnnotations(IDescribable item, Dictionary<string, Annotation> annotationMap, string name, List<LayoutSetting> settings, OrderedDictionary<string, LayoutProperty> propertyMap, bool modifiedOnly) {
             AnnotationBlock block = new AnnotationBlock();
             string itemType = GetTypeOfItem(item);
             block.Title = Annotation.GetText(annotationMap, new Annotation(itemType, name, Annotation.TitleType), null);
-            foreach (LayoutSetting setting in settings)
-            {
-                if (!propertyMap.ContainsKey(setting.PropertyType))
-                {
+            foreach (LayoutSetting setting in settings) {
+                if (!propertyMap.ContainsKey(setting.PropertyType)) {
                     continue;
                 }
                 LayoutProperty property = propertyMap[setting.PropertyType];
-                if (property.Properties.Count > 0)
-                {
+                if (property.Properties.Count > 0) {
                     Dictionary<string, Dictionary<string, DocBookFragment>> listing = new Dictionary<string, Dictionary<string, DocBookFragment>>();
-                    foreach (IDescribable entry in GetSubItems(item, itemType, setting.PropertyType))
-                    {
+                    foreach (IDescribable entry in GetSubItems(item, itemType, setting.PropertyType)) {
                         Dictionary<string, DocBookFragment> sections = new Dictionary<string, DocBookFragment>();
-                        foreach (LayoutSetting column in setting.Settings)
-                        {
-                            if (property.Properties.ContainsKey(column.PropertyType) && property.Properties[column.PropertyType].CanEdit)
-                            {
+                        foreach (LayoutSetting column in setting.Settings) {
+                            if (property.Properties.ContainsKey(column.PropertyType) && property.Properties[column.PropertyType].CanEdit) {
                                 string annotationType = column.PropertyType == "UserDefined" ? column.UserDefined : column.PropertyType;
                                 AddAnnotation(sections, entry, Annotation.GetXml(annotationMap, new Annotation(GetTypeOfItem(entry), entry.Name, itemType, name, annotationType), null), annotationType, modifiedOnly);
                             }
@@ -1159,9 +1119,7 @@ namespace Jaltetor.TechWriter.Database {
                         listing[entry.Name] = sections;
                     }
                     block.ListingAnnotations[setting.PropertyType] = listing;
-                }
-                else if (property.CanEdit)
-                {
+                } else if (property.CanEdit) {
                     string annotationType = setting.PropertyType == "UserDefined" ? setting.UserDefined : setting.PropertyType;
                     AddAnnotation(block.SectionAnnotations, item, Annotation.GetXml(annotationMap, new Annotation(itemType, name, annotationType), null), annotationType, modifiedOnly);
                 }
@@ -1169,15 +1127,12 @@ namespace Jaltetor.TechWriter.Database {
             return block;
         }
 
-        private static void AddAnnotation(Dictionary<string, DocBookFragment> sections, IDescribable item, DocBookFragment xml, string annotationType, bool modifiedOnly)
-        {
-            if (xml == null && !modifiedOnly)
-            {
+        private static void AddAnnotation(Dictionary<string, DocBookFragment> sections, IDescribable item, DocBookFragment xml, string annotationType, bool modifiedOnly) {
+            if (xml == null && !modifiedOnly) {
                 PropertyInfo property = item.GetType().GetProperty(annotationType);
                 xml = (property == null ? null : property.GetValue(item, null) as DocBookFragment) ?? DocBookFragment.Empty;
             }
-            if (xml != null)
-            {
+            if (xml != null) {
                 sections[annotationType] = xml;
             }
         }
@@ -1186,29 +1141,22 @@ namespace Jaltetor.TechWriter.Database {
         /// Formats the block's sections, leaving out the named listings, as comment text in the
         /// given model (Inline is plain text). Null when the block holds no section at all.
         /// </summary>
-        public string FormatComments(AnnotationBlock block, CommentModel model, List<string> excludedListings)
-        {
-            if (block.SectionAnnotations.Count == 0)
-            {
+        public string FormatComments(AnnotationBlock block, CommentModel model, List<string> excludedListings) {
+            if (block.SectionAnnotations.Count == 0) {
                 return null;
             }
             AnnotationBlock sections = new AnnotationBlock();
-            foreach (KeyValuePair<string, DocBookFragment> section in block.SectionAnnotations)
-            {
-                if (section.Value.Nodes.Count > 0)
-                {
+            foreach (KeyValuePair<string, DocBookFragment> section in block.SectionAnnotations) {
+                if (section.Value.Nodes.Count > 0) {
                     sections.SectionAnnotations.Add(section.Key, section.Value);
                 }
             }
-            foreach (KeyValuePair<string, Dictionary<string, Dictionary<string, DocBookFragment>>> listing in block.ListingAnnotations)
-            {
-                if (!excludedListings.Contains(listing.Key))
-                {
+            foreach (KeyValuePair<string, Dictionary<string, Dictionary<string, DocBookFragment>>> listing in block.ListingAnnotations) {
+                if (!excludedListings.Contains(listing.Key)) {
                     sections.ListingAnnotations.Add(listing.Key, listing.Value);
                 }
             }
-            if (sections.IsEmpty())
-            {
+            if (sections.IsEmpty()) {
                 return string.Empty;
             }
             return sections.Format(model == CommentModel.Inline ? CommentModel.PlainText : model).Trim();
@@ -1221,15 +1169,11 @@ namespace Jaltetor.TechWriter.Database {
         /// <summary>
         /// Joins the item maps into one, keyed by upper-case name; the first map wins a name.
         /// </summary>
-        public Dictionary<string, IDescribable> BuildItemMap(Dictionary<string, IDescribable>[] maps)
-        {
+        public Dictionary<string, IDescribable> BuildItemMap(Dictionary<string, IDescribable>[] maps) {
             Dictionary<string, IDescribable> result = new Dictionary<string, IDescribable>();
-            foreach (Dictionary<string, IDescribable> map in maps)
-            {
-                foreach (KeyValuePair<string, IDescribable> entry in map)
-                {
-                    if (!result.ContainsKey(entry.Key.ToUpperInvariant()))
-                    {
+            foreach (Dictionary<string, IDescribable> map in maps) {
+                foreach (KeyValuePair<string, IDescribable> entry in map) {
+                    if (!result.ContainsKey(entry.Key.ToUpperInvariant())) {
                         result.Add(entry.Key.ToUpperInvariant(), entry.Value);
                     }
                 }
@@ -1240,21 +1184,17 @@ namespace Jaltetor.TechWriter.Database {
         /// <summary>
         /// The items of the map that the definition names, each once, in order of appearance.
         /// </summary>
-        public List<ItemReference> ParseViewReferences(string definition, Dictionary<string, IDescribable> map)
-        {
+        public List<ItemReference> ParseViewReferences(string definition, Dictionary<string, IDescribable> map) {
             List<ItemReference> result = new List<ItemReference>();
             List<IDescribable> found = new List<IDescribable>();
-            if (definition == null)
-            {
+            if (definition == null) {
                 return result;
             }
             SqlTextReader reader = SqlTextReader.CreateReader(definition, this);
-            while (reader.Read())
-            {
+            while (reader.Read()) {
                 IDescribable item;
                 if ((reader.TokenType == TokenType.Identifier || reader.TokenType == TokenType.QuotedIdentifier)
-                    && map.TryGetValue((reader.UnquotedValue ?? reader.Value).ToUpperInvariant(), out item) && !found.Contains(item))
-                {
+                    && map.TryGetValue((reader.UnquotedValue ?? reader.Value).ToUpperInvariant(), out item) && !found.Contains(item)) {
                     found.Add(item);
                     result.Add(new ItemReference(item.Name, GetTypeOfItem(item)));
                 }
