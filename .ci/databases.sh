@@ -18,6 +18,8 @@ PGPASSWORD=tw psql -q -h 127.0.0.1 -U tw twtest <<'SQL'
 CREATE TABLE customer (id integer PRIMARY KEY, name varchar(40) NOT NULL CHECK (name <> ''));
 CREATE TABLE orders (id integer PRIMARY KEY, customer_id integer REFERENCES customer(id), total numeric(10,2));
 CREATE INDEX ix_orders_customer ON orders(customer_id);
+CREATE FUNCTION stamp() RETURNS trigger AS 'BEGIN RETURN NEW; END' LANGUAGE plpgsql;
+CREATE TRIGGER orders_stamp BEFORE INSERT OR UPDATE ON orders FOR EACH ROW EXECUTE PROCEDURE stamp();
 CREATE VIEW big_orders AS SELECT o.id, c.name FROM orders o JOIN customer c ON c.id = o.customer_id WHERE o.total > 100;
 CREATE FUNCTION order_count(cid integer) RETURNS bigint AS 'SELECT count(*) FROM orders WHERE customer_id = cid' LANGUAGE sql;
 COMMENT ON TABLE customer IS 'People who order.'; COMMENT ON COLUMN customer.name IS 'Full name.';

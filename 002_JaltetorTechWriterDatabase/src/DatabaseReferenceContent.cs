@@ -162,28 +162,11 @@ namespace Jaltetor.TechWriter.Database
 
         /// <summary>
         /// The database topic holds a summary topic per item type, each holding its item topics;
-        /// excluded items are left out.
+        /// excluded items are left out. The topics are those of GetTopics, which defines their ids.
         /// </summary>
         public void Map(DatabaseSource source, XmlWriter writer)
         {
-            GenerateItemTopic(writer, source, source, false, null, null);
-            foreach (string itemType in source.GetTopLevelItemTypes())
-            {
-                if (source.AllItemsFiltered(itemType))
-                {
-                    continue;
-                }
-                GenerateSummaryTopic(writer, source, itemType, false, null, null);
-                foreach (IDescribable item in source.GetTopLevelItems(itemType))
-                {
-                    if (!item.Exclude)
-                    {
-                        GenerateItemTopic(writer, source, item, false, null, null);
-                        writer.WriteEndElement();
-                    }
-                }
-                writer.WriteEndElement();
-            }
+            GenerateAllTopics(writer, source);
             writer.WriteEndElement();
         }
 
@@ -255,34 +238,37 @@ namespace Jaltetor.TechWriter.Database
         {
             DatabaseSource db = source as DatabaseSource;
             List<Topic> topics = new List<Topic>();
-            topics.Add(CreateTopic(db, db, db.Title, mProject.LinkManager.GenerateId(DatabaseSource.SourceItems, db), 0));
+            topics.Add(CreateTopic(db, db, db.Title, mProject.LinkManager.GenerateId(DatabaseSource.SourceItems, db), 0, TopicType.Source));
             foreach (string itemType in db.GetTopLevelItemTypes())
             {
                 if (!showFiltered && db.AllItemsFiltered(itemType))
                 {
                     continue;
                 }
-                topics.Add(CreateTopic(db, null, mTextMap[itemType + "TopicTitle"], mProject.LinkManager.GenerateId(itemType, db), 1));
+                topics.Add(CreateTopic(db, itemType, mTextMap[itemType + "TopicTitle"], mProject.LinkManager.GenerateId(itemType, db), 1, TopicType.Summary));
                 foreach (IDescribable item in db.GetTopLevelItems(itemType))
                 {
                     if (!item.Exclude || showFiltered)
                     {
-                        topics.Add(CreateTopic(db, item, item.Title, mProject.LinkManager.GenerateId(item.Name, itemType, db), 2));
+                        topics.Add(CreateTopic(db, item, item.Title, mProject.LinkManager.GenerateId(item.Name, itemType, db), 2, TopicType.Item));
                     }
                 }
             }
             return topics;
         }
 
-        private static Topic CreateTopic(Source source, IDescribable item, string title, string id, int level)
+        /// <summary>
+        /// The context is the item, or the item type for a summary topic.
+        /// </summary>
+        private static Topic CreateTopic(Source source, object context, string title, string id, int level, TopicType topicType)
         {
             Topic topic = new Topic();
             topic.Title = title;
-            topic.Context = item;
+            topic.Context = context;
             topic.Source = source;
             topic.Id = id;
             topic.Level = level;
-            topic.TopicType = TopicType.Page;
+            topic.TopicType = topicType;
             return topic;
         }
 
@@ -355,8 +341,26 @@ namespace Jaltetor.TechWriter.Database
         }
 
         /// <summary>
+        /// The trigger's firing time and events, e.g. "Trigger After Row Insert, Update and Delete".
+        /// </summary>
+        private static string FormatTrigger(DatabaseTrigger trigger)
+        {
+            string[] times = { "After Row ", "After ", "Before Row ", "Before ", "Instead Of " };
+            List<string> events = new List<string>();
+            if (trigger.OnInsert) { events.Add("Insert"); }
+            if (trigger.OnUpdate) { events.Add("Update"); }
+            if (trigger.OnDelete) { events.Add("Delete"); }
+            string text = "Trigger " + times[(int)trigger.TriggerType];
+            for (int i = 0; i < events.Count; i++)
+            {
+                text += (i == 0 ? "" : i == events.Count - 1 ? " and " : ", ") + events[i];
+            }
+            return text;
+        }
+
+        /// <summary>
         /// References and Referenced By entries are links to the named items; a column's type is
-        /// written with its size.
+        /// written with its size, a trigger's type with its events.
         /// </summary>
         private LayoutGenerator.PropertyStatus WriteListingProperty(LayoutGenerator generator, XmlWriter writer, Content content, LayoutSetting listingSetting, LayoutProperty listingProperty, int listingIndex, LayoutSetting columnSetting, LayoutProperty columnProperty, IDescribable item)
         {
@@ -379,6 +383,13 @@ namespace Jaltetor.TechWriter.Database
                     {
                         DatabaseColumn column = (DatabaseColumn)((System.Collections.IList)item.GetType().GetProperty("Columns").GetValue(item, null))[listingIndex];
                         writer.WriteString(FormatColumnType(column));
+                        return LayoutGenerator.PropertyStatus.Exists;
+                    }
+                    return LayoutGenerator.PropertyStatus.NotDefined;
+                case "Triggers":
+                    if (columnSetting.PropertyType == "TriggerType")
+                    {
+                        writer.WriteString(FormatTrigger((DatabaseTrigger)((System.Collections.IList)item.GetType().GetProperty("Triggers").GetValue(item, null))[listingIndex]));
                         return LayoutGenerator.PropertyStatus.Exists;
                     }
                     return LayoutGenerator.PropertyStatus.NotDefined;

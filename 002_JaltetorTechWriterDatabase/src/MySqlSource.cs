@@ -215,8 +215,8 @@ namespace Jaltetor.TechWriter.Database
                 DatabaseColumn column = new DatabaseColumn((string)row[0]);
                 column.DefaultValue = (string)row[1];
                 column.Nullable = (string)row[2] == "YES";
-                column.NativeType = (string)row[4];
-                column.DataType = GetOleDbType((string)row[3]);
+                column.NativeType = (string)row[3];
+                column.DataType = GetOleDbType(column.NativeType);
                 if (row[5] != null) column.Size = Convert.ToInt64(row[5]);
                 if (row[6] != null) column.Precision = Convert.ToInt32(row[6]);
                 if (row[7] != null) column.Scale = Convert.ToInt32(row[7]);
@@ -330,7 +330,7 @@ namespace Jaltetor.TechWriter.Database
                         colBlock.SectionAnnotations = colAnnotations[column.Name];
                         content = FormatComments(colBlock, commentModel, notes);
                         if (content != null)
-                            writer.WriteLine(string.Format("ALTER TABLE {0} MODIFY COLUMN {1} {2}{3}{4}{5} COMMENT {6};", Quote(table.Name), Quote(column.Name), column.NativeType,
+                            writer.WriteLine(string.Format("ALTER TABLE {0} MODIFY COLUMN {1} {2}{3}{4}{5} COMMENT {6};", Quote(table.Name), Quote(column.Name), DatabaseReferenceContent.FormatColumnType(column),
                                 column.Nullable ? "" : " NOT NULL", column.DefaultValue == null ? "" : " DEFAULT " + column.DefaultValue,
                                 column.OtherType == "IDENTITY" ? " AUTO_INCREMENT" : "", Literal(content)));
                     }

@@ -744,12 +744,10 @@ namespace Jaltetor.TechWriter.Database
 
                         if (!reader.IsDBNull(1))
                         {
-                            switch (reader.GetString(1))
-                            {
-                                case "INSERT": trigger.OnInsert = true; break;
-                                case "UPDATE": trigger.OnUpdate = true; break;
-                                case "DELETE": trigger.OnDelete = true; break;
-                            }
+                            // The events come as a list, e.g. "INSERT, UPDATE".
+                            trigger.OnInsert = reader.GetString(1).Contains("INSERT");
+                            trigger.OnUpdate = reader.GetString(1).Contains("UPDATE");
+                            trigger.OnDelete = reader.GetString(1).Contains("DELETE");
                         }
 
                         if (!reader.IsDBNull(2))
@@ -788,17 +786,12 @@ namespace Jaltetor.TechWriter.Database
  
                         if (!reader.IsDBNull(1))
                         {
-                            index.IsUnique = !(reader.GetBoolean(1));
+                            index.IsUnique = reader.GetBoolean(1);
                         }
 
                         if (!reader.IsDBNull(2))
                         {
-                            index.IsPrimaryKey = !(reader.GetBoolean(2));
-                        }
-
-                        if (!reader.IsDBNull(2))
-                        {
-                            index.Columns.Add(reader.GetString(2));
+                            index.IsPrimaryKey = reader.GetBoolean(2);
                         }
 
                         if (!reader.IsDBNull(3))
@@ -813,6 +806,23 @@ namespace Jaltetor.TechWriter.Database
                     }
                 }
                 reader.Close();
+
+                // Each index's columns (or expressions), in key order.
+                foreach (DatabaseIndex index in table.Indexes)
+                {
+                    command.CommandText = "SELECT pg_get_indexdef(i.indexrelid, k, true) FROM pg_index i " +
+                        "JOIN pg_class c ON c.oid = i.indexrelid JOIN pg_catalog.pg_namespace n ON n.oid = c.relnamespace, " +
+                        "generate_series(1, i.indnatts) k WHERE c.relname = :indexName AND n.nspname = :schemaName ORDER BY k;";
+                    command.Parameters.Clear();
+                    AddParameter(command, "indexName", index.Name);
+                    AddParameter(command, "schemaName", SchemaName);
+                    reader = command.ExecuteReader();
+                    while (reader.Read())
+                    {
+                        index.Columns.Add(reader.GetString(0));
+                    }
+                    reader.Close();
+                }
                 
 
                 // Get definition
@@ -1110,11 +1120,16 @@ namespace Jaltetor.TechWriter.Database
                 "JOIN pg_type t1 ON p.prorettype=t1.oid " +
                 "JOIN pg_catalog.pg_namespace n ON n.oid = p.pronamespace "+
                 "LEFT JOIN pg_description d ON d.objoid = p.oid " +
-                "WHERE p.prokind <> 'a' " +
+                "WHERE p.proisagg = FALSE " +
                 "AND t1.typname <> 'trigger' " +
                 "AND p.pronamespace IN " +
                 "(SELECT oid FROM pg_namespace WHERE n.nspname = :schemaName) ORDER BY p.proname, p.oid";
 
+            // PostgreSQL 11 replaced proisagg with prokind.
+            if (int.Parse(new string(connection.ServerVersion.TakeWhile(char.IsDigit).ToArray())) >= 11)
+            {
+                sql = sql.Replace("p.proisagg = FALSE", "p.prokind <> 'a'");
+            }
             command = new PgSqlCommand(sql, connection);            
             AddParameter(command, "schemaName", SchemaName);
             reader = command.ExecuteReader();

@@ -38,6 +38,8 @@ namespace Devart.Data.PostgreSql
         public void Open() { PgSqlException.Run(() => { Inner.Open(); return 0; }); }
 
         public void Close() { Inner.Close(); }
+
+        public string ServerVersion { get { return Inner.ServerVersion; } }
     }
 
     public class PgSqlParameter

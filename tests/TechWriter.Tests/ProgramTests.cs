@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Jaltetor.TechWriter;
 using Jaltetor.TechWriter.Common;
+using Jaltetor.TechWriter.Database;
 using Jaltetor.TechWriter.Schema;
 using Xunit;
 
@@ -133,6 +135,30 @@ namespace TechWriter.Tests
             var result = Build("\"" + SaveProject(mFolder, "order.xsd", new HtmlOutput("Page", "shop?.html")) + "\"");
             Assert.Equal(32, result.ExitCode);
             Assert.Contains("The output file name contains invalid characters.", result.Error);
+        }
+
+        [Fact]
+        public void CommandLineBuildsDatabaseSourcesWithTheirColumnsIndexesAndTriggers()
+        {
+            string pg = Environment.GetEnvironmentVariable("TW_PG"), my = Environment.GetEnvironmentVariable("TW_MYSQL");
+            if (string.IsNullOrEmpty(pg) || string.IsNullOrEmpty(my)) return;   // needs the seeded servers of .ci/databases.sh
+            var p = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = pg };
+            var m = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = my };
+            var project = TechWriterProject.Create();
+            project.Sources.Add(new PostgreSqlSource { Name = "Pg", CommentModel = CommentModel.PlainText, HostName = (string)p["Host"], Port = (string)p["Port"],
+                DatabaseName = (string)p["Database"], SchemaName = "public", UserName = (string)p["User"], Password = (string)p["Password"] });
+            project.Sources.Add(new MySqlSource { Name = "Maria", CommentModel = CommentModel.PlainText, HostName = (string)m["Host"], Port = (string)m["Port"],
+                SchemaName = (string)m["Database"], UserName = (string)m["User"], Password = (string)m["Password"] });
+            project.GetOutputSettings().OfType<DatabaseReferenceSettings>().Single().TableLayoutSettings.Add(
+                DatabaseLayoutFactory.GetTableLayoutProperties()["Triggers"].CreateSetting(DatabaseLayoutFactory.GetDefaultTableSettings()));
+            project.Outputs.Add(new HtmlOutput("Page", "shop.html"));
+            project.Save(Path.Combine(mFolder, "shop.techwriter"));
+            Assert.Equal(0, Build("\"" + Path.Combine(mFolder, "shop.techwriter") + "\" /refresh").ExitCode);
+            string html = File.ReadAllText(Path.Combine(mFolder, "shop.html"));
+            foreach (string text in new[] { "varchar(40)", "People who order.", "big_orders", "order_count", "Trigger Before Insert and Update" })
+                Assert.Contains(text, html);
+            Assert.DoesNotContain("(40)(40)", html);
+            Assert.Matches("customer_pkey</td><td[^>]*>Primary Key, Unique</td><td[^>]*>id</td>", html);
         }
     }
 }
