@@ -292,7 +292,7 @@ namespace Jaltetor.TechWriter.Database
 
         /// <summary>
         /// Writes the annotations as MySQL COMMENT clauses: ALTER TABLE for tables and their
-        /// columns (a column comment restates its type), ALTER FUNCTION/PROCEDURE for routines.
+        /// columns (a column comment restates its type as the server gives it), ALTER FUNCTION/PROCEDURE for routines.
         /// </summary>
         public override void WriteAnnotationsToScript(StreamWriter writer, Project project, CommentModel commentModel, bool modifiedOnly)
         {
@@ -312,6 +312,14 @@ namespace Jaltetor.TechWriter.Database
             }
             List<string> listings = new List<string>(new string[] { ColumnItems, ConstraintItems, RelationshipItems, IndexItems, "Triggers" });
             List<string> notes = new List<string>();
+            // MODIFY COLUMN restates the column, so its whole type (unsigned, enum values) is read from the server.
+            Dictionary<string, string> columnTypes = new Dictionary<string, string>();
+            Connect(connection =>
+            {
+                foreach (object[] row in Query(connection, "SELECT TABLE_NAME, COLUMN_NAME, COLUMN_TYPE FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_SCHEMA = @p0", SchemaName))
+                    columnTypes[row[0] + "." + row[1]] = (string)row[2];
+                return 0;
+            });
             AnnotationBlock colBlock = new AnnotationBlock();
             foreach (DatabaseTable table in Tables)
             {
@@ -330,7 +338,7 @@ namespace Jaltetor.TechWriter.Database
                         colBlock.SectionAnnotations = colAnnotations[column.Name];
                         content = FormatComments(colBlock, commentModel, notes);
                         if (content != null)
-                            writer.WriteLine(string.Format("ALTER TABLE {0} MODIFY COLUMN {1} {2}{3}{4}{5} COMMENT {6};", Quote(table.Name), Quote(column.Name), DatabaseReferenceContent.FormatColumnType(column),
+                            writer.WriteLine(string.Format("ALTER TABLE {0} MODIFY COLUMN {1} {2}{3}{4}{5} COMMENT {6};", Quote(table.Name), Quote(column.Name), columnTypes[table.Name + "." + column.Name],
                                 column.Nullable ? "" : " NOT NULL", column.DefaultValue == null ? "" : " DEFAULT " + column.DefaultValue,
                                 column.OtherType == "IDENTITY" ? " AUTO_INCREMENT" : "", Literal(content)));
                     }
