@@ -7,6 +7,9 @@
 //   (ref puts the page of that heading at the right edge), <code> (newlines kept),
 //   <li label="" indent="n">, <img src="">, <break/> (new page) and
 //   <table><col width="percent"/><tr head="true"><td><img src=""/>text</td></tr></table>.
+//   <style name="" font-family="" font-size="12pt" font-style="italic" font-weight="bold" color="#AA0000"/>
+//   sets the font and colour of a named style: h takes "Heading" and its level (or its class),
+//   p, li and td "Normal", code "CodeListing", a head row "TableHeading", the bands "Header"/"Footer".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -60,11 +63,10 @@ namespace Siberix.Report
 				NewPage();
 			}
 			Blocks(root);
-			XFont small = Font(8, XFontStyleEx.Regular);
 			for (int n = 0; n < mPages.Count; n++)
 			{
-				Band(mPages[n], root.SelectSingleNode("header"), Margin / 2, n + 1, small);
-				Band(mPages[n], root.SelectSingleNode("footer"), Bottom + Margin / 2 - 8, n + 1, small);
+				Band(mPages[n], root.SelectSingleNode("header"), Margin / 2, n + 1, Style("Header", 8, false));
+				Band(mPages[n], root.SelectSingleNode("footer"), Bottom + Margin / 2 - 8, n + 1, Style("Footer", 8, false));
 			}
 			foreach (Tuple<XGraphics, double, string> pageRef in mRefs)
 			{
@@ -83,6 +85,23 @@ namespace Siberix.Report
 		static XFont Font(double size, XFontStyleEx style, string family = "DejaVu Sans")
 		{
 			return new XFont(family, size, style);
+		}
+
+		/// <summary>
+		/// The font and colour of the named style, over the given defaults.
+		/// </summary>
+		(XFont, XBrush) Style(string name, double size, bool bold, string family = "DejaVu Sans")
+		{
+			XmlElement style = (XmlElement)mLayout.DocumentElement.SelectSingleNode("style[@name = '" + name + "']") ?? mLayout.CreateElement("style");
+			if (style.HasAttribute("font-family"))
+				family = style.GetAttribute("font-family");
+			if (style.HasAttribute("font-size"))
+				size = double.Parse(style.GetAttribute("font-size").Replace("pt", ""), System.Globalization.CultureInfo.InvariantCulture);
+			if (style.HasAttribute("font-weight"))
+				bold = style.GetAttribute("font-weight") == "bold";
+			XFontStyleEx fontStyle = (bold ? XFontStyleEx.Bold : 0) | (style.GetAttribute("font-style") == "italic" ? XFontStyleEx.Italic : 0);
+			XBrush brush = style.HasAttribute("color") ? new XSolidBrush(XColor.FromArgb(System.Drawing.ColorTranslator.FromHtml(style.GetAttribute("color")).ToArgb())) : XBrushes.Black;
+			return (Font(size, fontStyle, family), brush);
 		}
 
 		void NewPage()
@@ -114,7 +133,7 @@ namespace Siberix.Report
 				{
 					case "h":
 						int level = Math.Min(Math.Max((int)Number(e, "level"), 1), 4);
-						XFont font = Font(new[] { 18, 15, 13, 11 }[level - 1], XFontStyleEx.Bold);
+						(XFont font, XBrush brush) = Style(e.HasAttribute("class") ? e.GetAttribute("class") : "Heading" + level, new[] { 18, 15, 13, 11 }[level - 1], true);
 						mY += 8;
 						Need(font.Height * 3);
 						if (e.HasAttribute("id"))
@@ -124,28 +143,29 @@ namespace Siberix.Report
 							PdfOutline parentOutline = level > 1 ? mOutlines[level - 1] : null;
 							mOutlines[level] = (parentOutline != null ? parentOutline.Outlines : mPdf.Outlines).Add(e.InnerText, mG.PdfPage, true);
 						}
-						Text(e.InnerText, font, XBrushes.Black, 0, Width);
+						Text(e.InnerText, font, brush, 0, Width);
 						mY += 4;
 						break;
 					case "p":
-						XFont pFont = Font(10, e.GetAttribute("style") == "bold" ? XFontStyleEx.Bold : XFontStyleEx.Regular);
+						(XFont pFont, XBrush pBrush) = Style("Normal", 10, e.GetAttribute("style") == "bold");
 						if (e.HasAttribute("ref"))
 						{
 							Need(pFont.Height);
 							mRefs.Add(Tuple.Create(mG, mY, e.GetAttribute("ref")));
 						}
-						Text(e.InnerText, pFont, e.GetAttribute("style") == "error" ? XBrushes.Red : XBrushes.Black, indent, Width - indent - (e.HasAttribute("ref") ? 30 : 0));
+						Text(e.InnerText, pFont, e.GetAttribute("style") == "error" ? XBrushes.Red : pBrush, indent, Width - indent - (e.HasAttribute("ref") ? 30 : 0));
 						mY += 4;
 						break;
 					case "code":
-						Text(e.InnerText, Font(9, XFontStyleEx.Regular, "DejaVu Sans Mono"), XBrushes.Black, indent + 10, Width - indent - 10);
+						(XFont code, XBrush codeBrush) = Style("CodeListing", 9, false, "DejaVu Sans Mono");
+						Text(e.InnerText, code, codeBrush, indent + 10, Width - indent - 10);
 						mY += 4;
 						break;
 					case "li":
-						XFont liFont = Font(10, XFontStyleEx.Regular);
+						(XFont liFont, XBrush liBrush) = Style("Normal", 10, false);
 						Need(liFont.Height);
-						mG.DrawString(e.GetAttribute("label"), liFont, XBrushes.Black, Margin + indent, mY, XStringFormats.TopLeft);
-						Text(e.InnerText, liFont, XBrushes.Black, indent + 18, Width - indent - 18);
+						mG.DrawString(e.GetAttribute("label"), liFont, liBrush, Margin + indent, mY, XStringFormats.TopLeft);
+						Text(e.InnerText, liFont, liBrush, indent + 18, Width - indent - 18);
 						mY += 2;
 						break;
 					case "img":
@@ -206,17 +226,19 @@ namespace Siberix.Report
 			List<double> widths = table.SelectNodes("col").Cast<XmlElement>().Select(c => Width * Number(c, "width") / 100).ToList();
 			if (widths.Count == 0 && rows.Count > 0)
 				widths = Enumerable.Repeat(Width / rows[0].SelectNodes("td").Count, rows[0].SelectNodes("td").Count).ToList();
-			XFont font = Font(9, XFontStyleEx.Regular), bold = Font(9, XFontStyleEx.Bold);
+			(XFont font, XBrush normal) = Style("Normal", 9, false);
+			(XFont bold, XBrush heading) = Style("TableHeading", 9, true);
 			mY += 4;
 			foreach (XmlElement row in rows)
 			{
 				XmlNodeList cells = row.SelectNodes("td");
 				bool head = row.GetAttribute("head") == "true";
+				XFont cellFont = head ? bold : font;
 				double height = 0;
 				for (int i = 0; i < cells.Count && i < widths.Count; i++)
 				{
 					double images = cells[i].SelectNodes("img").Cast<XmlElement>().Sum(img => Picture(img.GetAttribute("src")).PointHeight);
-					height = Math.Max(height, images + Lines(cells[i].InnerText, font, widths[i] - 2 * Pad).Count * font.Height + 2 * Pad);
+					height = Math.Max(height, images + Lines(cells[i].InnerText, cellFont, widths[i] - 2 * Pad).Count * cellFont.Height + 2 * Pad);
 				}
 				Need(height);
 				double x = Margin;
@@ -232,11 +254,11 @@ namespace Siberix.Report
 						mG.DrawImage(image, x + Pad, y, image.PointWidth, image.PointHeight);
 						y += image.PointHeight;
 					}
-					XBrush brush = ((XmlElement)cells[i]).GetAttribute("style") == "error" ? XBrushes.Red : XBrushes.Black;
-					foreach (string line in Lines(cells[i].InnerText, font, widths[i] - 2 * Pad))
+					XBrush brush = ((XmlElement)cells[i]).GetAttribute("style") == "error" ? XBrushes.Red : head ? heading : normal;
+					foreach (string line in Lines(cells[i].InnerText, cellFont, widths[i] - 2 * Pad))
 					{
-						mG.DrawString(line, head ? bold : font, brush, x + Pad, y, XStringFormats.TopLeft);
-						y += font.Height;
+						mG.DrawString(line, cellFont, brush, x + Pad, y, XStringFormats.TopLeft);
+						y += cellFont.Height;
 					}
 					x += widths[i];
 				}
@@ -257,7 +279,7 @@ namespace Siberix.Report
 			return XImage.FromStream(png);
 		}
 
-		static void Band(XGraphics g, XmlNode band, double y, int page, XFont font)
+		static void Band(XGraphics g, XmlNode band, double y, int page, (XFont, XBrush) style)
 		{
 			if (band == null)
 				return;
@@ -269,7 +291,7 @@ namespace Siberix.Report
 				if (part == null)
 					continue;
 				string text = string.Concat(part.ChildNodes.Cast<XmlNode>().Select(n => n.Name == "page" ? page.ToString() : n.InnerText));
-				g.DrawString(text, font, XBrushes.Black, new XRect(Margin, y, g.PageSize.Width - 2 * Margin, 10), formats[i]);
+				g.DrawString(text, style.Item1, style.Item2, new XRect(Margin, y, g.PageSize.Width - 2 * Margin, 10), formats[i]);
 			}
 		}
 

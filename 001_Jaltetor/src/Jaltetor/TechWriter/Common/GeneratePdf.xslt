@@ -10,11 +10,15 @@
   <xsl:param name="license" select="'trial'"/>
   <xsl:param name="tocText" select="'Contents'"/>
   <xsl:param name="indexText" select="'Index'"/>
+  <xsl:param name="styles"/>
   <xsl:variable name="topics" select="//d:section[@role = 'topic' or @role = 'inline-topic']"/>
   <xsl:key name="keyword" match="d:section[@role = 'topic' or @role = 'inline-topic']/d:info/d:keywordset/d:keyword" use="."/>
 
   <xsl:template match="/d:article">
     <report>
+      <xsl:for-each select="$styles/*/*">
+        <style name="{@name}"><xsl:for-each select="*"><xsl:attribute name="{@name}"><xsl:value-of select="."/></xsl:attribute></xsl:for-each></style>
+      </xsl:for-each>
       <header>
         <xsl:for-each select="d:info/d:annotation[starts-with(@role, 'header-')]">
           <xsl:element name="{substring-after(@role, '-')}"><xsl:apply-templates mode="text"/></xsl:element>
@@ -40,12 +44,12 @@
             <bottom><xsl:apply-templates select="d:info/d:cover//d:td[@valign = 'bottom']/node()"/></bottom>
           </xsl:when>
           <xsl:otherwise>
-            <top/><middle><h level="1"><xsl:value-of select="d:title"/></h></middle><bottom/>
+            <top/><middle><h level="1" class="Title"><xsl:value-of select="d:title"/></h></middle><bottom/>
           </xsl:otherwise>
         </xsl:choose>
       </cover>
       <xsl:if test="$includeToc">
-        <h level="1"><xsl:value-of select="$tocText"/></h>
+        <h level="1" class="TocTitle"><xsl:value-of select="$tocText"/></h>
         <xsl:for-each select="$topics">
           <p indent="{count(ancestor::d:section[@role = 'topic' or @role = 'inline-topic'])}" ref="{@xml:id}"><xsl:value-of select="d:title"/></p>
         </xsl:for-each>
@@ -53,7 +57,7 @@
       <xsl:apply-templates select="d:section"/>
       <xsl:if test="$includeIndex">
         <break/>
-        <h level="1"><xsl:value-of select="$indexText"/></h>
+        <h level="1" class="IndexHeading"><xsl:value-of select="$indexText"/></h>
         <xsl:for-each select="$topics/d:info/d:keywordset/d:keyword[generate-id() = generate-id(key('keyword', .)[1])]">
           <xsl:sort select="translate(., 'abcdefghijklmnopqrstuvwxyz', 'ABCDEFGHIJKLMNOPQRSTUVWXYZ')"/>
           <xsl:choose>
@@ -85,7 +89,7 @@
 
   <xsl:template match="d:section">
     <xsl:if test="d:title">
-      <h level="{count(ancestor::d:section) + 1}"><xsl:value-of select="normalize-space(d:title)"/></h>
+      <h level="{count(ancestor::d:section) + 1}" class="Subheading"><xsl:value-of select="normalize-space(d:title)"/></h>
     </xsl:if>
     <xsl:apply-templates select="*[not(self::d:title or self::d:titleabbrev or self::d:info)]"/>
   </xsl:template>
@@ -103,7 +107,7 @@
   </xsl:template>
 
   <xsl:template match="d:bridgehead">
-    <h level="2"><xsl:apply-templates mode="text"/></h>
+    <h level="2" class="Subheading"><xsl:apply-templates mode="text"/></h>
   </xsl:template>
 
   <xsl:template match="d:programlisting | d:screen">

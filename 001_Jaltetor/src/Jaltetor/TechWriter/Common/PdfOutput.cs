@@ -144,6 +144,7 @@ namespace Jaltetor.TechWriter.Common
 				arguments.AddParam("includeBookmarks", "", this.IncludeBookmarks);
 				arguments.AddParam("imageFolder", "", tempFolder);
 				arguments.AddParam("license", "", license.LicenseType == LicenseType.Trial ? "trial" : "full");
+				arguments.AddParam("styles", "", styles.CreateNavigator());
 
 				if (textMap != null)
 				{

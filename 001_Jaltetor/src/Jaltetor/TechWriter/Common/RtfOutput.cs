@@ -17,6 +17,7 @@ namespace Jaltetor.TechWriter.Common
         private IProductLicense mLicense;
         private string mImagePath;
         private XmlNamespaceManager mNsMgr;
+        private XmlDocument mStyles;
 
         public RtfOutput(string name, string fileName) : this()
         {
@@ -79,7 +80,8 @@ namespace Jaltetor.TechWriter.Common
 
         private void RenderTable(Jaltetor.TechWriter.Rtf.RtfDocument doc, XmlNode tableNode)
         {
-            Font boldFont = new Font("Helvetica", 9, FontStyle.Regular);
+            Color color;
+            Font boldFont = GetStyleFont("Normal", 9, FontStyle.Regular, out color);
 
             // Get the number of columns and their settings
             XmlNodeList columns = tableNode.SelectNodes("d:col", this.mNsMgr);
@@ -88,7 +90,7 @@ namespace Jaltetor.TechWriter.Common
 
             // One extra row is reserved for the header, so data row n is written at table row n +
             // 1.
-            Jaltetor.TechWriter.Rtf.RtfTable table = doc.NewTable(boldFont, Color.Black, rows.Count + 1, columns.Count, 50);
+            Jaltetor.TechWriter.Rtf.RtfTable table = doc.NewTable(boldFont, color, rows.Count + 1, columns.Count, 50);
 
             // Loop through defining table columns and writing headers
             for (int i = 0; i < columns.Count; i++)
@@ -166,8 +168,7 @@ namespace Jaltetor.TechWriter.Common
 
         private void RenderBody(Jaltetor.TechWriter.Rtf.RtfDocument doc, XmlNodeList body)
         {
-            Font normalFont = new Font("Helvetica", 9, FontStyle.Regular);
-            doc.SetFont(normalFont);
+            SetStyle(doc, "Normal", 9, FontStyle.Regular);
             // Body text uses style s1. Sections use s2 and topics s(depth+3), so heading style
             // numbers grow with nesting depth.
             doc.WriteControlWord("s1");
@@ -189,7 +190,9 @@ namespace Jaltetor.TechWriter.Common
                     case "programlisting":
                         doc.WriteLine();
                         doc.SetParagraph(350);
+                        SetStyle(doc, "CodeListing", 9, FontStyle.Regular);
                         doc.WriteLine(node.InnerText);
+                        SetStyle(doc, "Normal", 9, FontStyle.Regular);
                         break;
                     case "itemizedlist":
                     case "orderedlist":
@@ -218,8 +221,7 @@ namespace Jaltetor.TechWriter.Common
             doc.CurrentAlignment = TechWriter.Rtf.RtfTextAlignment.Left;
             doc.SetParagraph(0);
             doc.WriteLine();
-            Font sectionFont = new Font("Helvetica", 10, FontStyle.Bold);
-            doc.SetFont(sectionFont);
+            SetStyle(doc, "Subheading", 10, FontStyle.Bold);
             doc.WriteControlWord("s2");
 
             XmlNode title = section.SelectSingleNode("d:title", this.mNsMgr);
@@ -247,10 +249,6 @@ namespace Jaltetor.TechWriter.Common
 
         private void RenderTopic(Jaltetor.TechWriter.Rtf.RtfDocument doc, XmlNode topic, int depth)
         {
-            // Font size shrinks by one point per level, e.g. depth 2 gives 12pt. From depth 14 the
-            // size is zero or less, which Font rejects.
-            Font chapterFont = new Font("Helvetica", 14 - depth, FontStyle.Bold);
-	
 	        XmlNode title = topic.SelectSingleNode("d:title", this.mNsMgr);
 
             // Resetting to s1 before the page break keeps the break out of the previous heading
@@ -260,7 +258,10 @@ namespace Jaltetor.TechWriter.Common
             if (title != null)
             {
                 doc.SetParagraph(0);
-                doc.SetFont(chapterFont);
+                // A topic takes the heading style of its depth, as in the HTML output: Heading1 at
+                // the top, Heading4 from the fourth level down. Without the style, the size shrinks
+                // by one point per level; from depth 14 it is zero or less, which Font rejects.
+                SetStyle(doc, "Heading" + Math.Min(depth + 1, 4), 14 - depth, FontStyle.Bold);
                 doc.WriteControlWord("s" + (depth + 3));
                 doc.WriteLine(title.InnerText);
                 XmlNodeList body = topic.SelectNodes("*[local-name() != 'title']", this.mNsMgr);
@@ -320,16 +321,54 @@ namespace Jaltetor.TechWriter.Common
             doc.CurrentAlignment = TechWriter.Rtf.RtfTextAlignment.Left;
             doc.SetParagraph(0);
             doc.WriteLine();
-            Font noticeFont = new Font("Helvetica", 10, FontStyle.Bold);
-            doc.SetFont(noticeFont);
+            SetStyle(doc, "Subheading", 10, FontStyle.Bold);
             doc.WriteControlWord("s2");
             doc.WriteLine("Notice");
-            Font normalFont = new Font("Helvetica", 9, FontStyle.Regular);
-            doc.SetFont(normalFont);
+            SetStyle(doc, "Normal", 9, FontStyle.Regular);
             doc.WriteControlWord("s1");
             doc.WriteLine();
             doc.SetParagraph( 350 );
             doc.WriteLine("This document was created with the trial version of TechWriter.  This notice is removed once a valid license is purchased.  Visit www.vendor.example for purchase options.");
+        }
+
+        /// <summary>
+        /// The font of the named style in the output styles (the attribute-sets that the HTML
+        /// output turns into CSS) over the given defaults, with the style's colour.
+        /// </summary>
+        private Font GetStyleFont(string name, float size, FontStyle style, out Color color)
+        {
+            string family = "Helvetica";
+            color = Color.Black;
+            foreach (XmlNode attribute in this.mStyles.SelectNodes("/*/*[@name = '" + name + "']/*"))
+            {
+                string value = attribute.InnerText;
+                switch (attribute.Attributes["name"].Value)
+                {
+                    case "font-family":
+                        family = value;
+                        break;
+                    case "font-size":
+                        size = Convert.ToSingle(value.Replace("pt", ""), System.Globalization.CultureInfo.InvariantCulture);
+                        break;
+                    case "font-style":
+                        style = value == "italic" ? style | FontStyle.Italic : style & ~FontStyle.Italic;
+                        break;
+                    case "font-weight":
+                        style = value == "bold" ? style | FontStyle.Bold : style & ~FontStyle.Bold;
+                        break;
+                    case "color":
+                        color = ColorTranslator.FromHtml(value);
+                        break;
+                }
+            }
+            return new Font(family, size, style);
+        }
+
+        private void SetStyle(Jaltetor.TechWriter.Rtf.RtfDocument doc, string name, float size, FontStyle style)
+        {
+            Color color;
+            doc.SetFont(GetStyleFont(name, size, style, out color));
+            doc.WriteControlWord("cf" + doc.AddColorAndGetID(color));
         }
 
         public override void Publish(IProductLicense license, Project project, string input, SortedDictionary<string, string> textMap, string imageFolder, XmlDocument styles, string title)
@@ -364,10 +403,10 @@ namespace Jaltetor.TechWriter.Common
 
                 // Must be set before any RenderTopic call, which reads the license type.
                 this.mLicense = license;
+                this.mStyles = styles;
                 
                 Jaltetor.TechWriter.Rtf.RtfDocument doc = new Jaltetor.TechWriter.Rtf.RtfDocument(Jaltetor.TechWriter.Rtf.RtfDocumentFormat.Letter_8_5x11);
-                Font normalFont = new Font("Helvetica", 10, FontStyle.Regular);
-                doc.SetFont(normalFont);
+                SetStyle(doc, "Normal", 10, FontStyle.Regular);
 
                 XmlDocument xdoc = new XmlDocument();
                 xdoc.Load(input);
@@ -377,12 +416,14 @@ namespace Jaltetor.TechWriter.Common
                 if (copyright != null)
                 {
                     doc.FooterStart();
+                    SetStyle(doc, "Footer", 8, FontStyle.Regular);
                     doc.SetTextAlignment(Jaltetor.TechWriter.Rtf.RtfTextAlignment.Left);
                     doc.Write(copyright.InnerText);
                     doc.FooterEnd();
                 }
 
                 doc.HeaderStart();
+                SetStyle(doc, "Header", 8, FontStyle.Regular);
                 doc.SetTextAlignment(Jaltetor.TechWriter.Rtf.RtfTextAlignment.Left);
                 doc.Write(title); 
                 doc.HeaderEnd();
@@ -393,8 +434,7 @@ namespace Jaltetor.TechWriter.Common
                     doc.WriteLine();
                 }
 
-                Font titleFont = new Font("Helvetica", 20, FontStyle.Bold);
-                doc.SetFont(titleFont);
+                SetStyle(doc, "Title", 20, FontStyle.Bold);
                 doc.SetTextAlignment(Jaltetor.TechWriter.Rtf.RtfTextAlignment.Center);
                 doc.WriteLine(title);
                 doc.SetTextAlignment(Jaltetor.TechWriter.Rtf.RtfTextAlignment.Left);
