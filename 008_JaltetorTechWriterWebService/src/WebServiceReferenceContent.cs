@@ -969,25 +969,25 @@ namespace Jaltetor.TechWriter.WebService
 			SchemaElement element = item as SchemaElement;
 			if (element != null)
 			{
-				mSchemaContent.GenerateItemTopic(writer, mSource, item, forEditing, boundAnnotationIds, boundAnnotations);
+				mSchemaContent.GenerateItemSubtopic(writer, mSource, item, mSubtopicId, forEditing, boundAnnotationIds, boundAnnotations);
 				return id;
 			}
 			SchemaAttribute attribute = item as SchemaAttribute;
 			if (attribute != null)
 			{
-				mSchemaContent.GenerateItemTopic(writer, mSource, item, forEditing, boundAnnotationIds, boundAnnotations);
+				mSchemaContent.GenerateItemSubtopic(writer, mSource, item, mSubtopicId, forEditing, boundAnnotationIds, boundAnnotations);
 				return id;
 			}
 			SchemaComplexType complexType = item as SchemaComplexType;
 			if (complexType != null)
 			{
-				mSchemaContent.GenerateItemTopic(writer, mSource, item, forEditing, boundAnnotationIds, boundAnnotations);
+				mSchemaContent.GenerateItemSubtopic(writer, mSource, item, mSubtopicId, forEditing, boundAnnotationIds, boundAnnotations);
 				return id;
 			}
 			SchemaSimpleType simpleType = item as SchemaSimpleType;
 			if (simpleType != null)
 			{
-				mSchemaContent.GenerateItemTopic(writer, mSource, item, forEditing, boundAnnotationIds, boundAnnotations);
+				mSchemaContent.GenerateItemSubtopic(writer, mSource, item, mSubtopicId, forEditing, boundAnnotationIds, boundAnnotations);
 				return id;
 			}
 			// Anything that is not a method, a service or a schema item reaches this point with no

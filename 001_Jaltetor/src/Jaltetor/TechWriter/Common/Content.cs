@@ -24,6 +24,7 @@ namespace Jaltetor.TechWriter.Common
 		private string mImageFolder;
 		private string mSource;
 		private bool mAutonumberTopics;
+		protected internal string mSubtopicId;
 		
 
 		public Content()
@@ -122,33 +123,47 @@ namespace Jaltetor.TechWriter.Common
 		}
 
 		/// <summary>
-		/// A subtopic is part of its item's topic, so the whole topic is written.
+		/// Writes the item's topic with only the section of the layout setting subtopicId, under
+		/// the subtopic's id: the layout generator reads mSubtopicId while the topic is written. A
+		/// null subtopicId writes the whole topic.
 		/// </summary>
 		public virtual string GenerateItemSubtopic(XmlWriter writer, Source source, IDescribable item, string subtopicId, bool forEditing, Dictionary<string, int> boundAnnotationIds, Dictionary<int, Annotation> boundAnnotations)
 		{
-			return GenerateItemTopic(writer, source, item, forEditing, boundAnnotationIds, boundAnnotations);
+			mSubtopicId = subtopicId;
+			try
+			{
+				return GenerateItemTopic(writer, source, item, forEditing, boundAnnotationIds, boundAnnotations);
+			}
+			finally
+			{
+				mSubtopicId = null;
+			}
 		}
 
 		public virtual string GenerateSummarySubtopic(XmlWriter writer, Source source, string itemType, string subtopicId, bool forEditing, Dictionary<string, int> boundAnnotationIds, Dictionary<int, Annotation> boundAnnotations)
 		{
-			return GenerateSummaryTopic(writer, source, itemType, forEditing, boundAnnotationIds, boundAnnotations);
+			mSubtopicId = subtopicId;
+			try
+			{
+				return GenerateSummaryTopic(writer, source, itemType, forEditing, boundAnnotationIds, boundAnnotations);
+			}
+			finally
+			{
+				mSubtopicId = null;
+			}
 		}
 
 		/// <summary>
 		/// Writes the topic of every entry of GetTopics (which defines the ids), nesting each topic
-		/// in the open one of a lower level: the source, its summaries, their items. Subtopic entries
-		/// are left out, as they are part of their topic. The outermost topic still open is left
-		/// open; the caller closes it.
+		/// in the open one of a lower level: the source, its summaries, their items, and a
+		/// subtopic entry in its item's topic. The outermost topic still open is left open; the
+		/// caller closes it.
 		/// </summary>
 		public void GenerateAllTopics(XmlWriter writer, Source source)
 		{
 			Stack<int> levels = new Stack<int>();
 			foreach (Topic topic in GetTopics(source, false))
 			{
-				if (!String.IsNullOrEmpty(topic.SubtopicId))
-				{
-					continue;
-				}
 				while (levels.Count > 0 && levels.Peek() >= topic.Level)
 				{
 					writer.WriteEndElement();
@@ -156,11 +171,11 @@ namespace Jaltetor.TechWriter.Common
 				}
 				if (topic.Context is string)
 				{
-					GenerateSummaryTopic(writer, source, (string)topic.Context, false, null, null);
+					GenerateSummarySubtopic(writer, source, (string)topic.Context, topic.SubtopicId, false, null, null);
 				}
 				else
 				{
-					GenerateItemTopic(writer, source, (IDescribable)topic.Context, false, null, null);
+					GenerateItemSubtopic(writer, source, (IDescribable)topic.Context, topic.SubtopicId, false, null, null);
 				}
 				levels.Push(topic.Level);
 			}

@@ -416,6 +416,14 @@ namespace Jaltetor.TechWriter.Common
             // depend on it when annotating a Source.
             this.mItemType = itemType;
 
+            // A subtopic that the content is writing (Content.GenerateItemSubtopic) takes its own
+            // id, the one GetTopics defines with LinkManager.GenerateSubtopicId.
+            subtopicId = subtopicId ?? content?.mSubtopicId;
+            if (subtopicId != null)
+            {
+                topicId = this.LinkManager.GenerateSubtopicIdRef(subtopicId, item is Source ? null : item.Name, this.GetTypeOfItem(item), this.mSource);
+            }
+
             writer.WriteStartElement("section", "http://docbook.org/ns/docbook");
             writer.WriteAttributeString("xmlns:a", "http://www.w3.org/1999/xlink");
 
@@ -467,9 +475,9 @@ namespace Jaltetor.TechWriter.Common
                 {
                     if (setting.Id == subtopicId)
                     {
-                        writer.WriteElementString("title", string.Format("{0}: {1}", setting.Heading, item.Name));
-                        writer.WriteElementString("titleabbrev", setting.Heading);
-                        titleabbrev = setting.Heading;
+                        titleabbrev = this.BuildHeading(content, setting, this.mPropertyMap[setting.PropertyType], item);
+                        writer.WriteElementString("title", string.Format("{0}: {1}", titleabbrev, item.Name));
+                        writer.WriteElementString("titleabbrev", titleabbrev);
                         break;
                     }
                 }
@@ -632,9 +640,10 @@ namespace Jaltetor.TechWriter.Common
         /// <returns>Heading.</returns>
         public string BuildHeading(Content content, LayoutSetting setting, LayoutProperty property, IDescribable item)
         {
-            // An explicit setting heading wins, even an empty one. Then the delegate is tried,
+            // An explicit setting heading wins; an empty one is no override (the section dialog
+            // clears the heading box when its override is unticked). Then the delegate is tried,
             // then the localized text, and finally an empty string.
-            if (setting.Heading != null)
+            if (!string.IsNullOrEmpty(setting.Heading))
             {
                 return setting.Heading;
             }

@@ -36,14 +36,16 @@ namespace Jaltetor.TechWriter.Common
 		{
 			BindField(mOmitIfEmpty, "Checked", setting, "OmitMissing");
 			BindField(mHeaderBox, "Text", setting, "Heading");
+			BindField(mMakeSubtopic, "Checked", setting, "MakeSubtopic");
 			// A null Heading means the default heading is used; any non-null value, even empty,
 			// ticks the override box.
 			mOverrideHeader.Checked = setting.Heading != null;
 
-			// Column settings have no omit-if-empty option, so that checkbox is hidden.
+			// Column settings have no omit-if-empty or subtopic option, so those checkboxes are hidden.
 			if (isColumn)
 			{
 				mOmitIfEmpty.Visible = false;
+				mMakeSubtopic.Visible = false;
 			}
 		}
 
