@@ -244,5 +244,24 @@ namespace TechWriter.Tests
             Assert.StartsWith("Export successfully completed.", result);
             Assert.Contains("Spring order", File.ReadAllText(Path.Combine(location, "Schema", "order.xsd")));
         }
+
+        [Fact]
+        public void CustomStylesheetStylesThePdfAndRtfHeadings()
+        {
+            string shop = Shop(new PdfOutput("PDF", "shop"), new RtfOutput("Word", "shop")), styles = Path.Combine(mFolder, "styles.xsl");
+            var solution = new DirectoryInfo(ProgramRunner.OutputFolder).Parent.FullName;
+            File.WriteAllText(styles, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(Path.Combine(solution, "001_Jaltetor", "src", "Jaltetor", "TechWriter", "Common", "OutputStyles.xsl")),
+                "(?s)(\"Heading1\">).*?(</xsl:attribute-set)", "$1<xsl:attribute name='font-family'>Courier New</xsl:attribute><xsl:attribute name='font-style'>italic</xsl:attribute><xsl:attribute name='font-weight'>bold</xsl:attribute><xsl:attribute name='font-size'>22pt</xsl:attribute><xsl:attribute name='color'>#AA0000</xsl:attribute>$2"));
+            Run(shop, form =>
+            {
+                ShowOutputTab(form);
+                Click(Get<OutputTab>(form, "mOutputTab"), "mOutputStylesButton");
+                Click(form, "mBuildProjectItem");
+            }, d => AnswerFile(d, styles));
+            using (var pdf = UglyToad.PdfPig.PdfDocument.Open(Path.Combine(mFolder, "shop.pdf")))
+                Assert.Contains(pdf.GetPages().SelectMany(p => p.Letters), l => l.FontName.Contains("Mono") && l.FontName.Contains("Oblique") && l.PointSize == 22 && l.Color.ToRGBValues() == (0.667, 0, 0));
+            string rtf = File.ReadAllText(Path.Combine(mFolder, "shop.doc"));
+            Assert.Matches(@"\\f(\d)\\fswiss Courier New;[\s\S]*\\red170\\green0\\blue0;[\s\S]*\\f\1\\fs44\\b\\i \\cf\d ", rtf);
+        }
     }
 }

@@ -153,5 +153,38 @@ namespace TechWriter.Tests
             });
             Assert.True(TechWriterProject.Open(mFile).GetOutputSettings().OfType<SchemaReferenceSettings>().Single().IncludePrefixOnObjects);
         }
+
+        [Fact]
+        public void DescriptionMarkedAsSubtopicIsNestedUnderEachElementAndOpensAlone()
+        {
+            var project = TechWriterProject.Open(Shop());
+            project.Outputs.Add(new DocBookOutput("Book", "shop"));
+            project.Save(mFile);
+            string text = null;
+            Run(mFile, form =>
+            {
+                Tab(form, "mOptionsPage");
+                var tree = Get<AdvTree>(Get<OptionsTab>(form, "mOptionsTab"), "mOptionTree");
+                Protected(tree, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(tree.FindNodeByText("Elements"), MouseButtons.Left, 1, 0, 0));
+                Click(Get<LayoutControl>(tree.FindNodeByText("Elements").Tag, "mTopicLayout"), "mAdvancedButton");
+                Tab(form, "mAnnotatePage");
+                Topics(form).SelectedNode = Topics(form).FindNodeByText("order").Nodes[0];
+                text = Get<C1Editor>(Get<XmlEditorControl>(Annotate(form), "mXmlEditor"), "mEditor").Text;
+                Click(form, "mBuildProjectItem");
+            }, d =>
+            {
+                if (!(d is LayoutDialog)) return false;
+                var grid = Get<DataGridView>(d, "mLayoutGrid");
+                grid.CurrentCell = grid.Rows[1].Cells[0];
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                Get<CheckBox>(Get<SplitContainer>(d, "mLayoutSplitter").Panel2.Controls[0], "mMakeSubtopic").Checked = true;
+                d.Close();
+                return true;
+            });
+            Assert.Equal(new[] { "Description: order", "An order." }, text.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0));
+            var book = new System.Xml.XmlDocument();
+            book.Load(Path.Combine(Path.GetDirectoryName(mFile), "shop.xml"));
+            Assert.Equal("order Element", book.SelectSingleNode("//*[local-name()='title'][.='Description: order']/../../*[local-name()='title']").InnerText);
+        }
     }
 }
