@@ -247,6 +247,14 @@ namespace Jaltetor.TechWriter.Document {
 
 		{
 
+			// Mono leaves a cleared binding listening to the control, where it would write the next
+			// topic's values into the previous topic; it is stopped before it is cleared.
+			foreach (Binding binding in control.DataBindings) {
+
+				binding.DataSourceUpdateMode = DataSourceUpdateMode.Never;
+
+			}
+
 			control.DataBindings.Clear();
 
 			control.DataBindings.Add(property, source, member, false, DataSourceUpdateMode.OnPropertyChanged);
@@ -1334,6 +1342,9 @@ namespace Jaltetor.TechWriter.Document {
 
 							}
 
+							// The name box binding has already written the refused name into the topic.
+							topic.TopicName = oldName;
+
 							return false;
 
 						}
@@ -1495,12 +1506,19 @@ namespace Jaltetor.TechWriter.Document {
 
 
 			// Update the name
+			string name = mNameBox.Text;
 
-			if (!UpdateTopicName(mNameBox.Text)) {
+			if (!UpdateTopicName(name)) {
 
-				MessageBox.Show("Topic named " + mNameBox.Text + " already exists. Please choose a different name.", "Invalid topic name.");
+				// Shown once the focus change that raised Leave is over: under Mono, focus moved back
+				// from inside Leave is lost track of, and the box leaves again.
+				BeginInvoke((MethodInvoker)delegate {
 
-				mNameBox.Focus();
+					MessageBox.Show("Topic named " + name + " already exists. Please choose a different name.", "Invalid topic name.");
+
+					mNameBox.Focus();
+
+				});
 
 			}
 

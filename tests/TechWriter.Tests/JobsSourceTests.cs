@@ -214,5 +214,40 @@ namespace TechWriter.Tests
             });
             Assert.Equal(new[] { true, true }, found);
         }
+
+        [Fact]
+        public void WizardKeepsEachUserDefinedTopicsNameAndTitle()
+        {
+            var shown = new List<string>();
+            List<Source> sources = null;
+            Run(null, form => { Click(Get<Control>(form, "mSourceTab"), "mAddButton"); sources = Current(form).Sources; }, dialog =>
+            {
+                var wizard = dialog as SourceWizard;
+                wizard?.BeginInvoke((Action)(() =>
+                {
+                    var list = Get<ListBox>(Get<object>(wizard, "mAddSourcePage"), "mTypeList");
+                    list.SelectedItem = list.Items.Cast<SourceType>().First(t => t.Name == "User-defined Topics");
+                    Get<Button>(wizard, "mNextButton").PerformClick();
+                    Control name = Named(wizard, "mNameBox"), title = Named(wizard, "mTitleBox");
+                    Action<string, string> type = (n, t) => { name.Focus(); name.Text = n; title.Text = t; };
+                    type("Intro", "Introduction");
+                    Click(wizard, "mAddButton");
+                    type("Intro", "Setting up");   // a taken name, refused when Demote leaves the box
+                    Click(wizard, "mDemoteButton");
+                    var tree = (TreeView)Named(wizard, "mTopicTree");
+                    tree.Focus();
+                    tree.SelectedNode = tree.Nodes[0];
+                    shown.AddRange(new[] { name.Text, title.Text });
+                    Get<Button>(wizard, "mNextButton").PerformClick();
+                    Get<Button>(wizard, "mFinishButton").PerformClick();
+                }));
+                return wizard != null;
+            });
+            var source = (Jaltetor.TechWriter.Document.DocumentSource)sources.Single();
+            Assert.Equal(new[] { "Intro", "Introduction" }, shown);
+            Assert.Equal(new[] { "Intro", "Introduction", "New topic", "New topic", "Setting up", "" },
+                source.Topics.SelectMany(t => new[] { t.TopicName, t.Title, string.Join(",", t.Subtopics) }));
+            Assert.Equal(new[] { "Intro" }, source.Contents);
+        }
     }
 }
