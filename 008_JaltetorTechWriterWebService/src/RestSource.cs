@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -49,6 +50,22 @@ namespace Jaltetor.TechWriter.WebService
         {
             get { return mHttpMethod; }
             set { mHttpMethod = value; }
+        }
+
+        /// <summary>
+        /// The URLs of the methods, for a REST source without a service path of its own.
+        /// </summary>
+        public override string Location
+        {
+            get { return ServicePath ?? string.Join(", ", mRestMethods.Select(m => m.MethodUrl)); }
+        }
+
+        /// <summary>
+        /// The kind, not a part of a method URL, names a new REST source.
+        /// </summary>
+        public override string SuggestName()
+        {
+            return SourceType;
         }
 
         public override List<string> GetServices()
@@ -100,6 +117,7 @@ namespace Jaltetor.TechWriter.WebService
             }
             Methods.Sort();
             Title = null;
+            Status = "Connected";
         }
 
         /// <summary>

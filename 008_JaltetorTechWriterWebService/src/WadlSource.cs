@@ -750,8 +750,10 @@ namespace Jaltetor.TechWriter.WebService
                             if (representation != null)
                             {
                                 // Each success response replaces ReturnValue, so when there are
-                                // several, the last one with a representation wins.
-                                method.ReturnValue = new WebServiceArgument();
+                                // several, the last one with a representation wins. Without an element
+                                // (a JSON or text response) the return value's name, which keys its
+                                // annotations, is empty.
+                                method.ReturnValue = new WebServiceArgument { Name = string.Empty };
                                 if (representation.element != null)
                                 {
                                     if (!string.IsNullOrEmpty(representation.element.Namespace))

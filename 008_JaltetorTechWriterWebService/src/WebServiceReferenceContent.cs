@@ -538,7 +538,9 @@ namespace Jaltetor.TechWriter.WebService
 					length = 1;
 					break;
 				case WebServiceLayoutPropertyType.OutputDocument:
-					// The output listing has one row with a return value and no rows without one.
+				case WebServiceLayoutPropertyType.ReturnValue:
+					// The output and return value listings have one row with a return value and
+					// no rows without one (REST and WADL methods without a response element).
 					length = method.ReturnValue == null ? 0 : 1;
 					break;
 			}

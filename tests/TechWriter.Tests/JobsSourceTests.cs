@@ -214,5 +214,20 @@ namespace TechWriter.Tests
             });
             Assert.Equal(new[] { true, true }, found);
         }
+
+        [Fact]
+        public void WizardAddsRestSourceWhoseRowShowsLocationAndConnected()
+        {
+            var results = new List<string>();
+            object[] row = null;
+            string url = mRoot + "api/orders/{id}";
+            Run(null, form =>
+            {
+                Click(Get<Control>(form, "mSourceTab"), "mAddButton");
+                row = Get<DataGridView>(Get<Control>(form, "mSourceTab"), "mSourceGrid").Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray();
+            }, Wizard("REST Web Service", new[] { "!mAddButton", "mRestUrl=" + url, "mMethodName=Orders", "mHttpMethod=GET", "mSampleUrl=" + mRoot + "api/orders/7" }, results));
+            Assert.All(results, r => Assert.StartsWith("Testing succeeded", r));
+            Assert.Equal(new object[] { "Rest", "REST", url, "Connected" }, row);
+        }
     }
 }

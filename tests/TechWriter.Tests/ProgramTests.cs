@@ -4,6 +4,7 @@ using System.IO;
 using Jaltetor.TechWriter;
 using Jaltetor.TechWriter.Common;
 using Jaltetor.TechWriter.Schema;
+using Jaltetor.TechWriter.WebService;
 using Xunit;
 
 namespace TechWriter.Tests
@@ -133,6 +134,29 @@ namespace TechWriter.Tests
             var result = Build("\"" + SaveProject(mFolder, "order.xsd", new HtmlOutput("Page", "shop?.html")) + "\"");
             Assert.Equal(32, result.ExitCode);
             Assert.Contains("The output file name contains invalid characters.", result.Error);
+        }
+
+        [Fact]
+        public void CommandLineBuildsSchemaAndWebServiceSourcesOfAProjectNotRefreshed()
+        {
+            string Data(string file) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", file);
+            var project = TechWriterProject.Create();
+            var rest = new RestSource { Name = "Rest" };
+            rest.RestMethods.Add(new RestSourceMethod { MethodName = "Orders", HttpMethod = "GET", MethodUrl = "http://127.0.0.1/api/orders/{id}" });
+            project.Sources.AddRange(new Source[] { new XsdSource { Name = "Xsd", SchemaPath = Data("Schema/order.xsd") }, new XmlSource { Name = "Xml", SchemaPath = Data("Schema/order.xml") },
+                new DtdSource { Name = "Dtd", SchemaPath = Data("Schema/book.dtd") }, new JsonSource { Name = "Json", SchemaPath = Data("Schema/order.json") },
+                new WsdlSource { Name = "Wsdl", ServicePath = Data("WebService/orders.wsdl") }, new WadlSource { Name = "Wadl", ServicePath = Data("WebService/recipes.wadl") }, rest });
+            foreach (Source source in project.Sources)
+            {
+                source.CommentModel = CommentModel.LocationNotes;
+                source.Load(project);
+            }
+            project.Outputs.Add(new HtmlOutput("Page", "shop.html"));
+            project.Save(Path.Combine(mFolder, "shop.techwriter"));
+            var result = Build("\"" + Path.Combine(mFolder, "shop.techwriter") + "\"");
+            Assert.Equal(0, result.ExitCode);
+            string page = File.ReadAllText(Path.Combine(mFolder, "shop.html"));
+            Assert.All(new[] { "chapter", "PlaceOrder", "listRecipes", "deleteRecipe", "Orders (GET)" }, name => Assert.Contains(name, page));
         }
     }
 }

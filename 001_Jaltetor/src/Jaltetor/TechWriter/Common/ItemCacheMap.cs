@@ -37,7 +37,7 @@ namespace Jaltetor.TechWriter.Common
 
 		public bool ContainsKey(string name)
 		{
-			return mItems.ContainsKey(name) || (mGlobal != null && mGlobal.ContainsKey(name));
+			return name != null && (mItems.ContainsKey(name) || (mGlobal != null && mGlobal.ContainsKey(name)));
 		}
 
 		public ItemCacheEntry this[string name]
