@@ -249,5 +249,20 @@ namespace TechWriter.Tests
                 source.Topics.SelectMany(t => new[] { t.TopicName, t.Title, string.Join(",", t.Subtopics) }));
             Assert.Equal(new[] { "Intro" }, source.Contents);
         }
+
+        [Fact]
+        public void WizardAddsRestSourceWhoseRowShowsLocationAndConnected()
+        {
+            var results = new List<string>();
+            object[] row = null;
+            string url = mRoot + "api/orders/{id}";
+            Run(null, form =>
+            {
+                Click(Get<Control>(form, "mSourceTab"), "mAddButton");
+                row = Get<DataGridView>(Get<Control>(form, "mSourceTab"), "mSourceGrid").Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray();
+            }, Wizard("REST Web Service", new[] { "!mAddButton", "mRestUrl=" + url, "mMethodName=Orders", "mHttpMethod=GET", "mSampleUrl=" + mRoot + "api/orders/7" }, results));
+            Assert.All(results, r => Assert.StartsWith("Testing succeeded", r));
+            Assert.Equal(new object[] { "Rest", "REST", url, "Connected" }, row);
+        }
     }
 }
