@@ -1,7 +1,8 @@
 // Stand-in for Siberix Report Writer's Report (commercial PDF report engine). It reads the layout
 // XML that TechWriter's GeneratePdf.xslt writes and draws it with PDFsharp. The layout format:
-//   <report> holds <header>/<footer> (children <left>, <center>, <right>: text and <page/> for the
-//   page number), <watermark src="image">text</watermark> (drawn on every page),
+//   <report> holds <header>/<footer> (children <left>, <center>, <right>: text, <page/> for the
+//   page number and <pages/> for the page count, as in <p>, <li> and <td>),
+//   <watermark src="image">text</watermark> (drawn on every page),
 //   <cover> (<top>, <middle>, <bottom> blocks on a page of its own) and the blocks:
 //   <h level="1-4" id="" bookmark="true">, <p indent="n" ref="heading id" style="bold|error">
 //   (ref puts the page of that heading at the right edge), <code> (newlines kept),
@@ -26,6 +27,7 @@ namespace Siberix.Report
 		PdfDocument mPdf;
 		XGraphics mG;
 		double mY;
+		int mPageCount;
 		readonly List<XGraphics> mPages = new List<XGraphics>();
 		readonly Dictionary<string, int> mTargets = new Dictionary<string, int>();
 		readonly List<Tuple<XGraphics, double, string>> mRefs = new List<Tuple<XGraphics, double, string>>();
@@ -73,6 +75,15 @@ namespace Siberix.Report
 				pageRef.Item1.DrawString(page.ToString(), Font(9, XFontStyleEx.Regular), XBrushes.Black, new XRect(Margin, pageRef.Item2, Width, 12), XStringFormats.TopRight);
 			}
 			mPages.ForEach(g => g.Dispose());
+			// Page count fields take the count of a first layout, and the report is laid out again with it.
+			if (mPageCount == 0 && mLayout.SelectSingleNode("//pages") != null)
+			{
+				mPageCount = mPages.Count;
+				mPages.Clear();
+				mRefs.Clear();
+				Publish(fileName, format);
+				return;
+			}
 			mPdf.Save(fileName);
 		}
 
@@ -134,7 +145,7 @@ namespace Siberix.Report
 							Need(pFont.Height);
 							mRefs.Add(Tuple.Create(mG, mY, e.GetAttribute("ref")));
 						}
-						Text(e.InnerText, pFont, e.GetAttribute("style") == "error" ? XBrushes.Red : XBrushes.Black, indent, Width - indent - (e.HasAttribute("ref") ? 30 : 0));
+						Text(Content(e, mPages.Count), pFont, e.GetAttribute("style") == "error" ? XBrushes.Red : XBrushes.Black, indent, Width - indent - (e.HasAttribute("ref") ? 30 : 0));
 						mY += 4;
 						break;
 					case "code":
@@ -145,7 +156,7 @@ namespace Siberix.Report
 						XFont liFont = Font(10, XFontStyleEx.Regular);
 						Need(liFont.Height);
 						mG.DrawString(e.GetAttribute("label"), liFont, XBrushes.Black, Margin + indent, mY, XStringFormats.TopLeft);
-						Text(e.InnerText, liFont, XBrushes.Black, indent + 18, Width - indent - 18);
+						Text(Content(e, mPages.Count), liFont, XBrushes.Black, indent + 18, Width - indent - 18);
 						mY += 2;
 						break;
 					case "img":
@@ -216,7 +227,7 @@ namespace Siberix.Report
 				for (int i = 0; i < cells.Count && i < widths.Count; i++)
 				{
 					double images = cells[i].SelectNodes("img").Cast<XmlElement>().Sum(img => Picture(img.GetAttribute("src")).PointHeight);
-					height = Math.Max(height, images + Lines(cells[i].InnerText, font, widths[i] - 2 * Pad).Count * font.Height + 2 * Pad);
+					height = Math.Max(height, images + Lines(Content(cells[i], mPages.Count), font, widths[i] - 2 * Pad).Count * font.Height + 2 * Pad);
 				}
 				Need(height);
 				double x = Margin;
@@ -233,7 +244,7 @@ namespace Siberix.Report
 						y += image.PointHeight;
 					}
 					XBrush brush = ((XmlElement)cells[i]).GetAttribute("style") == "error" ? XBrushes.Red : XBrushes.Black;
-					foreach (string line in Lines(cells[i].InnerText, font, widths[i] - 2 * Pad))
+					foreach (string line in Lines(Content(cells[i], mPages.Count), font, widths[i] - 2 * Pad))
 					{
 						mG.DrawString(line, head ? bold : font, brush, x + Pad, y, XStringFormats.TopLeft);
 						y += font.Height;
@@ -257,7 +268,13 @@ namespace Siberix.Report
 			return XImage.FromStream(png);
 		}
 
-		static void Band(XGraphics g, XmlNode band, double y, int page, XFont font)
+		/// <summary>The element's text, with the page number and the page count in place of its page and pages elements.</summary>
+		string Content(XmlNode e, int page)
+		{
+			return string.Concat(e.ChildNodes.Cast<XmlNode>().Select(n => n.Name == "page" ? page.ToString() : n.Name == "pages" ? mPageCount.ToString() : n.InnerText));
+		}
+
+		void Band(XGraphics g, XmlNode band, double y, int page, XFont font)
 		{
 			if (band == null)
 				return;
@@ -268,8 +285,7 @@ namespace Siberix.Report
 				XmlNode part = band.SelectSingleNode(parts[i]);
 				if (part == null)
 					continue;
-				string text = string.Concat(part.ChildNodes.Cast<XmlNode>().Select(n => n.Name == "page" ? page.ToString() : n.InnerText));
-				g.DrawString(text, font, XBrushes.Black, new XRect(Margin, y, g.PageSize.Width - 2 * Margin, 10), formats[i]);
+				g.DrawString(Content(part, page), font, XBrushes.Black, new XRect(Margin, y, g.PageSize.Width - 2 * Margin, 10), formats[i]);
 			}
 		}
 

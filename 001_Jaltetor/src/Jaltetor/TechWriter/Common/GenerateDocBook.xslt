@@ -7,6 +7,7 @@
   <xsl:param name="includeIndex" select="true()"/>
   <xsl:param name="includeToc" select="true()"/>
   <xsl:param name="imageFolder" select="''"/>
+  <xsl:param name="fields" select="''"/>
   <xsl:param name="license" select="'trial'"/>
 
   <xsl:template match="@*|node()">
@@ -46,6 +47,7 @@
   <xsl:template match="processing-instruction('lb')"><xsl:text>&#10;</xsl:text></xsl:template>
   <xsl:template match="processing-instruction('twfield')">
     <xsl:if test="contains(., 'document-title')"><xsl:value-of select="/d:article/d:title"/></xsl:if>
+    <xsl:value-of select="substring-before(substring-after($fields, concat('|', substring-before(substring-after(., 'name=&quot;'), '&quot;'), '=')), '|')"/>
   </xsl:template>
   <xsl:template match="processing-instruction()"/>
 </xsl:stylesheet>

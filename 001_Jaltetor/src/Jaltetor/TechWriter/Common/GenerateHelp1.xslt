@@ -4,6 +4,8 @@
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform" xmlns:d="http://docbook.org/ns/docbook"
   xmlns:xlink="http://www.w3.org/1999/xlink" exclude-result-prefixes="d xlink">
   <xsl:output method="html" indent="no" encoding="utf-8"/>
+  <!-- The date and time fields' values at the build: "|short-date=...|long-date=...|short-time=...|long-time=...|". -->
+  <xsl:param name="fields" select="''"/>
   <xsl:param name="license" select="'trial'"/>
   <xsl:param name="styles"/>
   <xsl:variable name="default" select="'default'"/>
@@ -155,8 +157,11 @@
     <xsl:for-each select="d:imageobject/d:imagedata[not(@role='print')][1]"><img src="{@fileref}" alt=""/></xsl:for-each>
   </xsl:template>
   <xsl:template match="d:programlisting"><pre><xsl:apply-templates/></pre></xsl:template>
+  <xsl:template match="d:superscript"><sup><xsl:apply-templates/></sup></xsl:template>
+  <xsl:template match="d:subscript"><sub><xsl:apply-templates/></sub></xsl:template>
   <xsl:template match="processing-instruction('lb')"><xsl:text>&#10;</xsl:text></xsl:template>
   <xsl:template match="processing-instruction('twfield')">
     <xsl:if test="contains(., 'document-title')"><xsl:value-of select="/d:article/d:title"/></xsl:if>
+    <xsl:value-of select="substring-before(substring-after($fields, concat('|', substring-before(substring-after(., 'name=&quot;'), '&quot;'), '=')), '|')"/>
   </xsl:template>
 </xsl:stylesheet>

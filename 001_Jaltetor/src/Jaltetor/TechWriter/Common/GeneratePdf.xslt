@@ -7,6 +7,7 @@
   <xsl:param name="includeToc" select="true()"/>
   <xsl:param name="includeBookmarks" select="true()"/>
   <xsl:param name="imageFolder" select="'.'"/>
+  <xsl:param name="fields" select="''"/>
   <xsl:param name="license" select="'trial'"/>
   <xsl:param name="tocText" select="'Contents'"/>
   <xsl:param name="indexText" select="'Index'"/>
@@ -177,7 +178,11 @@
   <xsl:template match="processing-instruction('twfield')" mode="text">
     <xsl:choose>
       <xsl:when test="contains(., 'page-number')"><page/></xsl:when>
+      <xsl:when test="contains(., 'page-count')"><pages/></xsl:when>
       <xsl:when test="contains(., 'document-title')"><xsl:value-of select="/d:article/d:title"/></xsl:when>
+      <xsl:otherwise>
+        <xsl:value-of select="substring-before(substring-after($fields, concat('|', substring-before(substring-after(., 'name=&quot;'), '&quot;'), '=')), '|')"/>
+      </xsl:otherwise>
     </xsl:choose>
   </xsl:template>
 

@@ -141,6 +141,9 @@ namespace Jaltetor.TechWriter.Common
 			XslCompiledTransform transform = new XslCompiledTransform();
 			Stream outputStream = null;
 
+			// The date and time fields print the moment of the build, in the formats the editor previews them in.
+			DateTime now = DateTime.Now;
+			arguments.AddParam("fields", "", "|short-date=" + now.ToShortDateString() + "|long-date=" + now.ToLongDateString() + "|short-time=" + now.ToShortTimeString() + "|long-time=" + now.ToLongTimeString() + "|");
 			try
 			{
 				if (File.Exists(outputFile))
