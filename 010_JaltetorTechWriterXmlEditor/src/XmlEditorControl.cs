@@ -1317,9 +1317,9 @@ namespace Jaltetor.TechWriter.XmlEditor {
 
     public void DeleteSelection() {
       if (IsSelectionEditable()) {
-        // The key press goes through mEditor_KeyDown, which blocks Delete outside editable
-        // content.
-        SendKeys.Send("{DELETE}");
+        // The selection is replaced with nothing: Mono's SendKeys sends "{DELETE}" as a period key
+        // on X11.
+        InsertHtml(string.Empty);
       }
     }
 

@@ -18,13 +18,14 @@ namespace C1.Win.C1Editor
 
     public enum C1StyleType { Paragraph, Character, List }
 
-    public class C1Editor : UserControl, ISupportInitialize
+    public class C1Editor : UserControl, ISupportInitialize, IMessageFilter
     {
         internal const string XhtmlNs = "http://www.w3.org/1999/xhtml";
         internal static readonly string[] Blocks = { "p", "h1", "h2", "h3", "h4", "h5", "h6", "pre", "div", "li", "td", "th", "blockquote", "ul", "ol", "table", "tr", "title" };
         private readonly TextBox mBox = new TextBox();
         private XmlDocument mDocument;
         private TextPointer mStart, mEnd;
+        private XmlNode mRemovedFrom;
         private string mShown = "";
         private bool mRendering, mDirty, mPosted;
         private int mLock;
@@ -51,6 +52,7 @@ namespace C1.Win.C1Editor
                     HtmlEvent(this, new HtmlEventEventArgs(HtmlEventTypes.Click, new HtmlEventObject(mStart.Node as XmlElement ?? mStart.Node.ParentNode as XmlElement)));
             };
             Controls.Add(mBox);
+            Application.AddMessageFilter(this);
             LoadXml("<html xmlns=\"http://www.w3.org/1999/xhtml\"><body></body></html>", null);
         }
 
@@ -81,7 +83,7 @@ namespace C1.Win.C1Editor
 
         public void LoadXml(string xml, Uri baseUri)
         {
-            XmlDocument doc = new XmlDocument();
+            XmlDocument doc = new EditorDocument();
             doc.PreserveWhitespace = true;
             doc.XmlResolver = null;
             doc.LoadXml(xml);
@@ -174,6 +176,32 @@ namespace C1.Win.C1Editor
             }
         }
 
+        /// <summary>
+        /// Delete and Ctrl+A (KeyDown, where the host selects all) are the editing engine's own keys: while the editor has
+        /// the focus they reach it before any menu shortcut, also when sent (Mono's SendKeys posts them to the form's
+        /// active container). Delete not handled there removes the selection, or the character after the caret.
+        /// </summary>
+        bool IMessageFilter.PreFilterMessage(ref Message m)
+        {
+            if (m.Msg != 0x100 || !mBox.Focused)
+                return false;
+            Keys key = (Keys)(int)m.WParam | ModifierKeys;
+            if (key != Keys.Delete && key != (Keys.Control | Keys.A))
+                return false;
+            KeyEventArgs e = new KeyEventArgs(key);
+            OnKeyDown(e);
+            int a = Position(mStart), b = Math.Max(Position(mEnd), Math.Min(a + 1, Text.Length));
+            if (!e.Handled && key == Keys.Delete)
+                Edit(delegate { DeleteText(a, b); mStart = mEnd = PointerAt(a); });
+            return true;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            Application.RemoveMessageFilter(this);
+            base.Dispose(disposing);
+        }
+
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
 
@@ -192,7 +220,7 @@ namespace C1.Win.C1Editor
         private void Restore(string xml)
         {
             int a = Position(mStart);
-            XmlDocument doc = new XmlDocument();
+            XmlDocument doc = new EditorDocument();
             doc.PreserveWhitespace = true;
             doc.LoadXml(xml);
             Attach(doc);
@@ -204,6 +232,9 @@ namespace C1.Win.C1Editor
         private void OnNodeChanged(object sender, XmlNodeChangedEventArgs e)
         {
             mDirty = true;
+            // A caret whose node leaves the document goes to where that node was, as in the browser.
+            if (e.Action == XmlNodeChangedAction.Remove && IsInside(mStart.Node, e.Node))
+                mRemovedFrom = e.OldParent;
             // A change made to the document from outside is reported after the current message.
             if (!mPosted && mLock == 0 && IsHandleCreated)
             {
@@ -219,6 +250,8 @@ namespace C1.Win.C1Editor
             if (mDirty && mLock == 0)
             {
                 mDirty = false;
+                if (!IsInside(mStart.Node, mDocument))
+                    mStart = mEnd = IsInside(mRemovedFrom, mDocument) ? new TextPointer(mRemovedFrom, 0, 0) : PointerAt(Position(mStart));
                 Render();
                 if (DocumentChanged != null)
                     DocumentChanged(this, EventArgs.Empty);
@@ -294,10 +327,13 @@ namespace C1.Win.C1Editor
                         sb.Append('\t');
                     else if (block && sb.Length > 0 && sb[sb.Length - 1] != '\n')
                         sb.Append('\n');
-                    int count = segments.Count;
+                    int count = segments.Count, length = sb.Length;
                     Layout(child, sb, segments);
                     if (segments.Count == count && (block || child.LocalName == "img"))
                         segments.Add(new KeyValuePair<XmlNode, int>(child, sb.Length));
+                    // An empty editable region or table row keeps a line of its own (the design stylesheet gives them a height).
+                    if (sb.Length == length && (name == "tr" || name != "td" && name != "th" && ((XmlElement)child).GetAttribute("contenteditable") == "true"))
+                        sb.Append('\n');
                     if (block && name != "td" && name != "th" && sb.Length > 0 && sb[sb.Length - 1] != '\n')
                         sb.Append('\n');
                 }
@@ -363,6 +399,19 @@ namespace C1.Win.C1Editor
             int offset = Math.Max(0, Math.Min(position - found.Value, Length(found.Key)));
             return new TextPointer(found.Key, offset, found.Value + offset);
         }
+
+        /// <summary>
+        /// Where text or markup goes in at a position: never inside a field (an element marked contenteditable="false"),
+        /// which the caret cannot enter; a text beside the field is made for it.
+        /// </summary>
+        internal TextPointer InsertionPoint(int position)
+        {
+            TextPointer at = PointerAt(position);
+            for (XmlNode node = at.Node; node != null; node = node.ParentNode)
+                if (node is XmlElement && ((XmlElement)node).GetAttribute("contenteditable") == "false")
+                    return new TextPointer(node.ParentNode.InsertBefore(mDocument.CreateTextNode(""), at.Offset == 0 ? node : node.NextSibling), 0, position);
+            return at;
+        }
         #endregion
 
         #region Text editing
@@ -392,7 +441,7 @@ namespace C1.Win.C1Editor
         /// <summary>Inserts text at a position; each line break becomes a br element.</summary>
         internal TextPointer InsertText(int position, string text)
         {
-            TextPointer at = PointerAt(position);
+            TextPointer at = InsertionPoint(position);
             XmlNode node = at.Node;
             int offset = at.Offset;
             string[] lines = text.Split('\n');
@@ -480,6 +529,18 @@ namespace C1.Win.C1Editor
             }
         }
         #endregion
+    }
+
+    /// <summary>The editor's document: GetElementById finds an element by its id attribute, as the browser's DOM does.</summary>
+    internal class EditorDocument : XmlDocument
+    {
+        public override XmlElement GetElementById(string elementId)
+        {
+            foreach (XmlElement element in GetElementsByTagName("*"))
+                if (element.GetAttribute("id") == elementId)
+                    return element;
+            return null;
+        }
     }
 
     /// <summary>Stands in for the Internet Explorer event data of an HtmlEvent.</summary>

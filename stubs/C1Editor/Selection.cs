@@ -85,7 +85,8 @@ namespace C1.Win.C1Editor
             mEditor.SetSelection(Start, End);
         }
 
-        /// <summary>Replaces the range with XHTML markup; the range then covers the new nodes.</summary>
+        /// <summary>Replaces the range with XHTML markup; the range then covers the new nodes, or is empty at its start when
+        /// there are none.</summary>
         public string XmlText
         {
             set
@@ -96,11 +97,13 @@ namespace C1.Win.C1Editor
                 {
                     int a = mEditor.Position(Start);
                     mEditor.DeleteText(a, mEditor.Position(End));
-                    TextPointer at = mEditor.PointerAt(a);
                     XmlDocument fragment = new XmlDocument();
                     fragment.LoadXml("<x xmlns=\"" + doc.DocumentElement.NamespaceURI + "\">" + value + "</x>");
                     foreach (XmlNode n in fragment.DocumentElement.ChildNodes)
                         added.Add(doc.ImportNode(n, true));
+                    if (added.Count == 0)
+                        return;
+                    TextPointer at = mEditor.InsertionPoint(a);
                     XmlNode parent, before;
                     XmlNode block = FindBlock(at.Node);
                     if (added.Count > 0 && C1Editor.IsBlock(added[0].LocalName) && block != null && Array.IndexOf(new[] { "p", "h1", "h2", "h3", "h4", "h5", "h6", "pre" }, block.LocalName) >= 0)
@@ -137,6 +140,10 @@ namespace C1.Win.C1Editor
                     Start = new TextPointer(added[0], 0, mEditor.Position(new TextPointer(added[0], 0, 0)));
                     XmlNode last = added[added.Count - 1];
                     End = new TextPointer(last, Math.Max(1, last is XmlCharacterData ? last.Value.Length : 1), mEditor.Position(new TextPointer(last, 1, 0)));
+                }
+                else
+                {
+                    End = Start;
                 }
             }
         }

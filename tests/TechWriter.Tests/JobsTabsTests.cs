@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using C1.Win.C1Editor;
 using DevComponents.AdvTree;
@@ -152,6 +154,107 @@ namespace TechWriter.Tests
                 Click(form, "mSaveProjectItem");
             });
             Assert.True(TechWriterProject.Open(mFile).GetOutputSettings().OfType<SchemaReferenceSettings>().Single().IncludePrefixOnObjects);
+        }
+
+        private static C1Editor Editor(MainForm form) => Get<C1Editor>(Get<XmlEditorControl>(Annotate(form), "mXmlEditor"), "mEditor");
+        private static void Type(MainForm form, string text) => Get<TextBox>(Editor(form), "mBox").SelectedText = text;
+
+        [DllImport("libX11")] private static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport("libX11")] private static extern int XSetInputFocus(IntPtr display, IntPtr window, int revertTo, IntPtr time);
+        [DllImport("libX11")] private static extern int XCloseDisplay(IntPtr display);
+
+        [Fact]
+        public void TextTypedIntoAnEmptyDescriptionWithSubscriptAndFieldsIsSavedAndBuilt()
+        {
+            var project = TechWriterProject.Open(Shop());
+            project.Outputs.AddRange(new Output[] { new HtmlOutput("Page", "shop"), new PdfOutput("Pdf", "shop") });
+            project.Save(mFile);
+            Run(mFile, form =>
+            {
+                Tab(form, "mAnnotatePage");
+                Topics(form).SelectedNode = Topics(form).FindNodeByText("item");
+                Click(form, "mCurrentDateShortItem");
+                Type(form, " H2O p ");
+                int end = Editor(form).SelectionStart;
+                Editor(form).Select(end - 5, 1);
+                Click(form, "mSubscriptItem");
+                Editor(form).Select(end, 0);
+                Click(form, "mPageNumberItem");
+                Type(form, " of ");
+                Click(form, "mPageCountItem");
+                Click(form, "mDocumentTitleItem");
+                Click(form, "mSaveProjectItem");
+                Click(form, "mBuildProjectItem");
+            });
+            Assert.Equal("<para xmlns=\"http://docbook.org/ns/docbook\"><?twfield name=\"short-date\" description=\"Current Date (Short Format)\"?> H<subscript>2</subscript>O p <?twfield name=\"page-number\" description=\"Current Page Number\"?> of "
+                + "<?twfield name=\"page-count\" description=\"Page Count\"?><?twfield name=\"document-title\" description=\"Document Title\"?></para>", TechWriterProject.Open(mFile).Sources[0].Annotations.Single().Xml.InnerXml);
+            string folder = Path.GetDirectoryName(mFile), date = DateTime.Now.ToShortDateString();
+            Assert.Contains(date + " H<sub>2</sub>O p  of shop", File.ReadAllText(Path.Combine(folder, "shop.html")));
+            using (var pdf = UglyToad.PdfPig.PdfDocument.Open(Path.Combine(folder, "shop.pdf")))
+                Assert.Matches(Regex.Escape(date) + @" H2O p \d+ of " + pdf.NumberOfPages + "shop", string.Join(" ", pdf.GetPages().SelectMany(page => page.GetWords()).Select(w => w.Text)));
+        }
+
+        [Fact]
+        public void SelectAllAndDeleteActInTheEditor()
+        {
+            Run(Shop(), form =>
+            {
+                Tab(form, "mAnnotatePage");
+                Topics(form).SelectedNode = Topics(form).FindNodeByText("order");
+                IntPtr display = XOpenDisplay(IntPtr.Zero);   // the input focus a window manager gives the window, where SendKeys sends
+                XSetInputFocus(display, form.Handle, 2, IntPtr.Zero);
+                XCloseDisplay(display);
+                Click(form, "mSelectAllItem");
+                Assert.Equal(Editor(form).Text.TrimEnd().Length, Editor(form).SelectionLength);
+                int at = Editor(form).Text.IndexOf("An order.");
+                Editor(form).Select(at, 3);
+                Click(form, "mDeleteItem");
+                var key = Message.Create(Get<TextBox>(Editor(form), "mBox").Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
+                Assert.True(Application.FilterMessage(ref key));
+                Click(form, "mSaveProjectItem");
+            });
+            Assert.Equal("<para xmlns=\"http://docbook.org/ns/docbook\">rder.</para>", TechWriterProject.Open(mFile).Sources[0].Annotations.Single(a => a.ItemName == "order").Xml.InnerXml);
+        }
+
+        [Fact]
+        public void RestoreDefaultTextUndoesTheEdit()
+        {
+            Run(Shop(), form =>
+            {
+                Tab(form, "mAnnotatePage");
+                Topics(form).SelectedNode = Topics(form).FindNodeByText("order");
+                Type(form, "Big ");
+                Click(form, "mRemoveAnnotationItem");
+                Assert.DoesNotContain("Big", Editor(form).Text);
+                Click(form, "mSaveProjectItem");
+            });
+            Assert.DoesNotContain("Big", File.ReadAllText(mFile));
+        }
+
+        [Fact]
+        public void TableRowsColumnsAndTableDeletedAreSaved()
+        {
+            string saved = null;
+            Run(Shop(), form =>
+            {
+                Tab(form, "mAnnotatePage");
+                Topics(form).SelectedNode = Topics(form).FindNodeByText("order");
+                Click(form, "mInsertTableItem");
+                int cell = Editor(form).Text.IndexOf("An order.") + 10;
+                foreach (string item in new[] { "mDeleteRowsItem", "mDeleteColumnsItem", "mDeleteTableItem" })
+                {
+                    Editor(form).Select(cell, 0);
+                    Click(form, item);
+                    Click(form, "mSaveProjectItem");
+                    saved += Regex.Match(File.ReadAllText(mFile), "<thead.*?</tbody>").Value + "|";
+                }
+            }, d =>
+            {
+                if (!(d is InsertTableDialog)) return false;
+                Click(d, "OK");
+                return true;
+            });
+            Assert.Equal("<thead /><tbody><tr><td /><td /></tr><tr><td /><td /></tr><tr><td /><td /></tr></tbody>|<thead /><tbody><tr><td /></tr><tr><td /></tr><tr><td /></tr></tbody>||", saved);
         }
     }
 }
