@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Jaltetor.TechWriter;
 using Jaltetor.TechWriter.Common;
@@ -92,7 +93,8 @@ namespace TechWriter.Tests
             Project project = null;
             Run(null, form =>
             {
-                Assert.Equal(path, form.Settings["RecentProject0"]);
+                // Other classes' window runs may open projects of their own in between.
+                Assert.Contains(path, new[] { 0, 1, 2, 3, 4 }.Select(i => form.Settings["RecentProject" + i]));
                 Click(form, path);
                 project = Current(form);
             });
