@@ -1,7 +1,7 @@
 // Stand-in for Siberix Report Writer's Report (commercial PDF report engine). It reads the layout
 // XML that TechWriter's GeneratePdf.xslt writes and draws it with PDFsharp. The layout format:
 //   <report> holds <header>/<footer> (children <left>, <center>, <right>: text, <page/> for the
-//   page number and <pages/> for the page count, as in <p>, <li> and <td>),
+//   page number and <pages/> for the page count, as in <p>, <li> and <td>, which also take <sup> and <sub>),
 //   <watermark src="image">text</watermark> (drawn on every page),
 //   <cover> (<top>, <middle>, <bottom> blocks on a page of its own) and the blocks:
 //   <h level="1-4" id="" bookmark="true">, <p indent="n" ref="heading id" style="bold|error">
@@ -205,7 +205,7 @@ namespace Siberix.Report
 			foreach (string line in Lines(text, font, width))
 			{
 				Need(font.Height);
-				mG.DrawString(line, font, brush, Margin + x, mY, XStringFormats.TopLeft);
+				Draw(line, font, brush, Margin + x, mY);
 				mY += font.Height;
 			}
 		}
@@ -219,7 +219,7 @@ namespace Siberix.Report
 				foreach (string word in paragraph.Split(' '))
 				{
 					string next = line.Length == 0 ? word : line + " " + word;
-					if (line.Length > 0 && mG.MeasureString(next, font).Width > width)
+					if (line.Length > 0 && mG.MeasureString(Plain(next), font).Width > width)
 					{
 						lines.Add(line);
 						next = word;
@@ -268,7 +268,7 @@ namespace Siberix.Report
 					XBrush brush = ((XmlElement)cells[i]).GetAttribute("style") == "error" ? XBrushes.Red : head ? heading : normal;
 					foreach (string line in Lines(Content(cells[i], mPages.Count), cellFont, widths[i] - 2 * Pad))
 					{
-						mG.DrawString(line, cellFont, brush, x + Pad, y, XStringFormats.TopLeft);
+						Draw(line, cellFont, brush, x + Pad, y);
 						y += cellFont.Height;
 					}
 					x += widths[i];
@@ -290,10 +290,36 @@ namespace Siberix.Report
 			return XImage.FromStream(png);
 		}
 
-		/// <summary>The element's text, with the page number and the page count in place of its page and pages elements.</summary>
+		/// <summary>The element's text, with the page number and the page count in place of its page and pages elements, and
+		/// its sup and sub runs between the marks \u0001 and \u0002, \u0003 and \u0004.</summary>
 		string Content(XmlNode e, int page)
 		{
-			return string.Concat(e.ChildNodes.Cast<XmlNode>().Select(n => n.Name == "page" ? page.ToString() : n.Name == "pages" ? mPageCount.ToString() : n.InnerText));
+			return string.Concat(e.ChildNodes.Cast<XmlNode>().Select(n => n.Name == "page" ? page.ToString() : n.Name == "pages" ? mPageCount.ToString()
+				: n.Name == "sup" ? "\u0001" + n.InnerText + "\u0002" : n.Name == "sub" ? "\u0003" + n.InnerText + "\u0004" : n.InnerText));
+		}
+
+		static string Plain(string text)
+		{
+			return new string(text.Where(c => c > '\u0004').ToArray());
+		}
+
+		/// <summary>Draws a line of Content, its sup runs raised and its sub runs lowered in a smaller font.</summary>
+		void Draw(string line, XFont font, XBrush brush, double x, double y)
+		{
+			XFont small = new XFont(font.FontFamily.Name, font.Size * 0.7, font.Style);
+			char mark = '\u0000';
+			for (int start = 0, i = 0; i <= line.Length; i++)
+			{
+				if (i < line.Length && line[i] > '\u0004')
+					continue;
+				string run = line.Substring(start, i - start);
+				XFont runFont = mark == '\u0001' || mark == '\u0003' ? small : font;
+				if (run.Length > 0)
+					mG.DrawString(run, runFont, brush, x, y + (mark == '\u0001' ? -font.Size * 0.2 : mark == '\u0003' ? font.Size * 0.4 : 0), XStringFormats.TopLeft);
+				x += mG.MeasureString(run, runFont).Width;
+				mark = i < line.Length ? line[i] : mark;
+				start = i + 1;
+			}
 		}
 
 		void Band(XGraphics g, XmlNode band, double y, int page, (XFont, XBrush) style)
@@ -307,7 +333,7 @@ namespace Siberix.Report
 				XmlNode part = band.SelectSingleNode(parts[i]);
 				if (part == null)
 					continue;
-				g.DrawString(Content(part, page), style.Item1, style.Item2, new XRect(Margin, y, g.PageSize.Width - 2 * Margin, 10), formats[i]);
+				g.DrawString(Plain(Content(part, page)), style.Item1, style.Item2, new XRect(Margin, y, g.PageSize.Width - 2 * Margin, 10), formats[i]);
 			}
 		}
 

@@ -224,7 +224,12 @@ namespace TechWriter.Tests
             string folder = Path.GetDirectoryName(mFile), date = DateTime.Now.ToShortDateString();
             Assert.Contains(date + " H<sub>2</sub>O p  of shop", File.ReadAllText(Path.Combine(folder, "shop.html")));
             using (var pdf = UglyToad.PdfPig.PdfDocument.Open(Path.Combine(folder, "shop.pdf")))
-                Assert.Matches(Regex.Escape(date) + @" H2O p \d+ of " + pdf.NumberOfPages + "shop", string.Join(" ", pdf.GetPages().SelectMany(page => page.GetWords()).Select(w => w.Text)));
+            {
+                var letters = pdf.GetPages().SelectMany(page => page.Letters).ToList();
+                Assert.Matches(Regex.Escape(date) + @" H2O p \d+ of " + pdf.NumberOfPages + "shop", string.Concat(letters.Select(l => l.Value)));
+                int h = Enumerable.Range(0, letters.Count - 2).First(i => letters[i].Value + letters[i + 1].Value + letters[i + 2].Value == "H2O");
+                Assert.True(letters[h + 1].PointSize < letters[h].PointSize && letters[h + 1].Location.Y < letters[h].Location.Y);   // lowered
+            }
         }
 
         [Fact]

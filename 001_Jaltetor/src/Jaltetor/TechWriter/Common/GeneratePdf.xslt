@@ -179,6 +179,9 @@
     <xsl:text> </xsl:text><xsl:apply-templates mode="text"/>
   </xsl:template>
 
+  <xsl:template match="d:superscript" mode="text"><sup><xsl:apply-templates mode="text"/></sup></xsl:template>
+  <xsl:template match="d:subscript" mode="text"><sub><xsl:apply-templates mode="text"/></sub></xsl:template>
+
   <xsl:template match="processing-instruction('twfield')" mode="text">
     <xsl:choose>
       <xsl:when test="contains(., 'page-number')"><page/></xsl:when>
