@@ -125,7 +125,8 @@ namespace TechWriter.Tests
             Assert.All(results, r => Assert.StartsWith("Testing succeeded", r));
             Assert.Equal(count, sources.Count);
             Assert.All(sources, s => Assert.False(string.IsNullOrEmpty(s.Name)));
-            Assert.NotEqual("Offline", sources[0].Status);
+            Assert.Equal("Connected", sources[0].Status);
+            Assert.True(kind == "User-defined Topics" || typed.Any(f => sources[0].Location.StartsWith(f.Substring(f.IndexOf('=') + 1))), sources[0].Location);
             Assert.NotEmpty(sources[0].GetPreviewItems());
         }
 
@@ -248,21 +249,6 @@ namespace TechWriter.Tests
             Assert.Equal(new[] { "Intro", "Introduction", "New topic", "New topic", "Setting up", "" },
                 source.Topics.SelectMany(t => new[] { t.TopicName, t.Title, string.Join(",", t.Subtopics) }));
             Assert.Equal(new[] { "Intro" }, source.Contents);
-        }
-
-        [Fact]
-        public void WizardAddsRestSourceWhoseRowShowsLocationAndConnected()
-        {
-            var results = new List<string>();
-            object[] row = null;
-            string url = mRoot + "api/orders/{id}";
-            Run(null, form =>
-            {
-                Click(Get<Control>(form, "mSourceTab"), "mAddButton");
-                row = Get<DataGridView>(Get<Control>(form, "mSourceTab"), "mSourceGrid").Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray();
-            }, Wizard("REST Web Service", new[] { "!mAddButton", "mRestUrl=" + url, "mMethodName=Orders", "mHttpMethod=GET", "mSampleUrl=" + mRoot + "api/orders/7" }, results));
-            Assert.All(results, r => Assert.StartsWith("Testing succeeded", r));
-            Assert.Equal(new object[] { "Rest", "REST", url, "Connected" }, row);
         }
     }
 }
