@@ -28,6 +28,7 @@ namespace Jaltetor.TechWriter
             FinishEnabled = false;
             CurrentPageIndex = 0;
             Text = "Export Annotations";
+            ClientSize = new System.Drawing.Size(484, 440);
         }
 
         public override void OnPageNext()

@@ -18,6 +18,7 @@ namespace Jaltetor.TechWriter
 
         public FilterTab()
         {
+            Size = new Size(768, 493);
             mSourceList.DropDownStyle = ComboBoxStyle.DropDownList;
             mSourceList.SetBounds(8, 8, 300, 21);
             mSourceList.SelectedIndexChanged += delegate { ShowFilters(); };
@@ -42,7 +43,6 @@ namespace Jaltetor.TechWriter
             mEditButton.Click += delegate { EditFilter(); };
             mRemoveButton.Click += delegate { RemoveFilter(); };
             Controls.AddRange(new Control[] { mSourceList, mFilterList, mAddButton, mEditButton, mRemoveButton });
-            Size = new Size(768, 493);
         }
 
         public void Bind(Project project)
@@ -79,19 +79,21 @@ namespace Jaltetor.TechWriter
 
         private void AddFilter()
         {
-            AddFilterDialog dialog = new AddFilterDialog(CurrentSource);
-            if (dialog.ShowDialog(this) != DialogResult.OK) return;
-            Filter filter = new Filter();
-            CurrentSource.Filters.Add(filter);
-            Changed(dialog, filter);
+            using (AddFilterDialog dialog = new AddFilterDialog(CurrentSource))
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK) return;
+                Filter filter = new Filter();
+                CurrentSource.Filters.Add(filter);
+                Changed(dialog, filter);
+            }
         }
 
         private void EditFilter()
         {
             if (SelectedIndex < 0) return;
             Filter filter = CurrentSource.Filters[SelectedIndex];
-            AddFilterDialog dialog = new AddFilterDialog(CurrentSource, filter);
-            if (dialog.ShowDialog(this) == DialogResult.OK) Changed(dialog, filter);
+            using (AddFilterDialog dialog = new AddFilterDialog(CurrentSource, filter))
+                if (dialog.ShowDialog(this) == DialogResult.OK) Changed(dialog, filter);
         }
 
         private void RemoveFilter()

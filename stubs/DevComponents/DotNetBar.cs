@@ -97,7 +97,7 @@ namespace DevComponents.DotNetBar
         bool mVisible = true;
         internal SuperTabControl Owner;
         public Control AttachedControl { get; set; }
-        public new bool Visible { get => mVisible; set { mVisible = value; Owner?.ShowTabs(); } }
+        public new bool Visible { get => mVisible; set { if (mVisible == value) return; mVisible = value; Owner?.ShowTabs(); } }
         public override string Text { get => base.Text; set { base.Text = value; Owner?.ShowTabs(); } }
         public new int ImageIndex { get => base.ImageIndex; set { base.ImageIndex = value; Owner?.ShowTabs(); } }
     }

@@ -244,5 +244,23 @@ namespace TechWriter.Tests
             Assert.StartsWith("Export successfully completed.", result);
             Assert.Contains("Spring order", File.ReadAllText(Path.Combine(location, "Schema", "order.xsd")));
         }
+
+        [Fact]
+        public void OutputFolderTypedInTheBoxIsWhereTheBuildWrites()
+        {
+            string shop = Shop(new HtmlOutput("Page", "shop")), folder = Path.Combine(mFolder, "typed");
+            Run(shop, form =>
+            {
+                ShowOutputTab(form);
+                var box = Get<TextBox>(Get<OutputTab>(form, "mOutputTab"), "mFolderTextBox");
+                box.Focus();
+                box.SelectAll();
+                // A keystroke reaches the box only while it has the focus.
+                foreach (char key in folder)
+                    if (box.Focused) box.SelectedText = key.ToString();
+                Click(form, "Build Page");
+            });
+            Assert.True(File.Exists(Path.Combine(folder, "shop.html")));
+        }
     }
 }

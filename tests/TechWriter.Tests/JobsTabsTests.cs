@@ -153,5 +153,17 @@ namespace TechWriter.Tests
             });
             Assert.True(TechWriterProject.Open(mFile).GetOutputSettings().OfType<SchemaReferenceSettings>().Single().IncludePrefixOnObjects);
         }
+
+        [Fact]
+        public void FiltersTabButtonsShowBesideTheList()
+        {
+            Run(Shop(), form =>
+            {
+                Tab(form, "mFilterPage");
+                var filters = Get<FilterTab>(form, "mFilterTab");
+                foreach (Button button in new[] { "mAddButton", "mEditButton", "mRemoveButton" }.Select(name => Get<Button>(filters, name)))
+                    Assert.True(filters.ClientRectangle.Contains(button.Bounds) && button.Left > Get<ListView>(filters, "mFilterList").Right, button.Text);
+            });
+        }
     }
 }
