@@ -165,6 +165,7 @@ namespace Jaltetor.TechWriter.WebService
       // The wizard fills in the new method before it joins the list, so cancelling leaves the list
       // unchanged.
       DialogResult result = wizard.ShowDialog();
+      wizard.Dispose();
 
       if (result == DialogResult.OK)
       {
@@ -188,6 +189,7 @@ namespace Jaltetor.TechWriter.WebService
       RestMethodWizard wizard = new RestMethodWizard(mSource, clone);
       // Only the clone is changed, so cancelling the wizard leaves the original method untouched.
       DialogResult result = wizard.ShowDialog();
+      wizard.Dispose();
 
       if (result == DialogResult.OK)
       {

@@ -708,6 +708,7 @@ namespace Jaltetor.TechWriter.XmlEditor {
           if (dialogResult == DialogResult.OK) {
             this.SetColumns(table, tableDialog.GetColumns());
           }
+          tableDialog.Dispose();
         }
       }
     }
@@ -896,6 +897,7 @@ namespace Jaltetor.TechWriter.XmlEditor {
               OnAnnotationChanged();
               RestoreSelection();
             }
+            imageDialog.Dispose();
           }
         }
       }

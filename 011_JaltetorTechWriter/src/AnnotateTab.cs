@@ -169,6 +169,7 @@ namespace Jaltetor.TechWriter
                 PrintPreviewDialog preview = new PrintPreviewDialog();
                 preview.Document = document;
                 preview.ShowDialog(this);
+                preview.Dispose();
                 return;
             }
             PrintDialog dialog = new PrintDialog();
@@ -177,6 +178,7 @@ namespace Jaltetor.TechWriter
             {
                 document.Print();
             }
+            dialog.Dispose();
         }
         
         public void Copy()
@@ -434,6 +436,7 @@ namespace Jaltetor.TechWriter
                     mXmlEditor.InsertImage(mProject.ImageCache.GetImagePath(imageRef), imageFile.Height, imageFile.Width);
                 }
             }
+            imageDialog.Dispose();
         }
 
         public void RemoveAnnotation()
@@ -585,6 +588,7 @@ namespace Jaltetor.TechWriter
                     mappedFileName = mProject.LinkManager.MapLinkReference(link.HyperLink);
                     mXmlEditor.InsertLink(link.HyperLink, mappedFileName);
                 }
+                link.Dispose();
             }
         }
 
@@ -624,6 +628,7 @@ namespace Jaltetor.TechWriter
             {
                 mXmlEditor.InsertTable(dialog.Rows, dialog.Columns, true);
             }
+            dialog.Dispose();
         }
 
         public void InsertColumnsLeft()

@@ -182,6 +182,7 @@ namespace Jaltetor.TechWriter
                                 UpdateProject();
                             }
                         }
+                        dialog.Dispose();
                     }
                     else
                     {

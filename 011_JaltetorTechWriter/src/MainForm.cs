@@ -2315,6 +2315,7 @@ namespace Jaltetor.TechWriter
             {
                 OutputWizard wizardForm = new OutputWizard(mProject);
                 DialogResult result = wizardForm.ShowDialog();
+                wizardForm.Dispose();
                 if (result == DialogResult.OK)
                 {
                     mProject.Outputs.Add(wizardForm.Output);
@@ -2359,9 +2360,11 @@ namespace Jaltetor.TechWriter
                 BuildDialog buildDialog = new BuildDialog(mProject);
                 if (buildDialog.ShowDialog() == DialogResult.Cancel)
                 {
+                    buildDialog.Dispose();
                     return;
                 }
                 mBuildList = buildDialog.GetSelectedOutputs();
+                buildDialog.Dispose();
             }
             SetStatus("Building project...");
             StartSpinning();
@@ -2650,6 +2653,7 @@ namespace Jaltetor.TechWriter
                     {
                         MessageDialog dlg = new MessageDialog(string.Format("Unable to open {0} {2} at the following location:\n\n{3}\n\n{1}\n\nWould you like to work offline?", source.Name, ex.Message, "source", source.Location), "Source Unavailable");
                         MessageDialogResult result = dlg.ShowDialog();
+                        dlg.Dispose();
                         if (result == MessageDialogResult.No)
                         {
                             mProject = null;
@@ -2672,6 +2676,7 @@ namespace Jaltetor.TechWriter
                     }
                     MessageDialog dlg = new MessageDialog(string.Format("Unable to open {0} {2} at the following location:\n\n{3}\n\n{1}\n\nWould you like to work offline?", source.Name, message, "source", source.Location), "Source Unavailable");
                     MessageDialogResult result = dlg.ShowDialog();
+                    dlg.Dispose();
                     if (result == MessageDialogResult.No)
                     {
                         mProject = null;
@@ -3189,6 +3194,7 @@ namespace Jaltetor.TechWriter
             {
                 SplashForm splashForm = new SplashForm(this, mLicense, false);
                 splashForm.ShowDialog();
+                splashForm.Dispose();
             }
 
             if (mSplash != null) mSplash.Close();
@@ -3240,6 +3246,7 @@ namespace Jaltetor.TechWriter
         {
             AboutDialog dlg = new AboutDialog(mLicense, this);
             dlg.ShowDialog();
+            dlg.Dispose();
         }
 
         private void NewProject()
@@ -3384,7 +3391,7 @@ namespace Jaltetor.TechWriter
         /// <param name="e"></param>
         private void mActivateLicenseItem_Click(object sender, EventArgs e)
         {
-            ActivationWizard dlg = new ActivationWizard();
+            using (ActivationWizard dlg = new ActivationWizard())
             while (true)
             {
                 DialogResult result = dlg.ShowDialog();
@@ -3633,6 +3640,7 @@ namespace Jaltetor.TechWriter
             mProject.AnnotationManager.FlushPendingChanges();
             ExportWizard wiz = new ExportWizard(mProject);
             wiz.ShowDialog();
+            wiz.Dispose();
         }
 
         private void mImportItem_Click(object sender, EventArgs e)
@@ -3640,6 +3648,7 @@ namespace Jaltetor.TechWriter
             mProject.AnnotationManager.FlushPendingChanges();
             ImportWizard wiz = new ImportWizard(mProject);
             wiz.ShowDialog();
+            wiz.Dispose();
             Rebind();
         }
 
@@ -4164,6 +4173,7 @@ namespace Jaltetor.TechWriter
         {
             BuildDialog dlg = new BuildDialog(mProject, true);
             dlg.ShowDialog();
+            dlg.Dispose();
 
         }
     }

@@ -148,6 +148,7 @@ namespace Jaltetor.TechWriter
         {
             OutputWizard wizard = new OutputWizard(mProject);
             DialogResult dialogResult = wizard.ShowDialog();
+            wizard.Dispose();
             if (dialogResult == DialogResult.OK)
             {
                 Dictionary<string, Common.OutputType> types = Common.OutputFactory.GetOutputTypes();

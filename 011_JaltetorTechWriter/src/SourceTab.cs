@@ -191,6 +191,7 @@ namespace Jaltetor.TechWriter
         {
             SourceWizard wizard = new SourceWizard(mProject, mProject.Sources);
             DialogResult result = wizard.ShowDialog();
+            wizard.Dispose();
 
             // A schema source whose namespace is already claimed is rejected before anything is
             // added to the list or grid.
@@ -276,6 +277,7 @@ namespace Jaltetor.TechWriter
         {
             SourceWizard wizard = new SourceWizard(mProject, mProject.Sources, index);
             DialogResult result = wizard.ShowDialog();
+            wizard.Dispose();
 
             if (result == DialogResult.OK)
             {

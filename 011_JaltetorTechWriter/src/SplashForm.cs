@@ -223,6 +223,7 @@ namespace Jaltetor.TechWriter
                     Close();
                 }
             }
+            wizard.Dispose();
         }
     }
 }

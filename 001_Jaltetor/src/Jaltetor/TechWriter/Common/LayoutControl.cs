@@ -201,6 +201,7 @@ namespace Jaltetor.TechWriter.Common
 						LayoutUserDefinedDialog dialog = new LayoutUserDefinedDialog();
 						dialog.Bind(baseSetting, property, mSettings, mPropertyMap, mIsListing, mIsDocumentOverview);
 						DialogResult result = dialog.ShowDialog();
+						dialog.Dispose();
 						if (result != System.Windows.Forms.DialogResult.OK)
 						{
 							// Cancelling leaves the new setting out of mSettings, and rebinding
@@ -248,6 +249,7 @@ namespace Jaltetor.TechWriter.Common
 			LayoutDialog dialog = new LayoutDialog(mIsListing);
 			dialog.Bind(mSettings, mPropertyMap, mAdvancedDialogCaption);
 			dialog.ShowDialog();
+			dialog.Dispose();
 			// Rebinds because the dialog is given mSettings and may have changed it.
 			BindList();
 		}
