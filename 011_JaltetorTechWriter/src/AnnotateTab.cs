@@ -150,19 +150,17 @@ namespace Jaltetor.TechWriter
         }
 
         /// <summary>
-        /// File > Print Topic: prints the topic as the editor shows it, through the print dialog;
-        /// with no printer installed, the print preview is shown instead.
+        /// File > Print Topic: prints the text of the topic in the editor on one page, through the
+        /// print dialog; with no printer installed, the print preview is shown instead.
         /// </summary>
         public void Print()
         {
-            System.Drawing.Bitmap page = new System.Drawing.Bitmap(mXmlEditor.Width, mXmlEditor.Height);
-            mXmlEditor.DrawToBitmap(page, new System.Drawing.Rectangle(0, 0, page.Width, page.Height));
+            string text = mXmlEditor.Controls[0].Text;   // the editor's document, as the editor shows it
             PrintDocument document = new PrintDocument();
             document.DocumentName = mContentsTree.SelectedNode == null ? "Topic" : mContentsTree.SelectedNode.Text;
             document.PrintPage += delegate(object sender, PrintPageEventArgs e)
             {
-                float scale = Math.Min(1f, (float)e.MarginBounds.Width / page.Width);
-                e.Graphics.DrawImage(page, e.MarginBounds.Left, e.MarginBounds.Top, page.Width * scale, page.Height * scale);
+                e.Graphics.DrawString(text, Font, System.Drawing.Brushes.Black, e.MarginBounds);
             };
             if (PrinterSettings.InstalledPrinters.Count == 0)
             {

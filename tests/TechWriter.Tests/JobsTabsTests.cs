@@ -165,5 +165,29 @@ namespace TechWriter.Tests
                     Assert.True(filters.ClientRectangle.Contains(button.Bounds) && button.Left > Get<ListView>(filters, "mFilterList").Right, button.Text);
             });
         }
+
+        [Fact]
+        public void PrintTopicPrintsTheTopicTextToThePdfPrinter()
+        {
+            // The CUPS PDF printer (cups-pdf) writes each job into ~/PDF.
+            var folder = new DirectoryInfo(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF"));
+            DateTime start = DateTime.Now.AddSeconds(-1);
+            Run(Shop(), form =>
+            {
+                Tab(form, "mAnnotatePage");
+                Topics(form).SelectedNode = Topics(form).FindNodeByText("order");
+                Click(form, "mPrintItem");
+            }, d =>
+            {
+                if (d.Text != "Print") return false;
+                Click(d, "OK");
+                return true;
+            });
+            FileInfo pdf = null;
+            for (int i = 0; i < 60 && pdf == null; i++, System.Threading.Thread.Sleep(500))
+                pdf = folder.Exists ? folder.GetFiles("*.pdf").FirstOrDefault(f => f.LastWriteTime > start) : null;
+            using (var document = UglyToad.PdfPig.PdfDocument.Open(pdf.FullName))
+                Assert.Contains("An order.", string.Join(" ", document.GetPages().Select(p => p.Text)));
+        }
     }
 }
