@@ -150,25 +150,24 @@ namespace Jaltetor.TechWriter
         }
 
         /// <summary>
-        /// File > Print Topic: prints the topic as the editor shows it, through the print dialog;
-        /// with no printer installed, the print preview is shown instead.
+        /// File > Print Topic: prints the text of the topic in the editor on one page, through the
+        /// print dialog; with no printer installed, the print preview is shown instead.
         /// </summary>
         public void Print()
         {
-            System.Drawing.Bitmap page = new System.Drawing.Bitmap(mXmlEditor.Width, mXmlEditor.Height);
-            mXmlEditor.DrawToBitmap(page, new System.Drawing.Rectangle(0, 0, page.Width, page.Height));
+            string text = mXmlEditor.Controls[0].Text;   // the editor's document, as the editor shows it
             PrintDocument document = new PrintDocument();
             document.DocumentName = mContentsTree.SelectedNode == null ? "Topic" : mContentsTree.SelectedNode.Text;
             document.PrintPage += delegate(object sender, PrintPageEventArgs e)
             {
-                float scale = Math.Min(1f, (float)e.MarginBounds.Width / page.Width);
-                e.Graphics.DrawImage(page, e.MarginBounds.Left, e.MarginBounds.Top, page.Width * scale, page.Height * scale);
+                e.Graphics.DrawString(text, Font, System.Drawing.Brushes.Black, e.MarginBounds);
             };
             if (PrinterSettings.InstalledPrinters.Count == 0)
             {
                 PrintPreviewDialog preview = new PrintPreviewDialog();
                 preview.Document = document;
                 preview.ShowDialog(this);
+                preview.Dispose();
                 return;
             }
             PrintDialog dialog = new PrintDialog();
@@ -177,6 +176,7 @@ namespace Jaltetor.TechWriter
             {
                 document.Print();
             }
+            dialog.Dispose();
         }
         
         public void Copy()
@@ -434,6 +434,7 @@ namespace Jaltetor.TechWriter
                     mXmlEditor.InsertImage(mProject.ImageCache.GetImagePath(imageRef), imageFile.Height, imageFile.Width);
                 }
             }
+            imageDialog.Dispose();
         }
 
         public void RemoveAnnotation()
@@ -585,6 +586,7 @@ namespace Jaltetor.TechWriter
                     mappedFileName = mProject.LinkManager.MapLinkReference(link.HyperLink);
                     mXmlEditor.InsertLink(link.HyperLink, mappedFileName);
                 }
+                link.Dispose();
             }
         }
 
@@ -624,6 +626,7 @@ namespace Jaltetor.TechWriter
             {
                 mXmlEditor.InsertTable(dialog.Rows, dialog.Columns, true);
             }
+            dialog.Dispose();
         }
 
         public void InsertColumnsLeft()

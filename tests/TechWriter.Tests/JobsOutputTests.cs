@@ -263,5 +263,23 @@ namespace TechWriter.Tests
             string rtf = File.ReadAllText(Path.Combine(mFolder, "shop.doc"));
             Assert.Matches(@"\\f(\d)\\fswiss Courier New;[\s\S]*\\red170\\green0\\blue0;[\s\S]*\\f\1\\fs44\\b\\i \\cf\d ", rtf);
         }
+
+        [Fact]
+        public void OutputFolderTypedInTheBoxIsWhereTheBuildWrites()
+        {
+            string shop = Shop(new HtmlOutput("Page", "shop")), folder = Path.Combine(mFolder, "typed");
+            Run(shop, form =>
+            {
+                ShowOutputTab(form);
+                var box = Get<TextBox>(Get<OutputTab>(form, "mOutputTab"), "mFolderTextBox");
+                box.Focus();
+                box.SelectAll();
+                // A keystroke reaches the box only while it has the focus.
+                foreach (char key in folder)
+                    if (box.Focused) box.SelectedText = key.ToString();
+                Click(form, "Build Page");
+            });
+            Assert.True(File.Exists(Path.Combine(folder, "shop.html")));
+        }
     }
 }
