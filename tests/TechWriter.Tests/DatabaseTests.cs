@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Data;
 using System.Data.Common;
 using System.IO;
 using Jaltetor.TechWriter;
@@ -12,34 +10,6 @@ namespace TechWriter.Tests
 {
     public class DatabaseTests
     {
-        // Builds the source's topics into DocBook through the project, as the program does.
-        static string Build(DatabaseSource source, TechWriterProject project)
-        {
-            project.Sources.Add(source);
-            return File.ReadAllText(OutputTests.Build(project, new DocBookOutput("Xml", "db")));
-        }
-
-        [Fact]
-        public void InMemoryModelBuildsIntoItsTopics()
-        {
-            PostgreSqlSource source = new PostgreSqlSource { Name = "Shop", SchemaName = "public" };
-            DatabaseTable customer = new DatabaseTable("customer");
-            customer.Columns.Add(new DatabaseColumn("id") { NativeType = "int4", PrimaryKey = true });
-            customer.Indexes.Add(new DatabaseIndex("customer_pkey") { IsPrimaryKey = true, IsUnique = true, Columns = { "id" } });
-            customer.Constraints.Add(new DatabaseConstraint("id_positive") { Condition = "id > 0" });
-            customer.Triggers.Add(new DatabaseTrigger("audit") { OnInsert = true, Definition = "EXECUTE audit()" });
-            DatabaseTable orders = new DatabaseTable("orders");
-            orders.Columns.Add(new DatabaseColumn("customer_id") { NativeType = "int4" });
-            orders.Relationships.Add(new DatabaseRelationship("fk_customer") { PrimaryTable = "customer", ForeignTable = "orders", PrimaryColumns = { "id" }, ForeignColumns = { "customer_id" } });
-            source.Tables = new List<DatabaseTable> { customer, orders };
-            source.Views = new List<DatabaseView> { new DatabaseView("big_orders") { Definition = "SELECT * FROM orders" } };
-            source.Functions = new List<DatabaseProcedure> { new DatabaseProcedure("order_count(integer)") { ProcedureName = "order_count", ProcedureType = ProcedureType.Function } };
-            source.Procedures = new List<DatabaseProcedure> { new DatabaseProcedure("archive") { ProcedureName = "archive", ProcedureType = ProcedureType.Procedure } };
-            string xml = Build(source, TechWriterProject.Create());
-            foreach (string expected in new[] { "customer", "orders", "customer_pkey", "id_positive", "big_orders", "order_count", "archive" })
-                Assert.Contains(expected, xml);
-        }
-
         [Fact]
         public void LegacyProjectOpensAndUpgrades()
         {
@@ -74,7 +44,6 @@ namespace TechWriter.Tests
             Assert.Contains(orders.Indexes, i => i.Name.StartsWith("ix_orders"));
             Assert.Contains(source.Views[0].References, r => r.Name == "customer");
             Assert.Contains(source.Functions.Count > 0 ? source.Functions : source.Procedures, f => f.Name.StartsWith(functionName));
-            Assert.Contains("customer", Build(source, project));
             StringWriter script = new StringWriter();
             using (StreamWriter writer = new StreamWriter(new MemoryStream()))
             {

@@ -27,11 +27,12 @@ namespace TechWriter.Tests
             return Build(project, output);
         }
 
-        /// <summary>Saves project with output in a new folder and builds it there with the trial licence; returns the file.</summary>
+        /// <summary>Saves project with output in a new folder, opens it again and builds it there with the trial licence; returns the file.</summary>
         internal static string Build(TechWriterProject project, Output output)
         {
             project.Outputs.Add(output);
             project.Save(Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "shop.techwriter"));
+            project = TechWriterProject.Open(project.Path);
             Assert.True(project.Build(new TrialLicense(), output.Name, false));
             return Path.Combine(project.OutputPath, output.FileName);
         }

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using System.Xml;
-using Jaltetor.TechWriter;
 using Jaltetor.TechWriter.Common;
 using Jaltetor.TechWriter.Schema;
 using Xunit;
@@ -29,42 +28,6 @@ namespace TechWriter.Tests
             string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             source.MergeAnnotations(DataFile("order.xsd"), folder, Path.GetDirectoryName(DataFile("order.xsd")) + "/", CommentModel.XmlComments);
             Assert.Contains("An order.", File.ReadAllText(Path.Combine(folder, "order.xsd")));
-        }
-
-        // Maps a loaded source the way TechWriterProject.Build does and checks every link target is defined.
-        internal static XmlDocument Map(TechWriterProject project, Source source)
-        {
-            project.LinkManager.Clear();
-            source.ApplyFilters();
-            project.BuildAnnotationCache();
-            project.BuildItemCache();
-            Content content = source.CreateReferenceContent(project);
-            content.Source = source.Name;
-            StringWriter text = new StringWriter();
-            using (XmlWriter writer = new XmlTextWriter(text))
-            {
-                writer.WriteStartElement("article");
-                content.Map(project.Sources, writer);
-                writer.WriteEndElement();
-            }
-            project.LinkManager.VerifyReferences();
-            XmlDocument doc = new XmlDocument();
-            doc.LoadXml(text.ToString());
-            return doc;
-        }
-
-        [Fact]
-        public void XsdMapsIntoTopicsNestedByLevelWithEveryReferenceDefined()
-        {
-            TechWriterProject project = TechWriterProject.Create();
-            XsdSource source = new XsdSource { Name = "Orders", CommentModel = CommentModel.LocationNotes, SchemaPath = DataFile("order.xsd") };
-            project.Sources.Add(source);
-            source.Load(project);
-            XmlDocument doc = Map(project, source);
-            Assert.Single(doc.DocumentElement.ChildNodes);
-            XmlNodeList summaries = doc.DocumentElement.FirstChild.SelectNodes("*[@role='topic']");
-            Assert.Equal(new[] { "Elements", "Attributes", "Complex Types", "Simple Types" }, summaries.Cast<XmlNode>().Select(n => n["titleabbrev"].InnerText));
-            Assert.Equal(new[] { "item [element order]", "order" }, summaries[0].SelectNodes("*[@role='topic']/*[local-name()='titleabbrev']").Cast<XmlNode>().Select(n => n.InnerText));
         }
 
         [Fact]

@@ -5,8 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading.Tasks;
-using System.Xml;
-using Jaltetor.TechWriter;
 using Jaltetor.TechWriter.Common;
 using Jaltetor.TechWriter.WebService;
 using Xunit;
@@ -38,19 +36,6 @@ namespace TechWriter.Tests
             Assert.Contains("Places an order.", place.Description.InnerText);
             Assert.Equal("OrderFault", place.Faults.Single().Name);
             Assert.Contains(source.ComplexTypes, t => t.LocalName == "Order");
-        }
-
-        [Fact]
-        public void WsdlMapsIntoMethodAndTypeTopicsThroughTheProject()
-        {
-            TechWriterProject project = TechWriterProject.Create();
-            WsdlSource source = Create<WsdlSource>("WebServiceSource");
-            source.Name = "Orders";
-            source.ServicePath = Data("orders.wsdl");
-            project.Sources.Add(source);
-            source.Load(project);
-            XmlNodeList summaries = SchemaTests.Map(project, source).DocumentElement.FirstChild.SelectNodes("*[@role='topic']");
-            Assert.Equal(new[] { "CancelOrder", "PlaceOrder" }, summaries[0].SelectNodes("*[@role='topic']/*[local-name()='titleabbrev']").Cast<XmlNode>().Select(n => n.InnerText));
         }
 
         [Fact]

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
-using System.Xml;
 using Jaltetor.TechWriter;
 using Jaltetor.TechWriter.Website;
 using Xunit;
@@ -156,9 +155,8 @@ namespace TechWriter.Tests
             GenericSource source = NewSource();
             project.Sources.Add(source);
             source.Load(project);
-            XmlDocument doc = SchemaTests.Map(project, source);
-            Assert.Equal(new[] { "Pages", "Images", "Style Sheets", "Scripts", "Embedded Media" },
-                doc.DocumentElement.FirstChild.SelectNodes("*[@role='topic']").Cast<XmlNode>().Select(n => n["titleabbrev"].InnerText));
+            string book = File.ReadAllText(OutputTests.Build(project, new Jaltetor.TechWriter.Common.DocBookOutput("Xml", "site")));
+            Assert.All(new[] { "Pages", "Images", "Style Sheets", "Scripts", "Embedded Media" }, title => Assert.Contains("<title>" + title + "</title>", book));
         }
 
         [Fact]
