@@ -208,7 +208,7 @@ namespace Jaltetor.TechWriter.Database
         private List<DatabaseColumn> FindColumns(MySqlConnection connection, string tableName)
         {
             List<DatabaseColumn> columns = new List<DatabaseColumn>();
-            foreach (object[] row in Query(connection, "SELECT COLUMN_NAME, COLUMN_DEFAULT, IS_NULLABLE, DATA_TYPE, COLUMN_TYPE, CHARACTER_MAXIMUM_LENGTH, " +
+            foreach (object[] row in Query(connection, "SELECT COLUMN_NAME, COLUMN_DEFAULT, IS_NULLABLE, DATA_TYPE, CHARACTER_MAXIMUM_LENGTH, " +
                 "NUMERIC_PRECISION, NUMERIC_SCALE, COLUMN_KEY, EXTRA, COLUMN_COMMENT FROM INFORMATION_SCHEMA.COLUMNS " +
                 "WHERE TABLE_SCHEMA = @p0 AND TABLE_NAME = @p1 ORDER BY ORDINAL_POSITION", SchemaName, tableName))
             {
@@ -217,12 +217,12 @@ namespace Jaltetor.TechWriter.Database
                 column.Nullable = (string)row[2] == "YES";
                 column.NativeType = (string)row[3];
                 column.DataType = GetOleDbType(column.NativeType);
-                if (row[5] != null) column.Size = Convert.ToInt64(row[5]);
-                if (row[6] != null) column.Precision = Convert.ToInt32(row[6]);
-                if (row[7] != null) column.Scale = Convert.ToInt32(row[7]);
-                column.PrimaryKey = (string)row[8] == "PRI";
-                if (((string)row[9]).Contains("auto_increment")) column.OtherType = "IDENTITY";
-                ParseComments((string)row[10], column);
+                if (row[4] != null) column.Size = Convert.ToInt64(row[4]);
+                if (row[5] != null) column.Precision = Convert.ToInt32(row[5]);
+                if (row[6] != null) column.Scale = Convert.ToInt32(row[6]);
+                column.PrimaryKey = (string)row[7] == "PRI";
+                if (((string)row[8]).Contains("auto_increment")) column.OtherType = "IDENTITY";
+                ParseComments((string)row[9], column);
                 columns.Add(column);
             }
             return columns;

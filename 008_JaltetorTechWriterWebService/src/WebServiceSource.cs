@@ -424,7 +424,7 @@ namespace Jaltetor.TechWriter.WebService
                 // Merged sources are not saved with the project: without them (a project opened and
                 // not refreshed) the service itself documents the namespaces of its schema items.
                 foreach (string ns in Elements.Select(e => e.Namespace).Concat(Attributes.Select(a => a.Namespace))
-                    .Concat(ComplexTypes.Select(t => t.Namespace)).Concat(SimpleTypes.Select(t => t.Namespace)))
+                    .Concat(ComplexTypes.Select(t => t.Namespace)).Concat(SimpleTypes.Select(t => t.Namespace)).Distinct())
                 {
                     cache.AddItem("Sources", ns ?? string.Empty, this, this);
                 }

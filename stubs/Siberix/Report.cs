@@ -306,7 +306,7 @@ namespace Siberix.Report
 		/// <summary>Draws a line of Content, its sup runs raised and its sub runs lowered in a smaller font.</summary>
 		void Draw(string line, XFont font, XBrush brush, double x, double y)
 		{
-			XFont small = new XFont(font.FontFamily.Name, font.Size * 0.7, font.Style);
+			XFont small = line.Any(c => c <= '\u0004') ? new XFont(font.FontFamily.Name, font.Size * 0.7, font.Style) : null;
 			char mark = '\u0000';
 			for (int start = 0, i = 0; i <= line.Length; i++)
 			{
