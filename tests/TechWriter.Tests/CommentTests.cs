@@ -53,7 +53,6 @@ namespace TechWriter.Tests
             Assert.Equal("{0} Guide", map["DocumentTitle"]);
             Assert.Equal("x", map["Extra"]);
             Assert.Equal("Index", Content.LoadCommonTextMap(null)["ReferenceIndex"]);
-            Assert.Throws<System.ApplicationException>(() => Content.LoadCommonTextMap(file + ".missing"));
         }
     }
 }

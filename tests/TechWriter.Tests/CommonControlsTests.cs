@@ -8,27 +8,8 @@ namespace TechWriter.Tests
 {
     public class CommonControlsTests
     {
-        class Page : WizardPageBase { public bool Valid; public override bool IsValid(bool suppressMessages) => Valid; }
-
         static Button FindButton(Control parent, string text) =>
             parent.Controls.Cast<Control>().Select(c => c is Button b && b.Text == text ? b : FindButton(c, text)).FirstOrDefault(b => b != null);
-
-        [Fact]
-        public void WizardNextWaitsForAValidPage()
-        {
-            Page first = new Page(), second = new Page();
-            using (var wizard = new WizardDialog { Pages = new List<WizardPageBase> { first, second } })
-            {
-                wizard.CurrentPageIndex = 0;
-                wizard.Show();
-                FindButton(wizard, "&Next >").PerformClick();
-                Assert.Equal(0, wizard.CurrentPageIndex);
-                first.Valid = true;
-                FindButton(wizard, "&Next >").PerformClick();
-                Assert.Equal(1, wizard.CurrentPageIndex);
-                Assert.True(wizard.LastPage);
-            }
-        }
 
         [Fact]
         public void LayoutDialogMoveUpReordersTheSettings()

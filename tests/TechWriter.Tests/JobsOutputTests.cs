@@ -55,17 +55,22 @@ namespace TechWriter.Tests
         private static void ShowOutputTab(MainForm form) =>
             Get<DevComponents.DotNetBar.SuperTabControl>(form, "mMainTabs").SelectedTab = Get<DevComponents.DotNetBar.SuperTabItem>(form, "mOutputPage");
 
+        // Each kind's file starts as its format does and shows (a regex over its text: the PDF's words, with the trial mark on
+        // every page; the web site's pages together) the topics, the annotated text and picture, the output styles and the trial mark.
         [Theory]
-        [InlineData("PdfOutput", "shop.pdf", "%PDF")]
-        [InlineData("Help1Output", "shop.chm", "ITSF")]
-        [InlineData("HtmlOutput", "shop.html", "<!DOCTYPE")]
-        [InlineData("WebOutput", "shop.html", "<!DOCTYPE")]
-        [InlineData("RtfOutput", "shop.doc", "{\\rtf1")]
-        [InlineData("DocBookOutput", "shop.xml", "<?xml")]
-        public void OutputTabAddsEachKindIntoAFolderAndItsBuildItemBuildsIt(string type, string file, string start)
+        [InlineData("PdfOutput", "shop.pdf", "%PDF", "(?s)^(?=.*Contents)(?=.*ItemType)(?=.*Spring order)")]
+        [InlineData("Help1Output", "shop.chm", "ITSF", "")]
+        [InlineData("HtmlOutput", "shop.html", "<!DOCTYPE", "(?s)^(?=.*font-size: 18pt)(?=.*<a href=\"#[^\"]+\">ItemType</a>)(?=.*Spring order)(?=.*<img[^>]+shop_files/)(?=.*unregistered trial version)")]
+        [InlineData("WebOutput", "shop.html", "<!DOCTYPE", "(?s)^(?=.*<div class=\"nav\">)(?=.*Spring order)(?=.*unregistered trial version)")]
+        [InlineData("RtfOutput", "shop.doc", "{\\rtf1", "(?s)^(?=.*Spring order)(?=.*\\\\trowd.*\\\\cellx)(?=(.*created with the trial version){2})")]
+        [InlineData("DocBookOutput", "shop.xml", "<?xml", "(?s)^(?!.*<section[^>]* role=)(?=.*fileref=\"shop_files/)(?=.*>Spring order<)(?=.*<note>.*trial version)")]
+        public void OutputTabAddsEachKindIntoAFolderAndItsBuildItemBuildsIt(string type, string file, string start, string shows)
         {
-            string shop = Shop(), folder = Path.Combine(mFolder, "out");
-            Run(shop, form =>
+            var project = TechWriterProject.Open(Shop());
+            string picture = project.ImageCache.PutImage(new System.Drawing.Bitmap(4, 4), "pic.png", "Imported Images"), folder = Path.Combine(mFolder, "out");
+            project.Sources[0].Annotations[0].Xml = DocBookFragment.ParseXml("<para>Spring order</para><mediaobject><imageobject><imagedata fileref='" + picture + "'/></imageobject></mediaobject>");
+            project.Save(project.Path);
+            Run(project.Path, form =>
             {
                 ShowOutputTab(form);
                 var tab = Get<OutputTab>(form, "mOutputTab");
@@ -73,7 +78,18 @@ namespace TechWriter.Tests
                 Click(tab, "mFolderBrowseButton");
                 Click(form, "Build " + Get<Project>(form, "mProject").Outputs[0].Name);
             }, d => d is OutputWizard ? AddOutput(d, type) : AnswerFolder(d, folder));
-            Assert.StartsWith(start, File.ReadAllText(Path.Combine(folder, file)).TrimStart('\uFEFF'));
+            string path = Path.Combine(folder, file), text = File.ReadAllText(path);
+            Assert.StartsWith(start, text.TrimStart('\uFEFF'));
+            if (type == "PdfOutput")
+                using (var pdf = UglyToad.PdfPig.PdfDocument.Open(path))
+                {
+                    string[] pages = pdf.GetPages().Select(page => string.Join(" ", page.GetWords().Select(w => w.Text))).ToArray();
+                    Assert.All(pages, page => Assert.Contains("Trial Version", page));
+                    text = string.Join(" ", pages);
+                }
+            if (type == "WebOutput")
+                text = string.Concat(Directory.GetFiles(folder, "*.html").Select(File.ReadAllText));
+            Assert.Matches(shows, text);
         }
 
         [Fact]

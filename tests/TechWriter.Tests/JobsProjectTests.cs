@@ -125,11 +125,13 @@ namespace TechWriter.Tests
             Project legacy = extension == ".dbwriter" ? new DatabaseProject() : extension == ".wswriter" ? (Project)new WebServiceProject() : new WebsiteProject();
             string file = Path.Combine(mFolder, "old" + extension);
             legacy.Version = 8;
+            legacy.Outputs.Add(new HtmlOutput("Page", "old"));
             legacy.Save(file);
             Project project = null;
             Run(file, form => project = Current(form));
             Assert.IsType<TechWriterProject>(project);
             Assert.Equal(Path.ChangeExtension(file, ".techwriter"), project.Path);
+            Assert.Equal(3, ((HtmlOutput)project.Outputs[0]).TocLevels);   // one level more: legacy projects had no contents
         }
     }
 }

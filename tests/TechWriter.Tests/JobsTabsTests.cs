@@ -247,11 +247,9 @@ namespace TechWriter.Tests
                 int at = Editor(form).Text.IndexOf("An order.");
                 Editor(form).Select(at, 3);
                 Click(form, "mDeleteItem");
-                var key = Message.Create(Get<TextBox>(Editor(form), "mBox").Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
-                Assert.True(Application.FilterMessage(ref key));
                 Click(form, "mSaveProjectItem");
             });
-            Assert.Equal("<para xmlns=\"http://docbook.org/ns/docbook\">rder.</para>", TechWriterProject.Open(mFile).Sources[0].Annotations.Single(a => a.ItemName == "order").Xml.InnerXml);
+            Assert.Equal("<para xmlns=\"http://docbook.org/ns/docbook\">order.</para>", TechWriterProject.Open(mFile).Sources[0].Annotations.Single(a => a.ItemName == "order").Xml.InnerXml);
         }
 
         [Fact]

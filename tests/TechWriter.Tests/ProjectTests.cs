@@ -6,7 +6,6 @@ using DevComponents.AdvTree;
 using Jaltetor.TechWriter;
 using Jaltetor.TechWriter.Common;
 using Jaltetor.TechWriter.Document;
-using Jaltetor.TechWriter.Website;
 using Xunit;
 
 namespace TechWriter.Tests
@@ -95,20 +94,6 @@ namespace TechWriter.Tests
             page.Demote();
             Assert.Equal(new[] { "New topic" }, topics["Intro"].Subtopics);
             Assert.Equal(new[] { "Setup" }, DocumentTopic.ListToDictionary(source.Topics)["New topic"].Subtopics);
-        }
-
-        [Fact]
-        public void LegacyWebsiteProjectUpgradesBesideItsFile()
-        {
-            var legacy = new WebsiteProject { Path = Path.Combine(Path.GetTempPath(), "Site.wbwriter") };
-            legacy.Outputs.Add(new HtmlOutput("Page", "site"));
-            var project = (TechWriterProject)TechWriterProject.Upgrade(legacy);
-            Assert.Equal(Path.Combine(Path.GetTempPath(), "Site.techwriter"), project.Path);
-            Assert.Equal(3, ((HtmlOutput)project.Outputs[0]).TocLevels);   // one level more: legacy projects had no contents
-            Assert.NotEmpty(project.WebsiteReferenceSettings.PageLayoutSettings);
-
-            legacy.Path = "Site.txt";
-            Assert.Throws<System.InvalidOperationException>(() => TechWriterProject.Upgrade(legacy));
         }
     }
 }

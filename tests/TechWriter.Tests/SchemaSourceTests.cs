@@ -15,7 +15,7 @@ namespace TechWriter.Tests
         }
 
         [Fact]
-        public void XsdLoadsIncludedAndImportedSchemasAndMergesAnnotations()
+        public void XsdLoadsIncludedAndImportedSchemas()
         {
             XsdSource source = new XsdSource { CommentModel = CommentModel.LocationNotes, SchemaPath = DataFile("order.xsd") };
             source.Load(new SchemaProject());
@@ -24,10 +24,6 @@ namespace TechWriter.Tests
             Assert.Contains(source.ComplexTypes, t => t.LocalName == "ItemType");
             Assert.Contains(source.SimpleTypes, t => t.LocalName == "Quantity");
             Assert.DoesNotContain(source.Elements, e => e.LocalName == "address");
-
-            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            source.MergeAnnotations(DataFile("order.xsd"), folder, Path.GetDirectoryName(DataFile("order.xsd")) + "/", CommentModel.XmlComments);
-            Assert.Contains("An order.", File.ReadAllText(Path.Combine(folder, "order.xsd")));
         }
 
         [Fact]

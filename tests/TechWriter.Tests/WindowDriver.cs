@@ -8,6 +8,10 @@ using System.Threading;
 using System.Windows.Forms;
 using Jaltetor.TechWriter;
 
+// Test classes run one at a time: Mono's System.Web configuration start-up deadlocks when WSDL loads, website crawls
+// and HtmlDecode reach it from two test classes at once, which the program itself never does.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace TechWriter.Tests
 {
     /// <summary>Drives the real MainForm in this process, one window at a time, with the program's user settings in a temp folder.</summary>
