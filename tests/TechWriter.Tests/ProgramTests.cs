@@ -150,8 +150,9 @@ namespace TechWriter.Tests
                 DatabaseName = (string)p["Database"], SchemaName = "public", UserName = (string)p["User"], Password = (string)p["Password"] });
             project.Sources.Add(new MySqlSource { Name = "Maria", CommentModel = CommentModel.PlainText, HostName = (string)m["Host"], Port = (string)m["Port"],
                 SchemaName = (string)m["Database"], UserName = (string)m["User"], Password = (string)m["Password"] });
-            project.GetOutputSettings().OfType<DatabaseReferenceSettings>().Single().TableLayoutSettings.Add(
-                DatabaseLayoutFactory.GetTableLayoutProperties()["Triggers"].CreateSetting(DatabaseLayoutFactory.GetDefaultTableSettings()));
+            DatabaseReferenceSettings layout = project.GetOutputSettings().OfType<DatabaseReferenceSettings>().Single();
+            layout.TableLayoutSettings.Add(DatabaseLayoutFactory.GetTableLayoutProperties()["Triggers"].CreateSetting(DatabaseLayoutFactory.GetDefaultTableSettings()));
+            layout.ViewLayoutSettings.Add(DatabaseLayoutFactory.GetViewLayoutProperties()["References"].CreateSetting(DatabaseLayoutFactory.GetDefaultViewSettings()));
             project.Outputs.Add(new HtmlOutput("Page", "shop.html"));
             project.Save(Path.Combine(mFolder, "shop.techwriter"));
             Assert.Equal(0, Build("\"" + Path.Combine(mFolder, "shop.techwriter") + "\" /refresh").ExitCode);
@@ -160,6 +161,11 @@ namespace TechWriter.Tests
                 Assert.Contains(text, html);
             Assert.DoesNotContain("(40)(40)", html);
             Assert.Matches("customer_pkey</td><td[^>]*>Primary Key, Unique</td><td[^>]*>id</td>", html);
+            foreach (string source in html.Split(new[] { "name=\"Sources-Maria\"" }, StringSplitOptions.None))   // each server's foreign key, primary side first, and view references
+            {
+                Assert.Matches(">customer</td><td[^>]*>id</td><td[^>]*>orders</td><td[^>]*>customer_id</td>", source);
+                Assert.Matches(">Table</td><td[^>]*><a href=\"#Tables-[^\"]*-customer\">customer</a>", source);
+            }
         }
 
         [Fact]
