@@ -360,7 +360,7 @@ namespace Jaltetor.TechWriter.Database
 
         /// <summary>
         /// References and Referenced By entries are links to the named items; a column's type is
-        /// written with its size, a trigger's type with its events.
+        /// written with its size, its Required as "Yes" or "No", a trigger's type with its events.
         /// </summary>
         private LayoutGenerator.PropertyStatus WriteListingProperty(LayoutGenerator generator, XmlWriter writer, Content content, LayoutSetting listingSetting, LayoutProperty listingProperty, int listingIndex, LayoutSetting columnSetting, LayoutProperty columnProperty, IDescribable item)
         {
@@ -379,10 +379,16 @@ namespace Jaltetor.TechWriter.Database
                     type = reference.Type;
                     break;
                 case "Columns":
+                    DatabaseColumn column = (DatabaseColumn)((System.Collections.IList)item.GetType().GetProperty("Columns").GetValue(item, null))[listingIndex];
                     if (columnSetting.PropertyType == "NativeType")
                     {
-                        DatabaseColumn column = (DatabaseColumn)((System.Collections.IList)item.GetType().GetProperty("Columns").GetValue(item, null))[listingIndex];
                         writer.WriteString(FormatColumnType(column));
+                        return LayoutGenerator.PropertyStatus.Exists;
+                    }
+                    if (columnSetting.PropertyType == "Nullable")
+                    {
+                        // The heading reads "Required", so the answer is the inverse of Nullable.
+                        writer.WriteString(column.Nullable ? "No" : "Yes");
                         return LayoutGenerator.PropertyStatus.Exists;
                     }
                     return LayoutGenerator.PropertyStatus.NotDefined;
