@@ -208,21 +208,20 @@ namespace Jaltetor.TechWriter.Database
         private List<DatabaseColumn> FindColumns(MySqlConnection connection, string tableName)
         {
             List<DatabaseColumn> columns = new List<DatabaseColumn>();
-            foreach (object[] row in Query(connection, "SELECT COLUMN_NAME, COLUMN_DEFAULT, IS_NULLABLE, DATA_TYPE, CHARACTER_MAXIMUM_LENGTH, " +
-                "NUMERIC_PRECISION, NUMERIC_SCALE, COLUMN_KEY, EXTRA, COLUMN_COMMENT FROM INFORMATION_SCHEMA.COLUMNS " +
+            foreach (object[] row in Query(connection, "SELECT COLUMN_NAME, COLUMN_DEFAULT, IS_NULLABLE, DATA_TYPE, COLUMN_TYPE, " +
+                "COLUMN_KEY, EXTRA, COLUMN_COMMENT FROM INFORMATION_SCHEMA.COLUMNS " +
                 "WHERE TABLE_SCHEMA = @p0 AND TABLE_NAME = @p1 ORDER BY ORDINAL_POSITION", SchemaName, tableName))
             {
                 DatabaseColumn column = new DatabaseColumn((string)row[0]);
                 column.DefaultValue = (string)row[1];
                 column.Nullable = (string)row[2] == "YES";
-                column.NativeType = (string)row[3];
-                column.DataType = GetOleDbType(column.NativeType);
-                if (row[4] != null) column.Size = Convert.ToInt64(row[4]);
-                if (row[5] != null) column.Precision = Convert.ToInt32(row[5]);
-                if (row[6] != null) column.Scale = Convert.ToInt32(row[6]);
-                column.PrimaryKey = (string)row[7] == "PRI";
-                if (((string)row[8]).Contains("auto_increment")) column.OtherType = "IDENTITY";
-                ParseComments((string)row[9], column);
+                // The type as the server declares it already holds its size, unsigned and enum
+                // values, e.g. "decimal(8,2)" or "int unsigned"; an integer's display width is no size.
+                column.NativeType = System.Text.RegularExpressions.Regex.Replace((string)row[4], @"^(\w*int)\(\d+\)", "$1");
+                column.DataType = GetOleDbType((string)row[3]);
+                column.PrimaryKey = (string)row[5] == "PRI";
+                if (((string)row[6]).Contains("auto_increment")) column.OtherType = "IDENTITY";
+                ParseComments((string)row[7], column);
                 columns.Add(column);
             }
             return columns;
@@ -345,6 +344,8 @@ namespace Jaltetor.TechWriter.Database
                 }
                 writer.WriteLine();
             }
+            // A routine's parameter listing is kept out of its own comment, as the other listings are.
+            List<string> parameterListing = new List<string>(new string[] { ParameterItems });
             List<DatabaseProcedure> routines = new List<DatabaseProcedure>(Functions);
             routines.AddRange(Procedures);
             foreach (DatabaseProcedure routine in routines)
@@ -354,7 +355,7 @@ namespace Jaltetor.TechWriter.Database
                     function ? outputSettings.FunctionLayoutSettings : outputSettings.ProcedureLayoutSettings,
                     function ? DatabaseLayoutFactory.GetFunctionLayoutProperties() : DatabaseLayoutFactory.GetProcedureLayoutProperties(), false);
                 if (block.SectionAnnotations.ContainsKey("Description"))
-                    writer.WriteLine(string.Format("ALTER {0} {1} COMMENT {2};", function ? "FUNCTION" : "PROCEDURE", Quote(routine.Name), Literal(FormatComments(block, commentModel, notes))));
+                    writer.WriteLine(string.Format("ALTER {0} {1} COMMENT {2};", function ? "FUNCTION" : "PROCEDURE", Quote(routine.Name), Literal(FormatComments(block, commentModel, parameterListing))));
             }
         }
 

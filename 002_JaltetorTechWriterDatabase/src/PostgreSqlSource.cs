@@ -308,8 +308,9 @@ namespace Jaltetor.TechWriter.Database
                 }
             }
 
-            // Functions have no listings, so the whole block becomes the function comment.
+            // A function's parameter listing is kept out of its own comment, as the other listings are.
             lst.Clear();
+            lst.Add(ParameterItems);
             foreach (DatabaseProcedure function in Functions)
             {
                 // Format the funcname(param1, param[], etc)
