@@ -253,6 +253,8 @@ namespace Jaltetor.TechWriter.Database {
             Dictionary<string, DatabaseTable> tables;
             Dictionary<string, DatabaseView> views;
             Dictionary<string, DatabaseProcedure> procedures;
+            Dictionary<string, DatabaseProcedure> functions;
+            DatabaseProcedure routine;
             Dictionary<string, DatabaseColumn> columns;
             Dictionary<string, DatabaseColumn> viewcolumns;
             Dictionary<string, DatabaseParameter> parameters;
@@ -264,6 +266,7 @@ namespace Jaltetor.TechWriter.Database {
             tables = DatabaseTable.ListToDictionary(Tables);
             views = DatabaseView.ListToDictionary(Views);
             procedures = DatabaseProcedure.ListToDictionary(Procedures);
+            functions = DatabaseProcedure.ListToDictionary(Functions);
             
             result = new List<Annotation>();
 
@@ -318,12 +321,12 @@ namespace Jaltetor.TechWriter.Database {
                         } 
                         break;
                     case DatabaseSource.ParameterItems:
-                        // A missing parent procedure is enough to report the parameter annotation;
-                        // its parameters are not checked.
-                        if (!procedures.ContainsKey(annotation.ParentName)) {
+                        // A missing parent procedure or function is enough to report the parameter
+                        // annotation; its parameters are not checked.
+                        if (!procedures.TryGetValue(annotation.ParentName, out routine) && !functions.TryGetValue(annotation.ParentName, out routine)) {
                             result.Add(annotation); 
                         } else {
-                            parameters = DatabaseParameter.ListToDictionary(procedures[annotation.ParentName].Parameters);
+                            parameters = DatabaseParameter.ListToDictionary(routine.Parameters);
                             if (!parameters.ContainsKey(annotation.ItemName)) {
                                 result.Add(annotation); 
                             }
