@@ -30,7 +30,7 @@ DROP DATABASE IF EXISTS twtest; CREATE DATABASE twtest;
 CREATE OR REPLACE USER 'tw'@'127.0.0.1' IDENTIFIED BY 'tw'; GRANT ALL ON twtest.* TO 'tw'@'127.0.0.1';
 USE twtest;
 CREATE TABLE customer (id int PRIMARY KEY, name varchar(40) NOT NULL COMMENT 'Full name.') COMMENT 'People who order.';
-CREATE TABLE orders (id int PRIMARY KEY, customer_id int, total decimal(10,2),
+CREATE TABLE orders (id int PRIMARY KEY, customer_id int, total decimal(10,2), qty int unsigned, state enum('new','paid'),
   CONSTRAINT fk_orders_customer FOREIGN KEY (customer_id) REFERENCES customer(id)) ENGINE=InnoDB;
 CREATE INDEX ix_orders_total ON orders(total);
 CREATE VIEW big_orders AS SELECT o.id, c.name FROM orders o JOIN customer c ON c.id = o.customer_id WHERE o.total > 100;

@@ -140,6 +140,28 @@ namespace TechWriter.Tests
         }
 
         [Fact]
+        public void MismatchedAnnotationsListAFunctionParameterOnlyWhenItIsGone()
+        {
+            string pg = Environment.GetEnvironmentVariable("TW_PG");
+            if (string.IsNullOrEmpty(pg)) return;   // needs the seeded server of .ci/databases.sh
+            var s = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = pg };
+            var project = TechWriterProject.Create();
+            var source = new Jaltetor.TechWriter.Database.PostgreSqlSource { Name = "Shop", CommentModel = CommentModel.PlainText, HostName = (string)s["Host"], Port = (string)s["Port"],
+                DatabaseName = (string)s["Database"], SchemaName = "public", UserName = (string)s["User"], Password = (string)s["Password"] };
+            source.Load(project);
+            string function = source.Functions.Single(f => f.Name.StartsWith("order_count")).Name;
+            source.Annotations.Add(new Annotation("Parameters", "cid", "Functions", function, "Description") { Text = "Customer" });
+            source.Annotations.Add(new Annotation("Parameters", "gone", "Functions", function, "Description") { Text = "Gone" });
+            project.Sources.Add(source);
+            project.Save(mFile);
+            Run(mFile, form =>
+            {
+                Assert.Equal("Mismatched Annotations", Topics(form).SelectedNode.Text);
+                Assert.Equal("gone", ((System.Collections.Generic.List<Annotation>[])Topics(form).SelectedNode.Tag)[0].Single().ItemName);
+            });
+        }
+
+        [Fact]
         public void OptionsTabKeepsChangedOption()
         {
             Run(Shop(), form =>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Jaltetor.TechWriter;
 using Jaltetor.TechWriter.Common;
 using Jaltetor.TechWriter.Database;
@@ -150,15 +151,18 @@ namespace TechWriter.Tests
                 DatabaseName = (string)p["Database"], SchemaName = "public", UserName = (string)p["User"], Password = (string)p["Password"] });
             project.Sources.Add(new MySqlSource { Name = "Maria", CommentModel = CommentModel.PlainText, HostName = (string)m["Host"], Port = (string)m["Port"],
                 SchemaName = (string)m["Database"], UserName = (string)m["User"], Password = (string)m["Password"] });
-            project.GetOutputSettings().OfType<DatabaseReferenceSettings>().Single().TableLayoutSettings.Add(
-                DatabaseLayoutFactory.GetTableLayoutProperties()["Triggers"].CreateSetting(DatabaseLayoutFactory.GetDefaultTableSettings()));
+            var tables = project.GetOutputSettings().OfType<DatabaseReferenceSettings>().Single().TableLayoutSettings;
+            tables.Add(DatabaseLayoutFactory.GetTableLayoutProperties()["Triggers"].CreateSetting(DatabaseLayoutFactory.GetDefaultTableSettings()));
+            ((DatabaseLayoutSetting)tables.Single(s => s.PropertyType == "Columns")).AddSetting(DatabaseLayoutPropertyType.Nullable, 20);   // Options: Required
             project.Outputs.Add(new HtmlOutput("Page", "shop.html"));
             project.Save(Path.Combine(mFolder, "shop.techwriter"));
             Assert.Equal(0, Build("\"" + Path.Combine(mFolder, "shop.techwriter") + "\" /refresh").ExitCode);
             string html = File.ReadAllText(Path.Combine(mFolder, "shop.html"));
-            foreach (string text in new[] { "varchar(40)", "People who order.", "big_orders", "order_count", "Trigger Before Insert and Update" })
+            foreach (string text in new[] { "varchar(40)", "People who order.", "big_orders", "order_count", "Trigger Before Insert and Update", "int unsigned", "enum('new','paid')" })
                 Assert.Contains(text, html);
             Assert.DoesNotContain("(40)(40)", html);
+            Assert.Equal(2, Regex.Matches(html, @">name</td><td[^>]*>varchar\(40\)</td><td[^>]*><p>Full name.</p></td><td[^>]*>Yes</td>").Count);
+            Assert.Equal(2, Regex.Matches(html, @">total</td><td[^>]*>(numeric|decimal)\(10,2\)</td><td[^>]*></td><td[^>]*>No</td>").Count);
             Assert.Matches("customer_pkey</td><td[^>]*>Primary Key, Unique</td><td[^>]*>id</td>", html);
         }
 
