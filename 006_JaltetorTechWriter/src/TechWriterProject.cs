@@ -368,6 +368,16 @@ namespace Jaltetor.TechWriter
             // looks for it.
             overrides.Add(typeof(Project), "Sources", attributes);
 
+            // The schemas merged into a web service are saved with it, so a reopened project
+            // loads them merged again.
+            attributes = new XmlAttributes();
+            attributes.XmlArray = new XmlArrayAttribute("MergedSources");
+            foreach (SourceType sourceType in SchemaSourceFactory.GetSourceTypes().Values)
+            {
+                attributes.XmlArrayItems.Add(new XmlArrayItemAttribute(sourceType.Tag, sourceType.ProviderType));
+            }
+            overrides.Add(typeof(Source), "MergedSources", attributes);
+
             return overrides;
         }
         /// <summary>

@@ -1150,7 +1150,9 @@ namespace Jaltetor.TechWriter.WebService
                     {
                         foreach (Source previousSource in previousSources)
                         {
-                            if (ss.SourceUri == previousSource.Location)
+                            // A merged file comes back from the schema set as a file URI, and
+                            // from the wizard or the include as a path.
+                            if (previousSource.Location != null && new Uri(ss.SourceUri) == new Uri(previousSource.Location))
                             {
                                 isPrimaryNamespace = true;
                                 break;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Data;
 using System.IO;
-using System.Linq;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
 using Jaltetor.TechWriter.Common;
@@ -421,13 +420,6 @@ namespace Jaltetor.TechWriter.WebService
             if (!IncludeMethodsOnly)
             {
                 SchemaSource.CacheSchemaItems(cache, this);
-                // Merged sources are not saved with the project: without them (a project opened and
-                // not refreshed) the service itself documents the namespaces of its schema items.
-                foreach (string ns in Elements.Select(e => e.Namespace).Concat(Attributes.Select(a => a.Namespace))
-                    .Concat(ComplexTypes.Select(t => t.Namespace)).Concat(SimpleTypes.Select(t => t.Namespace)).Distinct())
-                {
-                    cache.AddItem("Sources", ns ?? string.Empty, this, this);
-                }
             }
         }
 

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading.Tasks;
+using Jaltetor.TechWriter;
 using Jaltetor.TechWriter.Common;
 using Jaltetor.TechWriter.WebService;
 using Xunit;
@@ -52,6 +53,28 @@ namespace TechWriter.Tests
             Assert.Equal("urn:orders:order", method.ReturnValue.Element);
             Assert.Contains("No such order.", method.Faults.Single().Description.InnerText);
             Assert.EndsWith("orders.xsd", source.GetDependencies().Single().Location);
+        }
+
+        /// <summary>The wizard's Merge choice (the dependencies set before the load that follows it) outlives Save and Open.</summary>
+        [Theory]
+        [InlineData("WadlSource", "WebService/orders.wadl", "urn:orders:order")]
+        [InlineData("WebServiceSource", "WebService/shop.wsdl", "urn:order:order")]
+        public void MergedSchemaStaysMergedAfterSaveAndReopen(string tag, string file, string element)
+        {
+            WebServiceSource source = Create<WebServiceSource>(tag);
+            source.Name = "Shop";
+            source.ServicePath = Path.Combine(AppContext.BaseDirectory, "Data", file);
+            TechWriterProject project = TechWriterProject.Create();
+            project.Sources.Add(source);
+            source.Load(project);
+            source.MergedSources.AddRange(source.GetDependencies());
+            source.Load(project);
+            string path = Path.Combine(Path.GetTempPath(), "merged-" + Guid.NewGuid().ToString("N") + ".techwriter");
+            project.Save(path);
+            project = TechWriterProject.Open(path);
+            source = (WebServiceSource)project.Sources.Single();
+            source.Load(project);
+            Assert.Contains(source.Elements, e => e.QualifiedName == element);
         }
 
         [Fact]

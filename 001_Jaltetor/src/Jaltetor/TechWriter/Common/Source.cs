@@ -149,7 +149,8 @@ namespace Jaltetor.TechWriter.Common
 		}
 
 		/// <summary>
-		/// Sources merged into this one (for example the schemas of a web service).
+		/// Sources merged into this one (for example the schemas of a web service). A project
+		/// saves them through its serialization overrides.
 		/// </summary>
 		[XmlIgnore()]
 		public List<Source> MergedSources
