@@ -196,6 +196,22 @@ namespace Jaltetor.TechWriter.WebService
                             }
                         }
                     }
+                    if (wadl.grammars != null && wadl.grammars.Any != null)
+                    {
+                        // Inline schemas have no location, so LoadSchemas documents them as this
+                        // source's own, as the WSDL source does with its <types> schemas. They are
+                        // read from the file, where the WADL's namespace declarations are in scope.
+                        using (XmlTextReader reader = new XmlTextReader(ServicePath))
+                        {
+                            reader.XmlResolver = null;
+                            while (reader.ReadToFollowing("schema", XmlSchema.Namespace))
+                            {
+                                XmlSchema schema = XmlSchema.Read(reader.ReadSubtree(), null);
+                                schema.SourceUri = null;
+                                schemas.Add(schema);
+                            }
+                        }
+                    }
 
                     // Schemas must be loaded and the ids mapped before any methods are built,
                     // because methods resolve types and hrefs through this state.

@@ -78,6 +78,16 @@ namespace TechWriter.Tests
         }
 
         [Fact]
+        public void WadlInlineGrammarDocumentsTheMethodsElements()
+        {
+            WadlSource source = Create<WadlSource>("WadlSource");
+            source.ServicePath = Data("inline.wadl");
+            WebServiceMethod method = (WebServiceMethod)source.Verify(new WebServiceProject()).Single();
+            Assert.Contains(source.Elements, e => e.QualifiedName == method.ReturnValue.Element);
+            Assert.Contains(source.Elements, e => e.QualifiedName == method.Faults.Single().Element);
+        }
+
+        [Fact]
         public void RestMethodIsVerifiedAgainstLocalServerAndLoaded()
         {
             string content = Path.GetTempFileName();
