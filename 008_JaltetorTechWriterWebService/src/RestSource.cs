@@ -9,6 +9,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Jaltetor.TechWriter.Common;
+using Jaltetor.TechWriter.Schema;
 
 namespace Jaltetor.TechWriter.WebService
 {
@@ -86,8 +87,10 @@ namespace Jaltetor.TechWriter.WebService
 
         /// <summary>
         /// Makes one method per RestSourceMethod, named "Name (VERB)", with an input argument for
-        /// each {placeholder} of its URL template.
+        /// each {placeholder} of its URL template, and its sample request's response, read as an
+        /// XML or JSON instance, as its return value.
         /// </summary>
+        /// <exception cref="DataException">A sample request failed.</exception>
         public override void Load(Project project)
         {
             if (project == null)
@@ -95,8 +98,15 @@ namespace Jaltetor.TechWriter.WebService
                 throw new ArgumentNullException("project");
             }
 
+            Status = "Offline";
             BindingType = "REST";
             Methods.Clear();
+            Elements.Clear();
+            Attributes.Clear();
+            ComplexTypes.Clear();
+            SimpleTypes.Clear();
+            Namespaces.Clear();
+            MergedSources = new List<Source>();
             foreach (RestSourceMethod restMethod in mRestMethods)
             {
                 WebServiceMethod method = new WebServiceMethod();
@@ -113,11 +123,76 @@ namespace Jaltetor.TechWriter.WebService
                     argument.MaxOccurs = 1;
                     method.Parameters.Add(argument);
                 }
+                LoadResponse(restMethod, method);
                 Methods.Add(method);
             }
             Methods.Sort();
+            Elements.Sort();
+            Attributes.Sort();
+            ComplexTypes.Sort();
+            SimpleTypes.Sort();
             Title = null;
             Status = "Connected";
+        }
+
+        /// <summary>
+        /// Sends the method's sample request and merges the schema inferred from the response into
+        /// this source, its root element becoming the method's return value.
+        /// </summary>
+        private void LoadResponse(RestSourceMethod restMethod, WebServiceMethod method)
+        {
+            string error;
+            string response = Verify(restMethod, out error);
+            XmlSource schema = response.TrimStart().StartsWith("<") ? new XmlSource() : new JsonSource();
+            schema.Name = Name;
+            schema.CommentModel = CommentModel;
+            schema.AllowNamespaceReferences = false;
+            schema.MapNamespaces(Namespaces);
+            string sample = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(sample, response);
+                schema.Load(sample);
+            }
+            finally
+            {
+                File.Delete(sample);
+            }
+            // A JSON response is read as a "root" element; it takes the method's name so that the
+            // responses of several methods stay apart.
+            if (schema is JsonSource)
+            {
+                RenameRoot(schema.Elements.Cast<SchemaParticle>(), method.Name);
+            }
+            MergedSources.Add(schema);
+            Elements.AddRange(schema.Elements);
+            Attributes.AddRange(schema.Attributes);
+            ComplexTypes.AddRange(schema.ComplexTypes);
+            SimpleTypes.AddRange(schema.SimpleTypes);
+            SchemaElement root = schema.Elements.First(e => !e.IsLocal);
+            method.ReturnValue = new WebServiceArgument { Name = root.QualifiedName, Element = root.QualifiedName };
+            method.ReturnValue.Direction = ParameterDirection.Output;
+        }
+
+        private static void RenameRoot(IEnumerable<SchemaParticle> particles, string name)
+        {
+            foreach (SchemaParticle particle in particles)
+            {
+                SchemaElement element = particle as SchemaElement;
+                SchemaCompositor compositor = element == null ? particle as SchemaCompositor : element.ContentModel;
+                if (element != null && element.IsLocal)
+                {
+                    element.ParentName = name;
+                }
+                else if (element != null)
+                {
+                    element.LocalName = name;
+                }
+                if (compositor != null)
+                {
+                    RenameRoot(compositor.Particles, name);
+                }
+            }
         }
 
         /// <summary>

@@ -167,11 +167,9 @@ namespace TechWriter.Tests
         {
             string Data(string file) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", file);
             var project = TechWriterProject.Create();
-            var rest = new RestSource { Name = "Rest" };
-            rest.RestMethods.Add(new RestSourceMethod { MethodName = "Orders", HttpMethod = "GET", MethodUrl = "http://127.0.0.1/api/orders/{id}" });
             project.Sources.AddRange(new Source[] { new XsdSource { Name = "Xsd", SchemaPath = Data("Schema/order.xsd") }, new XmlSource { Name = "Xml", SchemaPath = Data("Schema/order.xml") },
                 new DtdSource { Name = "Dtd", SchemaPath = Data("Schema/book.dtd") }, new JsonSource { Name = "Json", SchemaPath = Data("Schema/order.json") },
-                new WsdlSource { Name = "Wsdl", ServicePath = Data("WebService/orders.wsdl") }, new WadlSource { Name = "Wadl", ServicePath = Data("WebService/recipes.wadl") }, rest });
+                new WsdlSource { Name = "Wsdl", ServicePath = Data("WebService/orders.wsdl") }, new WadlSource { Name = "Wadl", ServicePath = Data("WebService/recipes.wadl") } });
             foreach (Source source in project.Sources)
             {
                 source.CommentModel = CommentModel.LocationNotes;
@@ -182,7 +180,7 @@ namespace TechWriter.Tests
             var result = Build("\"" + Path.Combine(mFolder, "shop.techwriter") + "\"");
             Assert.Equal(0, result.ExitCode);
             string page = File.ReadAllText(Path.Combine(mFolder, "shop.html"));
-            Assert.All(new[] { "chapter", "PlaceOrder", "listRecipes", "deleteRecipe", "Orders (GET)" }, name => Assert.Contains(name, page));
+            Assert.All(new[] { "chapter", "PlaceOrder", "listRecipes", "deleteRecipe" }, name => Assert.Contains(name, page));
         }
     }
 }

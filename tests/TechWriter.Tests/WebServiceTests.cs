@@ -87,8 +87,53 @@ namespace TechWriter.Tests
             Assert.Contains(source.Elements, e => e.QualifiedName == method.Faults.Single().Element);
         }
 
+        /// <summary>Each method's sample response (JSON from a server on 127.0.0.1) is its return value; the command line builds
+        /// the saved project, not refreshed, with the fields; with the server gone the load fails with the source offline.</summary>
         [Fact]
-        public void RestMethodIsVerifiedAgainstLocalServerAndLoaded()
+        public void RestResponsesAreDocumentedAndBuilt()
+        {
+            string root = "http://127.0.0.1:" + new Random().Next(20000, 40000) + "/", folder = Path.Combine(Path.GetTempPath(), "rest-" + Guid.NewGuid().ToString("N"));
+            RestSource source = Create<RestSource>("RestSource");
+            source.Name = "Petstore";
+            source.RestMethods.Add(new RestSourceMethod { MethodName = "Pet", HttpMethod = "GET", MethodUrl = root + "pets/{id}", SampleUrl = root + "pets/7" });
+            source.RestMethods.Add(new RestSourceMethod { MethodName = "Owner", HttpMethod = "GET", MethodUrl = root + "owners/{id}", SampleUrl = root + "owners/1" });
+            TechWriterProject project = TechWriterProject.Create();
+            project.Sources.Add(source);
+            using (HttpListener listener = new HttpListener())
+            {
+                listener.Prefixes.Add(root);
+                listener.Start();
+                Task server = Task.Run(() =>
+                {
+                    for (int i = 0; i < 2; i++)
+                    {
+                        HttpListenerContext context = listener.GetContext();
+                        byte[] body = Encoding.UTF8.GetBytes(context.Request.Url.AbsolutePath == "/pets/7" ?
+                            "{\"name\": \"Rex\", \"owner\": {\"phone\": \"555\"}}" : "{\"pets\": [{\"tag\": \"dog\"}]}");
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
+                });
+                source.Load(project);
+                Assert.True(server.Wait(10000));
+            }
+            WebServiceMethod pet = source.Methods.Single(m => m.Name == "Pet (GET)");
+            Assert.Equal("HTTP GET", pet.Style);
+            Assert.Equal(new[] { "id" }, pet.Parameters.Select(p => p.Name));
+            Assert.Equal("Pet (GET)", pet.ReturnValue.Element);
+            Assert.Contains(source.Elements, e => e.Name == "phone [element Pet (GET)/owner]");
+            Assert.Contains(source.Elements, e => e.Name == "tag [element Owner (GET)/pets/item]");
+            project.Outputs.Add(new HtmlOutput("Page", "rest.html"));
+            project.Save(Path.Combine(Directory.CreateDirectory(folder).FullName, "rest.techwriter"));
+            Assert.Equal(0, ProgramRunner.Run("TechWriter2012.exe", "/commandline \"" + Path.Combine(folder, "rest.techwriter") + "\"", null, ProgramRunner.Settings("Trial")).ExitCode);
+            string page = File.ReadAllText(Path.Combine(folder, "rest.html"));
+            Assert.All(new[] { "Pet (GET)</a> element, described below", "owner (element Pet (GET))", "phone", "tag (element Owner (GET)/pets/item)" }, text => Assert.Contains(text, page));
+            Assert.Throws<DataException>(() => source.Load(project));
+            Assert.Equal("Offline", source.Status);
+        }
+
+        [Fact]
+        public void RestMethodIsVerifiedAgainstLocalServer()
         {
             string content = Path.GetTempFileName();
             File.WriteAllText(content, "<order/>");
@@ -101,11 +146,6 @@ namespace TechWriter.Tests
             string response = Serve(method, r => string.Join("|", r.HttpMethod, r.Headers["X-Key"], r.Headers["Authorization"], r.ContentType,
                 new StreamReader(r.InputStream).ReadToEnd()), 200);
             Assert.Equal("POST|k1|Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("ann:pw")) + "|text/xml|<order/>", response);
-
-            WebServiceMethod loaded = (WebServiceMethod)source.Verify(new WebServiceProject()).Single();
-            Assert.Equal("Orders (POST)", loaded.Name);
-            Assert.Equal("HTTP POST", loaded.Style);
-            Assert.Equal(new[] { "id", "q" }, loaded.Parameters.Select(p => p.Name));
         }
 
         [Fact]
