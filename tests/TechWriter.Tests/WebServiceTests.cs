@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading.Tasks;
+using Jaltetor.TechWriter;
 using Jaltetor.TechWriter.Common;
 using Jaltetor.TechWriter.WebService;
 using Xunit;
@@ -54,8 +55,85 @@ namespace TechWriter.Tests
             Assert.EndsWith("orders.xsd", source.GetDependencies().Single().Location);
         }
 
+        /// <summary>The wizard's Merge choice (the dependencies set before the load that follows it) outlives Save and Open.</summary>
+        [Theory]
+        [InlineData("WadlSource", "WebService/orders.wadl", "urn:orders:order")]
+        [InlineData("WebServiceSource", "WebService/shop.wsdl", "urn:order:order")]
+        public void MergedSchemaStaysMergedAfterSaveAndReopen(string tag, string file, string element)
+        {
+            WebServiceSource source = Create<WebServiceSource>(tag);
+            source.Name = "Shop";
+            source.ServicePath = Path.Combine(AppContext.BaseDirectory, "Data", file);
+            TechWriterProject project = TechWriterProject.Create();
+            project.Sources.Add(source);
+            source.Load(project);
+            source.MergedSources.AddRange(source.GetDependencies());
+            source.Load(project);
+            string path = Path.Combine(Path.GetTempPath(), "merged-" + Guid.NewGuid().ToString("N") + ".techwriter");
+            project.Save(path);
+            project = TechWriterProject.Open(path);
+            source = (WebServiceSource)project.Sources.Single();
+            source.Load(project);
+            Assert.Contains(source.Elements, e => e.QualifiedName == element);
+        }
+
         [Fact]
-        public void RestMethodIsVerifiedAgainstLocalServerAndLoaded()
+        public void WadlInlineGrammarDocumentsTheMethodsElements()
+        {
+            WadlSource source = Create<WadlSource>("WadlSource");
+            source.ServicePath = Data("inline.wadl");
+            WebServiceMethod method = (WebServiceMethod)source.Verify(new WebServiceProject()).Single();
+            Assert.Contains(source.Elements, e => e.QualifiedName == method.ReturnValue.Element);
+            Assert.Contains(source.Elements, e => e.QualifiedName == method.Faults.Single().Element);
+        }
+
+        /// <summary>Each method's sample response (JSON from a server on 127.0.0.1) is its return value; the command line builds
+        /// the saved project, not refreshed, with the fields; with the server gone the load fails with the source offline.</summary>
+        [Fact]
+        public void RestResponsesAreDocumentedAndBuilt()
+        {
+            string root = "http://127.0.0.1:" + new Random().Next(20000, 40000) + "/", folder = Path.Combine(Path.GetTempPath(), "rest-" + Guid.NewGuid().ToString("N"));
+            RestSource source = Create<RestSource>("RestSource");
+            source.Name = "Petstore";
+            source.RestMethods.Add(new RestSourceMethod { MethodName = "Pet", HttpMethod = "GET", MethodUrl = root + "pets/{id}", SampleUrl = root + "pets/7" });
+            source.RestMethods.Add(new RestSourceMethod { MethodName = "Owner", HttpMethod = "GET", MethodUrl = root + "owners/{id}", SampleUrl = root + "owners/1" });
+            TechWriterProject project = TechWriterProject.Create();
+            project.Sources.Add(source);
+            using (HttpListener listener = new HttpListener())
+            {
+                listener.Prefixes.Add(root);
+                listener.Start();
+                Task server = Task.Run(() =>
+                {
+                    for (int i = 0; i < 2; i++)
+                    {
+                        HttpListenerContext context = listener.GetContext();
+                        byte[] body = Encoding.UTF8.GetBytes(context.Request.Url.AbsolutePath == "/pets/7" ?
+                            "{\"name\": \"Rex\", \"owner\": {\"phone\": \"555\"}}" : "{\"pets\": [{\"tag\": \"dog\"}]}");
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
+                });
+                source.Load(project);
+                Assert.True(server.Wait(10000));
+            }
+            WebServiceMethod pet = source.Methods.Single(m => m.Name == "Pet (GET)");
+            Assert.Equal("HTTP GET", pet.Style);
+            Assert.Equal(new[] { "id" }, pet.Parameters.Select(p => p.Name));
+            Assert.Equal("Pet (GET)", pet.ReturnValue.Element);
+            Assert.Contains(source.Elements, e => e.Name == "phone [element Pet (GET)/owner]");
+            Assert.Contains(source.Elements, e => e.Name == "tag [element Owner (GET)/pets/item]");
+            project.Outputs.Add(new HtmlOutput("Page", "rest.html"));
+            project.Save(Path.Combine(Directory.CreateDirectory(folder).FullName, "rest.techwriter"));
+            Assert.Equal(0, ProgramRunner.Run("TechWriter2012.exe", "/commandline \"" + Path.Combine(folder, "rest.techwriter") + "\"", null, ProgramRunner.Settings("Trial")).ExitCode);
+            string page = File.ReadAllText(Path.Combine(folder, "rest.html"));
+            Assert.All(new[] { "Pet (GET)</a> element, described below", "owner (element Pet (GET))", "phone", "tag (element Owner (GET)/pets/item)" }, text => Assert.Contains(text, page));
+            Assert.Throws<DataException>(() => source.Load(project));
+            Assert.Equal("Offline", source.Status);
+        }
+
+        [Fact]
+        public void RestMethodIsVerifiedAgainstLocalServer()
         {
             string content = Path.GetTempFileName();
             File.WriteAllText(content, "<order/>");
@@ -68,11 +146,6 @@ namespace TechWriter.Tests
             string response = Serve(method, r => string.Join("|", r.HttpMethod, r.Headers["X-Key"], r.Headers["Authorization"], r.ContentType,
                 new StreamReader(r.InputStream).ReadToEnd()), 200);
             Assert.Equal("POST|k1|Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("ann:pw")) + "|text/xml|<order/>", response);
-
-            WebServiceMethod loaded = (WebServiceMethod)source.Verify(new WebServiceProject()).Single();
-            Assert.Equal("Orders (POST)", loaded.Name);
-            Assert.Equal("HTTP POST", loaded.Style);
-            Assert.Equal(new[] { "id", "q" }, loaded.Parameters.Select(p => p.Name));
         }
 
         [Fact]
