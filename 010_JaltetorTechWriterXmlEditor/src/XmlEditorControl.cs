@@ -1335,6 +1335,13 @@ namespace Jaltetor.TechWriter.XmlEditor {
       mEditor.Copy();
     }
 
+    /// <summary>
+    /// Edit > Select All: selects as Ctrl+A does (Mono's SendKeys never brings "^a" to the editor).
+    /// </summary>
+    public void SelectAll() {
+      mEditor.SelectAll();
+    }
+
     public void Undo() {
       mEditor.Undo();
     }

@@ -193,6 +193,11 @@ namespace Jaltetor.TechWriter
         {
             mXmlEditor.DeleteSelection();
         }
+
+        public void SelectAll()
+        {
+            mXmlEditor.SelectAll();
+        }
         
         public void Undo()
         {

@@ -3888,7 +3888,7 @@ namespace Jaltetor.TechWriter
 
         private void mSelectAllItem_Click(object sender, EventArgs e)
         {
-            SendKeys.SendWait("^a");
+            mAnnotateTab.SelectAll();
         }
 
         private void mPrintItem_Click(object sender, EventArgs e)

@@ -1,7 +1,7 @@
 // Stand-in for ComponentOne C1Editor (C1.Win.C1Editor), a commercial XHTML editing control on Internet Explorer's
 // editing engine. This one keeps the document as an XmlDocument and shows its text in a plain multi-line TextBox: typing
-// is applied to the document's text nodes (a line break becomes <br/>), and the selection, range, tag, style, list and
-// table calls edit the document. It renders no HTML and applies no CSS.
+// is applied to the document's text nodes (Return starts a new paragraph or list item), and the selection, range, tag,
+// style, list and table calls edit the document. It renders no HTML and applies no CSS.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -30,7 +30,9 @@ namespace C1.Win.C1Editor
         private bool mRendering, mDirty, mPosted;
         private int mLock;
         private string mTransaction;
-        private readonly Stack<string> mUndo = new Stack<string>(), mRedo = new Stack<string>();
+        private TextPointer mTyped;
+        /// <summary>Undo and redo points: the document and the caret position.</summary>
+        private readonly Stack<(string, int)> mUndo = new Stack<(string, int)>(), mRedo = new Stack<(string, int)>();
 
         public event EventHandler DocumentChanged;
         public event EventHandler SelectionChanged;
@@ -43,7 +45,21 @@ namespace C1.Win.C1Editor
             mBox.ShortcutsEnabled = false;
             mBox.Dock = DockStyle.Fill;
             mBox.TextChanged += delegate { if (!mRendering) ApplyTyping(); };
-            mBox.KeyDown += delegate (object s, KeyEventArgs e) { OnKeyDown(e); if (e.Handled) e.SuppressKeyPress = true; };
+            mBox.KeyDown += delegate (object s, KeyEventArgs e)
+            {
+                OnKeyDown(e);
+                // Ctrl+Z undoes and Ctrl+Y redoes, where the host leaves them.
+                if (!e.Handled && (e.KeyData == (Keys.Control | Keys.Z) || e.KeyData == (Keys.Control | Keys.Y)))
+                {
+                    if (e.KeyCode == Keys.Z)
+                        Undo();
+                    else
+                        Redo();
+                    e.Handled = true;
+                }
+                if (e.Handled)
+                    e.SuppressKeyPress = true;
+            };
             mBox.KeyUp += delegate { SyncFromBox(); };
             mBox.MouseUp += delegate
             {
@@ -107,8 +123,16 @@ namespace C1.Win.C1Editor
             SetSelection(PointerAt(start), PointerAt(start + length));
         }
 
+        /// <summary>With the caret in an editable region (contenteditable="true"), selects that region's content, as the
+        /// editing engine does; else the whole document.</summary>
         public void SelectAll()
         {
+            for (XmlNode node = mStart.Node; node != null; node = node.ParentNode)
+                if (node is XmlElement && ((XmlElement)node).GetAttribute("contenteditable") == "true")
+                {
+                    SetSelection(new TextPointer(node, 0, Position(new TextPointer(node, 0, 0))), new TextPointer(node, 1, Position(new TextPointer(node, 1, 0))));
+                    return;
+                }
             Select(0, Text.Length);
         }
 
@@ -141,7 +165,7 @@ namespace C1.Win.C1Editor
             string xml = mTransaction;
             mTransaction = null;
             mLock--;
-            Restore(xml);
+            Restore(xml, Position(mStart));
         }
 
         public void Copy()
@@ -162,8 +186,9 @@ namespace C1.Win.C1Editor
         {
             if (mUndo.Count > 0)
             {
-                mRedo.Push(mDocument.OuterXml);
-                Restore(mUndo.Pop());
+                mRedo.Push((mDocument.OuterXml, Position(mStart)));
+                (string xml, int at) = mUndo.Pop();
+                Restore(xml, at);
             }
         }
 
@@ -171,8 +196,9 @@ namespace C1.Win.C1Editor
         {
             if (mRedo.Count > 0)
             {
-                mUndo.Push(mDocument.OuterXml);
-                Restore(mRedo.Pop());
+                mUndo.Push((mDocument.OuterXml, Position(mStart)));
+                (string xml, int at) = mRedo.Pop();
+                Restore(xml, at);
             }
         }
 
@@ -217,9 +243,9 @@ namespace C1.Win.C1Editor
             Render();
         }
 
-        private void Restore(string xml)
+        /// <summary>Loads an earlier state of the document, the caret at the given position.</summary>
+        private void Restore(string xml, int a)
         {
-            int a = Position(mStart);
             XmlDocument doc = new EditorDocument();
             doc.PreserveWhitespace = true;
             doc.LoadXml(xml);
@@ -262,8 +288,9 @@ namespace C1.Win.C1Editor
         {
             if (mTransaction == null)
             {
-                mUndo.Push(mDocument.OuterXml);
+                mUndo.Push((mDocument.OuterXml, Position(mStart)));
                 mRedo.Clear();
+                mTyped = null;
             }
         }
 
@@ -331,8 +358,9 @@ namespace C1.Win.C1Editor
                     Layout(child, sb, segments);
                     if (segments.Count == count && (block || child.LocalName == "img"))
                         segments.Add(new KeyValuePair<XmlNode, int>(child, sb.Length));
-                    // An empty editable region or table row keeps a line of its own (the design stylesheet gives them a height).
-                    if (sb.Length == length && (name == "tr" || name != "td" && name != "th" && ((XmlElement)child).GetAttribute("contenteditable") == "true"))
+                    // An empty editable region, table row, paragraph or list item keeps a line of its own (the design stylesheet,
+                    // or the editing engine that made the paragraph, gives them a height).
+                    if (sb.Length == length && (name == "tr" || name == "p" || name == "li" || name != "td" && name != "th" && ((XmlElement)child).GetAttribute("contenteditable") == "true"))
                         sb.Append('\n');
                     if (block && name != "td" && name != "th" && sb.Length > 0 && sb[sb.Length - 1] != '\n')
                         sb.Append('\n');
@@ -415,13 +443,30 @@ namespace C1.Win.C1Editor
         #endregion
 
         #region Text editing
-        /// <summary>Removes the text between two positions from the text nodes.</summary>
+        /// <summary>Removes the text between two positions from the text nodes, and the elements of an editable region
+        /// that lie wholly between them (the parts of a table go only with their table).</summary>
         internal void DeleteText(int from, int to)
         {
             if (to <= from)
                 return;
             List<KeyValuePair<XmlNode, int>> segments = new List<KeyValuePair<XmlNode, int>>();
             Layout(segments);
+            Dictionary<XmlNode, int[]> spans = new Dictionary<XmlNode, int[]>();
+            foreach (KeyValuePair<XmlNode, int> s in segments)
+                for (XmlNode node = s.Key; node is XmlElement || node is XmlCharacterData; node = node.ParentNode)
+                {
+                    if (!spans.ContainsKey(node))
+                        spans[node] = new[] { s.Value, 0 };
+                    spans[node][1] = s.Value + Length(s.Key);
+                }
+            List<XmlNode> gone = new List<XmlNode>();
+            foreach (KeyValuePair<XmlNode, int[]> span in spans)
+            {
+                XmlElement element = span.Key as XmlElement;
+                if (element != null && span.Value[0] >= from && span.Value[1] <= to && span.Value[0] < to && Array.IndexOf(new[] { "td", "th", "tr", "thead", "tbody" }, element.LocalName) < 0
+                    && element.GetAttribute("contenteditable") != "true" && element.SelectSingleNode("ancestor::*[@contenteditable='true']") != null)
+                    gone.Add(element);
+            }
             for (int i = segments.Count - 1; i >= 0; i--)
             {
                 XmlNode node = segments[i].Key;
@@ -436,9 +481,12 @@ namespace C1.Win.C1Editor
                 if (p >= from && p < to && br.ParentNode != null)
                     br.ParentNode.RemoveChild(br);
             }
+            foreach (XmlNode element in gone)
+                if (element.ParentNode != null)
+                    element.ParentNode.RemoveChild(element);
         }
 
-        /// <summary>Inserts text at a position; each line break becomes a br element.</summary>
+        /// <summary>Inserts text at a position; each line break (Return) starts a new paragraph or list item.</summary>
         internal TextPointer InsertText(int position, string text)
         {
             TextPointer at = InsertionPoint(position);
@@ -449,14 +497,12 @@ namespace C1.Win.C1Editor
             {
                 if (i > 0)
                 {
-                    XmlNode br = mDocument.CreateElement("br", mDocument.DocumentElement.NamespaceURI);
-                    XmlNode rest = node is XmlText ? ((XmlText)node).SplitText(offset) : null;
-                    if (rest != null)
-                        rest.ParentNode.InsertBefore(br, rest);
-                    else
-                        node.AppendChild(br);
-                    node = rest ?? node.AppendChild(mDocument.CreateTextNode(""));
-                    offset = 0;
+                    XmlNode split = SplitBlock(node, offset);
+                    if (split != null)
+                    {
+                        node = split;
+                        offset = 0;
+                    }
                 }
                 if (node is XmlCharacterData)
                     node.Value = node.Value.Insert(offset, lines[i]);
@@ -467,11 +513,78 @@ namespace C1.Win.C1Editor
             return new TextPointer(node, offset, position + text.Length);
         }
 
+        /// <summary>
+        /// Splits the paragraph or list item holding a place in an editable region there, as Return does; text straight in
+        /// the region (or a table cell) becomes a paragraph first. Returns the new block's first text, where typing goes on.
+        /// Outside a region, or in one that is no div or cell (a title), nothing is split and null is returned.
+        /// </summary>
+        private XmlNode SplitBlock(XmlNode node, int offset)
+        {
+            XmlNode block = C1TextRange.FindBlock(node), region = node;
+            while (region != null && !(region is XmlElement && ((XmlElement)region).GetAttribute("contenteditable") == "true"))
+                region = region.ParentNode;
+            if (region == null)
+                return null;
+            if (block == null || block.LocalName == "td" || block.LocalName == "th")
+            {
+                XmlNode holder = block ?? region;
+                if (Array.IndexOf(new[] { "div", "td", "th" }, holder.LocalName) < 0)
+                    return null;
+                block = mDocument.CreateElement("p", mDocument.DocumentElement.NamespaceURI);
+                while (holder.HasChildNodes)
+                    block.AppendChild(holder.FirstChild);
+                holder.AppendChild(block);
+                if (node == holder)
+                    node = block;
+            }
+            // The content after the place moves, level by level up to the block, into copies of its elements.
+            XmlNode container = node, next;
+            if (node is XmlText)
+            {
+                container = node.ParentNode;
+                next = ((XmlText)node).SplitText(offset);
+            }
+            else if (node.LocalName == "img")
+            {
+                container = node.ParentNode;
+                next = offset == 0 ? node : node.NextSibling;
+            }
+            else
+            {
+                next = offset == 0 ? node.FirstChild : null;
+            }
+            XmlNode moved = null;
+            while (true)
+            {
+                XmlNode copy = container.CloneNode(false);
+                if (moved != null)
+                    copy.AppendChild(moved);
+                while (next != null)
+                {
+                    XmlNode after = next.NextSibling;
+                    copy.AppendChild(next);
+                    next = after;
+                }
+                if (container == block)
+                {
+                    block.ParentNode.InsertBefore(copy, block.NextSibling);
+                    for (node = copy; node.FirstChild != null; node = node.FirstChild)
+                        ;
+                    return node is XmlText ? node : copy.InsertBefore(mDocument.CreateTextNode(""), copy.FirstChild);
+                }
+                next = container.NextSibling;
+                moved = copy;
+                container = container.ParentNode;
+            }
+        }
+
+        /// <summary>Applies what was typed at the caret; typing on where it stopped, up to a line break, is one undo step.</summary>
         private void ApplyTyping()
         {
             string text = mBox.Text.Replace("\r\n", "\n");
-            int p = 0, oldEnd = mShown.Length, newEnd = text.Length;
-            while (p < oldEnd && p < newEnd && mShown[p] == text[p])
+            int p = 0, oldEnd = mShown.Length, newEnd = text.Length, caret = Position(mStart);
+            bool more = mTyped != null && mTyped == mStart;
+            while (p < oldEnd && p < newEnd && p < caret && mShown[p] == text[p])
                 p++;
             while (oldEnd > p && newEnd > p && mShown[oldEnd - 1] == text[newEnd - 1])
             {
@@ -484,6 +597,9 @@ namespace C1.Win.C1Editor
                 mStart = mEnd = newEnd > p ? InsertText(p, text.Substring(p, newEnd - p)) : PointerAt(p);
                 mDirty = true;
             });
+            if (more)
+                mUndo.Pop();
+            mTyped = text.IndexOf('\n', p, newEnd - p) < 0 ? mStart : null;
         }
 
         /// <summary>Shows the document's text and the selection in the text box.</summary>

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using C1.Win.C1Editor;
@@ -192,10 +191,6 @@ namespace TechWriter.Tests
         private static C1Editor Editor(MainForm form) => Get<C1Editor>(Get<XmlEditorControl>(Annotate(form), "mXmlEditor"), "mEditor");
         private static void Type(MainForm form, string text) => Get<TextBox>(Editor(form), "mBox").SelectedText = text;
 
-        [DllImport("libX11")] private static extern IntPtr XOpenDisplay(IntPtr name);
-        [DllImport("libX11")] private static extern int XSetInputFocus(IntPtr display, IntPtr window, int revertTo, IntPtr time);
-        [DllImport("libX11")] private static extern int XCloseDisplay(IntPtr display);
-
         [Fact]
         public void TextTypedIntoAnEmptyDescriptionWithSubscriptAndFieldsIsSavedAndBuilt()
         {
@@ -239,11 +234,8 @@ namespace TechWriter.Tests
             {
                 Tab(form, "mAnnotatePage");
                 Topics(form).SelectedNode = Topics(form).FindNodeByText("order");
-                IntPtr display = XOpenDisplay(IntPtr.Zero);   // the input focus a window manager gives the window, where SendKeys sends
-                XSetInputFocus(display, form.Handle, 2, IntPtr.Zero);
-                XCloseDisplay(display);
                 Click(form, "mSelectAllItem");
-                Assert.Equal(Editor(form).Text.TrimEnd().Length, Editor(form).SelectionLength);
+                Assert.Equal("An order.", Editor(form).Text.Substring(Editor(form).SelectionStart, Editor(form).SelectionLength));   // the caret's region
                 int at = Editor(form).Text.IndexOf("An order.");
                 Editor(form).Select(at, 3);
                 Click(form, "mDeleteItem");

@@ -3,12 +3,16 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using System.Xml;
+using C1.Win.C1Editor;
 using Jaltetor.TechWriter;
 using Jaltetor.TechWriter.Common;
 using Jaltetor.TechWriter.Schema;
 using Jaltetor.TechWriter.XmlEditor;
 using Xunit;
+using static TechWriter.Tests.WindowDriver;
 
 namespace TechWriter.Tests
 {
@@ -38,6 +42,79 @@ namespace TechWriter.Tests
         static Annotation Description(string xml)
         {
             return new Annotation("Source", "Shop", "Description") { Xml = DocBookFragment.ParseXml(xml) };
+        }
+
+        /// <summary>Loads the topic into an XmlEditorControl on a shown form, as the Annotations tab does, and runs steps on its
+        /// editor and the editor's text box; each AnnotationChanged of the description is applied to description, as the tab
+        /// applies it when the project is saved.</summary>
+        static void Edit(string docbook, Annotation description, Action<C1Editor, TextBox> steps)
+        {
+            TechWriterProject project = TechWriterProject.Create();
+            string topic = Topic(project, docbook, out int id);
+            using (Form form = new Form())
+            {
+                XmlEditorControl editor = new XmlEditorControl { Dock = DockStyle.Fill };
+                form.Controls.Add(editor);
+                form.Show();
+                editor.AnnotationChanged += (s, e) => { if (e.Id == id.ToString()) e.EditorChange.Apply(description, project.ImageCache); };
+                editor.ImportXml(topic, project.ImageCache, project.LinkManager, "Guide", "order");
+                C1Editor c1 = Get<C1Editor>(editor, "mEditor");
+                steps(c1, Get<TextBox>(c1, "mBox"));
+            }
+        }
+
+        /// <summary>Types text into the box a key at a time; a line break is Return.</summary>
+        static void Type(TextBox box, string text)
+        {
+            foreach (char c in text)
+                box.SelectedText = c == '\n' ? Environment.NewLine : c.ToString();
+        }
+
+        static void Key(TextBox box, Keys keys) =>
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new KeyEventArgs(keys) });
+
+        static string Saved(Annotation description) => description.Xml.InnerXml.Replace(" " + D, "");
+
+        [Fact]
+        public void ReturnStartsParagraphsAndListItemsInTheDescription()
+        {
+            Annotation description = Description("<para " + D + "/>");
+            Edit("<para " + D + ">An order.</para>", description, (editor, box) =>
+            {
+                editor.Select(editor.Text.IndexOf("An order.") + 9, 0);
+                Type(box, "\nTwo\n");
+                ((XmlEditorControl)editor.Parent).SetBullets(true);   // Format > Bullets
+                Type(box, "Three\nFour");
+            });
+            Assert.Equal("<para>An order.</para><para>Two</para><itemizedlist><listitem><para>Three</para></listitem><listitem><para>Four</para></listitem></itemizedlist>", Saved(description));
+        }
+
+        [Fact]
+        public void CtrlAThenTypingReplacesTheDescriptionOnly()
+        {
+            Annotation description = Description("<para " + D + "/>");
+            Edit("<para " + D + ">An order.</para><para " + D + ">Of goods.</para>", description, (editor, box) =>
+            {
+                Key(box, Keys.Control | Keys.A);
+                Type(box, "New");
+                Assert.StartsWith("order Element\nDescription\nNew\n", editor.Text);
+            });
+            Assert.Equal("<para>New</para>", Saved(description));
+        }
+
+        [Fact]
+        public void CtrlZUndoesTheTypingAndCtrlYRedoesIt()
+        {
+            Annotation description = Description("<para " + D + "/>");
+            Edit("<para " + D + ">An order.</para>", description, (editor, box) =>
+            {
+                editor.Select(editor.Text.IndexOf("An order.") + 9, 0);
+                Type(box, " Big");
+                Key(box, Keys.Control | Keys.Z);
+                Assert.Equal("<para>An order.</para>", Saved(description));
+                Key(box, Keys.Control | Keys.Y);
+            });
+            Assert.Equal("<para>An order. Big</para>", Saved(description));
         }
 
         [Fact]
