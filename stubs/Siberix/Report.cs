@@ -1,7 +1,7 @@
 // Stand-in for Siberix Report Writer's Report (commercial PDF report engine). It reads the layout
 // XML that TechWriter's GeneratePdf.xslt writes and draws it with PDFsharp. The layout format:
 //   <report> holds <header>/<footer> (children <left>, <center>, <right>: text, <page/> for the
-//   page number and <pages/> for the page count, as in <p>, <li> and <td>, which also take <sup> and <sub>),
+//   page number and <pages/> for the page count, as in <p>, <li> and <td>, which also take <sup>, <sub>, <b> and <i>),
 //   <watermark src="image">text</watermark> (drawn on every page),
 //   <cover> (<top>, <middle>, <bottom> blocks on a page of its own) and the blocks:
 //   <h level="1-4" id="" bookmark="true">, <p indent="n" ref="heading id" style="bold|error">
@@ -222,7 +222,9 @@ namespace Siberix.Report
 					if (line.Length > 0 && mG.MeasureString(Plain(next), font).Width > width)
 					{
 						lines.Add(line);
-						next = word;
+						// A run still open at the line's end goes on in the next line.
+						char open = line.LastOrDefault(c => c <= '\u0008');
+						next = (open % 2 == 1 ? open.ToString() : "") + word;
 					}
 					line = next;
 				}
@@ -291,29 +293,32 @@ namespace Siberix.Report
 		}
 
 		/// <summary>The element's text, with the page number and the page count in place of its page and pages elements, and
-		/// its sup and sub runs between the marks \u0001 and \u0002, \u0003 and \u0004.</summary>
+		/// its sup, sub, b and i runs between the marks \u0001 and \u0002, \u0003 and \u0004, \u0005 and \u0006, \u0007 and \u0008.</summary>
 		string Content(XmlNode e, int page)
 		{
 			return string.Concat(e.ChildNodes.Cast<XmlNode>().Select(n => n.Name == "page" ? page.ToString() : n.Name == "pages" ? mPageCount.ToString()
-				: n.Name == "sup" ? "\u0001" + n.InnerText + "\u0002" : n.Name == "sub" ? "\u0003" + n.InnerText + "\u0004" : n.InnerText));
+				: n.Name == "sup" ? "\u0001" + n.InnerText + "\u0002" : n.Name == "sub" ? "\u0003" + n.InnerText + "\u0004"
+				: n.Name == "b" ? "\u0005" + Content(n, page) + "\u0006" : n.Name == "i" ? "\u0007" + Content(n, page) + "\u0008" : n.InnerText));
 		}
 
 		static string Plain(string text)
 		{
-			return new string(text.Where(c => c > '\u0004').ToArray());
+			return new string(text.Where(c => c > '\u0008').ToArray());
 		}
 
-		/// <summary>Draws a line of Content, its sup runs raised and its sub runs lowered in a smaller font.</summary>
+		/// <summary>Draws a line of Content, its sup runs raised and its sub runs lowered in a smaller font, its b and i runs in
+		/// the bold and the italic font.</summary>
 		void Draw(string line, XFont font, XBrush brush, double x, double y)
 		{
 			XFont small = line.Any(c => c <= '\u0004') ? new XFont(font.FontFamily.Name, font.Size * 0.7, font.Style) : null;
 			char mark = '\u0000';
 			for (int start = 0, i = 0; i <= line.Length; i++)
 			{
-				if (i < line.Length && line[i] > '\u0004')
+				if (i < line.Length && line[i] > '\u0008')
 					continue;
 				string run = line.Substring(start, i - start);
-				XFont runFont = mark == '\u0001' || mark == '\u0003' ? small : font;
+				XFont runFont = mark == '\u0001' || mark == '\u0003' ? small : mark == '\u0005' || mark == '\u0007'
+					? new XFont(font.FontFamily.Name, font.Size, font.Style | (mark == '\u0005' ? XFontStyleEx.Bold : XFontStyleEx.Italic)) : font;
 				if (run.Length > 0)
 					mG.DrawString(run, runFont, brush, x, y + (mark == '\u0001' ? -font.Size * 0.2 : mark == '\u0003' ? font.Size * 0.4 : 0), XStringFormats.TopLeft);
 				x += mG.MeasureString(run, runFont).Width;

@@ -265,6 +265,26 @@ namespace TechWriter.Tests
         }
 
         [Fact]
+        public void PdfDrawsTheAnnotationsImageBoldAndItalicAndLinkText()
+        {
+            var project = TechWriterProject.Open(Shop(new PdfOutput("PDF", "shop")));
+            project.Sources[0].Load(project);
+            string picture = project.ImageCache.PutImage(new System.Drawing.Bitmap(40, 20), "pic.png", "Imported Images");
+            // As the annotation editor saves them.
+            project.Sources[0].Annotations[0].Xml = DocBookFragment.ParseXml("<para xmlns='http://docbook.org/ns/docbook'>A <emphasis role='strong'>big </emphasis><emphasis>slanted </emphasis><link linkend='http://example.com/'>site</link>.</para>"
+                + "<para xmlns='http://docbook.org/ns/docbook'><mediaobject><imageobject><imagedata fileref='" + picture + "'/></imageobject></mediaobject></para>");
+            project.Save(project.Path);
+            Assert.True(TechWriterProject.Open(project.Path).Build(new TrialLicense(), "PDF", false));
+            using (var pdf = UglyToad.PdfPig.PdfDocument.Open(Path.Combine(mFolder, "shop.pdf")))
+            {
+                var letters = pdf.GetPages().SelectMany(p => p.Letters).ToList();
+                int at = string.Concat(letters.Select(l => l.Value)).IndexOf("A big slanted site.");
+                Assert.Equal("DejaVu Sans|DejaVu Sans,Bold|DejaVu Sans Oblique,Italic|DejaVu Sans", string.Join("|", new[] { 0, 2, 6, 14 }.Select(i => letters[at + i].FontName.Split('+').Last())));
+                Assert.Contains(pdf.GetPages().SelectMany(p => p.GetImages()), i => i.WidthInSamples == 40 && i.HeightInSamples == 20);
+            }
+        }
+
+        [Fact]
         public void OutputFolderTypedInTheBoxIsWhereTheBuildWrites()
         {
             string shop = Shop(new HtmlOutput("Page", "shop")), folder = Path.Combine(mFolder, "typed");

@@ -101,6 +101,7 @@
       <xsl:if test="d:errortext"><xsl:attribute name="style">error</xsl:attribute></xsl:if>
       <xsl:apply-templates mode="text"/>
     </p>
+    <xsl:apply-templates select=".//d:mediaobject"/>
   </xsl:template>
 
   <xsl:template match="d:emphasis | d:errortext | d:link | d:simpara">
@@ -179,6 +180,10 @@
     <xsl:text> </xsl:text><xsl:apply-templates mode="text"/>
   </xsl:template>
 
+  <!-- Bold and italic runs; a link gives its text; an image in the paragraph follows it as a block. -->
+  <xsl:template match="d:emphasis[@role = 'strong' or @role = 'bold']" mode="text"><b><xsl:apply-templates mode="text"/></b></xsl:template>
+  <xsl:template match="d:emphasis" mode="text"><i><xsl:apply-templates mode="text"/></i></xsl:template>
+  <xsl:template match="d:mediaobject" mode="text"/>
   <xsl:template match="d:superscript" mode="text"><sup><xsl:apply-templates mode="text"/></sup></xsl:template>
   <xsl:template match="d:subscript" mode="text"><sub><xsl:apply-templates mode="text"/></sub></xsl:template>
 
