@@ -635,7 +635,8 @@ namespace C1.Win.C1Editor
 
         private void SyncFromBox()
         {
-            int a = FromBox(mBox.SelectionStart), b = FromBox(mBox.SelectionStart + mBox.SelectionLength);
+            // The selected text's length: Mono's SelectionLength counts a line break inside the selection more than once.
+            int a = FromBox(mBox.SelectionStart), b = FromBox(mBox.SelectionStart + mBox.SelectedText.Length);
             if (a != Position(mStart) || b != Position(mEnd))
             {
                 mStart = PointerAt(a);

@@ -70,8 +70,12 @@ namespace TechWriter.Tests
                 box.SelectedText = c == '\n' ? Environment.NewLine : c.ToString();
         }
 
-        static void Key(TextBox box, Keys keys) =>
-            typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new KeyEventArgs(keys) });
+        /// <summary>Presses and releases a key in the box.</summary>
+        static void Key(TextBox box, Keys keys)
+        {
+            foreach (string method in new[] { "OnKeyDown", "OnKeyUp" })
+                typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new KeyEventArgs(keys) });
+        }
 
         static string Saved(Annotation description) => description.Xml.InnerXml.Replace(" " + D, "");
 
@@ -90,14 +94,17 @@ namespace TechWriter.Tests
         }
 
         [Fact]
-        public void CtrlAThenTypingReplacesTheDescriptionOnly()
+        public void CtrlAThenDeleteAndTypingReplaceTheDescriptionOnly()
         {
             Annotation description = Description("<para " + D + "/>");
             Edit("<para " + D + ">An order.</para><para " + D + ">Of goods.</para>", description, (editor, box) =>
             {
                 Key(box, Keys.Control | Keys.A);
+                box.Focus();
+                var delete = Message.Create(box.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);   // as the key reaches the editor
+                Assert.True(Application.FilterMessage(ref delete));
                 Type(box, "New");
-                Assert.StartsWith("order Element\nDescription\nNew\n", editor.Text);
+                Assert.StartsWith("order Element\nDescription\nNew\nType\n", editor.Text);
             });
             Assert.Equal("<para>New</para>", Saved(description));
         }
