@@ -73,7 +73,6 @@ namespace Jaltetor.TechWriter.Common
 			// 
 			// mOkayButton
 			// 
-			this.mOkayButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			this.mOkayButton.Location = new System.Drawing.Point(180, 251);
 			this.mOkayButton.Name = "mOkayButton";
 			this.mOkayButton.Size = new System.Drawing.Size(75, 23);

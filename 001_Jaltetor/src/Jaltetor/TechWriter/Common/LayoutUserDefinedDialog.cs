@@ -48,7 +48,6 @@ namespace Jaltetor.TechWriter.Common
 		private void mOkayButton_Click(object sender, EventArgs e)
 		{
 			DialogResult = DialogResult.OK;
-			Close();
 		}
 
 		/// <summary>
