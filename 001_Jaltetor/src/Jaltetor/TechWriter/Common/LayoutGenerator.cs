@@ -640,10 +640,9 @@ namespace Jaltetor.TechWriter.Common
         /// <returns>Heading.</returns>
         public string BuildHeading(Content content, LayoutSetting setting, LayoutProperty property, IDescribable item)
         {
-            // An explicit setting heading wins; an empty one is no override (the section dialog
-            // clears the heading box when its override is unticked). Then the delegate is tried,
+            // An explicit setting heading wins, even an empty one. Then the delegate is tried,
             // then the localized text, and finally an empty string.
-            if (!string.IsNullOrEmpty(setting.Heading))
+            if (setting.Heading != null)
             {
                 return setting.Heading;
             }

@@ -6,7 +6,6 @@ namespace Jaltetor.TechWriter.Common
 		private System.Windows.Forms.TextBox mHeaderBox;
 		private System.Windows.Forms.CheckBox mOverrideHeader;
 		private System.Windows.Forms.CheckBox mOmitIfEmpty;
-		private System.Windows.Forms.CheckBox mMakeSubtopic;
 		private System.Windows.Forms.Panel mOtherOptions;
 		private OptionGroupControl mSectionHeading;
 
@@ -28,7 +27,6 @@ namespace Jaltetor.TechWriter.Common
 			this.mHeaderBox = new System.Windows.Forms.TextBox();
 			this.mOverrideHeader = new System.Windows.Forms.CheckBox();
 			this.mOmitIfEmpty = new System.Windows.Forms.CheckBox();
-			this.mMakeSubtopic = new System.Windows.Forms.CheckBox();
 			this.mOtherOptions = new System.Windows.Forms.Panel();
 			this.mSectionHeading = new OptionGroupControl();
 			this.mOtherOptions.SuspendLayout();
@@ -62,26 +60,15 @@ namespace Jaltetor.TechWriter.Common
 			this.mOmitIfEmpty.Text = "Omit this section if it is empty";
 			this.mOmitIfEmpty.UseVisualStyleBackColor = true;
 			// 
-			// mMakeSubtopic
-			// 
-			this.mMakeSubtopic.AutoSize = true;
-			this.mMakeSubtopic.Location = new System.Drawing.Point(3, 52);
-			this.mMakeSubtopic.Name = "mMakeSubtopic";
-			this.mMakeSubtopic.Size = new System.Drawing.Size(215, 17);
-			this.mMakeSubtopic.TabIndex = 6;
-			this.mMakeSubtopic.Text = "Create a nested subtopic for this section";
-			this.mMakeSubtopic.UseVisualStyleBackColor = true;
-			// 
 			// mOtherOptions
 			// 
-			this.mOtherOptions.Controls.Add(this.mMakeSubtopic);
 			this.mOtherOptions.Controls.Add(this.mOmitIfEmpty);
 			this.mOtherOptions.Controls.Add(this.mOverrideHeader);
 			this.mOtherOptions.Controls.Add(this.mHeaderBox);
 			this.mOtherOptions.Dock = System.Windows.Forms.DockStyle.Top;
 			this.mOtherOptions.Location = new System.Drawing.Point(0, 24);
 			this.mOtherOptions.Name = "mOtherOptions";
-			this.mOtherOptions.Size = new System.Drawing.Size(353, 80);
+			this.mOtherOptions.Size = new System.Drawing.Size(353, 57);
 			this.mOtherOptions.TabIndex = 6;
 			this.mOtherOptions.Text = "Section Options";
 			// 
@@ -101,7 +88,7 @@ namespace Jaltetor.TechWriter.Common
 			this.Controls.Add(this.mOtherOptions);
 			this.Controls.Add(this.mSectionHeading);
 			this.Name = "LayoutSectionControl";
-			this.Size = new System.Drawing.Size(353, 105);
+			this.Size = new System.Drawing.Size(353, 82);
 			this.mOtherOptions.ResumeLayout(false);
 			this.mOtherOptions.PerformLayout();
 			this.ResumeLayout(false);

@@ -36,16 +36,14 @@ namespace Jaltetor.TechWriter.Common
 		{
 			BindField(mOmitIfEmpty, "Checked", setting, "OmitMissing");
 			BindField(mHeaderBox, "Text", setting, "Heading");
-			BindField(mMakeSubtopic, "Checked", setting, "MakeSubtopic");
 			// A null Heading means the default heading is used; any non-null value, even empty,
 			// ticks the override box.
 			mOverrideHeader.Checked = setting.Heading != null;
 
-			// Column settings have no omit-if-empty or subtopic option, so those checkboxes are hidden.
+			// Column settings have no omit-if-empty option, so that checkbox is hidden.
 			if (isColumn)
 			{
 				mOmitIfEmpty.Visible = false;
-				mMakeSubtopic.Visible = false;
 			}
 		}
 
@@ -59,9 +57,10 @@ namespace Jaltetor.TechWriter.Common
 		private void BindField(Control control, string property, object source, string member)
 		{
 			// Clears existing bindings first, since adding a second binding for the same property
-			// on a control throws.
+			// on a control throws. A null Heading shows as "" and stays null: Mono's text box raises
+			// TextChanged when its handle is created, which would write "" back as an override.
 			control.DataBindings.Clear();
-			control.DataBindings.Add(property, source, member, false, DataSourceUpdateMode.OnPropertyChanged);
+			control.DataBindings.Add(property, source, member, true, DataSourceUpdateMode.OnPropertyChanged, "");
 		}
 
 		/// <summary>
