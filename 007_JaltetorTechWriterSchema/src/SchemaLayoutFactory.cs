@@ -281,7 +281,7 @@ namespace Jaltetor.TechWriter.Schema
             property = new SchemaLayoutProperty();
             property.SchemaPropertyType = SchemaLayoutPropertyType.UserDefined;
             property.Caption = "User Defined";
-            property.Display = LayoutPropertyDisplay.None;
+            property.Display = LayoutPropertyDisplay.UserDefined;
             property.DefaultOrder = order++;
             property.CanEdit = true;
             properties.Add(property.Id, property);
@@ -464,7 +464,7 @@ namespace Jaltetor.TechWriter.Schema
             property = new SchemaLayoutProperty();
             property.SchemaPropertyType = SchemaLayoutPropertyType.UserDefined;
             property.Caption = "User Defined";
-            property.Display = LayoutPropertyDisplay.None;
+            property.Display = LayoutPropertyDisplay.UserDefined;
             property.DefaultOrder = order++;
             property.CanEdit = true;
             properties.Add(property.Id, property);
@@ -618,7 +618,7 @@ namespace Jaltetor.TechWriter.Schema
             property = new SchemaLayoutProperty();
             property.SchemaPropertyType = SchemaLayoutPropertyType.UserDefined;
             property.Caption = "User Defined";
-            property.Display = LayoutPropertyDisplay.None;
+            property.Display = LayoutPropertyDisplay.UserDefined;
             property.DefaultOrder = order++;
             property.CanEdit = true;
             properties.Add(property.Id, property);
@@ -734,7 +734,7 @@ namespace Jaltetor.TechWriter.Schema
             property = new SchemaLayoutProperty();
             property.SchemaPropertyType = SchemaLayoutPropertyType.UserDefined;
             property.Caption = "User Defined";
-            property.Display = LayoutPropertyDisplay.None;
+            property.Display = LayoutPropertyDisplay.UserDefined;
             property.DefaultOrder = order++;
             property.CanEdit = true;
             properties.Add(property.Id, property);
@@ -844,7 +844,7 @@ namespace Jaltetor.TechWriter.Schema
             property = new SchemaLayoutProperty();
             property.SchemaPropertyType = SchemaLayoutPropertyType.UserDefined;
             property.Caption = "User Defined";
-            property.Display = LayoutPropertyDisplay.None;
+            property.Display = LayoutPropertyDisplay.UserDefined;
             property.DefaultOrder = order++;
             property.CanEdit = true;
             properties.Add(property.Id, property);
@@ -888,7 +888,7 @@ namespace Jaltetor.TechWriter.Schema
             property = new SchemaLayoutProperty();
             property.SchemaPropertyType = SchemaLayoutPropertyType.UserDefined;
             property.Caption = "User Defined";
-            property.Display = LayoutPropertyDisplay.None;
+            property.Display = LayoutPropertyDisplay.UserDefined;
             property.DefaultOrder = order++;
             property.CanEdit = true;
             properties.Add(property.Id, property);
@@ -929,7 +929,7 @@ namespace Jaltetor.TechWriter.Schema
             property = new SchemaLayoutProperty();
             property.SchemaPropertyType = SchemaLayoutPropertyType.UserDefined;
             property.Caption = "User Defined";
-            property.Display = LayoutPropertyDisplay.None;
+            property.Display = LayoutPropertyDisplay.UserDefined;
             property.DefaultOrder = order++;
             property.CanEdit = true;
             properties.Add(property.Id, property);
@@ -970,7 +970,7 @@ namespace Jaltetor.TechWriter.Schema
             property = new SchemaLayoutProperty();
             property.SchemaPropertyType = SchemaLayoutPropertyType.UserDefined;
             property.Caption = "User Defined";
-            property.Display = LayoutPropertyDisplay.None;
+            property.Display = LayoutPropertyDisplay.UserDefined;
             property.DefaultOrder = order++;
             property.CanEdit = true;
             properties.Add(property.Id, property);
@@ -1011,7 +1011,7 @@ namespace Jaltetor.TechWriter.Schema
             property = new SchemaLayoutProperty();
             property.SchemaPropertyType = SchemaLayoutPropertyType.UserDefined;
             property.Caption = "User Defined";
-            property.Display = LayoutPropertyDisplay.None;
+            property.Display = LayoutPropertyDisplay.UserDefined;
             property.DefaultOrder = order++;
             property.CanEdit = true;
             properties.Add(property.Id, property);
