@@ -157,36 +157,47 @@ namespace TechWriter.Tests
         }
 
         [Fact]
-        public void DescriptionMarkedAsSubtopicIsNestedUnderEachElementAndOpensAlone()
+        public void UserDefinedSectionAddedOnTheOptionsTabIsNestedUnderEachElementAndOpensAlone()
         {
             var project = TechWriterProject.Open(Shop());
             project.Outputs.Add(new DocBookOutput("Book", "shop"));
             project.Save(mFile);
-            string text = null;
+            string text = null, node = null;
+            bool refused = false;
             Run(mFile, form =>
             {
                 Tab(form, "mOptionsPage");
                 var tree = Get<AdvTree>(Get<OptionsTab>(form, "mOptionsTab"), "mOptionTree");
                 Protected(tree, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(tree.FindNodeByText("Elements"), MouseButtons.Left, 1, 0, 0));
-                Click(Get<LayoutControl>(tree.FindNodeByText("Elements").Tag, "mTopicLayout"), "mAdvancedButton");
+                Protected(Get<LayoutControl>(tree.FindNodeByText("Elements").Tag, "mTopicLayout").Controls.Find("UserDefined", true).Single(), "OnClick", EventArgs.Empty);
+                Assert.True(refused);
+                Click(form, "mSaveProjectItem");
                 Tab(form, "mAnnotatePage");
                 Topics(form).SelectedNode = Topics(form).FindNodeByText("order").Nodes[0];
-                text = Get<C1Editor>(Get<XmlEditorControl>(Annotate(form), "mXmlEditor"), "mEditor").Text;
+                node = Topics(form).SelectedNode.Text;
+                text = Editor(form).Text;
                 Click(form, "mBuildProjectItem");
             }, d =>
             {
-                if (!(d is LayoutDialog)) return false;
-                var grid = Get<DataGridView>(d, "mLayoutGrid");
-                grid.CurrentCell = grid.Rows[1].Cells[0];
-                grid.CurrentCell = grid.Rows[0].Cells[0];
-                Get<CheckBox>(Get<SplitContainer>(d, "mLayoutSplitter").Panel2.Controls[0], "mMakeSubtopic").Checked = true;
-                d.Close();
+                if (!(d is LayoutUserDefinedDialog)) return false;
+                var section = Get<LayoutUserDefinedControl>(d, "mLayoutControl");
+                d.BeginInvoke((Action)(() =>
+                {
+                    Click(d, "mOkayButton");   // a blank name is refused with the dialog's message, which the driver answers
+                    refused = d.Visible;
+                    Get<TextBox>(section, "mNameBox").Text = Get<TextBox>(section, "mHeaderBox").Text = "Purpose";
+                    Get<CheckBox>(section, "mMakeSubtopic").Checked = true;
+                    Click(d, "mOkayButton");
+                }));
                 return true;
             });
-            Assert.Equal(new[] { "Description: order", "An order." }, text.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0));
+            var purpose = TechWriterProject.Open(mFile).GetOutputSettings().OfType<SchemaReferenceSettings>().Single().ElementLayoutSettings.Single(s => s.PropertyType == "UserDefined");
+            Assert.Equal(new object[] { "Purpose", "Purpose", true }, new object[] { purpose.UserDefined, purpose.Heading, purpose.MakeSubtopic });
+            Assert.Equal("Purpose", node);
+            Assert.Equal(new[] { "Purpose: order" }, text.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0));
             var book = new System.Xml.XmlDocument();
             book.Load(Path.Combine(Path.GetDirectoryName(mFile), "shop.xml"));
-            Assert.Equal("order Element", book.SelectSingleNode("//*[local-name()='title'][.='Description: order']/../../*[local-name()='title']").InnerText);
+            Assert.Equal("order Element", book.SelectSingleNode("//*[local-name()='title'][.='Purpose: order']/../../*[local-name()='title']").InnerText);
         }
 
         private static C1Editor Editor(MainForm form) => Get<C1Editor>(Get<XmlEditorControl>(Annotate(form), "mXmlEditor"), "mEditor");
