@@ -145,6 +145,9 @@ namespace DevComponents.DotNetBar
             if (selected != null) mPendingIndex = -1;
             mShowing = true;
             SuspendLayout();
+            // Mono's TabControl keeps its selected index while it takes the pages off; if the focus leaves the
+            // last page meanwhile, it enters the tab control and reads that page. No index is kept past its page.
+            SelectedIndex = -1;
             TabPages.Clear();
             foreach (BaseItem item in Tabs)
                 // Every tab learns its owner, so a page attached after the tab was added still shows.
