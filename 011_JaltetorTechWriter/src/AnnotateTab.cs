@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Diagnostics;
 using System.IO;
+using System.Drawing;
 using System.Drawing.Printing;
 using Jaltetor.TechWriter.Common;
 using Jaltetor.TechWriter.XmlEditor;
@@ -150,17 +151,30 @@ namespace Jaltetor.TechWriter
         }
 
         /// <summary>
-        /// File > Print Topic: prints the text of the topic in the editor on one page, through the
-        /// print dialog; with no printer installed, the print preview is shown instead.
+        /// File > Print Topic: prints the text of the topic in the editor, page after page until all
+        /// of it is out, through the print dialog; with no printer installed, the print preview is
+        /// shown instead.
         /// </summary>
         public void Print()
         {
             string text = mXmlEditor.Controls[0].Text;   // the editor's document, as the editor shows it
+            int printed = 0;
             PrintDocument document = new PrintDocument();
             document.DocumentName = mContentsTree.SelectedNode == null ? "Topic" : mContentsTree.SelectedNode.Text;
+            document.BeginPrint += delegate { printed = 0; };
             document.PrintPage += delegate(object sender, PrintPageEventArgs e)
             {
-                e.Graphics.DrawString(text, Font, System.Drawing.Brushes.Black, e.MarginBounds);
+                // Laid out in points, the margins given in hundredths of an inch: Mono's printer graphics
+                // puts text where it is asked only in points. Each page takes the whole lines that fit in
+                // its margins, and the rest goes on the next.
+                e.Graphics.PageUnit = GraphicsUnit.Point;
+                RectangleF area = new RectangleF(e.MarginBounds.X * 0.72f, e.MarginBounds.Y * 0.72f, e.MarginBounds.Width * 0.72f, e.MarginBounds.Height * 0.72f);
+                StringFormat format = new StringFormat(StringFormatFlags.LineLimit);
+                int characters, lines;
+                e.Graphics.MeasureString(text.Substring(printed), Font, area.Size, format, out characters, out lines);
+                e.Graphics.DrawString(text.Substring(printed, characters), Font, Brushes.Black, area, format);
+                printed += characters;
+                e.HasMorePages = printed < text.Length;
             };
             if (PrinterSettings.InstalledPrinters.Count == 0)
             {

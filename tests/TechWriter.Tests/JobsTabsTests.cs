@@ -308,12 +308,13 @@ namespace TechWriter.Tests
         }
 
         [Fact]
-        public void PrintTopicPrintsTheTopicTextToThePdfPrinter()
+        public void PrintTopicPrintsTheWholeTopicPageAfterPageToThePdfPrinter()
         {
-            // The CUPS PDF printer (cups-pdf) writes each job into ~/PDF.
+            // The CUPS PDF printer (cups-pdf) writes each job into ~/PDF; 80 annotated lines take more than a page.
             var folder = new DirectoryInfo(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF"));
             DateTime start = DateTime.Now.AddSeconds(-1);
-            Run(Shop(), form =>
+            string notes = string.Concat(Enumerable.Range(1, 80).Select(i => "<para>Order note " + i + ".</para>"));
+            Run(Shop(new Annotation("Elements", "order", "Description") { Xml = DocBookFragment.ParseXml(notes) }), form =>
             {
                 Tab(form, "mAnnotatePage");
                 Topics(form).SelectedNode = Topics(form).FindNodeByText("order");
@@ -328,7 +329,12 @@ namespace TechWriter.Tests
             for (int i = 0; i < 60 && pdf == null; i++, System.Threading.Thread.Sleep(500))
                 pdf = folder.Exists ? folder.GetFiles("*.pdf").FirstOrDefault(f => f.LastWriteTime > start) : null;
             using (var document = UglyToad.PdfPig.PdfDocument.Open(pdf.FullName))
-                Assert.Contains("An order.", string.Join(" ", document.GetPages().Select(p => p.Text)));
+            {
+                string text = string.Join(" ", document.GetPages().Select(p => p.Text));
+                Assert.True(document.NumberOfPages > 1);
+                Assert.All(Enumerable.Range(1, 80), i => Assert.Contains("Order note " + i + ".", text));
+                Assert.Contains("An order.", text);
+            }
         }
     }
 }
