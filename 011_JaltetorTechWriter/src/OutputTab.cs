@@ -106,8 +106,17 @@ namespace Jaltetor.TechWriter
 
         }
 
+        /// <summary>
+        /// Called when a value changes in the selected output's property control: the list shows
+        /// the output's name as it now is, and the project is marked changed.
+        /// </summary>
         void group_TextChanged(object sender, EventArgs e)
         {
+            if (mOutputGrid.CurrentRow != null)
+            {
+                mOutputGrid.CurrentRow.Cells[0].Value = mProject.Outputs[mOutputGrid.CurrentRow.Index].Name;
+            }
+            UpdateProject();
         }
 
         private void OutputTab_Resize(object sender, EventArgs e)

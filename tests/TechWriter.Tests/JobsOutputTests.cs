@@ -265,6 +265,35 @@ namespace TechWriter.Tests
         }
 
         [Fact]
+        public void OutputRenamedInItsSettingsMarksTheProjectChangedAndIsListedAndSavedUnderItsNewName()
+        {
+            string shop = Shop(new HtmlOutput("Page", "shop"), new PdfOutput("PDF", "shop"));
+            Run(shop, form =>
+            {
+                ShowOutputTab(form);
+                var tab = Get<OutputTab>(form, "mOutputTab");
+                var list = Get<DataGridView>(tab, "mOutputGrid");
+                var settings = Get<Panel>(tab, "mBuildOptionsPanel");
+                var project = Get<Project>(form, "mProject");
+                Click(form, "mSaveProjectItem");
+                list.CurrentCell = list.Rows[0].Cells[0];
+                Assert.False(project.IsDirty);
+                Get<TextBox>(settings.Controls[0], "mNameBox").Text = "Guide";
+                Assert.True(project.IsDirty);
+                // The property grid of the other kinds commits a typed value through its grid entry.
+                list.CurrentCell = list.Rows[1].Cells[0];
+                GridItem name = Get<GridItem>(settings.Controls[0], "root_grid_item").GridItems[0].GridItems["Name"];
+                name.GetType().GetMethod("SetValue").Invoke(name, new object[] { "Manual", null });
+                Assert.Equal(new object[] { "Guide", "Manual" }, list.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+                var build = Get<ToolStripMenuItem>(form, "mBuildMenu").DropDownItems.Cast<ToolStripItem>().Select(i => i.Text).ToList();
+                Assert.Contains("Build Guide", build);
+                Assert.Contains("Build Manual", build);
+                Click(form, "mSaveProjectItem");
+            });
+            Assert.Equal(new[] { "Guide", "Manual" }, TechWriterProject.Open(shop).Outputs.Select(o => o.Name));
+        }
+
+        [Fact]
         public void OutputFolderTypedInTheBoxIsWhereTheBuildWrites()
         {
             string shop = Shop(new HtmlOutput("Page", "shop")), folder = Path.Combine(mFolder, "typed");

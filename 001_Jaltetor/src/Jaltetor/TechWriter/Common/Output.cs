@@ -29,16 +29,28 @@ namespace Jaltetor.TechWriter.Common
 
 		/// <summary>
 		/// Gets a control that edits this output's options. Outputs without a control of their own
-		/// get a property grid.
+		/// get a property grid. The control raises TextChanged when a value is changed in it.
 		/// </summary>
 		[Browsable(false)]
 		public virtual Control PropertyControl
 		{
 			get
 			{
-				PropertyGrid grid = new PropertyGrid();
+				PropertyGrid grid = new OutputPropertyGrid();
 				grid.SelectedObject = this;
 				return grid;
+			}
+		}
+
+		/// <summary>
+		/// A property grid that reports each changed value as TextChanged.
+		/// </summary>
+		private class OutputPropertyGrid : PropertyGrid
+		{
+			protected override void OnPropertyValueChanged(PropertyValueChangedEventArgs e)
+			{
+				base.OnPropertyValueChanged(e);
+				OnTextChanged(e);
 			}
 		}
 
