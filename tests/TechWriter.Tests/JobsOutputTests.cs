@@ -55,8 +55,8 @@ namespace TechWriter.Tests
         private static void ShowOutputTab(MainForm form) =>
             Get<DevComponents.DotNetBar.SuperTabControl>(form, "mMainTabs").SelectedTab = Get<DevComponents.DotNetBar.SuperTabItem>(form, "mOutputPage");
 
-        // Each kind's file starts as its format does and shows (a regex over its text: the PDF's words, with the trial mark on
-        // every page; the web site's pages together) the topics, the annotated text and picture, the output styles and the trial mark.
+        // Each kind starts as its format does and shows (a regex over its text; the PDF's words, each page with the trial mark; the
+        // web site's pages together) topics, annotated text and picture, styles and trial mark; the PDF draws picture and emphasis.
         [Theory]
         [InlineData("PdfOutput", "shop.pdf", "%PDF", "(?s)^(?=.*Contents)(?=.*ItemType)(?=.*Spring order)")]
         [InlineData("Help1Output", "shop.chm", "ITSF", "")]
@@ -67,8 +67,10 @@ namespace TechWriter.Tests
         public void OutputTabAddsEachKindIntoAFolderAndItsBuildItemBuildsIt(string type, string file, string start, string shows)
         {
             var project = TechWriterProject.Open(Shop());
-            string picture = project.ImageCache.PutImage(new System.Drawing.Bitmap(4, 4), "pic.png", "Imported Images"), folder = Path.Combine(mFolder, "out");
-            project.Sources[0].Annotations[0].Xml = DocBookFragment.ParseXml("<para>Spring order</para><mediaobject><imageobject><imagedata fileref='" + picture + "'/></imageobject></mediaobject>");
+            string picture = project.ImageCache.PutImage(new System.Drawing.Bitmap(40, 20), "pic.png", "Imported Images"), folder = Path.Combine(mFolder, "out"), d = " xmlns='http://docbook.org/ns/docbook'";
+            // As the annotation editor saves them.
+            project.Sources[0].Annotations[0].Xml = DocBookFragment.ParseXml("<para" + d + ">Spring order</para><para" + d + ">A <emphasis role='strong'>big </emphasis><emphasis>slanted </emphasis><link linkend='http://example.com/'>site</link>.</para>"
+                + "<para" + d + "><mediaobject><imageobject><imagedata fileref='" + picture + "'/></imageobject></mediaobject></para>");
             project.Save(project.Path);
             Run(project.Path, form =>
             {
@@ -86,6 +88,10 @@ namespace TechWriter.Tests
                     string[] pages = pdf.GetPages().Select(page => string.Join(" ", page.GetWords().Select(w => w.Text))).ToArray();
                     Assert.All(pages, page => Assert.Contains("Trial Version", page));
                     text = string.Join(" ", pages);
+                    var letters = pdf.GetPages().SelectMany(p => p.Letters).ToList();
+                    int at = string.Concat(letters.Select(l => l.Value)).IndexOf("A big slanted site.");
+                    Assert.Equal("DejaVu Sans|DejaVu Sans,Bold|DejaVu Sans Oblique,Italic|DejaVu Sans", string.Join("|", new[] { 0, 2, 6, 14 }.Select(i => letters[at + i].FontName.Split('+').Last())));
+                    Assert.Contains(pdf.GetPages().SelectMany(p => p.GetImages()), i => i.WidthInSamples == 40 && i.HeightInSamples == 20);
                 }
             if (type == "WebOutput")
                 text = string.Concat(Directory.GetFiles(folder, "*.html").Select(File.ReadAllText));
@@ -214,11 +220,9 @@ namespace TechWriter.Tests
         [InlineData("pg", "Plain Text")]
         public void ExportWritesTheSourcesOwnFormat(string kind, string model)
         {
-            var pg = Environment.GetEnvironmentVariable("TW_PG");
-            if (kind == "pg" && string.IsNullOrEmpty(pg)) return;   // needs the seeded server of .ci/databases.sh
-            var server = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = pg ?? "" };
-            string shop = kind == "xsd" ? Shop() : Save(new Jaltetor.TechWriter.Database.PostgreSqlSource { Name = "Shop", CommentModel = CommentModel.PlainText, HostName = "127.0.0.1",
-                Port = (string)server["Port"], DatabaseName = (string)server["Database"], SchemaName = "public", UserName = (string)server["User"], Password = (string)server["Password"] });
+            var pg = ProgramRunner.PostgreSql("Shop");
+            if (kind == "pg" && pg == null) return;   // needs the seeded server of .ci/databases.sh
+            string shop = kind == "xsd" ? Shop() : Save(pg);
             string location = Path.Combine(mFolder, kind == "xsd" ? "merged" : "notes.sql"), result = null;
             Run(shop, form => Click(form, "mExportItem"), d => d is ExportWizard && (result = Export(d, kind == "xsd" ? "XSDs with merged annotations" : "SQL script that updates annotations", model, location)) != null);
             Assert.StartsWith("Export successfully completed.", result);
@@ -278,26 +282,6 @@ namespace TechWriter.Tests
                 Assert.Contains(pdf.GetPages().SelectMany(p => p.Letters), l => l.FontName.Contains("Mono") && l.FontName.Contains("Oblique") && l.PointSize == 22 && l.Color.ToRGBValues() == (0.667, 0, 0));
             string rtf = File.ReadAllText(Path.Combine(mFolder, "shop.doc"));
             Assert.Matches(@"\\f(\d)\\fswiss Courier New;[\s\S]*\\red170\\green0\\blue0;[\s\S]*\\f\1\\fs44\\b\\i \\cf\d ", rtf);
-        }
-
-        [Fact]
-        public void PdfDrawsTheAnnotationsImageBoldAndItalicAndLinkText()
-        {
-            var project = TechWriterProject.Open(Shop(new PdfOutput("PDF", "shop")));
-            project.Sources[0].Load(project);
-            string picture = project.ImageCache.PutImage(new System.Drawing.Bitmap(40, 20), "pic.png", "Imported Images");
-            // As the annotation editor saves them.
-            project.Sources[0].Annotations[0].Xml = DocBookFragment.ParseXml("<para xmlns='http://docbook.org/ns/docbook'>A <emphasis role='strong'>big </emphasis><emphasis>slanted </emphasis><link linkend='http://example.com/'>site</link>.</para>"
-                + "<para xmlns='http://docbook.org/ns/docbook'><mediaobject><imageobject><imagedata fileref='" + picture + "'/></imageobject></mediaobject></para>");
-            project.Save(project.Path);
-            Assert.True(TechWriterProject.Open(project.Path).Build(new TrialLicense(), "PDF", false));
-            using (var pdf = UglyToad.PdfPig.PdfDocument.Open(Path.Combine(mFolder, "shop.pdf")))
-            {
-                var letters = pdf.GetPages().SelectMany(p => p.Letters).ToList();
-                int at = string.Concat(letters.Select(l => l.Value)).IndexOf("A big slanted site.");
-                Assert.Equal("DejaVu Sans|DejaVu Sans,Bold|DejaVu Sans Oblique,Italic|DejaVu Sans", string.Join("|", new[] { 0, 2, 6, 14 }.Select(i => letters[at + i].FontName.Split('+').Last())));
-                Assert.Contains(pdf.GetPages().SelectMany(p => p.GetImages()), i => i.WidthInSamples == 40 && i.HeightInSamples == 20);
-            }
         }
 
         [Fact]

@@ -101,28 +101,14 @@ namespace TechWriter.Tests
             Assert.Equal(path, project.Path);
         }
 
-        [Fact]
-        public void LegacySchemaProjectOpensUpgradedAndSavesAsNewFile()
-        {
-            string legacy = Shop(new SchemaProject { Version = 8 }, "order.xswriter"), path = Path.Combine(mFolder, "order.techwriter");
-            Project project = null;
-            Run(legacy, form =>
-            {
-                Assert.IsType<TechWriterProject>(Current(form));
-                Click(form, "mSaveProjectItem");
-                project = Current(form);
-            }, SaveTo(path));
-            Assert.Equal(12, project.Version);
-            Assert.Equal("Orders", TechWriterProject.Open(path).Sources[0].Name);
-        }
-
         [Theory]
         [InlineData(".dbwriter")]
         [InlineData(".wswriter")]
         [InlineData(".wbwriter")]
-        public void OtherLegacyKindsOpenUpgraded(string extension)
+        [InlineData(".xswriter")]
+        public void EachLegacyKindOpensUpgraded(string extension)
         {
-            Project legacy = extension == ".dbwriter" ? new DatabaseProject() : extension == ".wswriter" ? (Project)new WebServiceProject() : new WebsiteProject();
+            Project legacy = extension == ".dbwriter" ? new DatabaseProject { IncludeIndexes = false } : extension == ".wswriter" ? (Project)new WebServiceProject() : extension == ".xswriter" ? new SchemaProject() : new WebsiteProject();
             string file = Path.Combine(mFolder, "old" + extension);
             legacy.Version = 8;
             legacy.Outputs.Add(new HtmlOutput("Page", "old"));
@@ -132,6 +118,8 @@ namespace TechWriter.Tests
             Assert.IsType<TechWriterProject>(project);
             Assert.Equal(Path.ChangeExtension(file, ".techwriter"), project.Path);
             Assert.Equal(3, ((HtmlOutput)project.Outputs[0]).TocLevels);   // one level more: legacy projects had no contents
+            if (legacy is DatabaseProject)   // its Include flags become the layout
+                Assert.DoesNotContain(((TechWriterProject)project).DatabaseReferenceSettings.TableLayoutSettings, s => s.PropertyType == "Indexes");
         }
     }
 }

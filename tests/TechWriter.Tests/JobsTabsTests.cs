@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -84,29 +85,6 @@ namespace TechWriter.Tests
         }
 
         [Fact]
-        public void AnnotationEditedWithFormatMenuIsSavedInProject()
-        {
-            Run(Shop(), form =>
-            {
-                Tab(form, "mAnnotatePage");
-                Topics(form).SelectedNode = Topics(form).FindNodeByText("order");
-                Click(form, "mInsertTableItem");
-                Assert.Equal("order.", Find(form, "order."));
-                Click(form, "mBoldItem");
-                Click(form, "mBulletsItem");
-                Click(form, "mSaveProjectItem");
-            }, d =>
-            {
-                if (!(d is InsertTableDialog)) return false;
-                Click(d, "OK");
-                return true;
-            });
-            string xml = TechWriterProject.Open(mFile).Sources[0].Annotations.Single(a => a.ItemName == "order").Xml.InnerXml;
-            Assert.StartsWith("<itemizedlist xmlns=\"http://docbook.org/ns/docbook\"><listitem><para>An <emphasis role=\"strong\">order.</emphasis></para></listitem></itemizedlist><informaltable", xml);
-            Assert.Contains("<tbody><tr><td /><td /></tr><tr><td /><td /></tr><tr><td /><td /></tr></tbody>", xml);
-        }
-
-        [Fact]
         public void FindSearchesOnThroughTheProjectTopics()
         {
             Run(Shop(), form =>
@@ -141,12 +119,9 @@ namespace TechWriter.Tests
         [Fact]
         public void MismatchedAnnotationsListAFunctionParameterOnlyWhenItIsGone()
         {
-            string pg = Environment.GetEnvironmentVariable("TW_PG");
-            if (string.IsNullOrEmpty(pg)) return;   // needs the seeded server of .ci/databases.sh
-            var s = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = pg };
+            var source = ProgramRunner.PostgreSql("Shop");
+            if (source == null) return;   // needs the seeded server of .ci/databases.sh
             var project = TechWriterProject.Create();
-            var source = new Jaltetor.TechWriter.Database.PostgreSqlSource { Name = "Shop", CommentModel = CommentModel.PlainText, HostName = (string)s["Host"], Port = (string)s["Port"],
-                DatabaseName = (string)s["Database"], SchemaName = "public", UserName = (string)s["User"], Password = (string)s["Password"] };
             source.Load(project);
             string function = source.Functions.Single(f => f.Name.StartsWith("order_count")).Name;
             source.Annotations.Add(new Annotation("Parameters", "cid", "Functions", function, "Description") { Text = "Customer" });
@@ -156,13 +131,14 @@ namespace TechWriter.Tests
             Run(mFile, form =>
             {
                 Assert.Equal("Mismatched Annotations", Topics(form).SelectedNode.Text);
-                Assert.Equal("gone", ((System.Collections.Generic.List<Annotation>[])Topics(form).SelectedNode.Tag)[0].Single().ItemName);
+                Assert.Equal("gone", ((List<Annotation>[])Topics(form).SelectedNode.Tag)[0].Single().ItemName);
             });
         }
 
         [Fact]
         public void OptionsTabKeepsChangedOption()
         {
+            string[] order = null;
             Run(Shop(), form =>
             {
                 Tab(form, "mOptionsPage");
@@ -172,9 +148,24 @@ namespace TechWriter.Tests
                 Protected(tree, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
                 Protected(Get<CheckBox>(node.Tag, "mIncludePrefixOnObjects"), "OnClick", EventArgs.Empty);
                 Assert.True(Get<Project>(form, "mProject").IsDirty);
+                // The element layout's Advanced Options: Move Up on the second section puts it first.
+                Protected(tree, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(tree.FindNodeByText("Elements"), MouseButtons.Left, 1, 0, 0));
+                var layout = Get<LayoutControl>(tree.FindNodeByText("Elements").Tag, "mTopicLayout");
+                order = Get<List<LayoutSetting>>(layout, "mSettings").Take(2).Select(s => s.PropertyType).Reverse().ToArray();
+                Click(layout, "mAdvancedButton");
                 Click(form, "mSaveProjectItem");
+            }, d =>
+            {
+                if (!(d is LayoutDialog)) return false;
+                var grid = Get<DataGridView>(d, "mLayoutGrid");
+                grid.CurrentCell = grid.Rows[1].Cells[0];
+                Click(d, "mUpButton");
+                Click(d, "mOkayButton");
+                return true;
             });
-            Assert.True(TechWriterProject.Open(mFile).GetOutputSettings().OfType<SchemaReferenceSettings>().Single().IncludePrefixOnObjects);
+            var settings = TechWriterProject.Open(mFile).GetOutputSettings().OfType<SchemaReferenceSettings>().Single();
+            Assert.True(settings.IncludePrefixOnObjects);
+            Assert.Equal(order, settings.ElementLayoutSettings.Take(2).Select(s => s.PropertyType));
         }
 
         [Fact]
@@ -293,7 +284,7 @@ namespace TechWriter.Tests
         }
 
         [Fact]
-        public void TableRowsColumnsAndTableDeletedAreSaved()
+        public void AnnotationEditedWithFormatAndTableMenusIsSaved()
         {
             string saved = null;
             Run(Shop(), form =>
@@ -301,6 +292,9 @@ namespace TechWriter.Tests
                 Tab(form, "mAnnotatePage");
                 Topics(form).SelectedNode = Topics(form).FindNodeByText("order");
                 Click(form, "mInsertTableItem");
+                Assert.Equal("order.", Find(form, "order."));
+                Click(form, "mBoldItem");
+                Click(form, "mBulletsItem");
                 int cell = Editor(form).Text.IndexOf("An order.") + 10;
                 foreach (string item in new[] { "mDeleteRowsItem", "mDeleteColumnsItem", "mDeleteTableItem" })
                 {
@@ -316,6 +310,8 @@ namespace TechWriter.Tests
                 return true;
             });
             Assert.Equal("<thead /><tbody><tr><td /><td /></tr><tr><td /><td /></tr><tr><td /><td /></tr></tbody>|<thead /><tbody><tr><td /></tr><tr><td /></tr><tr><td /></tr></tbody>||", saved);
+            Assert.Equal("<itemizedlist xmlns=\"http://docbook.org/ns/docbook\"><listitem><para>An <emphasis role=\"strong\">order.</emphasis></para></listitem></itemizedlist>",
+                TechWriterProject.Open(mFile).Sources[0].Annotations.Single(a => a.ItemName == "order").Xml.InnerXml);
         }
 
         [Fact]

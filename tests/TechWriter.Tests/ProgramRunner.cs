@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
 using System.Diagnostics;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Threading;
+using Jaltetor.TechWriter.Common;
+using Jaltetor.TechWriter.Database;
 
 namespace TechWriter.Tests
 {
@@ -55,6 +58,19 @@ namespace TechWriter.Tests
                     File.WriteAllText(copy, Regex.Replace(File.ReadAllText(file), "(name=\"FeatureCodes\"[^>]*>\\s*<value>)[^<]*", "$1" + featureCodes));
                 }
             return new Dictionary<string, string> { ["XDG_DATA_HOME"] = folder };
+        }
+
+        /// <summary>Sources on the seeded servers of .ci/databases.sh (TW_PG, TW_MYSQL); null where unset.</summary>
+        public static PostgreSqlSource PostgreSql(string name) => Server("TW_PG", s => new PostgreSqlSource { Name = name, CommentModel = CommentModel.PlainText,
+            HostName = (string)s["Host"], Port = (string)s["Port"], DatabaseName = (string)s["Database"], SchemaName = "public", UserName = (string)s["User"], Password = (string)s["Password"] });
+
+        public static MySqlSource MySql(string name) => Server("TW_MYSQL", s => new MySqlSource { Name = name, CommentModel = CommentModel.PlainText,
+            HostName = (string)s["Host"], Port = (string)s["Port"], SchemaName = (string)s["Database"], UserName = (string)s["User"], Password = (string)s["Password"] });
+
+        private static T Server<T>(string variable, Func<DbConnectionStringBuilder, T> source) where T : class
+        {
+            string setting = Environment.GetEnvironmentVariable(variable);
+            return string.IsNullOrEmpty(setting) ? null : source(new DbConnectionStringBuilder { ConnectionString = setting });
         }
 
         /// <summary>Starts the window program once with empty settings; its first start records the trial date.</summary>

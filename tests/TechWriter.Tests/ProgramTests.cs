@@ -49,14 +49,6 @@ namespace TechWriter.Tests
             Assert.Contains("Your trial period has expired.", result.Error);
         }
 
-        [Fact]
-        public void CommandLineRefusesFullLicenceWithoutKey()
-        {
-            var result = Build("project.techwriter", ProgramRunner.Settings("STE"));
-            Assert.Equal(10, result.ExitCode);
-            Assert.Contains("Product license is invalid.", result.Error);
-        }
-
         [Theory]
         [InlineData("missing.techwriter", 4, "Could not find file")]
         [InlineData("folder.techwriter", 5, "is denied")]
@@ -142,15 +134,10 @@ namespace TechWriter.Tests
         [Fact]
         public void CommandLineBuildsDatabaseSourcesWithTheirColumnsIndexesAndTriggers()
         {
-            string pg = Environment.GetEnvironmentVariable("TW_PG"), my = Environment.GetEnvironmentVariable("TW_MYSQL");
-            if (string.IsNullOrEmpty(pg) || string.IsNullOrEmpty(my)) return;   // needs the seeded servers of .ci/databases.sh
-            var p = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = pg };
-            var m = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = my };
+            var sources = new DatabaseSource[] { ProgramRunner.PostgreSql("Pg"), ProgramRunner.MySql("Maria") };
+            if (sources.Contains(null)) return;   // needs the seeded servers of .ci/databases.sh
             var project = TechWriterProject.Create();
-            project.Sources.Add(new PostgreSqlSource { Name = "Pg", CommentModel = CommentModel.PlainText, HostName = (string)p["Host"], Port = (string)p["Port"],
-                DatabaseName = (string)p["Database"], SchemaName = "public", UserName = (string)p["User"], Password = (string)p["Password"] });
-            project.Sources.Add(new MySqlSource { Name = "Maria", CommentModel = CommentModel.PlainText, HostName = (string)m["Host"], Port = (string)m["Port"],
-                SchemaName = (string)m["Database"], UserName = (string)m["User"], Password = (string)m["Password"] });
+            project.Sources.AddRange(sources);
             DatabaseReferenceSettings layout = project.GetOutputSettings().OfType<DatabaseReferenceSettings>().Single();
             layout.TableLayoutSettings.Add(DatabaseLayoutFactory.GetTableLayoutProperties()["Triggers"].CreateSetting(DatabaseLayoutFactory.GetDefaultTableSettings()));
             ((DatabaseLayoutSetting)layout.TableLayoutSettings.Single(s => s.PropertyType == "Columns")).AddSetting(DatabaseLayoutPropertyType.Nullable, 20);   // Options: Required

@@ -45,17 +45,10 @@ namespace TechWriter.Tests
             return text.ToString().Replace("<UserDefinedComments />", "");   // unset comment maps come back empty
         }
 
-        private static string NewFolder()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
         [Fact]
         public void ProjectWithNestedTopicsRoundTripsAndBuildsHtmlPage()
         {
-            string path = Path.Combine(NewFolder(), "Guide.techwriter");
+            string path = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "Guide.techwriter");
             TechWriterProject project = TechWriterProject.Create();
             project.Sources.Add(Guide());
             project.Outputs.Add(new HtmlOutput("Page", "guide"));

@@ -53,15 +53,6 @@ namespace TechWriter.Tests
         }
 
         [Fact]
-        public void JsonInstanceInfersElementsWithoutTypeAttributes()
-        {
-            JsonSource source = new JsonSource { CommentModel = CommentModel.LocationNotes, SchemaPath = DataFile("order.json") };
-            source.Load(new SchemaProject());
-            Assert.Equal(new[] { "id", "item", "items", "name", "paid", "qty", "root" }, source.Elements.Select(e => e.LocalName).Distinct().OrderBy(n => n));
-            Assert.Empty(source.Attributes);
-        }
-
-        [Fact]
         public void DtdLoadsElementsAttributesAndExternalDeclarations()
         {
             DtdSource source = new DtdSource { CommentModel = CommentModel.LocationNotes, SchemaPath = DataFile("book.dtd") };

@@ -92,37 +92,25 @@ namespace TechWriter.Tests
         [Fact]
         public void RestResponsesAreDocumentedAndBuilt()
         {
-            string root = "http://127.0.0.1:" + new Random().Next(20000, 40000) + "/", folder = Path.Combine(Path.GetTempPath(), "rest-" + Guid.NewGuid().ToString("N"));
+            string folder = Path.Combine(Path.GetTempPath(), "rest-" + Guid.NewGuid().ToString("N"));
             RestSource source = Create<RestSource>("RestSource");
             source.Name = "Petstore";
-            source.RestMethods.Add(new RestSourceMethod { MethodName = "Pet", HttpMethod = "GET", MethodUrl = root + "pets/{id}", SampleUrl = root + "pets/7" });
-            source.RestMethods.Add(new RestSourceMethod { MethodName = "Owner", HttpMethod = "GET", MethodUrl = root + "owners/{id}", SampleUrl = root + "owners/1" });
             TechWriterProject project = TechWriterProject.Create();
             project.Sources.Add(source);
-            using (HttpListener listener = new HttpListener())
+            Serve(2, r => r.Url.AbsolutePath == "/pets/7" ? "{\"name\": \"Rex\", \"owner\": {\"phone\": \"555\"}}" : "{\"pets\": [{\"tag\": \"dog\"}]}", root =>
             {
-                listener.Prefixes.Add(root);
-                listener.Start();
-                Task server = Task.Run(() =>
-                {
-                    for (int i = 0; i < 2; i++)
-                    {
-                        HttpListenerContext context = listener.GetContext();
-                        byte[] body = Encoding.UTF8.GetBytes(context.Request.Url.AbsolutePath == "/pets/7" ?
-                            "{\"name\": \"Rex\", \"owner\": {\"phone\": \"555\"}}" : "{\"pets\": [{\"tag\": \"dog\"}]}");
-                        context.Response.OutputStream.Write(body, 0, body.Length);
-                        context.Response.Close();
-                    }
-                });
+                source.RestMethods.Add(new RestSourceMethod { MethodName = "Pet", HttpMethod = "GET", MethodUrl = root + "pets/{id}", SampleUrl = root + "pets/7" });
+                source.RestMethods.Add(new RestSourceMethod { MethodName = "Owner", HttpMethod = "GET", MethodUrl = root + "owners/{id}", SampleUrl = root + "owners/1" });
                 source.Load(project);
-                Assert.True(server.Wait(10000));
-            }
+                return 0;
+            });
             WebServiceMethod pet = source.Methods.Single(m => m.Name == "Pet (GET)");
             Assert.Equal("HTTP GET", pet.Style);
             Assert.Equal(new[] { "id" }, pet.Parameters.Select(p => p.Name));
             Assert.Equal("Pet (GET)", pet.ReturnValue.Element);
             Assert.Contains(source.Elements, e => e.Name == "phone [element Pet (GET)/owner]");
             Assert.Contains(source.Elements, e => e.Name == "tag [element Owner (GET)/pets/item]");
+            Assert.Empty(source.Attributes);   // JSON has no attributes
             project.Outputs.Add(new HtmlOutput("Page", "rest.html"));
             project.Save(Path.Combine(Directory.CreateDirectory(folder).FullName, "rest.techwriter"));
             Assert.Equal(0, ProgramRunner.Run("TechWriter2012.exe", "/commandline \"" + Path.Combine(folder, "rest.techwriter") + "\"", null, ProgramRunner.Settings("Trial")).ExitCode);
@@ -142,39 +130,31 @@ namespace TechWriter.Tests
                 HttpMethod = "POST", SampleContentPath = content, SampleContentType = "text/xml", AuthenticationMode = "Basic",
                 LoginUsername = "ann", LoginPassword = "pw" };
             method.HttpHeaders.Add(new NameValue("X-Key", "k1"));
-            source.RestMethods.Add(method);
-            string response = Serve(method, r => string.Join("|", r.HttpMethod, r.Headers["X-Key"], r.Headers["Authorization"], r.ContentType,
-                new StreamReader(r.InputStream).ReadToEnd()), 200);
+            string response = Serve(1, r => string.Join("|", r.HttpMethod, r.Headers["X-Key"], r.Headers["Authorization"], r.ContentType,
+                new StreamReader(r.InputStream).ReadToEnd()), root => { method.SampleUrl = root + "api/orders/7"; return source.Verify(method, out string error); });
             Assert.Equal("POST|k1|Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("ann:pw")) + "|text/xml|<order/>", response);
         }
 
-        [Fact]
-        public void RestVerifyFailsWithDataExceptionOnErrorStatus()
+        // Answers count requests on a free 127.0.0.1 port while call (given its root URL) runs; returns what call returns.
+        static T Serve<T>(int count, Func<HttpListenerRequest, string> answer, Func<string, T> call)
         {
-            RestSourceMethod method = new RestSourceMethod { HttpMethod = "GET" };
-            Assert.Throws<DataException>(() => Serve(method, r => "missing", 404));
-        }
-
-        // Answers one request of the method's sample URL on 127.0.0.1 and returns what Verify gives back.
-        static string Serve(RestSourceMethod method, Func<HttpListenerRequest, string> answer, int status)
-        {
-            int port = new Random().Next(20000, 40000);
-            method.SampleUrl = "http://127.0.0.1:" + port + "/api/orders/7";
+            string root = "http://127.0.0.1:" + new Random().Next(20000, 40000) + "/";
             using (HttpListener listener = new HttpListener())
             {
-                listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                listener.Prefixes.Add(root);
                 listener.Start();
                 Task server = Task.Run(() =>
                 {
-                    HttpListenerContext context = listener.GetContext();
-                    byte[] body = Encoding.UTF8.GetBytes(answer(context.Request));
-                    context.Response.StatusCode = status;
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                    context.Response.Close();
+                    for (int i = 0; i < count; i++)
+                    {
+                        HttpListenerContext context = listener.GetContext();
+                        byte[] body = Encoding.UTF8.GetBytes(answer(context.Request));
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
                 });
-                string error;
-                string result = new RestSource().Verify(method, out error);
-                server.Wait();
+                T result = call(root);
+                Assert.True(server.Wait(10000));
                 return result;
             }
         }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -148,16 +147,6 @@ namespace TechWriter.Tests
             Assert.Equal(new object[] { "movie.swf", "Shockwave/Flash", 100L }, new object[] { media.Name, media.MediaType, media.FileLength });
         }
 
-        /// <summary>Saves project with output in a new folder, opens it again and builds it there with the trial licence; returns the file.</summary>
-        static string Build(TechWriterProject project, Jaltetor.TechWriter.Common.Output output)
-        {
-            project.Outputs.Add(output);
-            project.Save(Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "shop.techwriter"));
-            project = TechWriterProject.Open(project.Path);
-            Assert.True(project.Build(new TrialLicense(), output.Name, false));
-            return Path.Combine(project.OutputPath, output.FileName);
-        }
-
         [Fact]
         public void CrawledSiteMapsIntoASummaryTopicPerItemType()
         {
@@ -165,7 +154,11 @@ namespace TechWriter.Tests
             GenericSource source = NewSource();
             project.Sources.Add(source);
             source.Load(project);
-            string book = File.ReadAllText(Build(project, new Jaltetor.TechWriter.Common.DocBookOutput("Xml", "site")));
+            project.Outputs.Add(new Jaltetor.TechWriter.Common.DocBookOutput("Xml", "site"));
+            project.Save(Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "site.techwriter"));
+            project = TechWriterProject.Open(project.Path);
+            Assert.True(project.Build(new TrialLicense(), "Xml", false));
+            string book = File.ReadAllText(Path.Combine(project.OutputPath, "site.xml"));
             Assert.All(new[] { "Pages", "Images", "Style Sheets", "Scripts", "Embedded Media" }, title => Assert.Contains("<title>" + title + "</title>", book));
         }
 

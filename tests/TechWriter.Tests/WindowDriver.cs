@@ -8,8 +8,8 @@ using System.Threading;
 using System.Windows.Forms;
 using Jaltetor.TechWriter;
 
-// Test classes run one at a time: Mono's System.Web configuration start-up deadlocks when WSDL loads, website crawls
-// and HtmlDecode reach it from two test classes at once, which the program itself never does.
+// Test classes run one at a time: Mono's System.Web start-up deadlocks when two reach it at once (WSDL loads, crawls,
+// HtmlDecode), which the program, one worker at a time, never does.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace TechWriter.Tests

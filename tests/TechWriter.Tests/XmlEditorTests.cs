@@ -38,16 +38,12 @@ namespace TechWriter.Tests
             return text.ToString();
         }
 
-        static Annotation Description(string xml)
-        {
-            return new Annotation("Source", "Shop", "Description") { Xml = DocBookFragment.ParseXml(xml) };
-        }
-
         /// <summary>Loads the topic into an XmlEditorControl on a shown form, as the Annotations tab does, and runs steps on its
-        /// editor and the editor's text box; each AnnotationChanged of the description is applied to description, as the tab
-        /// applies it when the project is saved.</summary>
-        static void Edit(string docbook, Annotation description, Action<C1Editor, TextBox> steps)
+        /// editor, the editor's text box and the description annotation, to which each AnnotationChanged of the description is
+        /// applied, as the tab applies it when the project is saved; returns that annotation's saved text.</summary>
+        static string Edit(string docbook, Action<C1Editor, TextBox, Annotation> steps)
         {
+            var description = new Annotation("Source", "Shop", "Description") { Xml = DocBookFragment.ParseXml("<para " + D + "/>") };
             TechWriterProject project = TechWriterProject.Create();
             string topic = Topic(project, docbook, out int id);
             using (Form form = new Form())
@@ -58,8 +54,9 @@ namespace TechWriter.Tests
                 editor.AnnotationChanged += (s, e) => { if (e.Id == id.ToString()) e.EditorChange.Apply(description, project.ImageCache); };
                 editor.ImportXml(topic, project.ImageCache, project.LinkManager, "Guide", "order");
                 C1Editor c1 = Get<C1Editor>(editor, "mEditor");
-                steps(c1, Get<TextBox>(c1, "mBox"));
+                steps(c1, Get<TextBox>(c1, "mBox"), description);
             }
+            return Saved(description);
         }
 
         /// <summary>Types text into the box a key at a time; a line break is Return.</summary>
@@ -81,22 +78,20 @@ namespace TechWriter.Tests
         [Fact]
         public void ReturnStartsParagraphsAndListItemsInTheDescription()
         {
-            Annotation description = Description("<para " + D + "/>");
-            Edit("<para " + D + ">An order.</para>", description, (editor, box) =>
+            string saved = Edit("<para " + D + ">An order.</para>", (editor, box, description) =>
             {
                 editor.Select(editor.Text.IndexOf("An order.") + 9, 0);
                 Type(box, "\nTwo\n");
                 ((XmlEditorControl)editor.Parent).SetBullets(true);   // Format > Bullets
                 Type(box, "Three\nFour");
             });
-            Assert.Equal("<para>An order.</para><para>Two</para><itemizedlist><listitem><para>Three</para></listitem><listitem><para>Four</para></listitem></itemizedlist>", Saved(description));
+            Assert.Equal("<para>An order.</para><para>Two</para><itemizedlist><listitem><para>Three</para></listitem><listitem><para>Four</para></listitem></itemizedlist>", saved);
         }
 
         [Fact]
         public void CtrlAThenDeleteAndTypingReplaceTheDescriptionOnly()
         {
-            Annotation description = Description("<para " + D + "/>");
-            Edit("<para " + D + ">An order.</para><para " + D + ">Of goods.</para>", description, (editor, box) =>
+            string saved = Edit("<para " + D + ">An order.</para><para " + D + ">Of goods.</para>", (editor, box, description) =>
             {
                 Key(box, Keys.Control | Keys.A);
                 box.Focus();
@@ -105,14 +100,13 @@ namespace TechWriter.Tests
                 Type(box, "New");
                 Assert.StartsWith("order Element\nDescription\nNew\nType\n", editor.Text);
             });
-            Assert.Equal("<para>New</para>", Saved(description));
+            Assert.Equal("<para>New</para>", saved);
         }
 
         [Fact]
         public void CtrlZUndoesTheTypingAndCtrlYRedoesIt()
         {
-            Annotation description = Description("<para " + D + "/>");
-            Edit("<para " + D + ">An order.</para>", description, (editor, box) =>
+            string saved = Edit("<para " + D + ">An order.</para>", (editor, box, description) =>
             {
                 editor.Select(editor.Text.IndexOf("An order.") + 9, 0);
                 Type(box, " Big");
@@ -120,7 +114,7 @@ namespace TechWriter.Tests
                 Assert.Equal("<para>An order.</para>", Saved(description));
                 Key(box, Keys.Control | Keys.Y);
             });
-            Assert.Equal("<para>An order. Big</para>", Saved(description));
+            Assert.Equal("<para>An order. Big</para>", saved);
         }
     }
 }
