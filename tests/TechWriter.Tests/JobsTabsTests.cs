@@ -148,24 +148,33 @@ namespace TechWriter.Tests
                 Protected(tree, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
                 Protected(Get<CheckBox>(node.Tag, "mIncludePrefixOnObjects"), "OnClick", EventArgs.Empty);
                 Assert.True(Get<Project>(form, "mProject").IsDirty);
-                // The element layout's Advanced Options: Move Up on the second section puts it first.
+                // The element layout's Advanced Options: every section's options shown, then Move Up on the second-to-last.
                 Protected(tree, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(tree.FindNodeByText("Elements"), MouseButtons.Left, 1, 0, 0));
-                var layout = Get<LayoutControl>(tree.FindNodeByText("Elements").Tag, "mTopicLayout");
-                order = Get<List<LayoutSetting>>(layout, "mSettings").Take(2).Select(s => s.PropertyType).Reverse().ToArray();
-                Click(layout, "mAdvancedButton");
+                Click(Get<LayoutControl>(tree.FindNodeByText("Elements").Tag, "mTopicLayout"), "mAdvancedButton");
                 Click(form, "mSaveProjectItem");
             }, d =>
             {
                 if (!(d is LayoutDialog)) return false;
                 var grid = Get<DataGridView>(d, "mLayoutGrid");
-                grid.CurrentCell = grid.Rows[1].Cells[0];
+                var sections = Get<List<LayoutSetting>>(d, "mSettings");
+                foreach (DataGridViewRow row in grid.Rows) grid.CurrentCell = row.Cells[0];
+                int row2 = grid.Rows.Count - 2;
+                order = new[] { sections[row2].PropertyType, sections[row2 - 1].PropertyType };
+                grid.CurrentCell = grid.Rows[row2].Cells[0];
                 Click(d, "mUpButton");
+                var shown = Get<SplitContainer>(d, "mLayoutSplitter").Panel2.Controls[0];
+                Assert.Same(sections[row2 - 1], Get<TextBox>(shown, "mHeaderBox").DataBindings[0].DataSource);
+                // An override ticked, typed and unticked leaves the default heading.
+                Get<CheckBox>(shown, "mOverrideHeader").Checked = true;
+                Get<TextBox>(shown, "mHeaderBox").Text = "TempDef";
+                Get<CheckBox>(shown, "mOverrideHeader").Checked = false;
                 Click(d, "mOkayButton");
                 return true;
             });
             var settings = TechWriterProject.Open(mFile).GetOutputSettings().OfType<SchemaReferenceSettings>().Single();
             Assert.True(settings.IncludePrefixOnObjects);
-            Assert.Equal(order, settings.ElementLayoutSettings.Take(2).Select(s => s.PropertyType));
+            Assert.Equal(order, settings.ElementLayoutSettings.Skip(settings.ElementLayoutSettings.Count - 3).Take(2).Select(s => s.PropertyType));
+            Assert.All(settings.ElementLayoutSettings, s => Assert.Equal(new string[3], new[] { s.Heading, s.UserDefined, s.CommentTagName }));
         }
 
         [Fact]

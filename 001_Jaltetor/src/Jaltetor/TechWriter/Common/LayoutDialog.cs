@@ -407,12 +407,12 @@ namespace Jaltetor.TechWriter.Common
 					SwapRows(currIndex - 1, currIndex);
 					selectedRows.Add(currIndex - 1);
 				}
-				// Selection is restored to the moved rows, so repeated clicks keep moving the same
-				// item.
+				// Selection and the current cell are restored to the moved rows, so repeated clicks
+				// keep moving the same item and the options shown are its own.
 				mLayoutGrid.ClearSelection();
 				foreach (int index in selectedRows)
 				{
-					mLayoutGrid.Rows[index].Selected = true;
+					mLayoutGrid.CurrentCell = mLayoutGrid.Rows[index].Cells[0];
 				}
 			}
 		}
@@ -427,10 +427,10 @@ namespace Jaltetor.TechWriter.Common
 			BindingList<LayoutGridItem> bindingList = mLayoutGrid.DataSource as BindingList<LayoutGridItem>;
 			LayoutGridItem firstItem = bindingList[first];
 			LayoutGridItem secondItem = bindingList[second];
-			bindingList.RemoveAt(second);
-			bindingList.RemoveAt(first);
-			bindingList.Insert(first, secondItem);
-			bindingList.Insert(second, firstItem);
+			// Items are replaced in place: under Mono a removed row moves the current cell onto a row
+			// that is being removed.
+			bindingList[first] = secondItem;
+			bindingList[second] = firstItem;
 
 			LayoutSetting firstSetting = mSettings[first];
 			LayoutSetting secondSetting = mSettings[second];
@@ -461,7 +461,7 @@ namespace Jaltetor.TechWriter.Common
 				mLayoutGrid.ClearSelection();
 				foreach (int index in selectedRows)
 				{
-					mLayoutGrid.Rows[index].Selected = true;
+					mLayoutGrid.CurrentCell = mLayoutGrid.Rows[index].Cells[0];
 				}
 			}
 		}

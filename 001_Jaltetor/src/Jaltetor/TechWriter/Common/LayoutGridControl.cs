@@ -51,12 +51,16 @@ namespace Jaltetor.TechWriter.Common
             // A null Heading means the default header is used.
             mOverrideHeader.Checked = (setting.Heading != null);
             BindField(mHeaderBox, "Text", setting, "Heading");
+            // Unticked, the cleared box writes null back: the default header.
+            mHeaderBox.DataBindings[0].Parse += delegate(object sender, ConvertEventArgs e) { if (!mOverrideHeader.Checked) e.Value = null; };
         }
 
         private void BindField(Control control, string property, object source, string member)
         {
+            // A null value shows as "" and stays null: Mono's text box raises TextChanged when its
+            // handle is created, which would write "" back.
             control.DataBindings.Clear();
-            control.DataBindings.Add(property, source, member, false, DataSourceUpdateMode.OnPropertyChanged);
+            control.DataBindings.Add(property, source, member, true, DataSourceUpdateMode.OnPropertyChanged, "");
         }
 
         private void mOverrideHeader_CheckedChanged(object sender, System.EventArgs e)

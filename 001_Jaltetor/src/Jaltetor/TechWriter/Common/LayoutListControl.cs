@@ -55,19 +55,22 @@ namespace Jaltetor.TechWriter.Common
       // binding so the box starts enabled or disabled to match.
       mOverrideHeader.Checked = (setting.Heading != null);
       BindField(mHeaderBox, "Text", setting, "Heading");
+      // Unticked, the cleared box writes null back: the default header.
+      mHeaderBox.DataBindings[0].Parse += delegate(object sender, ConvertEventArgs e) { if (!mOverrideHeader.Checked) e.Value = null; };
     }
 
     private void BindField(Control control, string property, object source, string member)
     {
+      // A null value shows as "" and stays null: Mono's text box raises TextChanged when its
+      // handle is created, which would write "" back.
       control.DataBindings.Clear();
-      control.DataBindings.Add(property, source, member, false, DataSourceUpdateMode.OnPropertyChanged);
+      control.DataBindings.Add(property, source, member, true, DataSourceUpdateMode.OnPropertyChanged, "");
     }
 
     private void mOverrideHeader_CheckedChanged(object sender, EventArgs e)
     {
       mHeaderBox.Enabled = mOverrideHeader.Checked;
-      // Unchecking blanks the box, which the binding writes back to Heading as an empty string,
-      // not null.
+      // Unchecking blanks the box, which the binding writes back to Heading as null.
       if (!mHeaderBox.Enabled)
         mHeaderBox.Text = string.Empty;
     }

@@ -37,7 +37,8 @@ namespace Jaltetor.TechWriter.Common
 			BindField(mOmitIfEmpty, "Checked", setting, "OmitMissing");
 			BindField(mHeaderBox, "Text", setting, "Heading");
 			// A null Heading means the default heading is used; any non-null value, even empty,
-			// ticks the override box.
+			// ticks the override box. Unticked, the cleared box writes null back.
+			mHeaderBox.DataBindings[0].Parse += delegate(object sender, ConvertEventArgs e) { if (!mOverrideHeader.Checked) e.Value = null; };
 			mOverrideHeader.Checked = setting.Heading != null;
 
 			// Column settings have no omit-if-empty option, so that checkbox is hidden.
@@ -71,8 +72,8 @@ namespace Jaltetor.TechWriter.Common
 		private void mOverrideHeader_CheckedChanged(object sender, EventArgs e)
 		{
 			mHeaderBox.Enabled = mOverrideHeader.Checked;
-			// Clearing the text also clears the bound Heading through the OnPropertyChanged
-			// binding, so an unticked override leaves no custom heading text.
+			// Clearing the text also clears the bound Heading (to null, through the binding's Parse
+			// handler), so an unticked override leaves no custom heading text.
 			if (!mHeaderBox.Enabled) mHeaderBox.Text = string.Empty;
 		}
 	}

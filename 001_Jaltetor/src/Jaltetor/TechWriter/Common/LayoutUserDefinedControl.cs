@@ -56,12 +56,13 @@ namespace Jaltetor.TechWriter.Common
         }
         /// <summary>
         /// DataBindings.Add throws when a binding for the same property already exists, so the old
-        /// bindings are cleared first.
+        /// bindings are cleared first. A null value shows as "" and stays null: Mono's text box
+        /// raises TextChanged when its handle is created, which would write "" back.
         /// </summary>
         private void BindField(Control control, string property, object source, string member)
         {
             control.DataBindings.Clear();
-            control.DataBindings.Add(property, source, member, false, DataSourceUpdateMode.OnPropertyChanged);
+            control.DataBindings.Add(property, source, member, true, DataSourceUpdateMode.OnPropertyChanged, "");
         }
         #endregion
 
