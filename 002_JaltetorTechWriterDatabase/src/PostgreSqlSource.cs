@@ -171,7 +171,7 @@ namespace Jaltetor.TechWriter.Database
             content = FormatComments(block, commentModel, notes);
             // Single quotes are doubled because the text goes inside a SQL string literal; for
             // example it's becomes it''s.
-            writer.WriteLine(string.Format("COMMENT ON DATABASE {1} IS '{0}';", content.Replace("'", "''"), Name));
+            writer.WriteLine(string.Format("COMMENT ON DATABASE {1} IS '{0}';", content.Replace("'", "''"), DatabaseName));
             writer.WriteLine();
 
             // These listing names tell FormatComments which sections of the table block are

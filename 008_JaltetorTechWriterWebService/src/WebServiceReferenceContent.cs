@@ -749,12 +749,16 @@ namespace Jaltetor.TechWriter.WebService
 				// would keep them.
 				mSubstitutionGroupMap.Clear();
 				mNamespaceToSourceMap.Clear();
+				// The service's own items are mapped first, so that its namespaces (a REST response's
+				// empty one among them) resolve to its own topics, not to another source's.
+				// Map items in the list, even if they are set to be excluded.
+				MapSchemaItems(source);
 				// The xsd:any and xsd:anyAttribute references can refer to global elements within namespaces imported or included
 				// in other sources.  Create a mapping of namespaces to sources so that we can create links between actual
 				// elements and references to them via xsd:any and xsd:anyAttribute.
 				foreach (Source candidateSource in mSources)
 				{
-					// Items in the Web service's schema are mapped later, avoid doing them twice.
+					// Items in the Web service's schema are mapped already, avoid doing them twice.
 					if (!object.ReferenceEquals(candidateSource, source))
 					{
 						SchemaSource schema = candidateSource as SchemaSource;
@@ -773,8 +777,6 @@ namespace Jaltetor.TechWriter.WebService
 						}
 					}
 				}
-				// Map items in the list, even if they are set to be excluded.
-				MapSchemaItems(source);
 			}
 		}
 

@@ -19,11 +19,11 @@ namespace Jaltetor.TechWriter
             MinimizeBox = MaximizeBox = ShowInTaskbar = false;
             Label label = new Label();
             label.Text = message;
-            label.MaximumSize = new Size(420, 0);
-            label.AutoSize = true;
+            // Sized to the text wrapped at 420: under Mono a wrapping AutoSize label keeps the height of one unwrapped line.
+            label.Size = label.GetPreferredSize(new Size(420, 0));
             label.Location = new Point(12, 12);
             Controls.Add(label);
-            int top = label.PreferredHeight + 24;
+            int top = label.Bottom + 12;
             AddButton("&Yes", MessageDialogResult.Yes, 180, top);
             AddButton("Yes to &All", MessageDialogResult.YesToAll, 264, top);
             AddButton("&No", MessageDialogResult.No, 348, top);

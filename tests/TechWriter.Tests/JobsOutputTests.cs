@@ -226,7 +226,9 @@ namespace TechWriter.Tests
             string location = Path.Combine(mFolder, kind == "xsd" ? "merged" : "notes.sql"), result = null;
             Run(shop, form => Click(form, "mExportItem"), d => d is ExportWizard && (result = Export(d, kind == "xsd" ? "XSDs with merged annotations" : "SQL script that updates annotations", model, location)) != null);
             Assert.StartsWith("Export successfully completed.", result);
-            Assert.Contains(kind == "xsd" ? "Spring order" : "People who order.", File.ReadAllText(kind == "xsd" ? Path.Combine(location, "order.xsd") : location));
+            string text = File.ReadAllText(kind == "xsd" ? Path.Combine(location, "order.xsd") : location);
+            Assert.Contains(kind == "xsd" ? "Spring order" : "People who order.", text);
+            Assert.True(kind == "xsd" || text.Contains("COMMENT ON DATABASE " + pg.DatabaseName + " IS"));   // the database's name, not the source's
         }
 
         /// <summary>Sources tab Add... picks WSDL, types Data/WebService/shop.wsdl, merges its imported schemas, finishes.</summary>

@@ -111,11 +111,15 @@ namespace TechWriter.Tests
             Assert.Contains(source.Elements, e => e.Name == "phone [element Pet (GET)/owner]");
             Assert.Contains(source.Elements, e => e.Name == "tag [element Owner (GET)/pets/item]");
             Assert.Empty(source.Attributes);   // JSON has no attributes
+            // A JSON instance source has no namespace either; the responses still link to the service's own topics.
+            var json = new Jaltetor.TechWriter.Schema.JsonSource { Name = "Shop", CommentModel = CommentModel.LocationNotes, SchemaPath = Path.Combine(AppContext.BaseDirectory, "Data", "Schema", "order.json") };
+            project.Sources.Add(json);
+            json.Load(project);
             project.Outputs.Add(new HtmlOutput("Page", "rest.html"));
             project.Save(Path.Combine(Directory.CreateDirectory(folder).FullName, "rest.techwriter"));
             Assert.Equal(0, ProgramRunner.Run("TechWriter2012.exe", "/commandline \"" + Path.Combine(folder, "rest.techwriter") + "\"", null, ProgramRunner.Settings("Trial")).ExitCode);
             string page = File.ReadAllText(Path.Combine(folder, "rest.html"));
-            Assert.All(new[] { "Pet (GET)</a> element, described below", "owner (element Pet (GET))", "phone", "tag (element Owner (GET)/pets/item)" }, text => Assert.Contains(text, page));
+            Assert.All(new[] { "<a href=\"#EL-Petstore-Pet__GET_\">Pet (GET)</a> element, described below", "owner (element Pet (GET))", "phone", "tag (element Owner (GET)/pets/item)" }, text => Assert.Contains(text, page));
             Assert.Throws<DataException>(() => source.Load(project));
             Assert.Equal("Offline", source.Status);
         }

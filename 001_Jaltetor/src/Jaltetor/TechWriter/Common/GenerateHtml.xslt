@@ -80,6 +80,7 @@
   <xsl:template match="d:link">
     <xsl:choose>
       <xsl:when test="not($enableLinks)"><xsl:apply-templates/></xsl:when>
+      <xsl:when test="key('id', @xlink:href)"><a href="#{@xlink:href}"><xsl:apply-templates/></a></xsl:when>
       <xsl:when test="@xlink:href"><a href="{@xlink:href}"><xsl:apply-templates/></a></xsl:when>
       <xsl:otherwise><a href="#{@linkend}"><xsl:apply-templates/></a></xsl:otherwise>
     </xsl:choose>
