@@ -61,20 +61,17 @@ namespace Jaltetor.TechWriter.Common
 			// failure sets e.Cancel to keep the dialog open.
 			if (DialogResult != DialogResult.Cancel)
 			{
-				// Runs before the blank check, so a null UserDefined throws here instead of
-				// showing the blank-name message.
+				if (String.IsNullOrEmpty(mCopy.UserDefined))
+				{
+					MessageBox.Show("The name of your user-defined section cannot be blank.  Please specify a name.", "Invalid name", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+					e.Cancel = true;
+					return;
+				}
 				if (mCopy.UserDefined.Contains(".")
 					|| mCopy.UserDefined.Contains("+")
 					|| mCopy.UserDefined.Contains(":"))
 				{
 					MessageBox.Show("The name of your user-defined section must not contain any of the following characters:  + . :", "Invalid name", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-					e.Cancel = true;
-					return;
-				}
-
-				if (String.IsNullOrEmpty(mCopy.UserDefined))
-				{
-					MessageBox.Show("The name of your user-defined section cannot be blank.  Please specify a name.", "Invalid name", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					e.Cancel = true;
 					return;
 				}
