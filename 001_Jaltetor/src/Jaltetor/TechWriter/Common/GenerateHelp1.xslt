@@ -98,7 +98,7 @@
     </xsl:if>
   </xsl:template>
   <xsl:template name="href">
-    <xsl:param name="target" select="key('id', @linkend)"/>
+    <xsl:param name="target" select="key('id', @linkend | @xlink:href)"/>
     <xsl:variable name="page" select="$target/ancestor-or-self::d:section[@role='topic'][1]"/>
     <xsl:choose>
       <xsl:when test="$page"><xsl:value-of select="concat($page/@xml:id, $extension)"/></xsl:when>
@@ -132,10 +132,7 @@
   <xsl:template match="d:emphasis"><i><xsl:apply-templates/></i></xsl:template>
   <xsl:template match="d:errortext"><span class="error"><xsl:apply-templates/></span></xsl:template>
   <xsl:template match="d:token"><span class="{substring-before(substring-after('|xml-element=XmlElement|xml-attribute=XmlAttribute|xml-attvalue=XmlAttValue|xml-delimiter=XmlDelimiter|xml-text=XmlText|xml-comment=XmlComment|xml-pi=XmlPi|', concat('|', @role, '=')), '|')}"><xsl:apply-templates/></span></xsl:template>
-  <xsl:template match="d:link[@xlink:href]"><a href="{@xlink:href}"><xsl:apply-templates/></a></xsl:template>
-  <xsl:template match="d:link[key('id', @xlink:href)]" priority="1">
-    <a><xsl:attribute name="href"><xsl:call-template name="href"><xsl:with-param name="target" select="key('id', @xlink:href)"/></xsl:call-template></xsl:attribute><xsl:apply-templates/></a>
-  </xsl:template>
+  <xsl:template match="d:link[@xlink:href and not(key('id', @xlink:href))]"><a href="{@xlink:href}"><xsl:apply-templates/></a></xsl:template>
   <xsl:template match="d:link">
     <a><xsl:attribute name="href"><xsl:call-template name="href"/></xsl:attribute><xsl:apply-templates/></a>
   </xsl:template>
