@@ -186,6 +186,10 @@ namespace Jaltetor.TechWriter.Database
                         relationship.ForeignTable = table.Name;
                         relationship.PrimaryTable = (string)row[1];
                         table.Relationships.Add(relationship);
+                        // The referenced table lists the relationship too, once when a table references itself.
+                        DatabaseTable primary = tables.Find(t => t.Name == relationship.PrimaryTable);
+                        if (primary != null && primary != table)
+                            primary.Relationships.Add(relationship);
                     }
                     relationship.ForeignColumns.Add((string)row[2]);
                     relationship.PrimaryColumns.Add((string)row[3]);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Jaltetor.TechWriter;
 using Jaltetor.TechWriter.Common;
@@ -69,7 +70,7 @@ namespace TechWriter.Tests
             var project = TechWriterProject.Open(Shop());
             string picture = project.ImageCache.PutImage(new System.Drawing.Bitmap(40, 20), "pic.png", "Imported Images"), folder = Path.Combine(mFolder, "out"), d = " xmlns='http://docbook.org/ns/docbook'";
             // As the annotation editor saves them.
-            project.Sources[0].Annotations[0].Xml = DocBookFragment.ParseXml("<para" + d + ">Spring order</para><para" + d + ">A <emphasis role='strong'>big </emphasis><emphasis>slanted </emphasis><link linkend='http://example.com/'>site</link>.</para>"
+            project.Sources[0].Annotations[0].Xml = DocBookFragment.ParseXml("<para" + d + ">Spring order</para><para" + d + ">A <emphasis role='strong'>big </emphasis><emphasis>slanted </emphasis><link linkend='http://example.com/'>site</link>.</para><para" + d + ">See <link linkend='Elements.Orders#order'>order</link></para>"
                 + "<para" + d + "><mediaobject><imageobject><imagedata fileref='" + picture + "'/></imageobject></mediaobject></para>");
             project.Save(project.Path);
             Run(project.Path, form =>
@@ -96,6 +97,11 @@ namespace TechWriter.Tests
             if (type == "WebOutput")
                 text = string.Concat(Directory.GetFiles(folder, "*.html").Select(File.ReadAllText));
             Assert.Matches(shows, text);
+            // Every picture the page names is beside it; every DocBook linkend names an id of the document.
+            if (type == "HtmlOutput")
+                Assert.All(Regex.Matches(text, "<img[^>]+src=\"([^\"]+)").Cast<Match>(), m => Assert.True(File.Exists(Path.Combine(folder, m.Groups[1].Value)), m.Value));
+            if (type == "DocBookOutput")
+                Assert.All(Regex.Matches(text, "linkend=\"([^\"]+)").Cast<Match>(), m => Assert.Contains("xml:id=\"" + m.Groups[1].Value + "\"", text));
         }
 
         [Fact]

@@ -157,7 +157,14 @@ namespace TechWriter.Tests
                 if (!(d is LayoutDialog)) return false;
                 var grid = Get<DataGridView>(d, "mLayoutGrid");
                 var sections = Get<List<LayoutSetting>>(d, "mSettings");
-                foreach (DataGridViewRow row in grid.Rows) grid.CurrentCell = row.Cells[0];
+                foreach (DataGridViewRow row in grid.Rows)
+                {
+                    grid.CurrentCell = row.Cells[0];
+                    // A grid section's heading box starts where its tick box ends, so a typed heading is seen whole.
+                    var options = Get<SplitContainer>(d, "mLayoutSplitter").Panel2.Controls[0];
+                    if (options is LayoutGridControl)
+                        Assert.True(Get<CheckBox>(options, "mOverrideHeader").Right <= Get<TextBox>(options, "mHeaderBox").Left);
+                }
                 int row2 = grid.Rows.Count - 2;
                 order = new[] { sections[row2].PropertyType, sections[row2 - 1].PropertyType };
                 grid.CurrentCell = grid.Rows[row2].Cells[0];

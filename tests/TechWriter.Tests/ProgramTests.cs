@@ -152,9 +152,9 @@ namespace TechWriter.Tests
             Assert.Equal(2, Regex.Matches(html, @">name</td><td[^>]*>varchar\(40\)</td><td[^>]*><p>Full name.</p></td><td[^>]*>Yes</td>").Count);
             Assert.Equal(2, Regex.Matches(html, @">total</td><td[^>]*>(numeric|decimal)\(10,2\)</td><td[^>]*></td><td[^>]*>No</td>").Count);
             Assert.Matches("customer_pkey</td><td[^>]*>Primary Key, Unique</td><td[^>]*>id</td>", html);
-            foreach (string source in html.Split(new[] { "name=\"Sources-Maria\"" }, StringSplitOptions.None))   // each server's foreign key, primary side first, and view references
+            foreach (string source in html.Split(new[] { "name=\"Sources-Maria\"" }, StringSplitOptions.None))   // each server's foreign key on both its tables, primary side first, and view references
             {
-                Assert.Matches(">customer</td><td[^>]*>id</td><td[^>]*>orders</td><td[^>]*>customer_id</td>", source);
+                Assert.Equal(2, Regex.Matches(source, ">customer</td><td[^>]*>id</td><td[^>]*>orders</td><td[^>]*>customer_id</td>").Count);
                 Assert.Matches(">Table</td><td[^>]*><a href=\"#Tables-[^\"]*-customer\">customer</a>", source);
             }
         }

@@ -2,7 +2,7 @@
 <!-- Turns the generated article into plain DocBook 5 for DocBookOutput: roles and layout-only parts go, processing
      instructions become text, images point into $imageFolder. -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform" xmlns="http://docbook.org/ns/docbook"
-  xmlns:d="http://docbook.org/ns/docbook" exclude-result-prefixes="d">
+  xmlns:d="http://docbook.org/ns/docbook" xmlns:xlink="http://www.w3.org/1999/xlink" exclude-result-prefixes="d xlink">
   <xsl:output method="xml" indent="yes" encoding="utf-8"/>
   <xsl:param name="includeIndex" select="true()"/>
   <xsl:param name="includeToc" select="true()"/>
@@ -39,6 +39,13 @@
     <xsl:if test="$license = 'trial'">
       <note><para>Created with an unregistered trial version.</para></note>
     </xsl:if>
+  </xsl:template>
+
+  <!-- A mapped link keeps its target only: a topic id as linkend, any other address as xlink:href. -->
+  <xsl:key name="id" match="*[@xml:id]" use="@xml:id"/>
+  <xsl:template match="d:link[@xlink:href]/@linkend"/>
+  <xsl:template match="d:link/@xlink:href[key('id', .)]">
+    <xsl:attribute name="linkend"><xsl:value-of select="."/></xsl:attribute>
   </xsl:template>
 
   <xsl:template match="d:imagedata/@fileref">

@@ -252,19 +252,16 @@ namespace Jaltetor.TechWriter.Common
                 CopyResource("TopTab.gif", filesFolder);
                 CopyResource("BottomTab.gif", filesFolder);
 
-                // The screen GIFs are copied only when the project's image folder holds the
-                // matching marker image.
+                // The primary key GIF is copied only when the project's image folder holds the
+                // matching marker image; the compositor GIFs, which content-model rows name, always.
                 if (File.Exists(Path.Combine(imageFolder, "PrimaryKeyScreen.gif")))
                 {
                     CopyResource("PrimaryKeyScreen.gif", filesFolder);
                 }
 
-                if (File.Exists(Path.Combine(imageFolder, "AllScreen.gif")))
-                {
-                    CopyResource("AllScreen.gif", filesFolder);
-                    CopyResource("ChoiceScreen.gif", filesFolder);
-                    CopyResource("SequenceScreen.gif", filesFolder);
-                }
+                CopyResource("AllScreen.gif", filesFolder);
+                CopyResource("ChoiceScreen.gif", filesFolder);
+                CopyResource("SequenceScreen.gif", filesFolder);
 
                 foreach (string imageFile in imageFiles)
                 {

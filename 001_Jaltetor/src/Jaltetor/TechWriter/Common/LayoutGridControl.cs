@@ -24,7 +24,7 @@ namespace Jaltetor.TechWriter.Common
                 Margin = new Padding(0), MaximumSize = new System.Drawing.Size(350, 200), Padding = new Padding(0, 18, 0, 0), Size = new System.Drawing.Size(350, 42) };
             mOtherHeading = new OptionGroupControl { Dock = DockStyle.Top, Heading = "Other Options" };
             mOmitIfEmpty = new CheckBox { AutoSize = true, Location = new System.Drawing.Point(4, 6), Text = "Omit this grid section if it is empty" };
-            mOverrideHeader = new CheckBox { AutoSize = true, Location = new System.Drawing.Point(4, 29), Text = "Override default header with" };
+            mOverrideHeader = new CheckBox { Location = new System.Drawing.Point(4, 29), Size = new System.Drawing.Size(164, 17), Text = "Override default header with" };
             mHeaderBox = new TextBox { Location = new System.Drawing.Point(169, 27), Size = new System.Drawing.Size(172, 20) };
             mOverrideHeader.CheckedChanged += mOverrideHeader_CheckedChanged;
             mOtherOptions = new Panel { Dock = DockStyle.Top, Height = 62 };
@@ -32,6 +32,8 @@ namespace Jaltetor.TechWriter.Common
             AutoScroll = true;
             Controls.AddRange(new Control[] { mOtherOptions, mOtherHeading, mGridLayout, mGridHeading });
             Size = new System.Drawing.Size(432, 185);
+            AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
         }
 
         public string ListingHeading
