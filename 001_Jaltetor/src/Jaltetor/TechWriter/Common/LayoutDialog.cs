@@ -418,26 +418,21 @@ namespace Jaltetor.TechWriter.Common
 		}
 
 		/// <summary>
-		/// Swaps two adjacent positions in both the bound list and mSettings. The later index is
-		/// removed first so the earlier index stays valid; with first = 2 and second = 3, removing
-		/// 3 and then 2 and reinserting at 2 and 3 exchanges the pair.
+		/// Swaps two adjacent positions in both the bound list and mSettings, replacing each item in
+		/// place: under Mono a removed row moves the current cell onto a row that is being removed.
 		/// </summary>
 		private void SwapRows(int first, int second)
 		{
 			BindingList<LayoutGridItem> bindingList = mLayoutGrid.DataSource as BindingList<LayoutGridItem>;
 			LayoutGridItem firstItem = bindingList[first];
 			LayoutGridItem secondItem = bindingList[second];
-			// Items are replaced in place: under Mono a removed row moves the current cell onto a row
-			// that is being removed.
 			bindingList[first] = secondItem;
 			bindingList[second] = firstItem;
 
 			LayoutSetting firstSetting = mSettings[first];
 			LayoutSetting secondSetting = mSettings[second];
-			mSettings.RemoveAt(second);
-			mSettings.RemoveAt(first);
-			mSettings.Insert(first, secondSetting);
-			mSettings.Insert(second, firstSetting);
+			mSettings[first] = secondSetting;
+			mSettings[second] = firstSetting;
 		}
 
 		private void mDownButton_Click(object sender, EventArgs e)

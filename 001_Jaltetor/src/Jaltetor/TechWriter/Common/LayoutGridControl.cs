@@ -32,6 +32,7 @@ namespace Jaltetor.TechWriter.Common
             AutoScroll = true;
             Controls.AddRange(new Control[] { mOtherOptions, mOtherHeading, mGridLayout, mGridHeading });
             Size = new System.Drawing.Size(432, 185);
+            // Set once the children are in, so that Mono scales them with the font as it does the designer-built controls.
             AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
         }
