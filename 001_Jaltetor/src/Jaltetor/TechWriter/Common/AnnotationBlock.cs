@@ -688,7 +688,7 @@ namespace Jaltetor.TechWriter.Common
 						}
 
 						LoadAnnotationsFromXml(annotationMap,annotationIter.Current,listType,listName,itemType,itemName,
-							commentModel,ignoreBlanks,itemSettingMap,properties[listType].Properties);
+							commentModel,ignoreBlanks,itemSettingMap,properties[settingMap[listType].PropertyType].Properties);
 					}
 				}
 			}
