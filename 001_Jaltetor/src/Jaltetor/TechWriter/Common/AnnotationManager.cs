@@ -216,7 +216,10 @@ namespace Jaltetor.TechWriter.Common
 			// Throws if the key already exists, after the annotation has already been added to
 			// mList.
 			mSourceCache[source.Key].Add(annotation.Key, annotation);
-            source.Annotations.Add(annotation);
+            if (!ReferenceEquals(mList[source.Key], source.Annotations))
+            {
+                source.Annotations.Add(annotation);
+            }
 		}
 	}	
 }
