@@ -241,22 +241,34 @@ namespace Jaltetor.TechWriter.Common
                         break;
 
                     case "param":
-                        block.Parameters.Add(n.SelectSingleNode("d:title", mNsMgr).InnerText, new DocBookFragment(n.SelectNodes("node()[local-name() != 'title']")));
+                        if (!block.Parameters.ContainsKey(n.SelectSingleNode("d:title", mNsMgr).InnerText))
+                        {
+                            block.Parameters.Add(n.SelectSingleNode("d:title", mNsMgr).InnerText, new DocBookFragment(n.SelectNodes("node()[local-name() != 'title']")));
+                        }
                         n.ParentNode.RemoveChild(n);
                         break;
 
                     case "enum":
-                        block.Enums.Add(n.SelectSingleNode("d:title", mNsMgr).InnerText, new DocBookFragment(n.SelectNodes("node()[local-name() != 'title']")));
+                        if (!block.Enums.ContainsKey(n.SelectSingleNode("d:title", mNsMgr).InnerText))
+                        {
+                            block.Enums.Add(n.SelectSingleNode("d:title", mNsMgr).InnerText, new DocBookFragment(n.SelectNodes("node()[local-name() != 'title']")));
+                        }
                         n.ParentNode.RemoveChild(n);
                         break;
 
                     case "column":
-                        block.Columns.Add(n.SelectSingleNode("d:title", mNsMgr).InnerText, new DocBookFragment(n.SelectNodes("node()[local-name() != 'title']")));
+                        if (!block.Columns.ContainsKey(n.SelectSingleNode("d:title", mNsMgr).InnerText))
+                        {
+                            block.Columns.Add(n.SelectSingleNode("d:title", mNsMgr).InnerText, new DocBookFragment(n.SelectNodes("node()[local-name() != 'title']")));
+                        }
                         n.ParentNode.RemoveChild(n);
                         break;
 
                     case "exception":
-                        block.Exceptions.Add(n.SelectSingleNode("d:title", mNsMgr).InnerText, new DocBookFragment(n.SelectNodes("node()[local-name() != 'title']")));
+                        if (!block.Exceptions.ContainsKey(n.SelectSingleNode("d:title", mNsMgr).InnerText))
+                        {
+                            block.Exceptions.Add(n.SelectSingleNode("d:title", mNsMgr).InnerText, new DocBookFragment(n.SelectNodes("node()[local-name() != 'title']")));
+                        }
                         n.ParentNode.RemoveChild(n);
                         break;
 
@@ -419,14 +431,13 @@ namespace Jaltetor.TechWriter.Common
 
             XmlDocument doc;
 
-            // Finds the first block tag. An '@' directly after '{' starts an inline tag such as
-            // {@link}, which belongs to the text and is skipped.
+            // Finds the first block tag: an '@' at the start or after whitespace, as in the split
+            // below. An '@' after '{' (an inline tag such as {@link}) or inside a word (an e-mail
+            // address) belongs to the text and is skipped.
             int i = comments.IndexOf('@');
-            // The test i > 0 ends the search when '@' is the first character, which is then always
-            // taken as a block tag. An '@' in the last position is also taken as a block tag.
-            while (i > 0 && i < comments.Length - 1 && comments.Substring(i - 1, 1) == "{")
+            while (i > 0 && !char.IsWhiteSpace(comments[i - 1]))
             {
-                // Get next match past '{@'
+                // Get next match past an inner '@'
                 i = comments.IndexOf('@', i + 1);
             }
 
@@ -441,7 +452,7 @@ namespace Jaltetor.TechWriter.Common
 
                 // rawwork begins with '@', so the first split item is empty. Its normalized form
                 // contains no space, so it yields a null itemkey and is skipped.
-                string[] items = rawwork.Split('@');
+                string[] items = Regex.Split(rawwork, @"(?<![^\s])@");
                 foreach (string item in items)
                 {
                     // Whitespace is flattened to single spaces only to detect the tag and split
@@ -477,10 +488,10 @@ namespace Jaltetor.TechWriter.Common
                         if (words[1].StartsWith("["))
                         {
                             StringBuilder sb = new StringBuilder();
-                            sb.Append(words[1].Substring(1));
+                            sb.Append(words[1].Length > 1 && words[1].EndsWith("]") ? words[1].Substring(1, words[1].Length - 2) : words[1].Substring(1));
                             // Collects words until one closes the bracket. The opening word has
                             // already been added without its '['.
-                            while (!words[nx].EndsWith("]") && nx < words.Length)
+                            while (nx < words.Length - 1 && !words[nx].EndsWith("]"))
                             {
                                 nx++;
                                 sb.Append(' ');
@@ -502,8 +513,8 @@ namespace Jaltetor.TechWriter.Common
                         else if (words[1].StartsWith("\""))
                         {
                             StringBuilder sb = new StringBuilder();
-                            sb.Append(words[1].Substring(1));
-                            while (!words[nx].EndsWith("\"") && nx < words.Length)
+                            sb.Append(words[1].Length > 1 && words[1].EndsWith("\"") ? words[1].Substring(1, words[1].Length - 2) : words[1].Substring(1));
+                            while (nx < words.Length - 1 && !words[nx].EndsWith("\""))
                             {
                                 nx++;
                                 sb.Append(' ');
