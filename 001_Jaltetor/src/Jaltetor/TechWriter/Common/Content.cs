@@ -322,14 +322,13 @@ namespace Jaltetor.TechWriter.Common
 		}
 
 		/// <summary>
-		/// Returns the iterator's position before any MoveNext, so this yields the context node
-		/// rather than the first match.
+		/// Returns the first match, or null when nothing matches.
 		/// </summary>
 		protected static XPathNavigator SelectSingleNode(XPathNavigator node, string xpath)
 		{
 			XPathNodeIterator iterator = node.Select(xpath);
 
-			return iterator.Current;
+			return iterator.MoveNext() ? iterator.Current : null;
 		}
 
 		protected static string SelectNodeText(XPathNavigator node, string xpath)
