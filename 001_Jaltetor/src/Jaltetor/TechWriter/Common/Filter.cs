@@ -2,6 +2,7 @@ using System;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace Jaltetor.TechWriter.Common
 {
@@ -95,9 +96,9 @@ namespace Jaltetor.TechWriter.Common
                         case '\\':
                         // Anything else
                         default:
-                            // Characters other than '[', ']', '.' and '*' are copied as is, so any
-                            // other regex metacharacters keep their regex meaning.
-                            regEx.Append(c);
+                            // Characters other than '*' are matched literally; regex
+                            // metacharacters are escaped.
+                            regEx.Append(Regex.Escape(c.ToString()));
                             break;
                     }
                 }
