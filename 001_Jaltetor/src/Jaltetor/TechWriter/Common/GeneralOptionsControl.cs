@@ -108,6 +108,13 @@ namespace Jaltetor.TechWriter.Common
       }
     }
 
+    private void mLanguageFileBox_TextChanged(object sender, EventArgs e)
+    {
+      // The binding's own push of the project's value (null shown as "") is not a change.
+      if (mProject != null && mLanguageFileBox.Text != (mProject.Language ?? string.Empty))
+        OnOptionChanged(sender);
+    }
+
     private void mLanguageFileBox_Leave(object sender, EventArgs e)
     {
       // The trimmed text goes back into the box, and through the binding into the project, before
@@ -229,6 +236,7 @@ namespace Jaltetor.TechWriter.Common
       this.mLanguageFileBox.Size = new System.Drawing.Size(334, 20);
       this.mLanguageFileBox.TabIndex = 10;
       this.mLanguageFileBox.Leave += new System.EventHandler(this.mLanguageFileBox_Leave);
+      this.mLanguageFileBox.TextChanged += new System.EventHandler(this.mLanguageFileBox_TextChanged);
       // 
       // mLanguageFileButton
       // 
@@ -258,6 +266,7 @@ namespace Jaltetor.TechWriter.Common
       this.mMarkMissingDescriptions.TabIndex = 8;
       this.mMarkMissingDescriptions.Text = "Mark missing descriptions with an error message";
       this.mMarkMissingDescriptions.UseVisualStyleBackColor = true;
+      this.mMarkMissingDescriptions.Click += new System.EventHandler(this.OnOptionClick);
       // 
       // mOmitDocumentSummary
       // 
@@ -268,6 +277,7 @@ namespace Jaltetor.TechWriter.Common
       this.mOmitDocumentSummary.TabIndex = 7;
       this.mOmitDocumentSummary.Text = "Omit document overview topic";
       this.mOmitDocumentSummary.UseVisualStyleBackColor = true;
+      this.mOmitDocumentSummary.Click += new System.EventHandler(this.OnOptionClick);
       // 
       // mButtonPanel
       // 
