@@ -250,6 +250,8 @@ namespace Jaltetor.TechWriter.Common
                     process.StartInfo.RedirectStandardOutput = true;
                     process.StartInfo.RedirectStandardError = true;
                     process.Start();
+                    process.BeginErrorReadLine();
+                    process.StandardOutput.ReadToEnd();
 
                     process.WaitForExit();
                     int exitCode = process.ExitCode;
