@@ -222,7 +222,7 @@ namespace Jaltetor.TechWriter.Common
 
                 // Replace TOC title.
 
-                template = template.Replace("${tw_toctitle}", textMap["ReferenceTableOfContents"]);
+                template = template.Replace("${tw_toctitle}", textMap != null ? textMap["ReferenceTableOfContents"] : String.Empty);
 
                 // Replace body part.
 
