@@ -267,7 +267,9 @@ namespace Jaltetor.TechWriter.Common
 		void ProcessCheckboxes(Control.ControlCollection controls, bool state)
 		{
 			CheckBox item;
-			foreach (Control control in controls)
+			Control[] snapshot = new Control[controls.Count];
+			controls.CopyTo(snapshot, 0);
+			foreach (Control control in snapshot)
 			{
 				item = control as CheckBox;
 				// The "UserDefined" box is skipped so Select All does not open the column dialog.
