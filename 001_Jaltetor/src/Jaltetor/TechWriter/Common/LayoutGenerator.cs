@@ -1030,7 +1030,7 @@ namespace Jaltetor.TechWriter.Common
                             else
                             {
                                 // Move the child node to replace this link 
-                                foreach (XmlNode childNode in linkNode.ChildNodes)
+                                foreach (XmlNode childNode in linkNode.ChildNodes.Cast<XmlNode>().ToList())
                                 {
                                     linkNode.ParentNode.InsertBefore(childNode, linkNode);
                                 }
@@ -1343,13 +1343,17 @@ namespace Jaltetor.TechWriter.Common
                 writer.WriteString(string.Format("{0}: ", heading));
                 writer.WriteEndElement();
 
-                // For an editable column, the bold heading gets a para of its own and a new para
-                // holds the value. With no sub-settings, that new para is the one closed at the
+                // For an editable column, the bold heading gets a para of its own. With no
+                // sub-settings, a new para holds the value and is the one closed at the
                 // end.
                 if (columnProperty.CanEdit)
                 {
                     writer.WriteEndElement();
-                    writer.WriteStartElement("para");
+
+                    if (columnSetting.Settings.Count == 0)
+                    {
+                        writer.WriteStartElement("para");
+                    }
                 }
                 else if (columnSetting.Settings.Count > 0)
                 {
