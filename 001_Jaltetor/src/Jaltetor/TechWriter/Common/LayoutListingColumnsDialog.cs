@@ -57,7 +57,18 @@ namespace Jaltetor.TechWriter.Common
 
             for (int i = 0; i < mColumnWidths.RowCount; i++)
             {
-                total += Convert.ToInt32(mColumnWidths.Rows[i].Cells[1].Value);
+                try
+                {
+                    total += Convert.ToInt32(mColumnWidths.Rows[i].Cells[1].Value);
+                }
+                catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+                {
+                    MessageBox.Show(String.Format("Width in row {0} is not a valid whole number.", i + 1),
+                                    "Invalid Column Width",
+                                    MessageBoxButtons.OK,
+                                    MessageBoxIcon.Asterisk);
+                    return;
+                }
             }
 
             if (total != 100)
