@@ -482,8 +482,13 @@ namespace Jaltetor.TechWriter.Common
 						int diff = id.Length - 100 - asciiDiff;
 						// The excess is split between the two parts. The subtopic loses half,
 						// rounded down, and the item loses the rest, so a diff of 7 cuts 3 from
-						// the subtopic and 4 from the item.
+						// the subtopic and 4 from the item. When the item is shorter than its
+						// share, the subtopic loses the remainder as well.
 						int h1 = diff / 2;
+						if (diff - h1 > item.Length)
+						{
+							h1 = diff - item.Length;
+						}
 						subtopic = subtopic.Substring(0, subtopic.Length - h1);
 						item = item.Substring(0, item.Length - (diff - h1));
 					}
