@@ -906,9 +906,8 @@ namespace Jaltetor.TechWriter.Common
 					}
 				}
 
-                // Only element children are taken back, so top-level text between elements is not
-                // kept.
-                annotation.Xml = new DocBookFragment(doc.SelectNodes("/xml/*"));
+                // All child nodes are taken back, so top-level text between elements is kept.
+                annotation.Xml = new DocBookFragment(doc.SelectNodes("/xml/node()"));
 			}
 		}
 
