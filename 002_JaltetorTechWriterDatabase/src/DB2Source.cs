@@ -274,7 +274,7 @@ namespace Jaltetor.TechWriter.Database
 
                             if (comment != null)
                             {
-                                writer.WriteLine(String.Format("COMMENT ON TRIGGER \"{1}\" ON \"{2}\" IS '{0}';",
+                                writer.WriteLine(String.Format("COMMENT ON TRIGGER \"{2}\".\"{1}\" IS '{0}';",
                                                                comment.Replace("'", "''"),
                                                                trigger.Name.Replace("'", "''"),
                                                                Schema));
@@ -746,7 +746,7 @@ namespace Jaltetor.TechWriter.Database
                         {
                             index.IsPrimaryKey = false;
                             Int16 count = reader.GetInt16(3);
-                            if (count > 0)
+                            if (count > 0 && !reader.IsDBNull(2) && string.Compare(reader.GetString(2), "P", true) == 0)
                             {
                                 index.IsPrimaryKey = true;
                             }
@@ -1069,7 +1069,7 @@ connection);
             
             command = new IBM.Data.DB2.DB2Command(
                 "SELECT SYSCAT.ROUTINES.SPECIFICNAME, SYSCAT.ROUTINES.TEXT, SYSCAT.ROUTINES.REMARKS, "
-               + "SYSCAT.ROUTINES.SPECIFICNAME, "               
+               + "SYSCAT.ROUTINES.ROUTINENAME, "
                + "SYSCAT.ROUTINES.RETURN_TYPENAME, SYSCAT.ROUTINES.ROUTINEMODULENAME "
                + "FROM SYSCAT.ROUTINES "
                + "WHERE SYSCAT.ROUTINES.ROUTINESCHEMA = '" + EscapeLiteral(Schema) + "'"
@@ -1084,6 +1084,7 @@ connection);
                 {
                     DatabaseProcedure proc = new DatabaseProcedure();
                     proc.ProcedureName = reader.GetString(0);
+                    proc.Name = reader.GetString(3);
                     proc.ProcedureType = ProcedureType.Procedure;
 
                     if (!reader.IsDBNull(1))
@@ -1194,6 +1195,8 @@ connection);
                     proc.ReturnValue.NativeType = "TABLE";
                 }
 
+                // The name carries the parameter types, e.g. "TOTAL (INTEGER)", to tell overloads apart.
+                proc.Name += " (" + string.Join(", ", proc.Parameters.Select(p => p.NativeType)) + ")";
                 procedureMap.Add(proc.Name, proc);
             } //end foreach (DatabaseProcedure proc in mProcedureMap)
 
@@ -1209,7 +1212,7 @@ connection);
 
             command = new IBM.Data.DB2.DB2Command(
                 "SELECT SYSCAT.ROUTINES.SPECIFICNAME, SYSCAT.ROUTINES.TEXT, SYSCAT.ROUTINES.REMARKS, "
-               + "SYSCAT.ROUTINES.SPECIFICNAME, "
+               + "SYSCAT.ROUTINES.ROUTINENAME, "
                + "SYSCAT.ROUTINES.RETURN_TYPENAME, SYSCAT.ROUTINES.ROUTINEMODULENAME "
                + "FROM SYSCAT.ROUTINES "
                + "WHERE SYSCAT.ROUTINES.ROUTINESCHEMA = '" + EscapeLiteral(Schema) + "'"
@@ -1224,6 +1227,7 @@ connection);
                 {
                     DatabaseProcedure func = new DatabaseProcedure();
                     func.ProcedureName = reader.GetString(0);
+                    func.Name = reader.GetString(3);
                     func.ProcedureType = ProcedureType.Function;
 
                     if (!reader.IsDBNull(1))
@@ -1328,6 +1332,8 @@ connection);
                     func.ReturnValue.NativeType = "TABLE";
                 }
 
+                // The name carries the parameter types, e.g. "TOTAL (INTEGER)", to tell overloads apart.
+                func.Name += " (" + string.Join(", ", func.Parameters.Select(p => p.NativeType)) + ")";
                 procedureMap.Add(func.Name, func);
             }
 
