@@ -1602,8 +1602,9 @@ namespace Jaltetor.TechWriter.Database
             // Add the Parameters setting.
             setting = new DatabaseLayoutSetting(DatabaseLayoutPropertyType.Parameters);
             setting.AddSetting(DatabaseLayoutPropertyType.Name, 25);
-            setting.AddSetting(DatabaseLayoutPropertyType.Type, 25);
+            setting.AddSetting(DatabaseLayoutPropertyType.NativeType, 25);
             setting.AddSetting(DatabaseLayoutPropertyType.Description, 50);
+            layoutSettings.Add(setting);
 
             // Add the Columns setting.
             setting = new DatabaseLayoutSetting(DatabaseLayoutPropertyType.Columns);
