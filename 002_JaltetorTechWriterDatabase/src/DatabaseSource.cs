@@ -775,9 +775,9 @@ namespace Jaltetor.TechWriter.Database {
                 case OleDbType.Boolean:
                     return "boolean";
                 case OleDbType.BSTR:
-                    return "string";
+                    return "String";
                 case OleDbType.Char:
-                    return "string";
+                    return "String";
                 case OleDbType.Currency:
                     return "java.math.BigDecimal";
                 case OleDbType.Date:
@@ -795,27 +795,27 @@ namespace Jaltetor.TechWriter.Database {
                 case OleDbType.Filetime:
                     return "java.sql.Date";
                 case OleDbType.IDispatch:
-                    return "object";
+                    return "Object";
                 case OleDbType.Integer:
                     return "int";
                 case OleDbType.IUnknown:
-                    return "object";
+                    return "Object";
                 case OleDbType.LongVarBinary:
                     return "byte[]";
                 case OleDbType.LongVarChar:
-                    return "string";
+                    return "String";
                 case OleDbType.LongVarWChar:
-                    return "string";
+                    return "String";
                 case OleDbType.Numeric:
                     return "java.math.BigDecimal";
                 case OleDbType.PropVariant:
-                    return "object";
+                    return "Object";
                 case OleDbType.Single:
                     return "float";
                 case OleDbType.SmallInt:
                     return "short";
                 case OleDbType.TinyInt:
-                    return "sbyte";
+                    return "byte";
                 case OleDbType.UnsignedBigInt:
                     return "long";
                 case OleDbType.UnsignedInt:
@@ -827,15 +827,15 @@ namespace Jaltetor.TechWriter.Database {
                 case OleDbType.VarBinary:
                     return "byte[]";
                 case OleDbType.VarChar:
-                    return "string";
+                    return "String";
                 case OleDbType.Variant:
-                    return "object";
+                    return "Object";
                 case OleDbType.VarNumeric:
                     return "java.math.BigDecimal";
                 case OleDbType.VarWChar:
-                    return "string";
+                    return "String";
                 case OleDbType.WChar:
-                    return "string";
+                    return "String";
                 default:
                     return AdoToDotNet(type);
 
