@@ -174,6 +174,7 @@ namespace Jaltetor.TechWriter.Database
             this.mMergeModuleTopics.TabIndex = 13;
             this.mMergeModuleTopics.Text = "Merge all modules into a single topic (omit page breaks)";
             this.mMergeModuleTopics.UseVisualStyleBackColor = true;
+            this.mMergeModuleTopics.Click += new System.EventHandler(this.OnOptionClick);
             // 
             // mOtherHeading
             // 
