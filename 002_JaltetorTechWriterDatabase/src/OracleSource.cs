@@ -296,7 +296,7 @@ namespace Jaltetor.TechWriter.Database
 				//
 				command = Command(
 					"select P.TABLE_NAME,P.COLUMN_NAME,F.TABLE_NAME,F.COLUMN_NAME " +
-					"from USER_CONSTRAINTS C left join USER_CONS_COLUMNS P on C.CONSTRAINT_NAME = P.CONSTRAINT_NAME left join USER_CONS_COLUMNS F on C.R_CONSTRAINT_NAME = F.CONSTRAINT_NAME " +
+					"from USER_CONSTRAINTS C join USER_CONS_COLUMNS P on C.CONSTRAINT_NAME = P.CONSTRAINT_NAME join USER_CONS_COLUMNS F on C.R_CONSTRAINT_NAME = F.CONSTRAINT_NAME and P.POSITION = F.POSITION " +
 					"where C.CONSTRAINT_TYPE = 'R'", connection );
 				reader = command.ExecuteReader();
 				while ( reader.Read() )
@@ -322,7 +322,7 @@ namespace Jaltetor.TechWriter.Database
 				reader = command.ExecuteReader();
 				while ( reader.Read() )
 					{
-					string tableName = reader.GetString( 3 );
+					string tableName = reader.IsDBNull( 3 ) ? string.Empty : reader.GetString( 3 );
 
 					// USER_TRIGGERS also returns triggers on views; they are skipped here and
 					// picked up in FindViews.
@@ -363,18 +363,22 @@ namespace Jaltetor.TechWriter.Database
 				// Read indexes.
 				//
 				command = Command(
-					"select INDEX_NAME,TABLE_NAME,UNIQUENESS,TABLE_TYPE from USER_INDEXES order by INDEX_NAME", connection );
+					"select I.INDEX_NAME,nvl(T.TABLE_NAME,I.TABLE_NAME),I.UNIQUENESS,I.TABLE_TYPE from USER_INDEXES I left join USER_TABLES T on T.CLUSTER_NAME = I.TABLE_NAME order by I.INDEX_NAME", connection );
 				reader = command.ExecuteReader();
 				while ( reader.Read() )
 					{
 					string tableName = reader.GetString( 1 );
+					if ( !tableDictionary.ContainsKey( tableName ) )
+						{
+						continue;
+						}
 					DatabaseTable table = tableDictionary[ tableName ];
 					DatabaseIndex index = new DatabaseIndex( reader.GetString( 0 ) );
 					string unique = reader.GetString( 2 );
 					string tableType = reader.GetString( 3 );
 					index.IsUnique = unique.Equals( "UNIQUE" );
 					// IsClustered is true only for indexes on a cluster, where TABLE_TYPE is
-					// "CLUSTER".
+					// "CLUSTER"; such an index is listed under each table of its cluster.
 					index.IsClustered = tableType.Equals( "CLUSTER" );
 
 					table.Indexes.Add( index );
@@ -385,11 +389,15 @@ namespace Jaltetor.TechWriter.Database
 				// Read index columns.
 				//
 				command = Command(
-					"select INDEX_NAME,TABLE_NAME,COLUMN_NAME from USER_IND_COLUMNS order by INDEX_NAME,COLUMN_POSITION", connection );
+					"select C.INDEX_NAME,nvl(T.TABLE_NAME,C.TABLE_NAME),C.COLUMN_NAME from USER_IND_COLUMNS C left join USER_TABLES T on T.CLUSTER_NAME = C.TABLE_NAME order by C.INDEX_NAME,C.COLUMN_POSITION", connection );
 				reader = command.ExecuteReader();
 				while ( reader.Read() )
 					{
 					string tableName = reader.GetString( 1 );
+					if ( !tableDictionary.ContainsKey( tableName ) )
+						{
+						continue;
+						}
 					DatabaseTable table = tableDictionary[ tableName ];
 					string indexName = reader.GetString( 0 );
 					foreach ( DatabaseIndex index in table.Indexes )
@@ -558,7 +566,7 @@ namespace Jaltetor.TechWriter.Database
 				reader = command.ExecuteReader();
 				while ( reader.Read() )
 					{
-					string viewName = reader.GetString( 3 );
+					string viewName = reader.IsDBNull( 3 ) ? string.Empty : reader.GetString( 3 );
 
 					if ( viewDictionary.ContainsKey( viewName ) )
 						{
