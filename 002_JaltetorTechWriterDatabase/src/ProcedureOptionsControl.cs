@@ -143,6 +143,7 @@ namespace Jaltetor.TechWriter.Database
 			mMergeProcedureTopics.TabIndex = 13;
 			mMergeProcedureTopics.Text = "Merge all procedures into a single topic (omit page breaks)";
 			mMergeProcedureTopics.UseVisualStyleBackColor = true;
+			mMergeProcedureTopics.Click += new EventHandler(OnOptionClick);
 			//
 			// mOtherHeading
 			//
