@@ -135,6 +135,7 @@ namespace Jaltetor.TechWriter.Database
 			this.mMergeReportTopics.TabIndex = 13;
 			this.mMergeReportTopics.Text = "Merge all reports into a single topic (omit page breaks)";
 			this.mMergeReportTopics.UseVisualStyleBackColor = true;
+			this.mMergeReportTopics.Click += new System.EventHandler(this.OnOptionClick);
 			// 
 			// mOtherHeading
 			// 
