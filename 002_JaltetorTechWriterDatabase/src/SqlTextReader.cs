@@ -274,6 +274,7 @@ namespace Jaltetor.TechWriter.Database {
 		/// </summary>
 		public string NextValue() {
 			int position = mPosition;
+			int lineNumber = mLineNumber;
 			int linePosition = mLinePosition;
 			string value = mValue;
 			TokenType type = mTokenType;
@@ -303,6 +304,7 @@ namespace Jaltetor.TechWriter.Database {
 
 			string result = mValue;
 			mPosition = position;
+			mLineNumber = lineNumber;
 			mLinePosition = linePosition;
 			mValue = value;
 			mTokenType = type;
@@ -315,11 +317,12 @@ namespace Jaltetor.TechWriter.Database {
 		/// </summary>
 		public string NextNonWhiteSpace() {
 			int position = mPosition;
+			int lineNumber = mLineNumber;
 			int linePosition = mLinePosition;
 			string value = mValue;
 			TokenType type = mTokenType;
 
-			while (!AtWhiteSpace() && !AtNewLine()) {
+			while (mPosition < mText.Length && !AtWhiteSpace() && !AtNewLine()) {
 				if (mPosition >= mText.Length)
 					return "";
 				else if (AtNewLine())
@@ -346,6 +349,7 @@ namespace Jaltetor.TechWriter.Database {
 
 			string result = mValue;
 			mPosition = position;
+			mLineNumber = lineNumber;
 			mLinePosition = linePosition;
 			mValue = value;
 			mTokenType = type;
@@ -496,6 +500,8 @@ namespace Jaltetor.TechWriter.Database {
 					// character appended by the previous step.
 					builder.Length -= 1; // remove the new line from the last part seen
 					builder.Append(mValue); // add the new line
+					if (mPosition < mText.Length)
+						builder.Append(CurrentCharacter());
 				}
 				else {
 					if (mPosition + 1 >= mText.Length)
