@@ -155,6 +155,7 @@ namespace Jaltetor.TechWriter.Database
             this.mMergeViewTopics.TabIndex = 13;
             this.mMergeViewTopics.Text = "Merge all views into a single topic (omit page breaks)";
             this.mMergeViewTopics.UseVisualStyleBackColor = true;
+            this.mMergeViewTopics.Click += new System.EventHandler(this.OnOptionClick);
             // 
             // mSortViewColumns
             // 
@@ -165,6 +166,7 @@ namespace Jaltetor.TechWriter.Database
             this.mSortViewColumns.TabIndex = 9;
             this.mSortViewColumns.Text = "Sort column listings";
             this.mSortViewColumns.UseVisualStyleBackColor = true;
+            this.mSortViewColumns.Click += new System.EventHandler(this.OnOptionClick);
             // 
             // mOtherHeading
             // 
