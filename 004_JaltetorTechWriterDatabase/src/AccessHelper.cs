@@ -250,10 +250,10 @@ namespace Jaltetor.TechWriter.Database
                             DatabaseIndex indexx = new DatabaseIndex(index.Name);
 
                             // Primary key doesn't get a name.
-                            if (index.Name != "PrimaryKey")
+                            if (index.Primary)
                             {
-                                // Every name except "PrimaryKey" is cleared, so the only index
-                                // that keeps a name is the one literally called "PrimaryKey".
+                                // Only the primary key index has its name cleared, and every
+                                // other index keeps its name.
                                 indexx.Name = "";
                             }
 
@@ -1145,7 +1145,14 @@ namespace Jaltetor.TechWriter.Database
                         DatabaseProcedure procedure = new DatabaseProcedure(queryDef.Name);
                         string description = GetStringProperty(queryDef.Properties, "Description");
 
-                        procedure.Definition = queryDef.SQL;
+                        try
+                        {
+                            procedure.Definition = queryDef.SQL;
+                        }
+                        catch (COMException)
+                        {
+                            // MakeTable queries don't have definitions.
+                        }
 
                         if (parameters > 0)
                         {
