@@ -19,9 +19,9 @@ namespace Jaltetor.TechWriter.Schema
     {
         #region Private Members
 
-        const string mAttributesPattern = @"(<!ATTLIST[\s]*{0}[^>]*>)";
-        const string mElementPattern = @"(<!ELEMENT[\s]*{0}[^>]*>)";
-        const string mEntityPattern = @"(<!ENTITY[\s]*%[\s]*{0}[^>]*>)";
+        const string mAttributesPattern = @"(<!ATTLIST[\s]*{0}(?=[\s>])[^>]*>)";
+        const string mElementPattern = @"(<!ELEMENT[\s]*{0}(?=[\s>])[^>]*>)";
+        const string mEntityPattern = @"(<!ENTITY[\s]*%[\s]*{0}(?=[\s>])[^>]*>)";
 
         Dictionary<string, XmlDocument> mSchemaDocs;
         Dictionary<string, string> mVisitedSchema;
@@ -391,7 +391,7 @@ namespace Jaltetor.TechWriter.Schema
                 c.LocalName = x.Attributes["name"].Value;
 
                 c.ContentModel = LoadCompositor(xml, doc);
-                c.ContentType = c.ContentModel.ContentType;
+                c.ContentType = c.ContentModel == null ? SchemaContentType.TextOnly : c.ContentModel.ContentType;
 
                 if (c.ContentModel != null && c.ContentType == SchemaContentType.Mixed && c.ContentModel.CompositorType == SchemaCompositorType.Choice)
                 {
@@ -458,7 +458,7 @@ namespace Jaltetor.TechWriter.Schema
         /// <summary>
         /// Fills the element or attlist name into a declaration pattern. For a parameter-entity
         /// name the entity reference itself is inserted. For example, nameSpecRef name="x" gives
-        /// "(&lt;!ELEMENT[\s]*%x;[^&gt;]*&gt;)". The name is inserted into the regex as it stands.
+        /// "(&lt;!ELEMENT[\s]*%x;(?=[\s&gt;])[^&gt;]*&gt;)". The name is inserted into the regex as it stands.
         /// </summary>
         private string ExpandNamePattern(string pattern, XmlNode nameSpec)
         {
@@ -663,6 +663,7 @@ namespace Jaltetor.TechWriter.Schema
                     a.MaxOccurs = int.MaxValue;
                     c.Particles.Add(a);
                     c.ContentType = SchemaContentType.Mixed;
+                    mCompositorTypeName = null;
                     return c;
                 // A top-level group reference is expanded in place. The group name is stored after
                 // the recursive call so that it wins over any name the inner call set or cleared.
@@ -681,6 +682,7 @@ namespace Jaltetor.TechWriter.Schema
                     el.MinOccurs = 1;
                     el.MaxOccurs = 1;
                     c.Particles.Add(el);
+                    mCompositorTypeName = null;
                     return c;
                 default:
                     throw new InvalidOperationException("Unrecognized compositor: " + compositor.LocalName);
@@ -702,6 +704,18 @@ namespace Jaltetor.TechWriter.Schema
                         string modelGroup = cNode.Attributes["name"].Value;
                         XmlNode xmlGroup = doc.SelectSingleNode(string.Format("//modelGroup[@name = '{0}']/*", modelGroup));
                         SchemaCompositor c3 = LoadCompositor(xmlGroup, doc);
+                        if (c3 == null)
+                        {
+                            if (xmlGroup != null)
+                            {
+                                SchemaText t3 = new SchemaText();
+                                t3.MinOccurs = 1;
+                                t3.MaxOccurs = 1;
+                                c.Particles.Add(t3);
+                                c.ContentType = SchemaContentType.Mixed;
+                            }
+                            break;
+                        }
                         // A referenced group with plain 1..1 bounds has its particles spliced
                         // straight into this compositor. Any other group is kept as a nested
                         // particle. Mixed content from the group carries up to this level.
