@@ -481,12 +481,13 @@ namespace Jaltetor.TechWriter.Schema
         public SchemaAttribute ToReference()
         {
             // Only identity, context, type and default value are copied. Description, remarks,
-            // restrictions and enumerations stay empty. Prefix is not copied either, so the
-            // reference's Name is built without a prefix.
+            // restrictions and enumerations stay empty. Prefix is copied, so the reference's
+            // Name matches the source's Name.
             SchemaAttribute reference = new SchemaAttribute()
             {
                 IsReference = true,
                 LocalName = this.LocalName,
+                Prefix = this.Prefix,
                 Namespace = this.Namespace,
                 ParentName = this.ParentName,
                 ParentType = this.ParentType,
