@@ -545,13 +545,14 @@ namespace Jaltetor.TechWriter.Schema
         public SchemaElement ToReference()
         {
             // Type name and default value are not copied, unlike SchemaAttribute.ToReference.
-            // Prefix is also not copied, so the reference's Name has no prefix. Content model,
+            // Prefix is copied, so the reference's Name matches the source's Name. Content model,
             // attributes and documentation stay empty.
             SchemaElement reference = new SchemaElement()
             {
                 IsReference = true,
                 LocalName = this.LocalName,
                 Namespace = this.Namespace,
+                Prefix = this.Prefix,
                 ParentName = this.ParentName,
                 ParentType = this.ParentType,
                 Path = this.Path
