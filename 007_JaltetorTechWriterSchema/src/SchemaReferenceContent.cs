@@ -2837,7 +2837,7 @@ namespace Jaltetor.TechWriter.Schema
                   // The member list is copied into a new list, so the later sort and insert never
                   // reorder the list stored in the substitution group map.
                   compositor.Particles = new List<SchemaParticle>(mSubstitutionGroupMap[element.Name].ToArray());
-                  if (elementMap.ContainsKey(element.Name) && !((elementMap[qualifiedName].Item as SchemaElement).IsAbstract)) {
+                  if (elementMap.ContainsKey(qualifiedName) && !((elementMap[qualifiedName].Item as SchemaElement).IsAbstract)) {
                      compositor.Particles.Insert(0, element);
                   }
                   name = compositor.CompositorType.ToString();
