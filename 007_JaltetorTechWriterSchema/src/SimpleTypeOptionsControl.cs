@@ -168,6 +168,7 @@ namespace Jaltetor.TechWriter.Schema
             this.mMergeSimpleTypeTopics.TabIndex = 13;
             this.mMergeSimpleTypeTopics.Text = "Merge all simple types into a single topic (omit page breaks)";
             this.mMergeSimpleTypeTopics.UseVisualStyleBackColor = true;
+            this.mMergeSimpleTypeTopics.Click += new System.EventHandler(this.OnOptionClick);
             // 
             // mOtherHeading
             // 
