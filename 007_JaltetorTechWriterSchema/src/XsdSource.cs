@@ -1439,9 +1439,9 @@ namespace Jaltetor.TechWriter.Schema
 				XmlNode node = null;
 				if(!element.IsLocal)
 				{
-					// Global declarations are matched by local name at any depth. The first match
-					// in the document is used.
-					node = xsd.SelectSingleNode("//xsd:element[@name='" + element.LocalName + "']", nsmgr);
+					// Global declarations are matched by local name among the top-level
+					// declarations of the schema.
+					node = xsd.SelectSingleNode("/xsd:schema/xsd:element[@name='" + element.LocalName + "']", nsmgr);
 				}
 				else
 				{
@@ -1458,7 +1458,7 @@ namespace Jaltetor.TechWriter.Schema
 				XmlNode node = null;
 				if(!attribute.IsLocal)
 				{
-					node = xsd.SelectSingleNode("//xsd:attribute[@name='" + attribute.LocalName + "']", nsmgr);
+					node = xsd.SelectSingleNode("/xsd:schema/xsd:attribute[@name='" + attribute.LocalName + "']", nsmgr);
 				}
 				else
 				{
@@ -1505,11 +1505,12 @@ namespace Jaltetor.TechWriter.Schema
 				root = xsd.SelectSingleNode("//xsd:group[@name='" + SchemaSource.GetLocalName(element.ParentName) + "']", nsmgr);
 				break;
 			default:
-				root = xsd.SelectSingleNode("//xsd:element[@name='" + SchemaSource.GetLocalName(element.ParentName) + "']/xsd:complexType", nsmgr);
+				root = xsd.SelectSingleNode("/xsd:schema/xsd:element[@name='" + SchemaSource.GetLocalName(element.ParentName) + "']/xsd:complexType", nsmgr);
 				break;
 			}
 			if(root == null) return null;
 			if(!string.IsNullOrEmpty(element.Path)) root = WalkElementPath(element.Path, root, nsmgr);
+			if(root == null) return null;
 			// Group items sit directly in the group's compositor. Other parents may first pass
 			// through a complexContent extension or restriction.
 			if(element.ParentType != XsdSource.ElementGroupItems)
@@ -1536,11 +1537,12 @@ namespace Jaltetor.TechWriter.Schema
 				root = xsd.SelectSingleNode("//xsd:attributeGroup[@name='" + SchemaSource.GetLocalName(attribute.ParentName) + "']", nsmgr);
 				break;
 			default:
-				root = xsd.SelectSingleNode("//xsd:element[@name='" + SchemaSource.GetLocalName(attribute.ParentName) + "']/xsd:complexType", nsmgr);
+				root = xsd.SelectSingleNode("/xsd:schema/xsd:element[@name='" + SchemaSource.GetLocalName(attribute.ParentName) + "']/xsd:complexType", nsmgr);
 				break;
 			}
 			if(root == null) return null;
 			if(attribute.Path.Length > 0) root = WalkElementPath(attribute.Path, root, nsmgr);
+			if(root == null) return null;
 			XmlNode temp = root.SelectSingleNode("xsd:attribute[@name='" + attribute.LocalName + "']", nsmgr);
 			// When the attribute is not a direct child, the extension or restriction inside
 			// complex or simple content is searched next.
