@@ -53,6 +53,7 @@ namespace Jaltetor.TechWriter.WebService
             this.mMergeAttributeTopics.TabIndex = 9;
             this.mMergeAttributeTopics.Text = "Merge all attributes into a single topic (omit page breaks)";
             this.mMergeAttributeTopics.UseVisualStyleBackColor = true;
+            this.mMergeAttributeTopics.Click += new System.EventHandler(this.OnOptionClick);
             // 
             // mIncludeAttributeRequired
             // 
