@@ -301,6 +301,7 @@ namespace Jaltetor.TechWriter.WebService
             this.mIncludeElementExample.TabIndex = 9;
             this.mIncludeElementExample.Text = "Example";
             this.mIncludeElementExample.UseVisualStyleBackColor = true;
+            this.mIncludeElementExample.Click += new System.EventHandler(this.OnOptionClick);
             // 
             // mIncludeElementRemarks
             // 
