@@ -98,6 +98,7 @@ namespace Jaltetor.TechWriter.WebService
 				mMessageLabel.Height = mVerified ? 30 : mResponseBox.Height + (mResponseBox.Top - mMessageLabel.Top);
 				mVerifyProgress.Active = false;
 				mVerifyProgress.Visible = false;
+				mVerifyButton.Enabled = true;
 			}
 		}
 
