@@ -697,8 +697,8 @@ namespace Jaltetor.TechWriter.WebService
                             ParseComments(wadlParam.doc, methodParam);
 
                             // Resource parameters come first and request parameters second. A
-                            // request parameter with the same name as a resource parameter makes
-                            // Add throw, because the keys must be unique.
+                            // request parameter with the same name as a resource parameter is
+                            // skipped, because the keys must be unique.
                             allParams.Add(methodParam.Name, methodParam);
                         }
                     }
@@ -720,7 +720,10 @@ namespace Jaltetor.TechWriter.WebService
                             methodParam.Direction = ParameterDirection.Input;
                             ParseComments(wadlParam.doc, methodParam);
 
-                            allParams.Add(methodParam.Name, methodParam);
+                            if (!allParams.ContainsKey(methodParam.Name))
+                            {
+                                allParams.Add(methodParam.Name, methodParam);
+                            }
                         }
                     }
 
@@ -1202,9 +1205,9 @@ namespace Jaltetor.TechWriter.WebService
                             if (xsdSource.SchemaPath != null)
                             {
                                 // Each schema file, and every file it includes, is mapped to its
-                                // target namespace. A second schema file with the same path would
-                                // make Add throw.
-                                mNamespaceMap.Add(xsdSource.SchemaPath, xsdSource.TargetNamespace.Name);
+                                // target namespace. A second schema file with the same path keeps
+                                // the same entry.
+                                mNamespaceMap[xsdSource.SchemaPath] = xsdSource.TargetNamespace.Name;
                                 foreach (string included in xsdSource.IncludedSchema)
                                 {
                                     Uri includedUri = new Uri(new Uri(xsdSource.SchemaPath), included);
