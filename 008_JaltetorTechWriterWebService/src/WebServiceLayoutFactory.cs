@@ -343,9 +343,9 @@ namespace Jaltetor.TechWriter.WebService
                 property = new WebServiceLayoutProperty();
                 property.WebServicePropertyType = WebServiceLayoutPropertyType.OutputDocument;
                 property.Caption = "Output";
-                // Output uses CaptionAndLayout while Input uses LayoutAndUserProperties, although
-                // their children are otherwise parallel.
-                property.Display = LayoutPropertyDisplay.CaptionAndLayout;
+                // Output uses LayoutAndUserProperties, as Input does, and their children are
+                // otherwise parallel.
+                property.Display = LayoutPropertyDisplay.LayoutAndUserProperties;
                 property.DefaultOrder = order++;
                 property.HeadingTextId = "MethodOutputArgumentsHeading";
                 property.AddProperty(WebServiceLayoutPropertyType.OutputUse, "Binding Use", null, false);
