@@ -624,7 +624,7 @@ namespace Jaltetor.TechWriter.WebService
                         int colon = filter.Pattern.IndexOf(':');
                         if (colon != -1)
                         {
-                            string prefix = filter.Pattern.Substring(0, colon + 1);
+                            string prefix = filter.Pattern.Substring(filter.Pattern.LastIndexOf(' ', colon) + 1, colon - filter.Pattern.LastIndexOf(' ', colon));
                             filter.Pattern = filter.Pattern.Replace("[type " + prefix, "[type ");
                             filter.Pattern = filter.Pattern.Replace("[element " + prefix, "[element ");
                             filter.Pattern = filter.Pattern.Replace("[group " + prefix, "[group ");
@@ -636,7 +636,7 @@ namespace Jaltetor.TechWriter.WebService
                         int colon = annotation.ItemName.IndexOf(':');
                         if (colon != -1)
                         {
-                            string prefix = annotation.ItemName.Substring(0, colon + 1);
+                            string prefix = annotation.ItemName.Substring(annotation.ItemName.LastIndexOf(' ', colon) + 1, colon - annotation.ItemName.LastIndexOf(' ', colon));
                             annotation.ItemName = annotation.ItemName.Replace("[type " + prefix, "[type ");
                             annotation.ItemName = annotation.ItemName.Replace("[element " + prefix, "[element ");
                             annotation.ItemName = annotation.ItemName.Replace("[group " + prefix, "[group ");
@@ -649,7 +649,7 @@ namespace Jaltetor.TechWriter.WebService
                             colon = annotation.ParentName.IndexOf(':');
                             if (colon != -1)
                             {
-                                string prefix = annotation.ParentName.Substring(0, colon + 1);
+                                string prefix = annotation.ParentName.Substring(annotation.ParentName.LastIndexOf(' ', colon) + 1, colon - annotation.ParentName.LastIndexOf(' ', colon));
                                 annotation.ParentName = annotation.ParentName.Replace("[type " + prefix, "[type ");
                                 annotation.ParentName = annotation.ParentName.Replace("[element " + prefix, "[element ");
                                 annotation.ParentName = annotation.ParentName.Replace("[group " + prefix, "[group ");
