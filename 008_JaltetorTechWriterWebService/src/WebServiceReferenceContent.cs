@@ -254,7 +254,10 @@ namespace Jaltetor.TechWriter.WebService
 									if (complexTypeMap.ContainsKey(typeName))
 									{
 										SchemaComplexType complexType = complexTypeMap[typeName].Item as SchemaComplexType;
-										particles = complexType.ContentModel.Particles;
+										if (complexType.ContentModel != null)
+										{
+											particles = complexType.ContentModel.Particles;
+										}
 									}
 								}
 							}
@@ -494,7 +497,7 @@ namespace Jaltetor.TechWriter.WebService
 									writer.WriteAttributeString("role", "edit");
 									writer.WriteAttributeString("a:role", "http://jaltetor.com/bind/edit");
 								}
-								generator.WriteAnnotatedDocBook(writer, method.InputDocument, variableSetting, variableProperty, DocBookFragment.Empty);
+								generator.WriteAnnotatedDocBook(writer, method.OutputDocument, variableSetting, variableProperty, DocBookFragment.Empty);
 								if (generator.EnableEditing)
 								{
 									writer.WriteEndElement();
@@ -1576,7 +1579,7 @@ namespace Jaltetor.TechWriter.WebService
 		public override List<Topic> GetTopics(Source source, bool showFiltered)
 		{
 			// Needed to get generation settings from the Web service source.
-			mSource = source as WebServiceSource;
+			MapSourceItems(source as WebServiceSource);
 
 			List<Topic> topics = new List<Topic>();
 			Topic topic = new Topic();
@@ -1673,7 +1676,7 @@ namespace Jaltetor.TechWriter.WebService
 							topic.TopicType = TopicType.Item;
 							topics.Add(topic);
 							// Generate topics for each setting subtopic we'll actually be using.
-							List<LayoutSetting> childSettings = source.GetSummarySettings(mProject, topItemType);
+							List<LayoutSetting> childSettings = source.GetItemSettings(mProject, topItemType);
 							foreach (LayoutSetting subtopic in childSettings)
 							{
 								if (subtopic.MakeSubtopic)
@@ -1684,7 +1687,7 @@ namespace Jaltetor.TechWriter.WebService
 									topic.Source = source;
 									topic.Id = mProject.LinkManager.GenerateSubtopicId(subtopic.Id, child.Name, topItemType, source);
 									topic.Level = 3;
-									topic.TopicType = TopicType.SubtopicGroup;
+									topic.TopicType = TopicType.SubtopicItem;
 									topic.SubtopicId = subtopic.Id;
 									topics.Add(topic);
 								}
@@ -1763,7 +1766,8 @@ namespace Jaltetor.TechWriter.WebService
 							topic.TopicType = TopicType.Item;
 							topics.Add(topic);
 							// Generate topics for each setting subtopic we'll actually be using.
-							foreach (LayoutSetting subtopic in summarySettings)
+							List<LayoutSetting> childSettings = source.GetItemSettings(mProject, topItemType);
+							foreach (LayoutSetting subtopic in childSettings)
 							{
 								if (subtopic.MakeSubtopic)
 								{
@@ -2011,10 +2015,9 @@ namespace Jaltetor.TechWriter.WebService
 			ItemCacheMap complexTypeMap = mProject.ItemCache.GetItemMap("Complex Types", mSource);
 			ItemCacheMap simpleTypeMap = mProject.ItemCache.GetItemMap("Simple Types", mSource);
 
-			// Forcing this flag on before any particle is written means every compositor row that
-			// opens a group also gets a matching "endGroup" row below. The "startGroupN" and
+			// Every compositor row that opens a group also gets a matching "endGroup" row below,
+			// under the same condition. The "startGroupN" and
 			// "endGroupN" classes therefore always come in pairs for the grouped table styling.
-			mSettings.OmitContentModelCompositor = true;
 
 			OrderedDictionary<string, LayoutProperty> properties = property.Properties;
 
@@ -2089,7 +2092,7 @@ namespace Jaltetor.TechWriter.WebService
 						// below does not change the list held in the shared map.
 						compositor.Particles = new List<SchemaParticle>(mSubstitutionGroupMap[element.Name].ToArray());
 						// If it's a non-abstract head element, insert it into the choice also, at the top.
-						if (elementMap.ContainsKey(element.Name) && !(elementMap[elementName].Item as SchemaElement).IsAbstract)
+						if (elementMap.ContainsKey(elementName) && !(elementMap[elementName].Item as SchemaElement).IsAbstract)
 						{
 							// A non-abstract head can itself appear in an instance, so it is
 							// listed first among the choices. Abstract heads appear only through
@@ -2275,7 +2278,7 @@ namespace Jaltetor.TechWriter.WebService
 					// element.
 					WriteParticles(writer, generator, setting, property, compositor.Particles, level + 1, element != null);
 					// Make closing compositor tags as an empty rows if they are used, otherwise there will be a mismatch with opening compositor tags.
-					if (mSettings.OmitContentModelCompositor)
+					if (mSchemaSettings.OmitElementCompositors == false)
 					{
 						// Write an empty row
 						writer.WriteStartElement("tr");
