@@ -2404,7 +2404,7 @@ namespace Jaltetor.TechWriter.WebService
                             fault.Description = block.Exceptions[element.LocalName];
                         }
                         // Check for the type
-                        else if (mComplexTypeMap.ContainsKey(element.TypeName) && block.Exceptions.ContainsKey(mComplexTypeMap[element.TypeName].LocalName))
+                        else if (element.TypeName != null && mComplexTypeMap.ContainsKey(element.TypeName) && block.Exceptions.ContainsKey(mComplexTypeMap[element.TypeName].LocalName))
                         {
                             fault.Description = block.Exceptions[mComplexTypeMap[element.TypeName].LocalName];
                         }
