@@ -197,12 +197,23 @@ namespace Jaltetor.TechWriter.Website
 
 		private void mRequiresAuthentication_CheckedChanged(object sender, EventArgs e)
 		{
-			// Only "None" is written here. Turning authentication back on leaves the mode
-			// unchanged until a radio button changes.
+			// Turning authentication off writes "None". Turning it back on from "None" writes
+			// the mode of the selected radio button.
 			mAuthenticationPanel.Enabled = mRequiresAuthentication.Checked;
 			if (!mRequiresAuthentication.Checked)
 			{
 				mSource.AuthenticationMode = "None";
+			}
+			else if (mSource.AuthenticationMode == null || mSource.AuthenticationMode == "None")
+			{
+				if (mUseBasicAuthentication.Checked)
+				{
+					mSource.AuthenticationMode = "Basic";
+				}
+				else if (mUseFormAuthentication.Checked)
+				{
+					mSource.AuthenticationMode = "Form";
+				}
 			}
 		}
 
