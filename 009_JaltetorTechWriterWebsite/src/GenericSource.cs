@@ -833,7 +833,7 @@ namespace Jaltetor.TechWriter.Website
                         // tighter than ||, so both of those conditions apply together.
                         if (this.AuthenticationMode == null || 
                                 this.AuthenticationMode == "None" ||
-                                 !reference.Url.StartsWith( base.LogoutPage ) && 
+                                 (base.LogoutPage == null || !reference.Url.StartsWith( base.LogoutPage )) && 
                                  reference.Url != base.LoginPage)
                         {
                             if (this.mPageMap.ContainsKey(reference.Name.ToLower()) == false)
@@ -1560,10 +1560,11 @@ namespace Jaltetor.TechWriter.Website
                     WebsiteReference reference = this.MakeReference(baseUri, name, tip, type);
 
                     // Duplicates within one page are detected by exact name, not lower-cased. The
-                    // logout exclusion assumes LogoutPage is set whenever authentication is on.
+                    // logout exclusion only applies when LogoutPage is set.
                     if (reference != null && !map.ContainsKey(reference.Name) &&
                             (this.AuthenticationMode == null ||
                             this.AuthenticationMode == "None" ||
+                            this.LogoutPage == null ||
                             !reference.Url.StartsWith(this.LogoutPage)))
                     {
                         map.Add(reference.Name, null);
@@ -2346,7 +2347,7 @@ namespace Jaltetor.TechWriter.Website
                 Application.DoEvents();
                 attempts--;
 
-                if (attempts == 0 && this.mBrowser.IsBusy == false)
+                if (attempts <= 0 && this.mBrowser.IsBusy == false)
                     break;
             }
 
