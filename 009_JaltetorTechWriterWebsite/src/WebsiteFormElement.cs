@@ -96,7 +96,7 @@ namespace Jaltetor.TechWriter.Website {
 		public string Title {
 			get {
 				if (mTitle == null) {
-					return Content.FormatItemTitle("Style Sheets", Name);
+					return Content.FormatItemTitle("Form Elements", Name);
 				} else {
 					return mTitle;
 				}
