@@ -568,7 +568,7 @@ namespace Jaltetor.TechWriter.Website
                             // the first pass they are no longer in the docbook namespace and are
                             // skipped.
                             XmlNodeList xnl = node.SelectNodes("//@*");
-                            foreach (XmlNode attr in xnl)
+                            foreach (XmlNode attr in CopyNodes(xnl))
                             {
                                 // Only attributes in the docbook namespace are rewritten.
                                 // Attributes with no namespace or any other namespace are left as
@@ -604,7 +604,7 @@ namespace Jaltetor.TechWriter.Website
                         // As above, this selects every attribute in the owning document, not only
                         // those under this node.
                         XmlNodeList xnl = node.SelectNodes("//@*");
-                        foreach (XmlNode attr in xnl)
+                        foreach (XmlNode attr in CopyNodes(xnl))
                         {
                             if (attr.NamespaceURI == "http://docbook.org/ns/docbook")
                             {
@@ -620,6 +620,16 @@ namespace Jaltetor.TechWriter.Website
                     }
                 }
             }
+        }
+
+        private static List<XmlNode> CopyNodes(XmlNodeList list)
+        {
+            List<XmlNode> nodes = new List<XmlNode>();
+            foreach (XmlNode n in list)
+            {
+                nodes.Add(n);
+            }
+            return nodes;
         }
 
         public override void Close()
