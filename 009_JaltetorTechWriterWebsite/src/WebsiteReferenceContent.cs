@@ -513,9 +513,10 @@ namespace Jaltetor.TechWriter.Website
 
 							string imageName = page.Images[listingIndex].Name;
 
-							// An internal reference is shown only when its cached item is not
-							// excluded.
-							if (imageMap[imageName].Item.Exclude)
+							// An internal reference is shown only when its cached item exists and
+							// is not excluded.
+							if (!imageMap.ContainsKey(imageName) ||
+								imageMap[imageName].Item.Exclude)
 							{
 								status = LayoutGenerator.PropertyStatus.NotExists;
 							}
@@ -538,7 +539,7 @@ namespace Jaltetor.TechWriter.Website
 
 							string styleSheetName = page.StyleSheets[listingIndex].Name;
 
-							if (styleSheetMap[styleSheetName].Item.Exclude)
+							if (!styleSheetMap.ContainsKey(styleSheetName) || styleSheetMap[styleSheetName].Item.Exclude)
 							{
 								status = LayoutGenerator.PropertyStatus.NotExists;
 							}
@@ -561,7 +562,7 @@ namespace Jaltetor.TechWriter.Website
 
 							string mediaName = page.Media[listingIndex].Name;
 
-							if (mediaMap[mediaName].Item.Exclude)
+							if (!mediaMap.ContainsKey(mediaName) || mediaMap[mediaName].Item.Exclude)
 							{
 								status = LayoutGenerator.PropertyStatus.NotExists;
 							}
@@ -584,7 +585,7 @@ namespace Jaltetor.TechWriter.Website
 
 							string scriptName = page.Scripts[listingIndex].Name;
 
-							if (scriptMap[scriptName].Item.Exclude)
+							if (!scriptMap.ContainsKey(scriptName) || scriptMap[scriptName].Item.Exclude)
 							{
 								status = LayoutGenerator.PropertyStatus.NotExists;
 							}
