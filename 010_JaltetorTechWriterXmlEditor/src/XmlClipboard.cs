@@ -122,7 +122,7 @@ namespace Jaltetor.TechWriter.XmlEditor
                     sb.Append("<th>");
                     if (headers != null && x < headers.Length)
                     {
-                        sb.Append(headers[x]);
+                        sb.Append(headers[x].Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;"));
                     }
                     sb.Append("</th>");
                 }
@@ -368,15 +368,15 @@ namespace Jaltetor.TechWriter.XmlEditor
                 buf.AppendFormat("SourceURL:{0}", sourceUrl);
             }
 
-            // Offsets are counted in characters of the builder, taken while the placeholders are
+            // Offsets are counted in UTF-8 bytes of the builder, taken while the placeholders are
             // still in place.
-            int startHTML = buf.Length;
+            int startHTML = Encoding.UTF8.GetByteCount(buf.ToString());
             buf.Append(fragStart);
-            int startFragment = buf.Length;
+            int startFragment = Encoding.UTF8.GetByteCount(buf.ToString());
             buf.Append(htmlFragment);
-            int endFragment = buf.Length;
+            int endFragment = Encoding.UTF8.GetByteCount(buf.ToString());
             buf.Append(fragEnd);
-            int endHTML = buf.Length;
+            int endHTML = Encoding.UTF8.GetByteCount(buf.ToString());
 
             buf.Replace("<<<<<<<1", To8DigitString(startHTML));
             buf.Replace("<<<<<<<2", To8DigitString(endHTML));
