@@ -224,8 +224,8 @@ namespace Jaltetor.TechWriter.XmlEditor {
         // found it
         mEditor.Select(mFindStartPosition, pattern.Length);
         // Moves past the match so the next call finds the following one. A match at 10 with a
-        // 3-character pattern gives 13 going down and 7 going up.
-        mFindStartPosition += searchUp ? -pattern.Length : pattern.Length;
+        // 3-character pattern gives 13 going down and stays at 10 going up.
+        mFindStartPosition += searchUp ? 0 : pattern.Length;
 
         return true;
       }
@@ -376,7 +376,11 @@ namespace Jaltetor.TechWriter.XmlEditor {
       
       // find any references to images and make sure they are either local or in the cache
       links = doc.SelectNodes("//*[local-name() = 'imagedata']");
-      foreach (XmlNode node in links) {
+      List<XmlNode> imageDataNodes = new List<XmlNode>();
+      foreach (XmlNode imageDataNode in links) {
+        imageDataNodes.Add(imageDataNode);
+      }
+      foreach (XmlNode node in imageDataNodes) {
         XmlNode attr = node.Attributes.GetNamedItem("fileref");
         // A fileref that names an existing file in the cache folder is kept. Otherwise it is
         // looked up first as a file name and then as an image id.
@@ -409,7 +413,7 @@ namespace Jaltetor.TechWriter.XmlEditor {
 
       // need this to process messages in the queue so that the new scripts (added when DocbookToHtml) are picked up by the editor; otherwise,
       // loading the XML can appear to hang unless another window is brought over
-      if (mFirstImport == false) {
+      if (mFirstImport) {
         // Processes pending messages before the load so the editor picks up the scripts added by
         // the conversion.
         mFirstImport = false;
@@ -774,8 +778,8 @@ namespace Jaltetor.TechWriter.XmlEditor {
       // if the colgroup is not found, then count the number of columns from the first row to get the number of columns available
       if (columns.Count == 0)
       {
-				// tr is matched by name without a namespace prefix.
-				XmlNodeList rows = table.SelectNodes(".//tr");
+				// tr is matched by local name, whatever its namespace.
+				XmlNodeList rows = table.SelectNodes(".//*[local-name()='tr']");
 				if (rows.Count > 0)
 				{
 					XmlNodeList columnCols = rows[0].SelectNodes("./*[local-name()='td' or local-name()='th']");
@@ -820,9 +824,9 @@ namespace Jaltetor.TechWriter.XmlEditor {
       }
 
       // create new colgroup
-      XmlElement newColGroupElement = mEditor.Document.CreateElement("colgroup");
+      XmlElement newColGroupElement = mEditor.Document.CreateElement("colgroup", table.NamespaceURI);
       for (int i = 0; i < columns.Count; i++) {
-        XmlElement newColElement = mEditor.Document.CreateElement("col");
+        XmlElement newColElement = mEditor.Document.CreateElement("col", table.NamespaceURI);
         newColElement.SetAttribute("width", string.Format("{0}%", columns[i]));
         newColGroupElement.AppendChild(newColElement);
       }
