@@ -223,6 +223,9 @@ namespace Jaltetor.TechWriter
 
       } catch (SoapException) {
         return true;
+
+      } catch (WebException) {
+        return true;
         
       } finally {
         // Restores the cursor even when Send throws.
