@@ -152,7 +152,10 @@ namespace Jaltetor.TechWriter
                 }
 
                 // Expand the root node.
-                mContentsTree.Nodes[mContentsTree.Nodes.Count - 1].Expand();
+                if (mContentsTree.Nodes.Count > 0)
+                {
+                    mContentsTree.Nodes[mContentsTree.Nodes.Count - 1].Expand();
+                }
             }
         }
 
