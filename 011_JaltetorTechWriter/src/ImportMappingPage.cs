@@ -137,7 +137,7 @@ namespace Jaltetor.TechWriter {
                                 break;
                         }
 
-                        iterator.Current.MoveToParent();
+                        itemIterator.Current.MoveToParent();
                     }
                 }
             } else {
