@@ -131,6 +131,13 @@ namespace Jaltetor.TechWriter
 			{
 				format = FileFormat.Delimited;
 			}
+			catch (Exception ex)
+			{
+				mProject.AnnotationManager = oldAnnotationManager;
+				mResult = ex.Message;
+				mSuccess = false;
+				return;
+			}
 
 			try
 			{
