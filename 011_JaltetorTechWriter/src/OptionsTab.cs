@@ -257,7 +257,7 @@ namespace Jaltetor.TechWriter
                         while (optionsArray[index].Level < level)
                         {
                             lastNode = lastNode.Parent;
-                            currentParent = lastNode.Nodes;
+                            currentParent = lastNode.Parent != null ? lastNode.Parent.Nodes : mOptionTree.Nodes;
                             level--;
                         }
 
