@@ -2536,10 +2536,9 @@ namespace Jaltetor.TechWriter.WebService
                     descNode = null;
                     if (!element.IsLocal)
                     {
-                        // Global items are found by name anywhere in the file, and the first match
-                        // is used. Local items need the lookup that takes their parent into
-                        // account.
-                        descNode = xsd.SelectSingleNode("//xsd:element[@name='" + element.LocalName + "']", xsNs);
+                        // Global items are found by name among the top-level declarations. Local
+                        // items need the lookup that takes their parent into account.
+                        descNode = xsd.SelectSingleNode("/xsd:schema/xsd:element[@name='" + element.LocalName + "']", xsNs);
                     }
                     else
                     {
@@ -2562,7 +2561,7 @@ namespace Jaltetor.TechWriter.WebService
                     descNode = null;
                     if (!attribute.IsLocal)
                     {
-                        descNode = xsd.SelectSingleNode("//xsd:attribute[@name='" + attribute.LocalName + "']", xsNs);
+                        descNode = xsd.SelectSingleNode("/xsd:schema/xsd:attribute[@name='" + attribute.LocalName + "']", xsNs);
                     }
                     else
                     {
