@@ -328,6 +328,7 @@ namespace Jaltetor.TechWriter.Database
                 mMessageLabel.Height = mVerified ? 30 : mTableGrid.Height + (mTableGrid.Top - mMessageLabel.Top);
                 mVerifyProgress.Active = false;
                 mVerifyProgress.Visible = false; 
+                mVerifyButton.Enabled = true;
                     
             }
         }

@@ -277,6 +277,7 @@ namespace Jaltetor.TechWriter.Schema
                 mMessageLabel.Height = mVerified ? 30 : mTableGrid.Height + (mTableGrid.Top - mMessageLabel.Top);
                 mVerifyProgress.Active = false;
                 mVerifyProgress.Visible = false;
+                mVerifyButton.Enabled = true;
             }
 
         }

@@ -223,6 +223,7 @@ namespace Jaltetor.TechWriter.WebService
                 mMessageLabel.Height = mVerified ? 30 : mTableGrid.Height + (mTableGrid.Top - mMessageLabel.Top);
                 mVerifyProgress.Active = false;
                 mVerifyProgress.Visible = false;
+                mVerifyButton.Enabled = true;
             }
 
         }
