@@ -43,6 +43,7 @@ namespace Jaltetor.TechWriter.Database {
 			this.mApplyDefinitionStyles.TabIndex = 32;
 			this.mApplyDefinitionStyles.Text = "Apply character styles to database definitions";
 			this.mApplyDefinitionStyles.UseVisualStyleBackColor = true;
+			this.mApplyDefinitionStyles.Click += new System.EventHandler(this.OnOptionClick);
 			// 
 			// mDatabaseLayout
 			// 

@@ -148,6 +148,7 @@ namespace Jaltetor.TechWriter.Database
 			mMergeFormTopics.TabIndex = 13;
 			mMergeFormTopics.Text = "Merge all forms into a single topic (omit page breaks)";
 			mMergeFormTopics.UseVisualStyleBackColor = true;
+			mMergeFormTopics.Click += new EventHandler(OnOptionClick);
 			//
 			// mOtherHeading
 			//

@@ -46,6 +46,7 @@ namespace Jaltetor.TechWriter.Database
             this.mMergeFunctionTopics.TabIndex = 13;
             this.mMergeFunctionTopics.Text = "Merge all functions into a single topic (omit page breaks)";
             this.mMergeFunctionTopics.UseVisualStyleBackColor = true;
+            this.mMergeFunctionTopics.Click += new System.EventHandler(this.OnOptionClick);
             // 
             // mOtherHeading
             // 

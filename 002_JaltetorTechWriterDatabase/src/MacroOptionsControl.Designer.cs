@@ -46,6 +46,7 @@ namespace Jaltetor.TechWriter.Database
             this.mMergeMacroTopics.TabIndex = 13;
             this.mMergeMacroTopics.Text = "Merge all macros into a single topic (omit page breaks)";
             this.mMergeMacroTopics.UseVisualStyleBackColor = true;
+            this.mMergeMacroTopics.Click += new System.EventHandler(this.OnOptionClick);
             // 
             // mOtherHeading
             // 

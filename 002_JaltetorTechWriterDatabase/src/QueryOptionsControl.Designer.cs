@@ -59,6 +59,7 @@ namespace Jaltetor.TechWriter.Database
             this.mMergeQueryTopics.TabIndex = 13;
             this.mMergeQueryTopics.Text = "Merge all queries into a single topic (omit page breaks)";
             this.mMergeQueryTopics.UseVisualStyleBackColor = true;
+            this.mMergeQueryTopics.Click += new System.EventHandler(this.OnOptionClick);
             // 
             // mSortQueryColumns
             // 
@@ -69,6 +70,7 @@ namespace Jaltetor.TechWriter.Database
             this.mSortQueryColumns.TabIndex = 9;
             this.mSortQueryColumns.Text = "Sort column listings";
             this.mSortQueryColumns.UseVisualStyleBackColor = true;
+            this.mSortQueryColumns.Click += new System.EventHandler(this.OnOptionClick);
             // 
             // mOtherHeading
             // 

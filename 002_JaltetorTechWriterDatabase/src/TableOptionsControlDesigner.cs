@@ -75,6 +75,7 @@ namespace Jaltetor.TechWriter.Database
 			this.mMergeTableTopics.TabIndex = 13;
 			this.mMergeTableTopics.Text = "Merge all tables into a single topic (omit page breaks)";
 			this.mMergeTableTopics.UseVisualStyleBackColor = true;
+			this.mMergeTableTopics.Click += new System.EventHandler(this.OnOptionClick);
 			// 
 			// mSortTableColumns
 			// 

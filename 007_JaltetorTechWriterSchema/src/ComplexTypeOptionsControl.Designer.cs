@@ -61,6 +61,7 @@ namespace Jaltetor.TechWriter.Schema
             this.mSortNonSequencedContents.TabIndex = 62;
             this.mSortNonSequencedContents.Text = "Sort non-sequenced contents in content model";
             this.mSortNonSequencedContents.UseVisualStyleBackColor = true;
+            this.mSortNonSequencedContents.Click += new System.EventHandler(this.OnOptionClick);
             // 
             // mMergeComplexTypeTopics
             // 
@@ -71,6 +72,7 @@ namespace Jaltetor.TechWriter.Schema
             this.mMergeComplexTypeTopics.TabIndex = 13;
             this.mMergeComplexTypeTopics.Text = "Merge all complex types into a single topic (omit page breaks)";
             this.mMergeComplexTypeTopics.UseVisualStyleBackColor = true;
+            this.mMergeComplexTypeTopics.Click += new System.EventHandler(this.OnOptionClick);
             // 
             // mOmitContentModelCompositor
             // 
@@ -81,6 +83,7 @@ namespace Jaltetor.TechWriter.Schema
             this.mOmitContentModelCompositor.TabIndex = 63;
             this.mOmitContentModelCompositor.Text = "Omit compositors from content model";
             this.mOmitContentModelCompositor.UseVisualStyleBackColor = true;
+            this.mOmitContentModelCompositor.Click += new System.EventHandler(this.OnOptionClick);
             // 
             // mOtherHeading
             // 

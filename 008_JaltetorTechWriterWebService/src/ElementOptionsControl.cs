@@ -165,8 +165,6 @@ namespace Jaltetor.TechWriter.WebService
         /// <param name="e">Event arguments.</param>
         private void OnOptionClick(object sender, System.EventArgs e)
         {
-            // The merge checkbox has no Click handler, so toggling it does not raise OptionChanged
-            // even though its binding still updates the settings.
             this.OnOptionChanged(sender);
         }
 
@@ -291,6 +289,7 @@ namespace Jaltetor.TechWriter.WebService
             this.mMergeElementTopics.TabIndex = 10;
             this.mMergeElementTopics.Text = "Merge all elements into a single topic (omit page breaks)";
             this.mMergeElementTopics.UseVisualStyleBackColor = true;
+            this.mMergeElementTopics.Click += new System.EventHandler(this.OnOptionClick);
             // 
             // mIncludeElementExample
             // 

@@ -82,6 +82,7 @@ namespace Jaltetor.TechWriter.WebService
       this.mMergeMethodTopics.TabIndex = 8;
       this.mMergeMethodTopics.Text = "Merge all methods into a single topic (omit page breaks)";
       this.mMergeMethodTopics.UseVisualStyleBackColor = true;
+      this.mMergeMethodTopics.Click += new System.EventHandler(this.OnOptionClick);
 
       // mOtherOptions
       mOtherOptions.Controls.Add(mIncludeNestedElements);
@@ -102,6 +103,7 @@ namespace Jaltetor.TechWriter.WebService
       this.mIncludeNestedElements.TabIndex = 51;
       this.mIncludeNestedElements.Text = "Include local sub-elements within parameter content models";
       this.mIncludeNestedElements.UseVisualStyleBackColor = true;
+      this.mIncludeNestedElements.Click += new System.EventHandler(this.OnOptionClick);
 
       // mOmitContentModelCompositor
       this.mOmitContentModelCompositor.AutoSize = true;
@@ -111,6 +113,7 @@ namespace Jaltetor.TechWriter.WebService
       this.mOmitContentModelCompositor.TabIndex = 50;
       this.mOmitContentModelCompositor.Text = "Omit compositors from parameter content models";
       this.mOmitContentModelCompositor.UseVisualStyleBackColor = true;
+      this.mOmitContentModelCompositor.Click += new System.EventHandler(this.OnOptionClick);
 
       // mOtherHeading
       mOtherHeading.Dock = DockStyle.Top;

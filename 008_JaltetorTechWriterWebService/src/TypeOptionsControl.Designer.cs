@@ -56,6 +56,7 @@ namespace Jaltetor.TechWriter.WebService
 			this.mMergeSimpleTypeTopics.TabIndex = 8;
 			this.mMergeSimpleTypeTopics.Text = "Merge all simple types into a single topic (omit page breaks)";
 			this.mMergeSimpleTypeTopics.UseVisualStyleBackColor = true;
+			this.mMergeSimpleTypeTopics.Click += new System.EventHandler(this.OnOptionClick);
 			// 
 			// mIncludeSimpleTypeRemarks
 			// 
@@ -132,6 +133,7 @@ namespace Jaltetor.TechWriter.WebService
 			this.mMergeComplexTypeTopics.TabIndex = 8;
 			this.mMergeComplexTypeTopics.Text = "Merge all complex types into a single topic (omit page breaks)";
 			this.mMergeComplexTypeTopics.UseVisualStyleBackColor = true;
+			this.mMergeComplexTypeTopics.Click += new System.EventHandler(this.OnOptionClick);
 			// 
 			// mIncludeComplexTypeRemarks
 			// 

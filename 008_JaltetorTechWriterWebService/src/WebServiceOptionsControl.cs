@@ -158,6 +158,7 @@ namespace Jaltetor.TechWriter.WebService
             this.mIncludePrefixOnObjects.TabIndex = 4;
             this.mIncludePrefixOnObjects.Text = "Generate schema object names with namespace prefix";
             this.mIncludePrefixOnObjects.UseVisualStyleBackColor = true;
+            this.mIncludePrefixOnObjects.Click += new System.EventHandler(this.OnOptionClick);
             // 
             // mOtherPanel
             // 

@@ -54,6 +54,7 @@ namespace Jaltetor.TechWriter.Website {
             this.mMergeImageTopics.TabIndex = 13;
             this.mMergeImageTopics.Text = "Merge all images into a single topic (omit page breaks)";
             this.mMergeImageTopics.UseVisualStyleBackColor = true;
+            this.mMergeImageTopics.Click += new System.EventHandler(this.OnOptionClick);
             // 
             // mSummaryHeading
             // 

@@ -47,6 +47,7 @@ namespace Jaltetor.TechWriter.Website {
             this.mMergeMediaTopics.TabIndex = 13;
             this.mMergeMediaTopics.Text = "Merge all embedded media into a single topic (omit page breaks)";
             this.mMergeMediaTopics.UseVisualStyleBackColor = true;
+            this.mMergeMediaTopics.Click += new System.EventHandler(this.OnOptionClick);
             // 
             // mOtherHeading
             // 

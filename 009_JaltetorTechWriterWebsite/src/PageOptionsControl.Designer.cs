@@ -47,6 +47,7 @@ namespace Jaltetor.TechWriter.Website
          this.mMergePageTopics.TabIndex = 13;
          this.mMergePageTopics.Text = "Merge all pages into a single topic (omit page breaks)";
          this.mMergePageTopics.UseVisualStyleBackColor = true;
+         this.mMergePageTopics.Click += new System.EventHandler(this.OnOptionClick);
          // 
          // mOtherHeading
          // 

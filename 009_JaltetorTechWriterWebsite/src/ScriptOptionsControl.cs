@@ -222,6 +222,7 @@ namespace Jaltetor.TechWriter.Website
 			this.mMergeScriptTopics.TabIndex = 13;
 			this.mMergeScriptTopics.Text = "Merge all scripts into a single topic (omit page breaks)";
 			this.mMergeScriptTopics.UseVisualStyleBackColor = true;
+			this.mMergeScriptTopics.Click += new System.EventHandler(this.OnOptionClick);
 			// 
 			// mOtherOptions
 			// 

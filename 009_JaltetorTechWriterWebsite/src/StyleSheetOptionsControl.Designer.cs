@@ -46,6 +46,7 @@ namespace Jaltetor.TechWriter.Website
             this.mMergeStyleSheetTopics.TabIndex = 13;
             this.mMergeStyleSheetTopics.Text = "Merge all style sheets into a single topic (omit page breaks)";
             this.mMergeStyleSheetTopics.UseVisualStyleBackColor = true;
+            this.mMergeStyleSheetTopics.Click += new System.EventHandler(this.OnOptionClick);
             // 
             // mOtherHeading
             // 
