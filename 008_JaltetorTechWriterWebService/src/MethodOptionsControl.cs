@@ -323,7 +323,9 @@ namespace Jaltetor.TechWriter.WebService
     {
       // A checkbox is set and not searched further. Any other control with children is descended
       // into, so options nested in panels are reached.
-      foreach (Control control in controls)
+      Control[] snapshot = new Control[controls.Count];
+      controls.CopyTo(snapshot, 0);
+      foreach (Control control in snapshot)
       {
         // If a checkbox was found then set its checked property.
         CheckBox cbox = control as CheckBox;

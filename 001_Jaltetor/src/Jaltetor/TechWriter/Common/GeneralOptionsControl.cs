@@ -144,7 +144,9 @@ namespace Jaltetor.TechWriter.Common
     /// </summary>
     private void ProcessCheckboxes(Control.ControlCollection controls, bool state)
     {
-      foreach (Control control in controls)
+      Control[] snapshot = new Control[controls.Count];
+      controls.CopyTo(snapshot, 0);
+      foreach (Control control in snapshot)
       {
         CheckBox box = control as CheckBox;
 
