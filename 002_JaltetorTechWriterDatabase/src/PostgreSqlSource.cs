@@ -259,8 +259,8 @@ namespace Jaltetor.TechWriter.Database
 
                             if (content != null)
                             {
-                                writer.WriteLine(string.Format("COMMENT ON TRIGGER \"{1}\" ON \"{2}\" IS '{0}';",
-                                content.Replace("'", "''"), trigger.Name.Replace("'", "''"), SchemaName));
+                                writer.WriteLine(string.Format("COMMENT ON TRIGGER \"{1}\" ON \"{3}\".\"{2}\" IS '{0}';",
+                                content.Replace("'", "''"), trigger.Name.Replace("'", "''"), table.Name.Replace("'", "''"), SchemaName));
                             }
                         }
                     }
