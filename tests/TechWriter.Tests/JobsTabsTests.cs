@@ -141,8 +141,17 @@ namespace TechWriter.Tests
             string[] order = null;
             Run(Shop(), form =>
             {
+                Click(form, "mSaveProjectItem");
                 Tab(form, "mOptionsPage");
+                Assert.False(Get<Project>(form, "mProject").IsDirty);   // the tab binding its boxes is no change
                 var tree = Get<AdvTree>(Get<OptionsTab>(form, "mOptionsTab"), "mOptionTree");
+                foreach (var (page, box) in new[] { ("General", "mOmitDocumentSummary"), ("Complex Types", "mMergeComplexTypeTopics"), ("Simple Types", "mMergeSimpleTypeTopics") })
+                {
+                    Protected(tree, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(tree.FindNodeByText(page), MouseButtons.Left, 1, 0, 0));
+                    Protected(Get<CheckBox>(tree.FindNodeByText(page).Tag, box), "OnClick", EventArgs.Empty);
+                    Assert.True(Get<Project>(form, "mProject").IsDirty, box + " click not reported");
+                    Click(form, "mSaveProjectItem");
+                }
                 Node node = tree.FindNodeByText("XML Schema");
                 Assert.Equal(new[] { "Elements", "Attributes", "Complex Types", "Simple Types" }, node.Nodes.Cast<Node>().Select(n => n.Text));
                 Protected(tree, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));

@@ -55,6 +55,32 @@ namespace TechWriter.Tests
             Assert.EndsWith("orders.xsd", source.GetDependencies().Single().Location);
         }
 
+        [Fact]
+        public void WsdlThrowsCommentNamingTheFaultsChildElementDescribesTheFault()
+        {
+            // The fault element OrderFault has an anonymous type; its child 'reason' is the name the comment carries.
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".wsdl");
+            File.WriteAllText(path, File.ReadAllText(Data("orders.wsdl")).Replace("Places an order.", "Places an order.\n@throws reason The order was refused."));
+            WsdlSource source = Create<WsdlSource>("WebServiceSource");
+            source.CommentModel = CommentModel.JavaDoc;
+            source.ServicePath = path;
+            source.Load(new WebServiceProject());
+            Assert.Contains("The order was refused.", source.Methods.Single(m => m.Name == "PlaceOrder").Faults.Single().Description.InnerText);
+        }
+
+        [Fact]
+        public void WadlParameterOnBothResourceAndRequestIsListedOnce()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".wadl");
+            File.WriteAllText(path, "<application xmlns='http://wadl.dev.java.net/2009/02'><resources base='http://127.0.0.1/api/'><resource path='orders/{id}'>" +
+                "<param name='id' style='template' /><param name='fields' style='query' />" +
+                "<method name='GET' id='getOrder'><request><param name='fields' style='query' /></request></method></resource></resources></application>");
+            WadlSource source = Create<WadlSource>("WadlSource");
+            source.ServicePath = path;
+            WebServiceMethod method = (WebServiceMethod)source.Verify(new WebServiceProject()).Single();
+            Assert.Equal(new[] { "fields", "id" }, method.Parameters.Select(p => p.Name));
+        }
+
         /// <summary>The wizard's Merge choice (the dependencies set before the load that follows it) outlives Save and Open.</summary>
         [Theory]
         [InlineData("WadlSource", "WebService/orders.wadl", "urn:orders:order")]

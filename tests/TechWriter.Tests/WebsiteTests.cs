@@ -148,6 +148,19 @@ namespace TechWriter.Tests
         }
 
         [Fact]
+        public void BasicLoginWithoutALogoutPageCrawlsTheSite()
+        {
+            GenericSource source = NewSource();
+            source.AuthenticationMode = "Basic";
+            source.LoginUsername = "bob";
+            source.LoginPassword = "pw";
+            source.LoginPage = mRoot + "secure/";
+            source.Load(new WebsiteProject());
+
+            Assert.Equal(new[] { "about.html", "deep1.html", "index.html", "news.html", "secure", "secure/area.html" }, Names(source));
+        }
+
+        [Fact]
         public void CrawledSiteMapsIntoASummaryTopicPerItemType()
         {
             TechWriterProject project = TechWriterProject.Create();
