@@ -1,5 +1,7 @@
 using System.IO;
+using System.Reflection;
 using Jaltetor.TechWriter.Common;
+using Jaltetor.TechWriter.Database;
 using Xunit;
 
 namespace TechWriter.Tests
@@ -41,6 +43,23 @@ namespace TechWriter.Tests
             {
                 Assert.Equal("The id.", Text(block.Parameters["id"]));
             }
+        }
+
+        [Fact]
+        public void JavaDocKeepsEmailAddressesAndBracketedNames()
+        {
+            CommentBlock block = CommentBlock.Parse("Mail admin@example.com for access.\n@param [id] The id.\n@param email Mail a@b.com.", CommentModel.JavaDoc);
+            Assert.Equal("Mail admin@example.com for access.", Text(block.Summary));
+            Assert.Equal(new[] { "id", "email" }, block.Parameters.Keys);
+            Assert.Equal("Mail a@b.com.", Text(block.Parameters["email"]));
+        }
+
+        [Fact]
+        public void PostgreSqlFunctionBodyKeepsItsBlockCommentWhole()
+        {
+            object description = typeof(PostgreSqlSource).GetMethod("ParseDefinitionComments", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(new PostgreSqlSource(), new object[] { "/* Counts\norders.\n\nFast. */\nSELECT 1" });
+            Assert.Equal(" Counts\norders.\n\nFast. ", description);
         }
 
         [Fact]

@@ -61,7 +61,7 @@ namespace TechWriter.Tests
         [Theory]
         [InlineData("PdfOutput", "shop.pdf", "%PDF", "(?s)^(?=.*Contents)(?=.*ItemType)(?=.*Spring order)")]
         [InlineData("Help1Output", "shop.chm", "ITSF", "")]
-        [InlineData("HtmlOutput", "shop.html", "<!DOCTYPE", "(?s)^(?=.*font-size: 18pt)(?=.*<a href=\"#[^\"]+\">ItemType</a>)(?=.*Spring order)(?=.*<img[^>]+shop_files/)(?=.*unregistered trial version)")]
+        [InlineData("HtmlOutput", "shop.html", "<!DOCTYPE", "(?s)^(?=.*font-size: 18pt)(?=.*<a href=\"#[^\"]+\">ItemType</a>)(?=.*Spring order)(?=.*Also the <i>bar</i> here\\.)(?=.*<img[^>]+shop_files/)(?=.*unregistered trial version)")]
         [InlineData("WebOutput", "shop.html", "<!DOCTYPE", "(?s)^(?=.*<div class=\"nav\">)(?=.*Spring order)(?=.*unregistered trial version)")]
         [InlineData("RtfOutput", "shop.doc", "{\\rtf1", "(?s)^(?=.*Spring order)(?=.*\\\\trowd.*\\\\cellx)(?=(.*created with the trial version){2})")]
         [InlineData("DocBookOutput", "shop.xml", "<?xml", "(?s)^(?!.*<section[^>]* role=)(?=.*fileref=\"shop_files/)(?=.*>Spring order<)(?=.*<note>.*trial version)")]
@@ -71,7 +71,7 @@ namespace TechWriter.Tests
             string picture = project.ImageCache.PutImage(new System.Drawing.Bitmap(40, 20), "pic.png", "Imported Images"), folder = Path.Combine(mFolder, "out"), d = " xmlns='http://docbook.org/ns/docbook'";
             // As the annotation editor saves them.
             project.Sources[0].Annotations[0].Xml = DocBookFragment.ParseXml("<para" + d + ">Spring order</para><para" + d + ">A <emphasis role='strong'>big </emphasis><emphasis>slanted </emphasis><link linkend='http://example.com/'>site</link>.</para><para" + d + ">See <link linkend='Elements.Orders#order'>order</link></para>"
-                + "<para" + d + "><mediaobject><imageobject><imagedata fileref='" + picture + "'/></imageobject></mediaobject></para>");
+                + "<para" + d + ">Also <link linkend='Nowhere.Nothing#x'>the <emphasis>bar</emphasis> here</link>.</para><para" + d + "><mediaobject><imageobject><imagedata fileref='" + picture + "'/></imageobject></mediaobject></para>");
             project.Save(project.Path);
             Run(project.Path, form =>
             {

@@ -106,6 +106,21 @@ namespace TechWriter.Tests
         }
 
         [Fact]
+        public void CommandLineBuildsElementSubtopicWithALongName()
+        {
+            string path = SaveProject(mFolder);
+            var project = TechWriterProject.Open(path);
+            LayoutSetting section = SchemaLayoutFactory.GetElementLayoutProperties()["UserDefined"].CreateSetting(SchemaLayoutFactory.GetDefaultElementSettings());
+            section.UserDefined = section.Heading = "Notes on how the shop fills in this element and checks it before the parcel leaves the store";
+            section.MakeSubtopic = true;   // Options: User Defined..., a nested subtopic of each element
+            project.GetOutputSettings().OfType<SchemaReferenceSettings>().Single().ElementLayoutSettings.Add(section);
+            project.Save(path);
+            var result = Build("\"" + path + "\" /refresh");
+            Assert.Equal(0, result.ExitCode);
+            Assert.Contains(section.Heading, File.ReadAllText(Path.Combine(mFolder, "shop.html")));
+        }
+
+        [Fact]
         public void CommandLineBuildsNamedOutputOnly()
         {
             var result = Build("\"" + SaveProject(mFolder, "order.xsd", new HtmlOutput("Page", "shop.html"), new HtmlOutput("Other", "other.html")) + "\" /build:Other");

@@ -64,6 +64,8 @@ namespace TechWriter.Tests
             Assert.Equal("em", Element("para").ContentModel.Particles.Single().Name);
             Assert.Equal(SchemaContentType.Empty, Element("br").ContentType);
             Assert.IsType<SchemaAny>(Element("note").ContentModel.Particles.Single());
+            Assert.Equal("<!ELEMENT note ANY>", Element("note").Definition);
+            Assert.Null(Element("note").TypeName);
             Assert.StartsWith("<!ELEMENT chapter", Element("chapter").Definition);
         }
     }
