@@ -1177,66 +1177,66 @@ namespace Jaltetor.TechWriter.WebService
         {
             WebServiceReferenceSettings settings = new WebServiceReferenceSettings();
 
-            WebServiceLayoutSetting wscomplettings;
+            WebServiceLayoutSetting setting;
 
             if (this.IncludeServiceComments)
             {
-                wscomplettings = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Description);
-                wscomplettings.OmitMissing = true;
-                settings.WebServiceLayoutSettings.Add(wscomplettings);
+                setting = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Description);
+                setting.OmitMissing = true;
+                settings.WebServiceLayoutSettings.Add(setting);
             }
             if (this.IncludeServiceRemarks)
             {
-                wscomplettings = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Remarks);
-                wscomplettings.OmitMissing = true;
-                settings.WebServiceLayoutSettings.Add(wscomplettings);
+                setting = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Remarks);
+                setting.OmitMissing = true;
+                settings.WebServiceLayoutSettings.Add(setting);
             }
 
             // SeeAlso is always added, whatever the flags say.
-            wscomplettings = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.SeeAlso);
-            settings.WebServiceLayoutSettings.Add(wscomplettings);
+            setting = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.SeeAlso);
+            settings.WebServiceLayoutSettings.Add(setting);
 
             settings.OmitContentModelCompositor = !this.IncludeContentModelCompositor;
 
             // An OmitMissing setting will cause the topic intro paragraph to get omitted.
-            wscomplettings = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Description);
-            wscomplettings.OmitMissing = true;
-            settings.MethodSummaryLayoutSettings.Add(wscomplettings);
-            wscomplettings = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Methods);
+            setting = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Description);
+            setting.OmitMissing = true;
+            settings.MethodSummaryLayoutSettings.Add(setting);
+            setting = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Methods);
             // The widths are relative: Name 35 plus Description 65 gives 100. With comments off,
             // only Name 35 is left before AdjustColumnWidths is called.
-            wscomplettings.AddSetting(WebServiceLayoutPropertyType.Name, 35);
+            setting.AddSetting(WebServiceLayoutPropertyType.Name, 35);
             if (this.IncludeMethodComments)
-                wscomplettings.AddSetting(WebServiceLayoutPropertyType.Description, 65);
-            LayoutControl.AdjustColumnWidths(wscomplettings.Settings);
-            settings.MethodSummaryLayoutSettings.Add(wscomplettings);
+                setting.AddSetting(WebServiceLayoutPropertyType.Description, 65);
+            LayoutControl.AdjustColumnWidths(setting.Settings);
+            settings.MethodSummaryLayoutSettings.Add(setting);
 
-            wscomplettings = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Description);
+            setting = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Description);
             // With MarkMissingDescriptions on, the method description is kept even when it is
             // missing. Every other description section here always omits missing content.
-            wscomplettings.OmitMissing = !this.MarkMissingDescriptions;
-            settings.MethodLayoutSettings.Add(wscomplettings);
+            setting.OmitMissing = !this.MarkMissingDescriptions;
+            settings.MethodLayoutSettings.Add(setting);
 
             if (this.IncludeMethodAction)
             {
-                wscomplettings = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Action);
-                settings.MethodLayoutSettings.Add(wscomplettings);
+                setting = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Action);
+                settings.MethodLayoutSettings.Add(setting);
             }
 
             if (this.IncludeMethodStyle)
             {
-                wscomplettings = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Style);
-                settings.MethodLayoutSettings.Add(wscomplettings);
+                setting = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Style);
+                settings.MethodLayoutSettings.Add(setting);
             }
 
             // The input document section is always added, even when its content-model columns are
             // all off. Name is its one fixed column.
-            wscomplettings = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.InputDocument);
-            wscomplettings.OmitMissing = true;
+            setting = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.InputDocument);
+            setting.OmitMissing = true;
             if (this.IncludeMethodUse)
-                wscomplettings.AddSetting(WebServiceLayoutPropertyType.InputUse);
-            wscomplettings.AddSetting(WebServiceLayoutPropertyType.Description);
-            WebServiceLayoutSetting sec = wscomplettings.AddSetting(WebServiceLayoutPropertyType.ContentModel);
+                setting.AddSetting(WebServiceLayoutPropertyType.InputUse);
+            setting.AddSetting(WebServiceLayoutPropertyType.Description);
+            WebServiceLayoutSetting sec = setting.AddSetting(WebServiceLayoutPropertyType.ContentModel);
             // With every flag on, the content-model widths are 25+25+15+15+50, which sums to 130.
             // With every flag off, only Name 25 remains. The sum depends on the flags.
             sec.AddSetting(WebServiceLayoutPropertyType.Name, 25);
@@ -1249,8 +1249,8 @@ namespace Jaltetor.TechWriter.WebService
             if (this.mIncludeContentModelComments)
                 sec.AddSetting(WebServiceLayoutPropertyType.Description, 50);
             LayoutControl.AdjustColumnWidths(sec.Settings);
-            wscomplettings.AddSetting(WebServiceLayoutPropertyType.AttributesDescription);
-            sec = wscomplettings.AddSetting(WebServiceLayoutPropertyType.Attributes);
+            setting.AddSetting(WebServiceLayoutPropertyType.AttributesDescription);
+            sec = setting.AddSetting(WebServiceLayoutPropertyType.Attributes);
             // With every flag on, the attribute widths are 25+25+20+25+50, which sums to 145.
             sec.AddSetting(WebServiceLayoutPropertyType.Name, 25);
             if (this.IncludeAttributeType)
@@ -1262,15 +1262,15 @@ namespace Jaltetor.TechWriter.WebService
             if (this.IncludeAttributeComments)
                 sec.AddSetting(WebServiceLayoutPropertyType.Description, 50);
             LayoutControl.AdjustColumnWidths(sec.Settings);
-            settings.MethodLayoutSettings.Add(wscomplettings);
+            settings.MethodLayoutSettings.Add(setting);
 
             // Mirrors the input document block above, using OutputUse in place of InputUse.
-            wscomplettings = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.OutputDocument);
-            wscomplettings.OmitMissing = true;
+            setting = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.OutputDocument);
+            setting.OmitMissing = true;
             if (this.IncludeMethodUse)
-                wscomplettings.AddSetting(WebServiceLayoutPropertyType.OutputUse);
-            wscomplettings.AddSetting(WebServiceLayoutPropertyType.Description);
-            sec = wscomplettings.AddSetting(WebServiceLayoutPropertyType.ContentModel);
+                setting.AddSetting(WebServiceLayoutPropertyType.OutputUse);
+            setting.AddSetting(WebServiceLayoutPropertyType.Description);
+            sec = setting.AddSetting(WebServiceLayoutPropertyType.ContentModel);
             sec.AddSetting(WebServiceLayoutPropertyType.Name, 25);
             if (this.IncludeContentModelType)
                 sec.AddSetting(WebServiceLayoutPropertyType.Type, 25);
@@ -1281,8 +1281,8 @@ namespace Jaltetor.TechWriter.WebService
             if (this.mIncludeContentModelComments)
                 sec.AddSetting(WebServiceLayoutPropertyType.Description, 50);
             LayoutControl.AdjustColumnWidths(sec.Settings);
-            wscomplettings.AddSetting(WebServiceLayoutPropertyType.AttributesDescription);
-            sec = wscomplettings.AddSetting(WebServiceLayoutPropertyType.Attributes);
+            setting.AddSetting(WebServiceLayoutPropertyType.AttributesDescription);
+            sec = setting.AddSetting(WebServiceLayoutPropertyType.Attributes);
             sec.AddSetting(WebServiceLayoutPropertyType.Name, 25);
             if (this.IncludeAttributeType)
                 sec.AddSetting(WebServiceLayoutPropertyType.Type, 25);
@@ -1293,30 +1293,30 @@ namespace Jaltetor.TechWriter.WebService
             if (this.IncludeAttributeComments)
                 sec.AddSetting(WebServiceLayoutPropertyType.Description, 50);
             LayoutControl.AdjustColumnWidths(sec.Settings);
-            settings.MethodLayoutSettings.Add(wscomplettings);
+            settings.MethodLayoutSettings.Add(setting);
 
             if (this.IncludeMethodFaults)
             {
-                wscomplettings = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Faults);
-                wscomplettings.OmitMissing = true;
+                setting = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Faults);
+                setting.OmitMissing = true;
                 // The fault columns are 30+30+40, which sums to 100. AdjustColumnWidths is not
                 // called for these.
-                wscomplettings.AddSetting(WebServiceLayoutPropertyType.Name, 30);
-                wscomplettings.AddSetting(WebServiceLayoutPropertyType.Content, 30);
-                wscomplettings.AddSetting(WebServiceLayoutPropertyType.Description, 40);
-                settings.MethodLayoutSettings.Add(wscomplettings);
+                setting.AddSetting(WebServiceLayoutPropertyType.Name, 30);
+                setting.AddSetting(WebServiceLayoutPropertyType.Content, 30);
+                setting.AddSetting(WebServiceLayoutPropertyType.Description, 40);
+                settings.MethodLayoutSettings.Add(setting);
             }
             if (this.IncludeMethodRemarks)
             {
-                wscomplettings = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Remarks);
-                wscomplettings.OmitMissing = true;
-                settings.MethodLayoutSettings.Add(wscomplettings);
+                setting = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Remarks);
+                setting.OmitMissing = true;
+                settings.MethodLayoutSettings.Add(setting);
             }
             if (this.IncludeMethodExample)
             {
-                wscomplettings = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Example);
-                wscomplettings.OmitMissing = true;
-                settings.MethodLayoutSettings.Add(wscomplettings);
+                setting = new WebServiceLayoutSetting(WebServiceLayoutPropertyType.Example);
+                setting.OmitMissing = true;
+                settings.MethodLayoutSettings.Add(setting);
             }
 
             return settings;
