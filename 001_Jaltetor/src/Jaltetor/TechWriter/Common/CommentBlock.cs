@@ -445,42 +445,42 @@ namespace Jaltetor.TechWriter.Common
             // and Summary becomes an empty fragment.
             if (i != -1)
             {
-                string rawwork = comments.Substring(i);
+                string tagText = comments.Substring(i);
 
                 doc = NormalizeJavaDocComments(comments.Substring(0, i));
                 SplitSummaryAndRemarks(doc, block);
 
-                // rawwork begins with '@', so the first split item is empty. Its normalized form
+                // tagText begins with '@', so the first split item is empty. Its normalized form
                 // contains no space, so it yields a null itemkey and is skipped.
-                string[] items = Regex.Split(rawwork, @"(?<![^\s])@");
+                string[] items = Regex.Split(tagText, @"(?<![^\s])@");
                 foreach (string item in items)
                 {
                     // Whitespace is flattened to single spaces only to detect the tag and split
                     // the words. The text kept for the fragment comes from the original item, so
                     // its line breaks are preserved.
-                    string normaltron = item.Replace('\t', ' ').Replace('\n', ' ').Replace('\r', ' ');
+                    string flattened = item.Replace('\t', ' ').Replace('\n', ' ').Replace('\r', ' ');
 
                     string itemkey = null;
                     string itemtext = null;
 
-                    if (normaltron.StartsWith("return "))
+                    if (flattened.StartsWith("return "))
                     {
                         itemkey = "@return";
                         // 6 is the length of "return", so the text starts right after the tag
                         // name. In the same way, 7 below is the length of "example".
                         itemtext = item.Substring(6).Trim();
                     }
-                    else if (normaltron.StartsWith("example "))
+                    else if (flattened.StartsWith("example "))
                     {
                         itemkey = "@example";
                         itemtext = item.Substring(7).Trim();
                     }
-                    else if (normaltron.StartsWith("param ") || normaltron.StartsWith("column ")
-                        || normaltron.StartsWith("enum ") || normaltron.StartsWith("throws ")
-                        || normaltron.StartsWith("exception "))
+                    else if (flattened.StartsWith("param ") || flattened.StartsWith("column ")
+                        || flattened.StartsWith("enum ") || flattened.StartsWith("throws ")
+                        || flattened.StartsWith("exception "))
                     {
                         int nx = 1;
-                        string[] words = normaltron.Split(' ');
+                        string[] words = flattened.Split(' ');
 
                         // A name in brackets or quotes may contain spaces. For example, "param
                         // [first name] the value" gives the key "first name" and the text "the
@@ -554,10 +554,10 @@ namespace Jaltetor.TechWriter.Common
                         // Any other tag uses its first word as the key. For example, "since 1.2"
                         // gives the key "since" and the text "1.2", and "author" with no text
                         // yields no item.
-                        i = normaltron.IndexOf(' ');
+                        i = flattened.IndexOf(' ');
                         if (i > 0)
                         {
-                            itemkey = normaltron.Substring(0, i);
+                            itemkey = flattened.Substring(0, i);
                             // The key is measured on the normalized string but cut from the
                             // original. Both have the same length because each replaced character
                             // maps to exactly one character.
@@ -577,7 +577,7 @@ namespace Jaltetor.TechWriter.Common
                         {
                             block.Example = new DocBookFragment(NormalizeJavaDocComments(itemtext).SelectNodes("/d:section/node()", mNsMgr));
                         }
-                        else if (normaltron.StartsWith("param "))
+                        else if (flattened.StartsWith("param "))
                         {
                             // For parameters, columns, enums and exceptions, the first entry for a
                             // name wins and later duplicates are ignored.
@@ -586,21 +586,21 @@ namespace Jaltetor.TechWriter.Common
                                 block.Parameters.Add(itemkey, new DocBookFragment(NormalizeJavaDocComments(itemtext).SelectNodes("/d:section/node()", mNsMgr)));
                             }
                         }
-                        else if (normaltron.StartsWith("throws ") || normaltron.StartsWith("exception "))
+                        else if (flattened.StartsWith("throws ") || flattened.StartsWith("exception "))
                         {
                             if (!block.Exceptions.ContainsKey(itemkey))
                             {
                                 block.Exceptions.Add(itemkey, new DocBookFragment(NormalizeJavaDocComments(itemtext).SelectNodes("/d:section/node()", mNsMgr)));
                             }
                         }
-                        else if (normaltron.StartsWith("enum "))
+                        else if (flattened.StartsWith("enum "))
                         {
                             if (!block.Enums.ContainsKey(itemkey))
                             {
                                 block.Enums.Add(itemkey, new DocBookFragment(NormalizeJavaDocComments(itemtext).SelectNodes("/d:section/node()", mNsMgr)));
                             }
                         }
-                        else if (normaltron.StartsWith("column "))
+                        else if (flattened.StartsWith("column "))
                         {
                             if (!block.Columns.ContainsKey(itemkey))
                             {
