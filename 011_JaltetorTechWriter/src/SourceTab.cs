@@ -136,23 +136,23 @@ namespace Jaltetor.TechWriter
                 // Sizes are offsets from the first recorded layout. For example, if the tab grows
                 // from 400 to 500 high, the grid grows from 338 to 438 and the buttons move from
                 // top 367 to 467.
-                int deltahradjust = Height - mOriginalTabHeight;
-                mSourceGrid.Height = mOriginalGridHeight + deltahradjust;
+                int heightDelta = Height - mOriginalTabHeight;
+                mSourceGrid.Height = mOriginalGridHeight + heightDelta;
 				
-                mAddButton.Top = mOriginalButtonTop + deltahradjust;
-                mRemoveButton.Top = mOriginalButtonTop + deltahradjust;
-                mEditButton.Top = mOriginalButtonTop + deltahradjust;
-                mUpButton.Top = mOriginalButtonTop + deltahradjust;
-                mDownButton.Top = mOriginalButtonTop + deltahradjust;
+                mAddButton.Top = mOriginalButtonTop + heightDelta;
+                mRemoveButton.Top = mOriginalButtonTop + heightDelta;
+                mEditButton.Top = mOriginalButtonTop + heightDelta;
+                mUpButton.Top = mOriginalButtonTop + heightDelta;
+                mDownButton.Top = mOriginalButtonTop + heightDelta;
 
                 // Only the grid and the Up/Down buttons follow the width. At 740 wide the grid
                 // becomes 720, and Up moves from 447 to 547 and Down from 542 to 642. Add, Edit
                 // and Remove stay left-anchored.
-                int deltavradjust = Width - mOriginalTabWidth;
-                mSourceGrid.Width = mOriginalGridWidth + deltavradjust;
+                int widthDelta = Width - mOriginalTabWidth;
+                mSourceGrid.Width = mOriginalGridWidth + widthDelta;
 
-                mUpButton.Left = mOriginalUpButtonLeft + deltavradjust;
-                mDownButton.Left = mOriginalDownButtonLeft + deltavradjust;
+                mUpButton.Left = mOriginalUpButtonLeft + widthDelta;
+                mDownButton.Left = mOriginalDownButtonLeft + widthDelta;
             }
         }
 
@@ -200,11 +200,10 @@ namespace Jaltetor.TechWriter
                 SchemaSource schemaSource = wizard.Source as SchemaSource;
                 if (schemaSource != null && schemaSource.AllowNamespaceReferences)
                 {
-                    Dictionary<string, Source> definedapplicationsbytargetnamespace = new Dictionary<string, Source>();
-                    definedapplicationsbytargetnamespace = ListByTargetNamespace(mProject.Sources);
+                    Dictionary<string, Source> sourcesByTargetNamespace = ListByTargetNamespace(mProject.Sources);
                     string targetnamespace = (schemaSource.TargetNamespace != null && schemaSource.TargetNamespace.Namespace != null ?
                         schemaSource.TargetNamespace.Namespace : String.Empty);
-                    if (definedapplicationsbytargetnamespace.ContainsKey(targetnamespace))
+                    if (sourcesByTargetNamespace.ContainsKey(targetnamespace))
                     {
                         MessageBox.Show(
                             "Source" + " with the same target namespace already exists in the project:" + "\n\n " +
@@ -284,14 +283,13 @@ namespace Jaltetor.TechWriter
                 SchemaSource schemaSource = wizard.Source as SchemaSource;
                 if (schemaSource != null && schemaSource.AllowNamespaceReferences)
                 {
-                    Dictionary<string, Source> definedapplicationsbytargetnamespace = new Dictionary<string, Source>();
-                    definedapplicationsbytargetnamespace = ListByTargetNamespace(mProject.Sources);
+                    Dictionary<string, Source> sourcesByTargetNamespace = ListByTargetNamespace(mProject.Sources);
                     string targetnamespace = (schemaSource.TargetNamespace != null && schemaSource.TargetNamespace.Namespace != null ?
                         schemaSource.TargetNamespace.Namespace : String.Empty);
                     // The dictionary keeps only the first source per namespace. Editing that same
                     // source (same index) is allowed; a match at any other index blocks the edit.
-                    if (definedapplicationsbytargetnamespace.ContainsKey(targetnamespace) &&
-                        mProject.Sources.IndexOf(definedapplicationsbytargetnamespace[targetnamespace]) != index)
+                    if (sourcesByTargetNamespace.ContainsKey(targetnamespace) &&
+                        mProject.Sources.IndexOf(sourcesByTargetNamespace[targetnamespace]) != index)
                     {
                         MessageBox.Show(
                             "Source" + " with the same target namespace already exists in the project:" + "\n\n " +
