@@ -2610,7 +2610,7 @@ namespace Jaltetor.TechWriter.Schema
                     }
                 }
 
-                // Turn off namespace references if this source does not have a namespace and another source does have a namespace.
+                // Turn off namespace references if this source does not have a namespace and another source without a namespace comes first.
 
                 SchemaSource anotherSource = null;
 
