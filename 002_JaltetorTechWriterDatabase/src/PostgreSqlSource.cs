@@ -314,7 +314,7 @@ namespace Jaltetor.TechWriter.Database
             foreach (DatabaseProcedure function in Functions)
             {
                 // Format the funcname(param1, param[], etc)
-                string slonyName = FormatFunctionSignature(function.Name);
+                string signature = FormatFunctionSignature(function.Name);
 
                 // Annotations are keyed by the function's full name, while the script uses the
                 // quoted signature built above.
@@ -326,7 +326,7 @@ namespace Jaltetor.TechWriter.Database
                     content = FormatComments(block, commentModel, lst);
                     // COMMENT ON FUNCTION needs the argument types to pick one overload, so the
                     // signature is written rather than the bare name.
-                    writer.WriteLine(string.Format("COMMENT ON FUNCTION \"{2}\".{1} IS '{0}';", content.Replace("'", "''"), slonyName.Replace("'", "''"), SchemaName));
+                    writer.WriteLine(string.Format("COMMENT ON FUNCTION \"{2}\".{1} IS '{0}';", content.Replace("'", "''"), signature.Replace("'", "''"), SchemaName));
                     writer.WriteLine();
                 }
             }
@@ -340,70 +340,70 @@ namespace Jaltetor.TechWriter.Database
         private string FormatFunctionSignature(string funcName)
         {
             // Changes funcname (param1, param[], param3) to funcname(param1, param[], param3)
-            StringBuilder slonyName = new StringBuilder();
+            StringBuilder signature = new StringBuilder();
             string[] funcNameParamsSplit = funcName.Split(new char[1] { '(' });
 
             // The function name is trimmed and double-quoted, and the opening parenthesis is added
             // straight after it.
-            slonyName.Append("\"" + funcNameParamsSplit[0].Trim() + "\""  + "(");
+            signature.Append("\"" + funcNameParamsSplit[0].Trim() + "\""  + "(");
 
             // Split parameters by comma
-            string[] slonyParams = funcNameParamsSplit[1].Split(new char[1] { ',' });
+            string[] parameterTypes = funcNameParamsSplit[1].Split(new char[1] { ',' });
 
             // Loop through parameters and format:
             // char -> "char"
             // varchar(30) -> "varchar(30)"
-            for (int index = 0; index < slonyParams.Length; index++)
+            for (int index = 0; index < parameterTypes.Length; index++)
             {
                 // Only parameters whose text contains char, varchar or date are quoted; every
                 // other parameter text, including any closing parenthesis, is appended unchanged.
-                if (slonyParams[index].Contains("char") ||
-                    slonyParams[index].Contains("varchar") || 
-                    slonyParams[index].Contains("date"))
+                if (parameterTypes[index].Contains("char") ||
+                    parameterTypes[index].Contains("varchar") || 
+                    parameterTypes[index].Contains("date"))
                 {
                     // Every parameter but the last gets a trailing separator; the last one has to
                     // close the list.
-                    if (index < slonyParams.Length - 1)
+                    if (index < parameterTypes.Length - 1)
                     {
 
-                        if (slonyParams[index].Contains("[]"))
+                        if (parameterTypes[index].Contains("[]"))
                         {
                             
                             // For an array type only the part before '[' is quoted, and the
                             // brackets are added back after the quote.
-                            string[] typeSplit = slonyParams[index].Split(new char[1] { '[' });
+                            string[] typeSplit = parameterTypes[index].Split(new char[1] { '[' });
 
                             //trim the spaces off to be safe and add ","
-                            slonyName.Append("\"" + typeSplit[0].Trim() + "\"[],");
+                            signature.Append("\"" + typeSplit[0].Trim() + "\"[],");
                         }
                         else // Not an array type
                         {
                             //trim the spaces off to be safe and add ", "
-                            slonyName.Append("\"" + slonyParams[index].Replace("\"", "").Trim() + "\", ");
+                            signature.Append("\"" + parameterTypes[index].Replace("\"", "").Trim() + "\", ");
                         }
                     }
                     else
                     {
                        // This is the last parameter, format properly
-                        if (slonyParams[index] != ")")
+                        if (parameterTypes[index] != ")")
                         {
-                            if (slonyParams[index].Contains("[]"))
+                            if (parameterTypes[index].Contains("[]"))
                             {
-                                string[] typeSplit = slonyParams[index].Split(new char[1] { '[' });
-                                slonyName.Append("\""+ typeSplit[0].Trim() + "\"[]");
+                                string[] typeSplit = parameterTypes[index].Split(new char[1] { '[' });
+                                signature.Append("\""+ typeSplit[0].Trim() + "\"[]");
                             }
                             else
                             {
                                 // The closing parenthesis is stripped before quoting and added
                                 // back after the closing quote, so it stays outside the quoted
                                 // type.
-                                string newSlonyName = slonyParams[index].Replace(")", "");
-                                slonyName.Append("\"" + newSlonyName.Replace("\"", "").Trim() + "\")");
+                                string lastParameterType = parameterTypes[index].Replace(")", "");
+                                signature.Append("\"" + lastParameterType.Replace("\"", "").Trim() + "\")");
                             }
                         }
                        else
                        {
-                            slonyName.Append(")");
+                            signature.Append(")");
                        }
                     }
                 }
@@ -411,14 +411,14 @@ namespace Jaltetor.TechWriter.Database
                 { /* Parameter is simple type */
                     // Simple types keep their original spacing, because the piece is appended
                     // exactly as it was split.
-                    if (index < slonyParams.Length - 1)
-                        slonyName.Append(slonyParams[index] + ",");
+                    if (index < parameterTypes.Length - 1)
+                        signature.Append(parameterTypes[index] + ",");
                     else
-                        slonyName.Append(slonyParams[index]);
+                        signature.Append(parameterTypes[index]);
                 }
             }
 
-            return slonyName.ToString();
+            return signature.ToString();
         }
 
 
@@ -502,9 +502,7 @@ namespace Jaltetor.TechWriter.Database
                                 
                 List<DatabaseTable> tables = FindTables(conn, true);
                 
-                List<IDescribable> errors = new List<IDescribable>(tables.ToArray());
-
-                return errors;
+                return new List<IDescribable>(tables.ToArray());
             }
             catch (PgSqlException ex)
             {
