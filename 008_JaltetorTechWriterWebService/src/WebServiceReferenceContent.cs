@@ -55,8 +55,8 @@ namespace Jaltetor.TechWriter.WebService
 			WebServiceSource source = item as WebServiceSource;
 			WebServiceLayoutSetting listingPropertyType = listingSetting as WebServiceLayoutSetting;
 			WebServiceLayoutSetting columnPropertyType = columnSetting as WebServiceLayoutSetting;
-			WebServiceReferenceContent wsma = content as WebServiceReferenceContent;
-			SchemaReferenceContent sma = wsma.mSchemaContent;
+			WebServiceReferenceContent webServiceContent = content as WebServiceReferenceContent;
+			SchemaReferenceContent schemaContent = webServiceContent.mSchemaContent;
 			// Get schema settings if Name column is shared.
 			SchemaLayoutSetting schemaListingPropertyType = listingSetting as SchemaLayoutSetting;
 			SchemaLayoutSetting schemaColumnPropertyType = columnSetting as SchemaLayoutSetting;
@@ -70,7 +70,7 @@ namespace Jaltetor.TechWriter.WebService
 				if (columnPropertyType.WebServicePropertyType == WebServiceLayoutPropertyType.Name)
 				{
 					WriteLinkElement(writer, method.Name,
-						generator.LinkManager.GenerateIdRef(method.Name, "Methods", wsma.mSource));
+						generator.LinkManager.GenerateIdRef(method.Name, "Methods", webServiceContent.mSource));
 					status = LayoutGenerator.PropertyStatus.Written;
 				}
 			}
@@ -85,16 +85,16 @@ namespace Jaltetor.TechWriter.WebService
 							case SchemaLayoutPropertyType.Name:
 								// Summary names never include the parent of a local item, and they
 								// show the prefix only when the web service settings ask for it.
-								string sname = wsma.FormatElementName(element, false, !wsma.mSettings.IncludePrefixOnObjects);
+								string sname = webServiceContent.FormatElementName(element, false, !webServiceContent.mSettings.IncludePrefixOnObjects);
 								WriteLinkElement(writer, sname,
-									generator.LinkManager.GenerateIdRef(element.Name, "Elements", wsma.mSource));
+									generator.LinkManager.GenerateIdRef(element.Name, "Elements", webServiceContent.mSource));
 								status = LayoutGenerator.PropertyStatus.Written;
 								break;
 							case SchemaLayoutPropertyType.Type:
 								// An element with no named type shows its base type, and the type
 								// is treated as complex when the element has complex content.
 								string selementType = element.TypeName == null ? element.BaseType : element.TypeName;
-								wsma.WriteDerivedByType(writer, selementType, element.IsComplexType, wsma.mSource);
+								webServiceContent.WriteDerivedByType(writer, selementType, element.IsComplexType, webServiceContent.mSource);
 								status = LayoutGenerator.PropertyStatus.Written;
 								break;
 						}
@@ -104,14 +104,14 @@ namespace Jaltetor.TechWriter.WebService
 						switch (schemaColumnPropertyType.SchemaPropertyType)
 						{
 							case SchemaLayoutPropertyType.Name:
-								string aname = wsma.FormatAttributeName(attribute, false, !wsma.mSettings.IncludePrefixOnObjects);
+								string aname = webServiceContent.FormatAttributeName(attribute, false, !webServiceContent.mSettings.IncludePrefixOnObjects);
 								WriteLinkElement(writer, aname,
-									generator.LinkManager.GenerateIdRef(attribute.Name, "Attributes", wsma.mSource));
+									generator.LinkManager.GenerateIdRef(attribute.Name, "Attributes", webServiceContent.mSource));
 								status = LayoutGenerator.PropertyStatus.Written;
 								break;
 							case SchemaLayoutPropertyType.Type:
 								string aelementType = attribute.TypeName == null ? attribute.BaseType : attribute.TypeName;
-								wsma.WriteDerivedByType(writer, aelementType, false, wsma.mSource);
+								webServiceContent.WriteDerivedByType(writer, aelementType, false, webServiceContent.mSource);
 								status = LayoutGenerator.PropertyStatus.Written;
 								break;
 						}
@@ -121,13 +121,13 @@ namespace Jaltetor.TechWriter.WebService
 						switch (schemaColumnPropertyType.SchemaPropertyType)
 						{
 							case SchemaLayoutPropertyType.Name:
-								string sname = wsma.FormatComplexTypeName(complexType, !wsma.mSettings.IncludePrefixOnObjects);
+								string sname = webServiceContent.FormatComplexTypeName(complexType, !webServiceContent.mSettings.IncludePrefixOnObjects);
 								WriteLinkElement(writer, sname,
-									generator.LinkManager.GenerateIdRef(complexType.Name, "Complex Types", wsma.mSource));
+									generator.LinkManager.GenerateIdRef(complexType.Name, "Complex Types", webServiceContent.mSource));
 								status = LayoutGenerator.PropertyStatus.Written;
 								break;
 							case SchemaLayoutPropertyType.Type:
-								wsma.WriteDerivedByType(writer, complexType.BaseType, true, wsma.mSource);
+								webServiceContent.WriteDerivedByType(writer, complexType.BaseType, true, webServiceContent.mSource);
 								status = LayoutGenerator.PropertyStatus.Written;
 								break;
 						}
@@ -137,13 +137,13 @@ namespace Jaltetor.TechWriter.WebService
 						switch (schemaColumnPropertyType.SchemaPropertyType)
 						{
 							case SchemaLayoutPropertyType.Name:
-								string sname = wsma.FormatSimpleTypeName(type, !wsma.mSettings.IncludePrefixOnObjects);
+								string sname = webServiceContent.FormatSimpleTypeName(type, !webServiceContent.mSettings.IncludePrefixOnObjects);
 								WriteLinkElement(writer, sname,
-									generator.LinkManager.GenerateIdRef(type.Name, "Simple Types", wsma.mSource));
+									generator.LinkManager.GenerateIdRef(type.Name, "Simple Types", webServiceContent.mSource));
 								status = LayoutGenerator.PropertyStatus.Written;
 								break;
 							case SchemaLayoutPropertyType.Type:
-								wsma.WriteDerivedByType(writer, type.BaseType, false, wsma.mSource);
+								webServiceContent.WriteDerivedByType(writer, type.BaseType, false, webServiceContent.mSource);
 								status = LayoutGenerator.PropertyStatus.Written;
 								break;
 						}
@@ -158,15 +158,15 @@ namespace Jaltetor.TechWriter.WebService
 			int listingIndex, LayoutSetting columnSetting, LayoutProperty columnProperty, IDescribable item)
 		{
 			LayoutGenerator.PropertyStatus status = LayoutGenerator.PropertyStatus.Excluded;
-			WebServiceReferenceContent wsma = content as WebServiceReferenceContent;
+			WebServiceReferenceContent webServiceContent = content as WebServiceReferenceContent;
 			WebServiceMethod method = item as WebServiceMethod;
 			WebServiceLayoutSetting listingPropertyType = listingSetting as WebServiceLayoutSetting;
 			WebServiceLayoutSetting columnPropertyType = columnSetting as WebServiceLayoutSetting;
 			// The maps are read from the current service, so this delegate depends on
 			// MapSourceItems having run for the same source.
-			ItemCache itemCache = wsma.mProject.ItemCache;
-			ItemCacheMap elementMap = itemCache.GetItemMap("Elements", wsma.mSource);
-			ItemCacheMap complexTypeMap = itemCache.GetItemMap("Complex Types", wsma.mSource);
+			ItemCache itemCache = webServiceContent.mProject.ItemCache;
+			ItemCacheMap elementMap = itemCache.GetItemMap("Elements", webServiceContent.mSource);
+			ItemCacheMap complexTypeMap = itemCache.GetItemMap("Complex Types", webServiceContent.mSource);
 			switch (listingPropertyType.WebServicePropertyType)
 			{
 				// Note that the cast to listingArgument may be invalid for some column types.
@@ -184,14 +184,14 @@ namespace Jaltetor.TechWriter.WebService
 							status = LayoutGenerator.PropertyStatus.Written;
 							break;
 						case WebServiceLayoutPropertyType.Type:
-							wsma.WriteArgumentType(generator, writer, listingArgument);
+							webServiceContent.WriteArgumentType(generator, writer, listingArgument);
 							status = LayoutGenerator.PropertyStatus.Written;
 							break;
 						case WebServiceLayoutPropertyType.Required:
 							// Required is derived only from minOccurs. For example, minOccurs 0
 							// writes the "not required" text, and minOccurs 1 writes the
 							// "required" text.
-							writer.WriteString(listingArgument.MinOccurs > 0 ? wsma.TextMap["MethodArgumentRequiredTrue"] : wsma.TextMap["MethodArgumentRequiredFalse"]);
+							writer.WriteString(listingArgument.MinOccurs > 0 ? webServiceContent.TextMap["MethodArgumentRequiredTrue"] : webServiceContent.TextMap["MethodArgumentRequiredFalse"]);
 							status = LayoutGenerator.PropertyStatus.Written;
 							break;
 						case WebServiceLayoutPropertyType.Occurrences:
@@ -201,28 +201,28 @@ namespace Jaltetor.TechWriter.WebService
 								// are passed so that each text entry can choose what to show.
 								if (listingArgument.MaxOccurs == int.MaxValue)
 								{
-									writer.WriteString(string.Format(wsma.TextMap["MethodArgumentZeroMinOccursInfiniteMaxOccurs"], listingArgument.MinOccurs, listingArgument.MaxOccurs));
+									writer.WriteString(string.Format(webServiceContent.TextMap["MethodArgumentZeroMinOccursInfiniteMaxOccurs"], listingArgument.MinOccurs, listingArgument.MaxOccurs));
 								}
 								else
 								{
-									writer.WriteString(string.Format(wsma.TextMap["MethodArgumentZeroMinOccursFiniteMaxOccurs"], listingArgument.MinOccurs, listingArgument.MaxOccurs));
+									writer.WriteString(string.Format(webServiceContent.TextMap["MethodArgumentZeroMinOccursFiniteMaxOccurs"], listingArgument.MinOccurs, listingArgument.MaxOccurs));
 								}
 							}
 							else
 							{
 								if (listingArgument.MaxOccurs == int.MaxValue)
 								{
-									writer.WriteString(string.Format(wsma.TextMap["MethodArgumentNonZeroMinOccursInfiniteMaxOccurs"], listingArgument.MinOccurs, listingArgument.MaxOccurs));
+									writer.WriteString(string.Format(webServiceContent.TextMap["MethodArgumentNonZeroMinOccursInfiniteMaxOccurs"], listingArgument.MinOccurs, listingArgument.MaxOccurs));
 								}
 								else
 								{
-									writer.WriteString(string.Format(wsma.TextMap["MethodArgumentNonZeroMinOccursFiniteMaxOccurs"], listingArgument.MinOccurs, listingArgument.MaxOccurs));
+									writer.WriteString(string.Format(webServiceContent.TextMap["MethodArgumentNonZeroMinOccursFiniteMaxOccurs"], listingArgument.MinOccurs, listingArgument.MaxOccurs));
 								}
 							}
 							status = LayoutGenerator.PropertyStatus.Written;
 							break;
 						case WebServiceLayoutPropertyType.Nillable:
-							writer.WriteString(listingArgument.IsNillable ? wsma.TextMap["MethodArgumentNillableTrue"] : wsma.TextMap["MethodArgumentNillableFalse"]);
+							writer.WriteString(listingArgument.IsNillable ? webServiceContent.TextMap["MethodArgumentNillableTrue"] : webServiceContent.TextMap["MethodArgumentNillableFalse"]);
 							status = LayoutGenerator.PropertyStatus.Written;
 							break;
 						case WebServiceLayoutPropertyType.ContentModel:
@@ -265,7 +265,7 @@ namespace Jaltetor.TechWriter.WebService
 							// written, and its cell stays empty.
 							if (particles != null)
 							{
-								wsma.WriteContentModel(writer, generator, columnSetting, columnProperty, particles);
+								webServiceContent.WriteContentModel(writer, generator, columnSetting, columnProperty, particles);
 							}
 							status = LayoutGenerator.PropertyStatus.Written;
 							break;
@@ -287,11 +287,11 @@ namespace Jaltetor.TechWriter.WebService
 							// name falls back to the type.
 							if (listingFault.Element != null && elementMap.ContainsKey(listingFault.Element))
 							{
-								wsma.WriteElementName(generator, writer, listingFault.Element);
+								webServiceContent.WriteElementName(generator, writer, listingFault.Element);
 							}
 							else
 							{
-								wsma.WriteTypeName(generator, writer, listingFault.Type);
+								webServiceContent.WriteTypeName(generator, writer, listingFault.Type);
 							}
 							status = LayoutGenerator.PropertyStatus.Written;
 							break;
@@ -306,7 +306,7 @@ namespace Jaltetor.TechWriter.WebService
 		{
 			// Extract the heading.
 			string heading = null;
-			WebServiceReferenceContent wsma = content as WebServiceReferenceContent;
+			WebServiceReferenceContent webServiceContent = content as WebServiceReferenceContent;
 			WebServiceMethod method = item as WebServiceMethod;
 			WebServiceLayoutSetting wsSetting = setting as WebServiceLayoutSetting;
 			switch (wsSetting.WebServicePropertyType)
@@ -315,14 +315,14 @@ namespace Jaltetor.TechWriter.WebService
 					// Note that the use is not included if the collector is embedded.
 					if (method.InputUse != null && wsSetting.Settings.Count > 0 && wsSetting.Settings[0].PropertyType == "InputUse")
 					{
-						heading = string.Format(wsma.mTextMap["MethodInputArgumentsWithUseHeading"], method.InputUse);
+						heading = string.Format(webServiceContent.mTextMap["MethodInputArgumentsWithUseHeading"], method.InputUse);
 					}
 					break;
 				case WebServiceLayoutPropertyType.OutputDocument:
 					// Note that the use is not included if the collector is embedded.
 					if (method.OutputUse != null && wsSetting.Settings.Count > 0 && wsSetting.Settings[0].PropertyType == "OutputUse")
 					{
-						heading = string.Format(wsma.mTextMap["MethodOutputArgumentsWithUseHeading"], method.OutputUse);
+						heading = string.Format(webServiceContent.mTextMap["MethodOutputArgumentsWithUseHeading"], method.OutputUse);
 					}
 					break;
 			}
@@ -364,7 +364,7 @@ namespace Jaltetor.TechWriter.WebService
 		private LayoutGenerator.WriteProperty WriteMethodProperty = delegate(LayoutGenerator generator, XmlWriter writer,
 			Content content, LayoutSetting setting, LayoutProperty property, IDescribable item)
 		{
-			WebServiceReferenceContent wsma = content as WebServiceReferenceContent;
+			WebServiceReferenceContent webServiceContent = content as WebServiceReferenceContent;
 			LayoutGenerator.PropertyStatus status = LayoutGenerator.PropertyStatus.Excluded;
 			WebServiceMethod method = item as WebServiceMethod;
 			WebServiceLayoutSetting wsSetting = setting as WebServiceLayoutSetting;
@@ -393,33 +393,33 @@ namespace Jaltetor.TechWriter.WebService
 								// parameters.
 								if (method.InputDocument != null)
 								{
-									wsma.WriteDocumentArgumentDescription(writer, generator, variableSetting, variableProperty, method.InputDocument, method);
+									webServiceContent.WriteDocumentArgumentDescription(writer, generator, variableSetting, variableProperty, method.InputDocument, method);
 								}
 								else
 								{
-									wsma.WriteRpcParameterDescription(writer, generator, variableSetting, variableProperty, method, ParameterDirection.Input);
+									webServiceContent.WriteRpcParameterDescription(writer, generator, variableSetting, variableProperty, method, ParameterDirection.Input);
 								}
 								break;
 							case WebServiceLayoutPropertyType.ContentModel:
 								if (method.InputDocument != null)
 								{
-									wsma.WriteDocumentArgumentContentModel(writer, generator, variableSetting, variableProperty, method.InputDocument, method);
+									webServiceContent.WriteDocumentArgumentContentModel(writer, generator, variableSetting, variableProperty, method.InputDocument, method);
 								}
 								else
 								{
-									wsma.WriteRpcParameterList(writer, generator, variableSetting, variableProperty, method.Parameters, method);
+									webServiceContent.WriteRpcParameterList(writer, generator, variableSetting, variableProperty, method.Parameters, method);
 								}
 								break;
 							case WebServiceLayoutPropertyType.AttributesDescription:
 								if (method.InputDocument != null)
 								{
-									wsma.WriteDocumentArgumentAttributesDescription(writer, generator, variableSetting, variableProperty, method.InputDocument);
+									webServiceContent.WriteDocumentArgumentAttributesDescription(writer, generator, variableSetting, variableProperty, method.InputDocument);
 								}
 								break;
 							case WebServiceLayoutPropertyType.Attributes:
 								if (method.InputDocument != null)
 								{
-									wsma.WriteDocumentArgumentAttributesList(writer, generator, variableSetting, variableProperty, method.InputDocument);
+									webServiceContent.WriteDocumentArgumentAttributesList(writer, generator, variableSetting, variableProperty, method.InputDocument);
 								}
 								break;
 							case WebServiceLayoutPropertyType.UserDefined:
@@ -459,35 +459,35 @@ namespace Jaltetor.TechWriter.WebService
 							case WebServiceLayoutPropertyType.Description:
 								if (method.OutputDocument != null)
 								{
-									wsma.WriteDocumentArgumentDescription(writer, generator, variableSetting, variableProperty, method.OutputDocument, method);
+									webServiceContent.WriteDocumentArgumentDescription(writer, generator, variableSetting, variableProperty, method.OutputDocument, method);
 								}
 								else
 								{
-									wsma.WriteRpcParameterDescription(writer, generator, variableSetting, variableProperty, method, ParameterDirection.Output);
+									webServiceContent.WriteRpcParameterDescription(writer, generator, variableSetting, variableProperty, method, ParameterDirection.Output);
 								}
 								break;
 							case WebServiceLayoutPropertyType.ContentModel:
 								if (method.OutputDocument != null)
 								{
-									wsma.WriteDocumentArgumentContentModel(writer, generator, variableSetting, variableProperty, method.OutputDocument, method);
+									webServiceContent.WriteDocumentArgumentContentModel(writer, generator, variableSetting, variableProperty, method.OutputDocument, method);
 								}
 								else
 								{
 									// An RPC output is shown as a parameter list that holds only
 									// the return value.
-									wsma.WriteRpcParameterList(writer, generator, variableSetting, variableProperty, new List<WebServiceArgument> { method.ReturnValue }, method);
+									webServiceContent.WriteRpcParameterList(writer, generator, variableSetting, variableProperty, new List<WebServiceArgument> { method.ReturnValue }, method);
 								}
 								break;
 							case WebServiceLayoutPropertyType.AttributesDescription:
 								if (method.OutputDocument != null)
 								{
-									wsma.WriteDocumentArgumentAttributesDescription(writer, generator, variableSetting, variableProperty, method.OutputDocument);
+									webServiceContent.WriteDocumentArgumentAttributesDescription(writer, generator, variableSetting, variableProperty, method.OutputDocument);
 								}
 								break;
 							case WebServiceLayoutPropertyType.Attributes:
 								if (method.OutputDocument != null)
 								{
-									wsma.WriteDocumentArgumentAttributesList(writer, generator, variableSetting, variableProperty, method.OutputDocument);
+									webServiceContent.WriteDocumentArgumentAttributesList(writer, generator, variableSetting, variableProperty, method.OutputDocument);
 								}
 								break;
 							case WebServiceLayoutPropertyType.UserDefined:
@@ -509,7 +509,7 @@ namespace Jaltetor.TechWriter.WebService
 				case WebServiceLayoutPropertyType.ReturnValue:
 					if (method.ReturnValue != null)
 					{
-						wsma.WriteReturnArgument(writer, generator, method, method.ReturnValue, setting, property);
+						webServiceContent.WriteReturnArgument(writer, generator, method, method.ReturnValue, setting, property);
 					}
 					else
 					{
@@ -574,7 +574,7 @@ namespace Jaltetor.TechWriter.WebService
 			LayoutGenerator.PropertyStatus status = LayoutGenerator.PropertyStatus.Excluded;
 			WebServiceSource source = item as WebServiceSource;
 			WebServiceLayoutSetting wsSetting = setting as WebServiceLayoutSetting;
-			WebServiceReferenceContent wsma = content as WebServiceReferenceContent;
+			WebServiceReferenceContent webServiceContent = content as WebServiceReferenceContent;
 			switch (wsSetting.WebServicePropertyType)
 			{
 				case WebServiceLayoutPropertyType.SeeAlso:
@@ -591,7 +591,7 @@ namespace Jaltetor.TechWriter.WebService
 						WriteLinkMember(writer, content.TextMap["ElementsTopicTitle"],
 							generator.LinkManager.GenerateIdRef("Elements", source));
 					}
-					if (!source.ExcludeAllAttributes && source.Attributes.Count > 0 && !wsma.mSchemaSettings.OmitAttributeTopics)
+					if (!source.ExcludeAllAttributes && source.Attributes.Count > 0 && !webServiceContent.mSchemaSettings.OmitAttributeTopics)
 					{
 						WriteLinkMember(writer, content.TextMap["AttributesTopicTitle"],
 							generator.LinkManager.GenerateIdRef("Attributes", source));
@@ -933,9 +933,9 @@ namespace Jaltetor.TechWriter.WebService
 			// The item map is built before the item is recognized, so the elements, attributes and
 			// types passed to the schema content object below can be resolved against this
 			// service.
-			WebServiceSource wsma = source as WebServiceSource;
+			WebServiceSource webServiceSource = source as WebServiceSource;
 			// Generate component items and parent maps.
-			MapSourceItems(wsma);
+			MapSourceItems(webServiceSource);
 			// Determine the type of item by casting it to specific types.
 			string id = null;
 			WebServiceMethod method = item as WebServiceMethod;
@@ -1029,9 +1029,9 @@ namespace Jaltetor.TechWriter.WebService
 		/// <returns>The topic id corresponding to the summary.</returns>
 		public override string GenerateSummaryTopic(XmlWriter writer, Source source, string itemType, bool forEditing, Dictionary<string, int> boundAnnotationIds, Dictionary<int, Annotation> boundAnnotations)
 		{
-			WebServiceSource wsma = source as WebServiceSource;
+			WebServiceSource webServiceSource = source as WebServiceSource;
 			// Generate component items and parent maps.
-			MapSourceItems(wsma);
+			MapSourceItems(webServiceSource);
 			LayoutGenerator itemGenerator = null;
 			// A clone is used so that clearing the description and renaming it for the summary
 			// never changes the source object that is shared with other topics.
