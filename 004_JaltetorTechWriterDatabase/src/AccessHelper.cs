@@ -14,7 +14,7 @@ using System.Threading;
 using Jaltetor.TechWriter.Common;
 using Microsoft.Vbe.Interop;
 using Microsoft.Win32;
-using Accounting = Microsoft.Office.Interop.Access.Dao;
+using Dao = Microsoft.Office.Interop.Access.Dao;
 using AccessApplication = Microsoft.Office.Interop.Access.Application;
 using Microsoft.Office.Interop.Access;
 
@@ -92,7 +92,7 @@ namespace Jaltetor.TechWriter.Database
         /// DAO handle used for tables, relations and queries. FindForms closes it when extended
         /// objects are documented, so every DAO-based Find method must run before FindForms.
         /// </summary>
-        private Accounting.Database mDatabase;
+        private Dao.Database mDatabase;
         /// <summary>
         /// OLE DB connection used only for the column schema (precision and scale). It is closed
         /// together with the DAO database in FindForms.
@@ -173,11 +173,11 @@ namespace Jaltetor.TechWriter.Database
                 // Document property may not be present.
             }
 
-            foreach (Accounting.TableDef tableDef in mDatabase.TableDefs)
+            foreach (Dao.TableDef tableDef in mDatabase.TableDefs)
             {
                 // System tables are skipped by their attribute bit, so only user tables are
                 // documented.
-                if ((tableDef.Attributes & (int)Accounting.TableDefAttributeEnum.dbSystemObject) == 0 && tableDef.Name != null)
+                if ((tableDef.Attributes & (int)Dao.TableDefAttributeEnum.dbSystemObject) == 0 && tableDef.Name != null)
                 {
                     DatabaseTable table = new DatabaseTable(tableDef.Name);
 
@@ -198,7 +198,7 @@ namespace Jaltetor.TechWriter.Database
                             mSource.ParseComments(tableDef.ValidationText, tableConstraint);
                         }
 
-                        foreach (Accounting.Field field in tableDef.Fields)
+                        foreach (Dao.Field field in tableDef.Fields)
                         {
                             DatabaseColumn column = new DatabaseColumn(field.Name);
 
@@ -209,7 +209,7 @@ namespace Jaltetor.TechWriter.Database
                             column.Nullable = !field.Required;
 
                             // Setting the properties of a column to this value causes an exception.
-                            if (field.Type != (short)Accounting.DataTypeEnum.dbBoolean)
+                            if (field.Type != (short)Dao.DataTypeEnum.dbBoolean)
                             {
                                 column.DefaultValue = field.DefaultValue.ToString();
                             }
@@ -245,7 +245,7 @@ namespace Jaltetor.TechWriter.Database
                         // Indexes are seen in DAO order. The first single-column index with a
                         // given primary/unique/column combination is kept and later ones with the
                         // same combination are dropped.
-                        foreach (Accounting.Index index in tableDef.Indexes)
+                        foreach (Dao.Index index in tableDef.Indexes)
                         {
                             DatabaseIndex indexx = new DatabaseIndex(index.Name);
 
@@ -261,7 +261,7 @@ namespace Jaltetor.TechWriter.Database
                             indexx.IsClustered = index.Clustered;
                             indexx.IsPrimaryKey = index.Primary;
 
-                            foreach (Accounting.Field field in index.Fields as Accounting.IndexFields)
+                            foreach (Dao.Field field in index.Fields as Dao.IndexFields)
                             {
                                 indexx.Columns.Add(field.Name);
 
@@ -325,14 +325,14 @@ namespace Jaltetor.TechWriter.Database
 
             // Relationships are attached only when both ends are among the documented tables. A
             // relation from a table to itself is added once.
-            foreach (Accounting.Relation relation in mDatabase.Relations)
+            foreach (Dao.Relation relation in mDatabase.Relations)
             {
                 DatabaseRelationship constraint = new DatabaseRelationship(relation.Name);
 
                 constraint.ForeignTable = relation.ForeignTable;
                 constraint.PrimaryTable = relation.Table;
 
-                foreach (Accounting.Field field in relation.Fields)
+                foreach (Dao.Field field in relation.Fields)
                 {
                     constraint.ForeignColumns.Add(field.ForeignName);
                     constraint.PrimaryColumns.Add(field.Name);
@@ -412,7 +412,7 @@ namespace Jaltetor.TechWriter.Database
                 DatabaseTable.ListToDictionary(mSource.Tables);
             SortedDictionary<string, DatabaseView> localviews = new SortedDictionary<string, DatabaseView>();
 
-            foreach (Accounting.QueryDef queryDef in mDatabase.QueryDefs)
+            foreach (Dao.QueryDef queryDef in mDatabase.QueryDefs)
             {
                 // Queries named with "~sq" are skipped. Action and procedure queries go to
                 // FindProcedures instead.
@@ -465,7 +465,7 @@ namespace Jaltetor.TechWriter.Database
             if (mSource.DocumentExtendedObjects)
             {
                 // If we don't close the database, macro editing dialogs can complain.
-                ((Accounting._Database)mDatabase).Close();
+                ((Dao._Database)mDatabase).Close();
                 mDatabase = null;
                 mConnection.Dispose();
                 mConnection = null;
@@ -1034,9 +1034,9 @@ namespace Jaltetor.TechWriter.Database
         {
             Dictionary<string, DatabaseTable> tables =
                 DatabaseTable.ListToDictionary(mSource.Tables);
-            SortedDictionary<string, DatabaseQuery> localviews = new SortedDictionary<string, DatabaseQuery>();
+            SortedDictionary<string, DatabaseQuery> localQueries = new SortedDictionary<string, DatabaseQuery>();
 
-            foreach (Accounting.QueryDef queryDef in mDatabase.QueryDefs)
+            foreach (Dao.QueryDef queryDef in mDatabase.QueryDefs)
             {
                 if (!queryDef.Name.StartsWith("~sq"))
                 {
@@ -1071,7 +1071,7 @@ namespace Jaltetor.TechWriter.Database
                     // Parameters are read only when the count was readable and positive.
                     if (parameters > 0)
                     {
-                        foreach (Accounting.Parameter parameter in queryDef.Parameters)
+                        foreach (Dao.Parameter parameter in queryDef.Parameters)
                         {
                             DatabaseParameter parameterx = new DatabaseParameter(parameter.Name);
 
@@ -1084,12 +1084,12 @@ namespace Jaltetor.TechWriter.Database
                     }
 
                     mSource.ParseComments(description, query);
-                    localviews.Add(query.Name, query);
+                    localQueries.Add(query.Name, query);
                 }
             }
 
             // Return everything.
-            return new List<DatabaseQuery>(localviews.Values);
+            return new List<DatabaseQuery>(localQueries.Values);
         }
 
         /// <summary>
@@ -1098,16 +1098,16 @@ namespace Jaltetor.TechWriter.Database
         /// </summary>
         private bool IsProcedure(short type)
         {
-            switch ((Accounting.QueryDefTypeEnum)type)
+            switch ((Dao.QueryDefTypeEnum)type)
             {
-                case Accounting.QueryDefTypeEnum.dbQDelete:
-                case Accounting.QueryDefTypeEnum.dbQUpdate:
-                case Accounting.QueryDefTypeEnum.dbQAppend:
-                case Accounting.QueryDefTypeEnum.dbQMakeTable:
-                case Accounting.QueryDefTypeEnum.dbQDDL:
-                case Accounting.QueryDefTypeEnum.dbQSPTBulk:
-                case Accounting.QueryDefTypeEnum.dbQProcedure:
-                case Accounting.QueryDefTypeEnum.dbQAction:
+                case Dao.QueryDefTypeEnum.dbQDelete:
+                case Dao.QueryDefTypeEnum.dbQUpdate:
+                case Dao.QueryDefTypeEnum.dbQAppend:
+                case Dao.QueryDefTypeEnum.dbQMakeTable:
+                case Dao.QueryDefTypeEnum.dbQDDL:
+                case Dao.QueryDefTypeEnum.dbQSPTBulk:
+                case Dao.QueryDefTypeEnum.dbQProcedure:
+                case Dao.QueryDefTypeEnum.dbQAction:
                     return true;
                 default:
                     return false;
@@ -1122,7 +1122,7 @@ namespace Jaltetor.TechWriter.Database
         {
             SortedDictionary<string, DatabaseProcedure> procedures = new SortedDictionary<string, DatabaseProcedure>();
 
-            foreach (Accounting.QueryDef queryDef in mDatabase.QueryDefs)
+            foreach (Dao.QueryDef queryDef in mDatabase.QueryDefs)
             {
                 if (!queryDef.Name.StartsWith("~sq"))
                 {
@@ -1156,7 +1156,7 @@ namespace Jaltetor.TechWriter.Database
 
                         if (parameters > 0)
                         {
-                            foreach (Accounting.Parameter parameter in queryDef.Parameters)
+                            foreach (Dao.Parameter parameter in queryDef.Parameters)
                             {
                                 DatabaseParameter parameterx = new DatabaseParameter(parameter.Name);
 
@@ -1191,9 +1191,9 @@ namespace Jaltetor.TechWriter.Database
         /// Builds columns from a query's output fields. When a field comes from a documented table,
         /// the base table and column are recorded.
         /// </summary>
-        private void LoadColumns(Accounting.QueryDef queryDef, List<DatabaseColumn> columns, List<ItemReference> references, Dictionary<string, DatabaseTable> tableMap)
+        private void LoadColumns(Dao.QueryDef queryDef, List<DatabaseColumn> columns, List<ItemReference> references, Dictionary<string, DatabaseTable> tableMap)
         {
-            foreach (Accounting.Field field in queryDef.Fields)
+            foreach (Dao.Field field in queryDef.Fields)
             {
                 DatabaseColumn column = new DatabaseColumn(field.Name);
 
@@ -1204,7 +1204,7 @@ namespace Jaltetor.TechWriter.Database
                 column.Nullable = !field.Required;
 
                 // Setting the properties of a column to this value causes an exception.
-                if (field.Type != (short)Accounting.DataTypeEnum.dbBoolean)
+                if (field.Type != (short)Dao.DataTypeEnum.dbBoolean)
                 {
                     column.DefaultValue = field.DefaultValue.ToString();
                 }
@@ -1245,7 +1245,7 @@ namespace Jaltetor.TechWriter.Database
         /// Returns null when the property is missing, because DAO throws COMException for
         /// properties that were never set.
         /// </summary>
-        private string GetStringProperty(Accounting.Properties properties, string name)
+        private string GetStringProperty(Dao.Properties properties, string name)
         {
             try
             {
@@ -1260,7 +1260,7 @@ namespace Jaltetor.TechWriter.Database
         /// <summary>
         /// Returns 0 when the property is missing.
         /// </summary>
-        private int GetIntegerProperty(Accounting.Properties properties, string name)
+        private int GetIntegerProperty(Dao.Properties properties, string name)
         {
             int result;
 
@@ -1276,18 +1276,18 @@ namespace Jaltetor.TechWriter.Database
             return result;
         }
 
-        private Accounting.Database OpenDatabase(AccessSource source)
+        private Dao.Database OpenDatabase(AccessSource source)
         {
             // PrivDBEngine gives an engine instance of its own, so setting SystemDB, DefaultUser
             // and DefaultPassword changes only this instance.
-            Accounting.PrivDBEngine engine = null;
+            Dao.PrivDBEngine engine = null;
 
             try
             {
                 string options = "";
 
                 // For DAO, a comma before the password causes a type mismatch.
-                engine = new Accounting.PrivDBEngine();
+                engine = new Dao.PrivDBEngine();
 
                 // With a workgroup file, the database password is not passed. The file opens
                 // non-exclusive and read-only.
@@ -1322,7 +1322,7 @@ namespace Jaltetor.TechWriter.Database
             }
         }
 
-        private ParameterDirection GetParameterDirection(Accounting.Parameter parameter)
+        private ParameterDirection GetParameterDirection(Dao.Parameter parameter)
         {
             // Maps DAO direction codes to ParameterDirection. Any other code throws DataException.
             switch (parameter.Direction)
@@ -1470,69 +1470,69 @@ namespace Jaltetor.TechWriter.Database
 
         private string GetNativeType(short type, int attributes, string defaultValue)
         {
-            switch ((Accounting.DataTypeEnum)type)
+            switch ((Dao.DataTypeEnum)type)
             {
-                case Accounting.DataTypeEnum.dbBoolean:
+                case Dao.DataTypeEnum.dbBoolean:
                     return "Yes/No";
-                case Accounting.DataTypeEnum.dbByte:
+                case Dao.DataTypeEnum.dbByte:
                     return "Byte";
-                case Accounting.DataTypeEnum.dbInteger:
+                case Dao.DataTypeEnum.dbInteger:
                     return "Integer";
-                case Accounting.DataTypeEnum.dbLong:
+                case Dao.DataTypeEnum.dbLong:
                     // A Long field with the auto-increment attribute is reported as AutoNumber.
-                    return ((attributes & (int)Accounting.FieldAttributeEnum.dbAutoIncrField) == 0) ? "Long Integer" : "AutoNumber";
-                case Accounting.DataTypeEnum.dbCurrency:
+                    return ((attributes & (int)Dao.FieldAttributeEnum.dbAutoIncrField) == 0) ? "Long Integer" : "AutoNumber";
+                case Dao.DataTypeEnum.dbCurrency:
                     return "Currency";
-                case Accounting.DataTypeEnum.dbSingle:
+                case Dao.DataTypeEnum.dbSingle:
                     return "Single";
-                case Accounting.DataTypeEnum.dbDouble:
+                case Dao.DataTypeEnum.dbDouble:
                     return "Double";
-                case Accounting.DataTypeEnum.dbDate:
+                case Dao.DataTypeEnum.dbDate:
                     return "Date/Time";
-                case Accounting.DataTypeEnum.dbBinary:
+                case Dao.DataTypeEnum.dbBinary:
                     return "Binary";
-                case Accounting.DataTypeEnum.dbText:
+                case Dao.DataTypeEnum.dbText:
                     return "Text";
-                case Accounting.DataTypeEnum.dbLongBinary:
+                case Dao.DataTypeEnum.dbLongBinary:
                     return "OLE Object";
-                case Accounting.DataTypeEnum.dbMemo:
+                case Dao.DataTypeEnum.dbMemo:
                     // A Memo field with the hyperlink attribute is reported as Hyperlink.
-                    return ((attributes & (int)Accounting.FieldAttributeEnum.dbHyperlinkField) == 0) ? "Memo" : "Hyperlink";
-                case Accounting.DataTypeEnum.dbGUID:
+                    return ((attributes & (int)Dao.FieldAttributeEnum.dbHyperlinkField) == 0) ? "Memo" : "Hyperlink";
+                case Dao.DataTypeEnum.dbGUID:
                     return ((defaultValue == "GenGUID()") ? "AutoReplication ID" : "Replication ID");
-                case Accounting.DataTypeEnum.dbBigInt:
+                case Dao.DataTypeEnum.dbBigInt:
                     return "Big Integer";
-                case Accounting.DataTypeEnum.dbVarBinary:
+                case Dao.DataTypeEnum.dbVarBinary:
                     return "VarBinary";
-                case Accounting.DataTypeEnum.dbChar:
+                case Dao.DataTypeEnum.dbChar:
                     return "Char";
-                case Accounting.DataTypeEnum.dbNumeric:
+                case Dao.DataTypeEnum.dbNumeric:
                     return "Numeric";
-                case Accounting.DataTypeEnum.dbDecimal:
+                case Dao.DataTypeEnum.dbDecimal:
                     return "Decimal";
-                case Accounting.DataTypeEnum.dbFloat:
+                case Dao.DataTypeEnum.dbFloat:
                     return "Float";
-                case Accounting.DataTypeEnum.dbTime:
+                case Dao.DataTypeEnum.dbTime:
                     return "Time";
-                case Accounting.DataTypeEnum.dbTimeStamp:
+                case Dao.DataTypeEnum.dbTimeStamp:
                     return "Time Stamp";
-                case Accounting.DataTypeEnum.dbAttachment:
+                case Dao.DataTypeEnum.dbAttachment:
                     return "Attachment";
-                case Accounting.DataTypeEnum.dbComplexByte:
+                case Dao.DataTypeEnum.dbComplexByte:
                     return "Complex Byte";
-                case Accounting.DataTypeEnum.dbComplexInteger:
+                case Dao.DataTypeEnum.dbComplexInteger:
                     return "Complex Integer";
-                case Accounting.DataTypeEnum.dbComplexLong:
+                case Dao.DataTypeEnum.dbComplexLong:
                     return "Complex Long";
-                case Accounting.DataTypeEnum.dbComplexSingle:
+                case Dao.DataTypeEnum.dbComplexSingle:
                     return "Complex Single";
-                case Accounting.DataTypeEnum.dbComplexDouble:
+                case Dao.DataTypeEnum.dbComplexDouble:
                     return "Complex Double";
-                case Accounting.DataTypeEnum.dbComplexGUID:
+                case Dao.DataTypeEnum.dbComplexGUID:
                     return "Complex GUID";
-                case Accounting.DataTypeEnum.dbComplexDecimal:
+                case Dao.DataTypeEnum.dbComplexDecimal:
                     return "Complex Decimal";
-                case Accounting.DataTypeEnum.dbComplexText:
+                case Dao.DataTypeEnum.dbComplexText:
                     return "Complex Text";
                 default:
                     // Types not listed here are reported as "Unknown", and GetOleDbType maps them
@@ -1547,67 +1547,67 @@ namespace Jaltetor.TechWriter.Database
         /// </summary>
         private OleDbType GetOleDbType(short type)
         {
-            switch ((Accounting.DataTypeEnum)type)
+            switch ((Dao.DataTypeEnum)type)
             {
-                case Accounting.DataTypeEnum.dbBoolean:
+                case Dao.DataTypeEnum.dbBoolean:
                     return OleDbType.Boolean;
-                case Accounting.DataTypeEnum.dbByte:
+                case Dao.DataTypeEnum.dbByte:
                     return OleDbType.UnsignedTinyInt;
-                case Accounting.DataTypeEnum.dbInteger:
+                case Dao.DataTypeEnum.dbInteger:
                     return OleDbType.SmallInt;
-                case Accounting.DataTypeEnum.dbLong:
+                case Dao.DataTypeEnum.dbLong:
                     return OleDbType.Integer;
-                case Accounting.DataTypeEnum.dbCurrency:
+                case Dao.DataTypeEnum.dbCurrency:
                     return OleDbType.Currency;
-                case Accounting.DataTypeEnum.dbSingle:
+                case Dao.DataTypeEnum.dbSingle:
                     return OleDbType.Single;
-                case Accounting.DataTypeEnum.dbDouble:
+                case Dao.DataTypeEnum.dbDouble:
                     return OleDbType.Double;
-                case Accounting.DataTypeEnum.dbDate:
+                case Dao.DataTypeEnum.dbDate:
                     return OleDbType.Date;
-                case Accounting.DataTypeEnum.dbBinary:
+                case Dao.DataTypeEnum.dbBinary:
                     return OleDbType.VarBinary;
-                case Accounting.DataTypeEnum.dbText:
+                case Dao.DataTypeEnum.dbText:
                     return OleDbType.VarWChar;
-                case Accounting.DataTypeEnum.dbLongBinary:
+                case Dao.DataTypeEnum.dbLongBinary:
                     return OleDbType.LongVarBinary;
-                case Accounting.DataTypeEnum.dbMemo:
+                case Dao.DataTypeEnum.dbMemo:
                     return OleDbType.LongVarWChar;
-                case Accounting.DataTypeEnum.dbGUID:
+                case Dao.DataTypeEnum.dbGUID:
                     return OleDbType.Guid;
-                case Accounting.DataTypeEnum.dbBigInt:
+                case Dao.DataTypeEnum.dbBigInt:
                     return OleDbType.BigInt;
-                case Accounting.DataTypeEnum.dbVarBinary:
+                case Dao.DataTypeEnum.dbVarBinary:
                     return OleDbType.VarBinary;
-                case Accounting.DataTypeEnum.dbChar:
+                case Dao.DataTypeEnum.dbChar:
                     return OleDbType.Char;
-                case Accounting.DataTypeEnum.dbNumeric:
+                case Dao.DataTypeEnum.dbNumeric:
                     return OleDbType.Numeric;
-                case Accounting.DataTypeEnum.dbDecimal:
+                case Dao.DataTypeEnum.dbDecimal:
                     return OleDbType.Decimal;
-                case Accounting.DataTypeEnum.dbFloat:
+                case Dao.DataTypeEnum.dbFloat:
                     return OleDbType.Single;
-                case Accounting.DataTypeEnum.dbTime:
+                case Dao.DataTypeEnum.dbTime:
                     return OleDbType.DBTime;
-                case Accounting.DataTypeEnum.dbTimeStamp:
+                case Dao.DataTypeEnum.dbTimeStamp:
                     return OleDbType.DBTimeStamp;
-                case Accounting.DataTypeEnum.dbAttachment:
+                case Dao.DataTypeEnum.dbAttachment:
                     return OleDbType.LongVarBinary;
-                case Accounting.DataTypeEnum.dbComplexByte:
+                case Dao.DataTypeEnum.dbComplexByte:
                     return OleDbType.UnsignedTinyInt;
-                case Accounting.DataTypeEnum.dbComplexInteger:
+                case Dao.DataTypeEnum.dbComplexInteger:
                     return OleDbType.SmallInt;
-                case Accounting.DataTypeEnum.dbComplexLong:
+                case Dao.DataTypeEnum.dbComplexLong:
                     return OleDbType.Integer;
-                case Accounting.DataTypeEnum.dbComplexSingle:
+                case Dao.DataTypeEnum.dbComplexSingle:
                     return OleDbType.Single;
-                case Accounting.DataTypeEnum.dbComplexDouble:
+                case Dao.DataTypeEnum.dbComplexDouble:
                     return OleDbType.Double;
-                case Accounting.DataTypeEnum.dbComplexGUID:
+                case Dao.DataTypeEnum.dbComplexGUID:
                     return OleDbType.Guid;
-                case Accounting.DataTypeEnum.dbComplexDecimal:
+                case Dao.DataTypeEnum.dbComplexDecimal:
                     return OleDbType.Decimal;
-                case Accounting.DataTypeEnum.dbComplexText:
+                case Dao.DataTypeEnum.dbComplexText:
                     return OleDbType.VarWChar;
                 default:
                     return OleDbType.IUnknown;
