@@ -5,10 +5,6 @@ using System.Windows.Forms;
 
 using Jaltetor.TechWriter.Common;
 
-using DbConnection = System.Data.SqlClient.SqlConnection;
-
-using WM = Jaltetor.TechWriter.Common.WindowsMessages;
-
 
 namespace Jaltetor.TechWriter.Database
 {
