@@ -35,7 +35,7 @@ namespace Jaltetor.TechWriter.Database {
 		/// mSettings stays null and the following Bind call fails.
 		/// </summary>
 		public void Bind(Project project) {
-			foreach (object obj in (object[])project.GetOutputSettings()) {
+			foreach (object obj in project.GetOutputSettings()) {
 				if ((mSettings = obj as DatabaseReferenceSettings) != null)
 					break;
 			}

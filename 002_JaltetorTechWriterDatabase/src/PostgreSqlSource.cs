@@ -150,7 +150,7 @@ namespace Jaltetor.TechWriter.Database
             DatabaseReferenceSettings outputSettings = null;
             // The first DatabaseReferenceSettings among the project outputs supplies the layouts;
             // the loop stops at the first match and ignores any later ones.
-            foreach (object obj in (object[])project.GetOutputSettings())
+            foreach (object obj in project.GetOutputSettings())
             {
                 outputSettings = obj as DatabaseReferenceSettings;
                 if (outputSettings != null)

@@ -320,7 +320,7 @@ namespace Jaltetor.TechWriter.Database
             writer.WriteLine();
             Dictionary<string, Annotation> annotations = Annotation.ListToDictionary(Annotations);
             DatabaseReferenceSettings outputSettings = null;
-            foreach (object obj in (object[])project.GetOutputSettings())
+            foreach (object obj in project.GetOutputSettings())
             {
                 outputSettings = obj as DatabaseReferenceSettings;
                 if (outputSettings != null)

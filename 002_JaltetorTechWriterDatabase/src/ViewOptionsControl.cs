@@ -57,7 +57,7 @@ namespace Jaltetor.TechWriter.Database
        
             // Uses the first DatabaseReferenceSettings found among the output settings. If there
             // is none, mSettings is null when it is used below.
-            foreach (object o in (object[])project.GetOutputSettings())
+            foreach (object o in project.GetOutputSettings())
             {
                 mSettings = o as DatabaseReferenceSettings;
                 if (mSettings != null)

@@ -48,7 +48,7 @@ namespace Jaltetor.TechWriter.Schema
 
 
             //find our settings..
-            object[] outputSettings = (object[])project.GetOutputSettings();
+            object[] outputSettings = project.GetOutputSettings();
 
             // Stops at the first match, so any later SchemaReferenceSettings entries are ignored.
             foreach (object item in outputSettings)

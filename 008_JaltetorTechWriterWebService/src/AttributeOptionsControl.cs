@@ -76,7 +76,7 @@ namespace Jaltetor.TechWriter.WebService
         {
             // The cast throws if GetOutputSettings does not return an object array. The first
             // element that implements IWebServiceReferenceSettings is used.
-            object[] outputSettings = (object[])project.GetOutputSettings();
+            object[] outputSettings = project.GetOutputSettings();
 
             foreach (object settings in outputSettings)
             {

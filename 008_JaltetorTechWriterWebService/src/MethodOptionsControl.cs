@@ -228,7 +228,7 @@ namespace Jaltetor.TechWriter.WebService
       // The first WebServiceReferenceSettings among the output settings is kept. An entry of any
       // other type makes the as-cast yield null, so mSettings holds a value only once a match is
       // found.
-      foreach (object setting in (object[])project.GetOutputSettings())
+      foreach (object setting in project.GetOutputSettings())
       {
         mSettings = setting as WebServiceReferenceSettings;
 

@@ -81,7 +81,7 @@ namespace Jaltetor.TechWriter.WebService
 		public void Bind(Jaltetor.TechWriter.Common.Project project)
 		{
 			// Retrieve all type-specific properties.
-			foreach (object oSettings in (object[])project.GetOutputSettings())
+			foreach (object oSettings in project.GetOutputSettings())
 			{
 				// Takes the first output settings object that implements
 				// IWebServiceReferenceSettings; if none does, mSettings stays null and every

@@ -41,7 +41,7 @@ namespace Jaltetor.TechWriter.Website {
         /// wins, and a project without one fails at the first Bind call.
         /// </summary>
         public void Bind(Project project) {
-            object[] outputSettings = (object[])project.GetOutputSettings();
+            object[] outputSettings = project.GetOutputSettings();
             foreach (object settings in outputSettings) {
                 mSettings = settings as WebsiteReferenceSettings;
                 if (mSettings!=null) {

@@ -70,7 +70,7 @@ namespace Jaltetor.TechWriter.Website
 		/// </summary>
 		public void Bind(Project project)
 		{
-			foreach (object userSettings in (object[])project.GetOutputSettings())
+			foreach (object userSettings in project.GetOutputSettings())
 			{
 				mSettings = userSettings as WebsiteReferenceSettings;
 				if (mSettings != null)

@@ -47,7 +47,7 @@ namespace Jaltetor.TechWriter.Website {
         /// mSettings stays null and the Bind call below throws.
         /// </summary>
         public void Bind(Project project) {
-            object[] outputSettings = (object[])project.GetOutputSettings();
+            object[] outputSettings = project.GetOutputSettings();
             foreach (object settings in outputSettings) {
                 mSettings = settings as WebsiteReferenceSettings;
                 if (mSettings!=null) {
