@@ -2000,7 +2000,7 @@ namespace Jaltetor.TechWriter
             mSourcePage.Text = "Sources";
             mOpenFileDialog.Filter = "TechWriter projects (*.techwriter)|*.techwriter|TechWriter 2009 projects (*.dbwriter;*.wbwriter;*.wswriter;*.xswriter)|*.dbwriter;*.wbwriter;*.wswriter;*.xswriter";
             mSaveFileDialog.Filter = "TechWriter projects (*.techwriter)|*.techwriter";
-            mSourcePage.ImageIndex = 0;
+            mSourcePage.ImageIndex = ProductConfiguration.SourceTabImage;
 
             Stream stream = assembly.GetManifestResourceStream("Jaltetor.TechWriter.TechWriterIcon.ico");
             this.Icon = new Icon(stream);
