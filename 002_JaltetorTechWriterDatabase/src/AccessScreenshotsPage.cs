@@ -174,7 +174,7 @@ namespace Jaltetor.TechWriter.Database
 			this.Controls.Add(this.mScreenWidthLabel);
 			this.Name = "AccessScreenshotsPage";
 			this.Size = new System.Drawing.Size(443, 256);
-			this.Resize += new System.EventHandler(this.AccessScreenshotPage_Resize);
+			this.Resize += new System.EventHandler(this.AccessScreenshotsPage_Resize);
 			((System.ComponentModel.ISupportInitialize)(this.mScreenHeight)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.mScreenWidth)).EndInit();
 			this.ResumeLayout(false);
@@ -240,7 +240,7 @@ namespace Jaltetor.TechWriter.Database
 		
 		#endregion
 
-		private void AccessScreenshotPage_Resize(object sender, EventArgs e)
+		private void AccessScreenshotsPage_Resize(object sender, EventArgs e)
 		{
 		}
 

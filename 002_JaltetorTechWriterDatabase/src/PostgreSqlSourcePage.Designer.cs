@@ -157,9 +157,9 @@ namespace Jaltetor.TechWriter.Database
       this.Controls.Add(this.mPasswordLabel);
       this.Name = "PostgreSqlSourcePage";
       this.Size = new System.Drawing.Size(384, 211);
-      this.Load += new System.EventHandler(MySqlSourcePage_Load);
-      this.Layout += new System.Windows.Forms.LayoutEventHandler(this.MySqlSourcePage_Layout);
-      this.Resize += new System.EventHandler(this.MySqlSourcePage_Resize);
+      this.Load += new System.EventHandler(PostgreSqlSourcePage_Load);
+      this.Layout += new System.Windows.Forms.LayoutEventHandler(this.PostgreSqlSourcePage_Layout);
+      this.Resize += new System.EventHandler(this.PostgreSqlSourcePage_Resize);
       this.ResumeLayout(false);
       this.PerformLayout();
 

@@ -103,12 +103,12 @@ namespace Jaltetor.TechWriter.Database
       return true;
     }
 
-    private void MySqlSourcePage_Load(object sender, EventArgs e)
+    private void PostgreSqlSourcePage_Load(object sender, EventArgs e)
     {
       mHostName.Focus();
     }
 
-    private void MySqlSourcePage_Resize(object sender, EventArgs e)
+    private void PostgreSqlSourcePage_Resize(object sender, EventArgs e)
     {
       // Resize can fire before the first Layout has recorded the original sizes. Until then, every
       // stored width is zero and resizing would collapse the inputs, so it is skipped.
@@ -126,7 +126,7 @@ namespace Jaltetor.TechWriter.Database
       }
     }
 
-    private void MySqlSourcePage_Layout(object sender, LayoutEventArgs e)
+    private void PostgreSqlSourcePage_Layout(object sender, LayoutEventArgs e)
     {
       // Only the first layout pass is captured. Later passes must not overwrite the baseline, or
       // the widths would keep growing with each resize.

@@ -57,9 +57,9 @@ namespace Jaltetor.TechWriter.Database
             this.Controls.Add(this.mDataSourceLabel);
             this.Name = "SasSourcePage";
             this.Size = new System.Drawing.Size(400, 314);
-            this.Load += new System.EventHandler(this.SqlServerSourcePage_Load);
-            this.Layout += new System.Windows.Forms.LayoutEventHandler(this.SqlServerSourcePage_Layout);
-            this.Resize += new System.EventHandler(this.SqlServerSourcePage_Resize);
+            this.Load += new System.EventHandler(this.SasSourcePage_Load);
+            this.Layout += new System.Windows.Forms.LayoutEventHandler(this.SasSourcePage_Layout);
+            this.Resize += new System.EventHandler(this.SasSourcePage_Resize);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

@@ -110,7 +110,7 @@ namespace Jaltetor.TechWriter.Database
             return true;
         }
 
-        private void SqlServerSourcePage_Resize(object sender, EventArgs e)
+        private void SasSourcePage_Resize(object sender, EventArgs e)
         {
             // Sizes are recorded on the first Layout. Any Resize that comes before that is
             // ignored, because there is no baseline yet.
@@ -128,7 +128,7 @@ namespace Jaltetor.TechWriter.Database
             mFolderBrowseButton.Left = mOriginalBrowseButtonLeft + widthDelta;
         }
 
-        private void SqlServerSourcePage_Load(object sender, EventArgs e)
+        private void SasSourcePage_Load(object sender, EventArgs e)
         {
             mDataSource.Focus();
         }
@@ -144,7 +144,7 @@ namespace Jaltetor.TechWriter.Database
             OnTextChanged(new EventArgs());
         }
 
-        private void SqlServerSourcePage_Layout(object sender, LayoutEventArgs e)
+        private void SasSourcePage_Layout(object sender, LayoutEventArgs e)
         {
             if (mOriginalHeight == 0)
             {

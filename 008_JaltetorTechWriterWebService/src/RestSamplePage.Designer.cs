@@ -150,7 +150,7 @@ namespace Jaltetor.TechWriter.WebService
             this.Size = new System.Drawing.Size(451, 299);
             this.Load += new System.EventHandler(this.RestSamplePage_Load);
             this.Layout += new System.Windows.Forms.LayoutEventHandler(this.RestSamplePage_Layout);
-            this.Resize += new System.EventHandler(this.RestSourcePage_Resize);
+            this.Resize += new System.EventHandler(this.RestSamplePage_Resize);
             ((System.ComponentModel.ISupportInitialize)(this.mSampleHintIcon)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -92,7 +92,7 @@ namespace Jaltetor.TechWriter.WebService
 		/// first layout. For example, a page widened from 451 to 551 gives the URL box 427 + 100 =
 		/// 527. Nothing happens until Layout has recorded the original sizes.
 		/// </summary>
-		private void RestSourcePage_Resize(object sender, EventArgs e)
+		private void RestSamplePage_Resize(object sender, EventArgs e)
 		{
 			if (mOriginalHeight != 0)
 			{

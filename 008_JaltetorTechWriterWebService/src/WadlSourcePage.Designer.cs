@@ -75,9 +75,9 @@ namespace Jaltetor.TechWriter.WebService
       this.Controls.Add(this.mXsdSelectButton);
       this.Name = "WadlSourcePage";
       this.Size = new System.Drawing.Size(424, 246);
-      this.Load += new System.EventHandler(this.XsdSourcePage_Load);
-      this.Layout += new System.Windows.Forms.LayoutEventHandler(this.WsdlSourcePage_Layout);
-      this.Resize += new System.EventHandler(this.XsdSourcePage_Resize);
+      this.Load += new System.EventHandler(this.WadlSourcePage_Load);
+      this.Layout += new System.Windows.Forms.LayoutEventHandler(this.WadlSourcePage_Layout);
+      this.Resize += new System.EventHandler(this.WadlSourcePage_Resize);
       this.ResumeLayout(false);
       this.PerformLayout();
 

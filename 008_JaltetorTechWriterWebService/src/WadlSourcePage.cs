@@ -116,7 +116,7 @@ namespace Jaltetor.TechWriter.WebService
 
     #region Control Events
 
-    private void XsdSourcePage_Resize(object sender, EventArgs e)
+    private void WadlSourcePage_Resize(object sender, EventArgs e)
     {
       if (mOriginalHeight == 0)
         return;
@@ -130,7 +130,7 @@ namespace Jaltetor.TechWriter.WebService
       mXsdSelectButton.Left = mOriginalSelectLeft + delta;
     }
 
-    private void XsdSourcePage_Load(object sender, EventArgs e)
+    private void WadlSourcePage_Load(object sender, EventArgs e)
     {
       mWadlFile.Focus();
     }
@@ -152,7 +152,7 @@ namespace Jaltetor.TechWriter.WebService
       OnTextChanged(new EventArgs());
     }
 
-    private void WsdlSourcePage_Layout(object sender, LayoutEventArgs e)
+    private void WadlSourcePage_Layout(object sender, LayoutEventArgs e)
     {
       // Only the first layout is recorded, so later layouts and resizes never overwrite the
       // baseline.

@@ -87,9 +87,9 @@ namespace Jaltetor.TechWriter.WebService
             this.Controls.Add(this.mXsdSelectButton);
             this.Name = "WsdlSourcePage";
             this.Size = new System.Drawing.Size(424, 246);
-            this.Load += new System.EventHandler(this.XsdSourcePage_Load);
+            this.Load += new System.EventHandler(this.WsdlSourcePage_Load);
             this.Layout += new System.Windows.Forms.LayoutEventHandler(this.WsdlSourcePage_Layout);
-            this.Resize += new System.EventHandler(this.XsdSourcePage_Resize);
+            this.Resize += new System.EventHandler(this.WsdlSourcePage_Resize);
             this.ResumeLayout(false);
             this.PerformLayout();
 

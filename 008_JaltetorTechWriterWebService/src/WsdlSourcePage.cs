@@ -146,7 +146,7 @@ namespace Jaltetor.TechWriter.WebService
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void XsdSourcePage_Load(object sender, EventArgs e)
+        private void WsdlSourcePage_Load(object sender, EventArgs e)
         {
             // Focus goes to the path box when the page loads.
             mWsdlFile.Focus();
@@ -157,7 +157,7 @@ namespace Jaltetor.TechWriter.WebService
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void XsdSourcePage_Resize(object sender, EventArgs e)
+        private void WsdlSourcePage_Resize(object sender, EventArgs e)
         {
             // Resizes before the baseline is captured are skipped.
             if (mOriginalHeight != 0)

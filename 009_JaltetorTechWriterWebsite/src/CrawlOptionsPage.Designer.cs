@@ -197,7 +197,7 @@ namespace Jaltetor.TechWriter.Website {
             this.Controls.Add(this.mCrawlDepth);
             this.Name = "CrawlOptionsPage";
             this.Size = new System.Drawing.Size(483, 262);
-            this.Resize += new System.EventHandler(this.ServiceSelectionPage_Resize);
+            this.Resize += new System.EventHandler(this.CrawlOptionsPage_Resize);
             ((System.ComponentModel.ISupportInitialize)(this.mCrawlBreadth)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.mCrawlDepth)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.mIcon)).EndInit();

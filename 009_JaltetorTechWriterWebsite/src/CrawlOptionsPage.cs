@@ -55,7 +55,7 @@ namespace Jaltetor.TechWriter.Website
             Bind(source);
         }
 
-        private void ServiceSelectionPage_Resize(object sender, EventArgs e)
+        private void CrawlOptionsPage_Resize(object sender, EventArgs e)
         {
             int _Height = Height;
             int _Width = Width;

@@ -163,7 +163,7 @@ namespace Jaltetor.TechWriter {
             this.Size = new System.Drawing.Size(355, 325);
             this.Summary = "Map the annotations below that you would like to import to your project.";
             this.Layout += new System.Windows.Forms.LayoutEventHandler(this.ImportMappingPage_Layout);
-            this.Resize += new System.EventHandler(this.ExportSourcesPage_Resize);
+            this.Resize += new System.EventHandler(this.ImportMappingPage_Resize);
             ((System.ComponentModel.ISupportInitialize)(this.mMappingGrid)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -202,7 +202,7 @@ namespace Jaltetor.TechWriter {
             mMappingGrid.DataSource = mSourceMap;
         }
 
-        private void ExportSourcesPage_Resize(object sender, EventArgs e) {
+        private void ImportMappingPage_Resize(object sender, EventArgs e) {
             // Zero means Layout has not yet captured the designed sizes, so a resize before then
             // is ignored.
             if (mOriginalHeight != 0) {

@@ -120,9 +120,9 @@ namespace Jaltetor.TechWriter
 			this.Name = "ImportProcessPage";
 			this.Size = new System.Drawing.Size(429, 258);
 			this.Summary = "TechWriter is now ready to import your annotations.  Press the 'Start Import' button to begin processing.";
-			this.Layout += new System.Windows.Forms.LayoutEventHandler(this.ExportProcessPage_Layout);
-			this.Resize += new System.EventHandler(this.ExportProcessPage_Resize);
-			this.ParentChanged += new System.EventHandler(this.ExportProcessPage_ParentChanged);
+			this.Layout += new System.Windows.Forms.LayoutEventHandler(this.ImportProcessPage_Layout);
+			this.Resize += new System.EventHandler(this.ImportProcessPage_Resize);
+			this.ParentChanged += new System.EventHandler(this.ImportProcessPage_ParentChanged);
 			((System.ComponentModel.ISupportInitialize)(this.mSuccessIcon)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.mErrorIcon)).EndInit();
 			this.ResumeLayout(false);

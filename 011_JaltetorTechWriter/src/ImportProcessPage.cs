@@ -356,7 +356,7 @@ namespace Jaltetor.TechWriter
 
 		#region Event Handlers
 
-		private void ExportProcessPage_Resize(object sender, EventArgs e)
+		private void ImportProcessPage_Resize(object sender, EventArgs e)
 		{
 			// Zero means the Layout handler has not yet recorded the starting size, so there is no
 			// base to measure from.
@@ -370,7 +370,7 @@ namespace Jaltetor.TechWriter
 			}
 		}
 
-		private void ExportProcessPage_ParentChanged(object sender, EventArgs e)
+		private void ImportProcessPage_ParentChanged(object sender, EventArgs e)
 		{
 			// Reset the page
 			mSuccess = false;
@@ -386,7 +386,7 @@ namespace Jaltetor.TechWriter
 			mWorker.StopImmediately();
 		}
 
-		private void ExportProcessPage_Layout(object sender, LayoutEventArgs e)
+		private void ImportProcessPage_Layout(object sender, LayoutEventArgs e)
 		{
 			if (mOriginalHeight == 0)
 			{
