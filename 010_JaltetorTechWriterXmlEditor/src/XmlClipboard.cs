@@ -394,10 +394,8 @@ namespace Jaltetor.TechWriter.XmlEditor
         {
             // Gives the transform a single root element in the XHTML namespace, whatever the
             // fragment contains.
-            string html2 = "<div xmlns='http://www.w3.org/1999/xhtml' class='fragment'>" + html + "</div>";
-            string html4 = ConvertClipboardHtmlToDocBookFragment(html2);
-
-            return html4;
+            string wrapped = "<div xmlns='http://www.w3.org/1999/xhtml' class='fragment'>" + html + "</div>";
+            return ConvertClipboardHtmlToDocBookFragment(wrapped);
         }
 
         private static string ConvertTextToHtml(string text)
@@ -424,9 +422,9 @@ namespace Jaltetor.TechWriter.XmlEditor
             doc.XmlResolver = null;
             doc.Load(sgmlReader);
 
-            string step2 = doc.OuterXml;
+            string xhtml = doc.OuterXml;
 
-            StringReader reader = new StringReader(step2);
+            StringReader reader = new StringReader(xhtml);
             XmlTextReader xr = new XmlTextReader(reader);
             xr.XmlResolver = null;
 

@@ -769,16 +769,16 @@ namespace Jaltetor.TechWriter
             node.Name = "HeaderFooter";
             node.ImageIndex = node.ImageIndex = 4;
 
-            foreach (Source atom in mProject.Sources)
+            foreach (Source source in mProject.Sources)
             {
                 level = 0;
                 node = null;
                 nodes = mContentsTree.Nodes;
-                content = atom.CreateReferenceContent(mProject);
-                atom.ApplyFilters();
+                content = source.CreateReferenceContent(mProject);
+                source.ApplyFilters();
                 // The link manager is cleared before each source's topics are produced.
                 mProject.LinkManager.Clear();
-                topics = content.GetTopics(atom, mShowFilteredTopics.Checked);
+                topics = content.GetTopics(source, mShowFilteredTopics.Checked);
                 foreach (Topic topic in topics)
                 {
                     // Consecutive topics may rise by only one level. A larger rise still nests
@@ -818,7 +818,7 @@ namespace Jaltetor.TechWriter
                     nodes.Add(node);
                 }
 
-                // Expand source atom nodes.
+                // Expand source source nodes.
                 mContentsTree.Nodes[mContentsTree.Nodes.Count - 1].Expand();
             }
             overviewNode.Expand();

@@ -163,11 +163,11 @@ namespace Jaltetor.TechWriter.Common
 				// Spreads the shortfall or excess evenly and gives the remainder to the last
 				// column. For example, widths 30, 30, 30 total 90, so each gets 3 (33, 33, 33) and
 				// the last gets the leftover 1, giving 34.
-				int article = Convert.ToInt32(width / columns.Count);
+				int share = width / columns.Count;
 				foreach (LayoutSetting layoutSetting in columns)
 				{
-					layoutSetting.Width += article;
-					width -= article;
+					layoutSetting.Width += share;
+					width -= share;
 				}
 				columns[columns.Count - 1].Width += width;
 			}
