@@ -247,27 +247,27 @@ namespace Jaltetor.TechWriter.Database
                         // same combination are dropped.
                         foreach (Dao.Index index in tableDef.Indexes)
                         {
-                            DatabaseIndex indexx = new DatabaseIndex(index.Name);
+                            DatabaseIndex catalogIndex = new DatabaseIndex(index.Name);
 
                             // Primary key doesn't get a name.
                             if (index.Primary)
                             {
                                 // Only the primary key index has its name cleared, and every
                                 // other index keeps its name.
-                                indexx.Name = "";
+                                catalogIndex.Name = "";
                             }
 
-                            indexx.IsUnique = index.Unique;
-                            indexx.IsClustered = index.Clustered;
-                            indexx.IsPrimaryKey = index.Primary;
+                            catalogIndex.IsUnique = index.Unique;
+                            catalogIndex.IsClustered = index.Clustered;
+                            catalogIndex.IsPrimaryKey = index.Primary;
 
                             foreach (Dao.Field field in index.Fields as Dao.IndexFields)
                             {
-                                indexx.Columns.Add(field.Name);
+                                catalogIndex.Columns.Add(field.Name);
 
                                 // MS Access does not have column-level primary keys, only
                                 // table-level primary keys that can span columns.
-                                if (indexx.IsPrimaryKey)
+                                if (catalogIndex.IsPrimaryKey)
                                 {
                                     // Each column of a multi-column primary key is flagged, since
                                     // Access keeps the key at table level.
@@ -280,28 +280,28 @@ namespace Jaltetor.TechWriter.Database
                             // The key combines primary flag, unique flag and column, for example
                             // "True|True|ID". The count check short-circuits, so Columns[0] is
                             // read only for indexes with at most one column.
-                            if (indexx.Columns.Count <= 1 && singleColumnConstraints.ContainsKey(indexx.IsPrimaryKey + "|" + indexx.IsUnique + "|" + indexx.Columns[0]))
+                            if (catalogIndex.Columns.Count <= 1 && singleColumnConstraints.ContainsKey(catalogIndex.IsPrimaryKey + "|" + catalogIndex.IsUnique + "|" + catalogIndex.Columns[0]))
                             {
                                 continue;
                             }
 
-                            if (indexx.IsPrimaryKey)
+                            if (catalogIndex.IsPrimaryKey)
                             {
                                 // The primary key index is kept first in the list whatever order
                                 // DAO returns it in.
-                                table.Indexes.Insert(0, indexx);
+                                table.Indexes.Insert(0, catalogIndex);
                             }
                             else
                             {
-                                table.Indexes.Add(indexx);
+                                table.Indexes.Add(catalogIndex);
                             }
 
                             // If this index includes a single column, remember it for later.
-                            if (indexx.Columns.Count == 1)
+                            if (catalogIndex.Columns.Count == 1)
                             {
                                 // Only indexes that were kept reach this line, so the key is new
                                 // and Add cannot hit a duplicate.
-                                singleColumnConstraints.Add(indexx.IsPrimaryKey + "|" + indexx.IsUnique + "|" + indexx.Columns[0], null);
+                                singleColumnConstraints.Add(catalogIndex.IsPrimaryKey + "|" + catalogIndex.IsUnique + "|" + catalogIndex.Columns[0], null);
                             }
                         }
                     }
@@ -546,27 +546,27 @@ namespace Jaltetor.TechWriter.Database
                         continue;
                     }
 
-                    DatabaseFormControl controlx = new DatabaseFormControl(control.Name);
+                    DatabaseFormControl catalogControl = new DatabaseFormControl(control.Name);
                     Label label = GetControlLabel(control);
 
                     if (label != null)
                     {
-                        controlx.Caption = label.Caption;
+                        catalogControl.Caption = label.Caption;
                     }
 
                     Type controlType = control.GetType();
                     string columnTag = null;
 
-                    controlx.ControlType = controlType.Name;
+                    catalogControl.ControlType = controlType.Name;
 
                     // Interop class names end in "Class", for example "TextBoxClass" becomes
                     // "TextBox", which is what the switch below matches on.
-                    if (controlx.ControlType.EndsWith("Class"))
+                    if (catalogControl.ControlType.EndsWith("Class"))
                     {
-                        controlx.ControlType = controlx.ControlType.Substring(0, controlx.ControlType.Length - 5);
+                        catalogControl.ControlType = catalogControl.ControlType.Substring(0, catalogControl.ControlType.Length - 5);
                     }
 
-                    switch (controlx.ControlType)
+                    switch (catalogControl.ControlType)
                     {
                         case "SubForm":
                             ItemReference reference = new ItemReference();
@@ -581,36 +581,36 @@ namespace Jaltetor.TechWriter.Database
                             // The status bar text carries the control's comment, which
                             // ParseComments reads.
                             columnTag = ((TextBox)control).StatusBarText;
-                            controlx.ControlSource = ((TextBox)control).ControlSource;
+                            catalogControl.ControlSource = ((TextBox)control).ControlSource;
                             break;
                         case "CheckBox":
                             columnTag = ((CheckBox)control).StatusBarText;
-                            controlx.ControlSource = ((CheckBox)control).ControlSource;
+                            catalogControl.ControlSource = ((CheckBox)control).ControlSource;
                             break;
                         case "ComboBox":
                             columnTag = ((ComboBox)control).StatusBarText;
-                            controlx.ControlSource = ((ComboBox)control).ControlSource;
+                            catalogControl.ControlSource = ((ComboBox)control).ControlSource;
                             break;
                         case "ListBox":
                             columnTag = ((ListBox)control).StatusBarText;
-                            controlx.ControlSource = ((ListBox)control).ControlSource;
+                            catalogControl.ControlSource = ((ListBox)control).ControlSource;
                             break;
                         case "OptionButton":
                             columnTag = ((OptionButton)control).StatusBarText;
-                            controlx.ControlSource = ((OptionButton)control).ControlSource;
+                            catalogControl.ControlSource = ((OptionButton)control).ControlSource;
                             break;
                         case "ToggleButton":
                             columnTag = ((ToggleButton)control).StatusBarText;
-                            controlx.ControlSource = ((ToggleButton)control).ControlSource;
+                            catalogControl.ControlSource = ((ToggleButton)control).ControlSource;
                             break;
                     }
 
                     if (columnTag != null)
                     {
-                        mSource.ParseComments(columnTag, controlx);
+                        mSource.ParseComments(columnTag, catalogControl);
                     }
 
-                    form.Controls.Add(controlx);
+                    form.Controls.Add(catalogControl);
                 }
 
                 string description = GetStringProperty(formType, "Description");
@@ -1073,13 +1073,13 @@ namespace Jaltetor.TechWriter.Database
                     {
                         foreach (Dao.Parameter parameter in queryDef.Parameters)
                         {
-                            DatabaseParameter parameterx = new DatabaseParameter(parameter.Name);
+                            DatabaseParameter catalogParameter = new DatabaseParameter(parameter.Name);
 
-                            parameterx.DataType = GetOleDbType(parameter.Type);
-                            parameterx.NativeType = GetNativeType(parameter.Type, 0, null);
-                            parameterx.Direction = GetParameterDirection(parameter);
-                            mSource.ParseComments(GetStringProperty(parameter.Properties, "Description"), parameterx);
-                            query.Parameters.Add(parameterx);
+                            catalogParameter.DataType = GetOleDbType(parameter.Type);
+                            catalogParameter.NativeType = GetNativeType(parameter.Type, 0, null);
+                            catalogParameter.Direction = GetParameterDirection(parameter);
+                            mSource.ParseComments(GetStringProperty(parameter.Properties, "Description"), catalogParameter);
+                            query.Parameters.Add(catalogParameter);
                         }
                     }
 
@@ -1158,13 +1158,13 @@ namespace Jaltetor.TechWriter.Database
                         {
                             foreach (Dao.Parameter parameter in queryDef.Parameters)
                             {
-                                DatabaseParameter parameterx = new DatabaseParameter(parameter.Name);
+                                DatabaseParameter catalogParameter = new DatabaseParameter(parameter.Name);
 
-                                parameterx.DataType = GetOleDbType(parameter.Type);
-                                parameterx.NativeType = GetNativeType(parameter.Type, 0, null);
-                                parameterx.Direction = GetParameterDirection(parameter);
-                                mSource.ParseComments(GetStringProperty(parameter.Properties, "Description"), parameterx);
-                                procedure.Parameters.Add(parameterx);
+                                catalogParameter.DataType = GetOleDbType(parameter.Type);
+                                catalogParameter.NativeType = GetNativeType(parameter.Type, 0, null);
+                                catalogParameter.Direction = GetParameterDirection(parameter);
+                                mSource.ParseComments(GetStringProperty(parameter.Properties, "Description"), catalogParameter);
+                                procedure.Parameters.Add(catalogParameter);
                             }
                         }
 

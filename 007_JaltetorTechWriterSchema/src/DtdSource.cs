@@ -240,14 +240,14 @@ namespace Jaltetor.TechWriter.Schema
                 SchemaElement e = new SchemaElement();
                 e.LocalName = ResolveNameSpec(element, doc);
                 Regex pattern = new Regex(ExpandNamePattern(mElementPattern, element));
-                Regex p1 = new Regex(ExpandNamePattern(mAttributesPattern, element));
+                Regex attlistPattern = new Regex(ExpandNamePattern(mAttributesPattern, element));
                 // The element's definition is its ELEMENT declaration followed by its ATTLIST
                 // declaration, when one is found in the same file.
                 e.Definition = FindDefinition(element, pattern);
-                string ads = FindDefinition(element, p1);
-                if (!string.IsNullOrEmpty(ads))
+                string attlistDefinition = FindDefinition(element, attlistPattern);
+                if (!string.IsNullOrEmpty(attlistDefinition))
                 {
-                    e.Definition = e.Definition + "\n" + ads;
+                    e.Definition = e.Definition + "\n" + attlistDefinition;
                 }
 
                 // The second child is the content model; the first holds the name or name

@@ -765,7 +765,7 @@ namespace Jaltetor.TechWriter.WebService
                         
                         if (is200)
                         {
-                            WadlRepresentation representation = FindRespresentation(response);
+                            WadlRepresentation representation = FindRepresentation(response);
                             if (representation != null)
                             {
                                 // Each success response replaces ReturnValue, so when there are
@@ -802,7 +802,7 @@ namespace Jaltetor.TechWriter.WebService
                             // The fault is named after all of its listed codes, for example "HTTP
                             // STATUS 404, 410".
                             fault.Name = "HTTP STATUS " + status.ToString();
-                            WadlRepresentation representation = FindRespresentation(response);
+                            WadlRepresentation representation = FindRepresentation(response);
                             if (representation != null && representation.element != null)
                             {
                                 if (!string.IsNullOrEmpty(representation.element.Namespace))
@@ -1022,7 +1022,7 @@ namespace Jaltetor.TechWriter.WebService
         /// an element, then any representation with an element, then simply the first one. The
         /// result is null only when the response lists no representations.
         /// </summary>
-        private WadlRepresentation FindRespresentation(WadlResponse response)
+        private WadlRepresentation FindRepresentation(WadlResponse response)
         {
             if (response.representation != null)
             {
@@ -1182,23 +1182,23 @@ namespace Jaltetor.TechWriter.WebService
                     XsdSource xsdSource = new XsdSource();
                     xsdSource.MapNamespaces(Namespaces);
                     xsdSource.CommentModel = CommentModel;
-                    foreach (XmlSchema gg in xss.Schemas())
+                    foreach (XmlSchema compiledSchema in xss.Schemas())
                     {
-                        if (ss.TargetNamespace == gg.TargetNamespace)
+                        if (ss.TargetNamespace == compiledSchema.TargetNamespace)
                         {
                             // The reader is opened on the WADL file even for included schemas.
                             // Schemas with no location are given the WADL path as their source.
                             reader = new XmlTextReader(ServicePath);
-                            if (gg.SourceUri == null)
+                            if (compiledSchema.SourceUri == null)
                             {
                                 xsdSource.SchemaPath = null;
-                                gg.SourceUri = ServicePath;
+                                compiledSchema.SourceUri = ServicePath;
                             }
                             else
                             {
-                                xsdSource.SchemaPath = gg.SourceUri;
+                                xsdSource.SchemaPath = compiledSchema.SourceUri;
                             }
-                            xsdSource.Load(reader, gg, xss.Schemas());
+                            xsdSource.Load(reader, compiledSchema, xss.Schemas());
                             reader.Close();
                             reader = null;
 
