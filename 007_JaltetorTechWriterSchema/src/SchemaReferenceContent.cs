@@ -2706,7 +2706,7 @@ namespace Jaltetor.TechWriter.Schema
             summaryGenerator.EnableEditing = forEditing;
             summaryGenerator.BoundAnnotationIds = boundAnnotationIds;
             summaryGenerator.BoundAnnotations = boundAnnotations;
-            summaryGenerator.GenerateTopic(writer, (Content) this, summarySource, myTopicId, itemType, null);
+            summaryGenerator.GenerateTopic(writer, this, summarySource, myTopicId, itemType, null);
             // Same as item topics: in editing mode the wrapper div is closed here.
             if (forEditing) writer.WriteEndElement();  // close <div> with id and title
 

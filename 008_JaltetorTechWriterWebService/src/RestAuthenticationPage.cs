@@ -116,8 +116,8 @@ namespace Jaltetor.TechWriter.WebService
 		{
 			if (mOriginalHeight != 0)
 			{
-				Int32 heightDelta = (Int32)(this.Height - mOriginalHeight);
-				Int32 widthDelta = (Int32)(this.Width - mOriginalWidth);
+				Int32 heightDelta = this.Height - mOriginalHeight;
+				Int32 widthDelta = this.Width - mOriginalWidth;
 			}
 		}
 

@@ -96,8 +96,8 @@ namespace Jaltetor.TechWriter.WebService
 		{
 			if (mOriginalHeight != 0)
 			{
-				Int32 heightDelta = (Int32)(this.Height - mOriginalHeight);
-				Int32 widthDelta = (Int32)(this.Width - mOriginalWidth);
+				Int32 heightDelta = this.Height - mOriginalHeight;
+				Int32 widthDelta = this.Width - mOriginalWidth;
 				mSampleContentPath.Width = mOriginalSampleContentWidth + widthDelta;
 				mContentPathSelectButton.Left = mOriginalContentPathSelectButtonLeft + widthDelta;
 				mSampleUrl.Width = mOriginalFileWidth + widthDelta;

@@ -388,7 +388,7 @@ namespace Jaltetor.TechWriter.Website
             {
             // Adding WS_EX_TOOLWINDOW and removing WS_EX_APPWINDOW keeps the hidden form out of
             // the taskbar and the Alt+Tab list.
-            SetWindowLong(hWnd, (int)GenericSource.GWL_EXSTYLE, (GetWindowLong(hWnd, GenericSource.GWL_EXSTYLE) | WS_EX_TOOLWINDOW) & ~WS_EX_APPWINDOW);
+            SetWindowLong(hWnd, GenericSource.GWL_EXSTYLE, (GetWindowLong(hWnd, GenericSource.GWL_EXSTYLE) | WS_EX_TOOLWINDOW) & ~WS_EX_APPWINDOW);
             // Moves the window so that it starts one pixel above the bottom of the primary screen
             // and hangs below it. The window is sized to the requested screen dimensions.
             SetWindowPos(hWnd, 0, 0, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 1, ScreenWidth, ScreenHeight, 84);
@@ -961,7 +961,7 @@ namespace Jaltetor.TechWriter.Website
                         imageRef.ContentType = httpResponse.ContentType;
                         imageRef.LastModified = httpResponse.LastModified.ToString();
                         // ContentLength is -1 when the server does not send the header.
-                        imageRef.FileLength = (long)httpResponse.ContentLength;
+                        imageRef.FileLength = httpResponse.ContentLength;
                         Bitmap bitmap = new Bitmap(httpResponse.GetResponseStream());
                         imageRef.Height = bitmap.Height;
                         imageRef.Width = bitmap.Width;
@@ -1094,7 +1094,7 @@ namespace Jaltetor.TechWriter.Website
             int destHeight = (int)(sourceHeight * percent);
 
             Bitmap bitmap = new Bitmap(destWidth, destHeight);
-            Graphics g = Graphics.FromImage((System.Drawing.Image)bitmap);
+            Graphics g = Graphics.FromImage(bitmap);
             g.InterpolationMode = InterpolationMode.HighQualityBicubic;
             g.DrawImage(imgToResize, 0, 0, destWidth, destHeight);
             g.Dispose();
@@ -1121,7 +1121,7 @@ namespace Jaltetor.TechWriter.Website
                     httpResponse = request.GetResponse() as HttpWebResponse;
 
                     scriptRef.LastModified = httpResponse.LastModified.ToString();
-                    scriptRef.FileLength = (long)httpResponse.ContentLength;
+                    scriptRef.FileLength = httpResponse.ContentLength;
 
                     switch (httpResponse.ContentType)
                     {
@@ -1289,7 +1289,7 @@ namespace Jaltetor.TechWriter.Website
                     httpResponse = request.GetResponse() as HttpWebResponse;
 
                     cssRef.LastModified = httpResponse.LastModified.ToString();
-                    cssRef.FileLength = (long)httpResponse.ContentLength;
+                    cssRef.FileLength = httpResponse.ContentLength;
 
                     StreamReader reader = new StreamReader(httpResponse.GetResponseStream(), true);
                     string comment = this.GetCssComments(reader);
@@ -1390,7 +1390,7 @@ namespace Jaltetor.TechWriter.Website
                     httpResponse = request.GetResponse() as HttpWebResponse;
 
                     mediaRef.LastModified = httpResponse.LastModified.ToString();
-                    mediaRef.FileLength = (long)httpResponse.ContentLength;
+                    mediaRef.FileLength = httpResponse.ContentLength;
                     httpResponse.Close();
                 }
                 catch (WebException ex)

@@ -108,7 +108,7 @@ namespace Jaltetor.TechWriter.XmlEditor
                 {
                     sb.Append("<col width='");
                     // Integer division: 3 columns give 33% each, for a total of 99%.
-                    sb.Append(Convert.ToInt32(100 / maxCols).ToString());
+                    sb.Append((100 / maxCols).ToString());
                     sb.Append("%'>");
 
                 }

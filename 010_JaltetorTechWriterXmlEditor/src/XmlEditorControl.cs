@@ -366,7 +366,7 @@ namespace Jaltetor.TechWriter.XmlEditor {
 			  if (attrHref == null) {	
 				// The new href is created in the XLink namespace, so it is read like any
 				// xlink:href that was already there. A link that already has one keeps it.
-				attrHref = (XmlAttribute)node.OwnerDocument.CreateAttribute("href", "http://www.w3.org/1999/xlink");
+				attrHref = node.OwnerDocument.CreateAttribute("href", "http://www.w3.org/1999/xlink");
 				attrHref.Value = attrLinkEnd.Value;
 				node.Attributes.Append(attrHref);
 			  }

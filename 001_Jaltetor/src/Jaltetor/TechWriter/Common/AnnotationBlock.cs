@@ -448,17 +448,17 @@ namespace Jaltetor.TechWriter.Common
 
 		public void ToHtml(XmlWriter writer, XmlTextReader reader)
 		{
-			mConvertToHtmlTransform.Transform(reader,(XsltArgumentList)null,writer);
+			mConvertToHtmlTransform.Transform(reader,null,writer);
 		}
 
 		public void ToJavaDoc(XmlWriter writer, XmlTextReader reader)
 		{
-			mConvertToJavaDocTransform.Transform(reader,(XsltArgumentList)null,writer);
+			mConvertToJavaDocTransform.Transform(reader,null,writer);
 		}
 
 		public void ToXmlComments(XmlWriter writer, XmlTextReader reader)
 		{
-			mConvertToXmlTransform.Transform(reader,(XsltArgumentList)null,writer);
+			mConvertToXmlTransform.Transform(reader,null,writer);
 		}
 
         /// <summary>
@@ -467,7 +467,7 @@ namespace Jaltetor.TechWriter.Common
         public void ToPlainText(XmlWriter writer, XmlTextReader reader)
         {
             StringWriter sw = new StringWriter();
-			mConvertToTextTransform.Transform(reader,(XsltArgumentList)null,sw);
+			mConvertToTextTransform.Transform(reader,null,sw);
             sw.Close();
             writer.WriteString(sw.ToString());
         }
