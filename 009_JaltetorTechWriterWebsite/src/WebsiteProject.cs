@@ -6,6 +6,7 @@ namespace Jaltetor.TechWriter.Website
     using System.Drawing;
     using System.Drawing.Design;
     using System.IO;
+    using System.Linq;
     using System.Windows.Forms;
     using System.Xml;
     using System.Xml.Serialization;
@@ -568,7 +569,7 @@ namespace Jaltetor.TechWriter.Website
                             // the first pass they are no longer in the docbook namespace and are
                             // skipped.
                             XmlNodeList xnl = node.SelectNodes("//@*");
-                            foreach (XmlNode attr in CopyNodes(xnl))
+                            foreach (XmlNode attr in xnl.Cast<XmlNode>().ToList())
                             {
                                 // Only attributes in the docbook namespace are rewritten.
                                 // Attributes with no namespace or any other namespace are left as
@@ -604,7 +605,7 @@ namespace Jaltetor.TechWriter.Website
                         // As above, this selects every attribute in the owning document, not only
                         // those under this node.
                         XmlNodeList xnl = node.SelectNodes("//@*");
-                        foreach (XmlNode attr in CopyNodes(xnl))
+                        foreach (XmlNode attr in xnl.Cast<XmlNode>().ToList())
                         {
                             if (attr.NamespaceURI == "http://docbook.org/ns/docbook")
                             {
@@ -620,16 +621,6 @@ namespace Jaltetor.TechWriter.Website
                     }
                 }
             }
-        }
-
-        private static List<XmlNode> CopyNodes(XmlNodeList list)
-        {
-            List<XmlNode> nodes = new List<XmlNode>();
-            foreach (XmlNode n in list)
-            {
-                nodes.Add(n);
-            }
-            return nodes;
         }
 
         public override void Close()

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
@@ -376,11 +377,7 @@ namespace Jaltetor.TechWriter.XmlEditor {
       
       // find any references to images and make sure they are either local or in the cache
       links = doc.SelectNodes("//*[local-name() = 'imagedata']");
-      List<XmlNode> imageDataNodes = new List<XmlNode>();
-      foreach (XmlNode imageDataNode in links) {
-        imageDataNodes.Add(imageDataNode);
-      }
-      foreach (XmlNode node in imageDataNodes) {
+      foreach (XmlNode node in links.Cast<XmlNode>().ToList()) {
         XmlNode attr = node.Attributes.GetNamedItem("fileref");
         // A fileref that names an existing file in the cache folder is kept. Otherwise it is
         // looked up first as a file name and then as an image id.
