@@ -206,14 +206,8 @@ namespace Jaltetor.TechWriter.Website
 			}
 			else if (mSource.AuthenticationMode == null || mSource.AuthenticationMode == "None")
 			{
-				if (mUseBasicAuthentication.Checked)
-				{
-					mSource.AuthenticationMode = "Basic";
-				}
-				else if (mUseFormAuthentication.Checked)
-				{
-					mSource.AuthenticationMode = "Form";
-				}
+				mUseBasicAuthentication_CheckedChanged(sender, e);
+				mUseFormAuthentication_CheckedChanged(sender, e);
 			}
 		}
 
