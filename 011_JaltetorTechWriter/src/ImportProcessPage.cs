@@ -117,30 +117,24 @@ namespace Jaltetor.TechWriter
 
 			FileFormat format = FileFormat.TechWriter;
 
-			// The format is detected by trial: any file that fails to parse as XML is treated as
-			// delimited text, so a malformed XML file ends up in the delimited reader.
 			try
 			{
-				XmlDocument x = new XmlDocument();
-				// A null resolver stops the loader from fetching external DTDs or entities named
-				// in the import file.
-				x.XmlResolver = null;
-				x.Load(mImportLocation);
-			}
-			catch (XmlException)
-			{
-				format = FileFormat.Delimited;
-			}
-			catch (Exception ex)
-			{
-				mProject.AnnotationManager = oldAnnotationManager;
-				mResult = ex.Message;
-				mSuccess = false;
-				return;
-			}
+				// The format is detected by trial: any file that fails to parse as XML is treated
+				// as delimited text, so a malformed XML file ends up in the delimited reader. A
+				// file that cannot be read at all goes to the catch block below.
+				try
+				{
+					XmlDocument x = new XmlDocument();
+					// A null resolver stops the loader from fetching external DTDs or entities
+					// named in the import file.
+					x.XmlResolver = null;
+					x.Load(mImportLocation);
+				}
+				catch (XmlException)
+				{
+					format = FileFormat.Delimited;
+				}
 
-			try
-			{
 				if (format == FileFormat.Delimited)
 				{
 					StreamReader sr = null;
