@@ -173,6 +173,9 @@ namespace TechWriter.Tests
                     var options = Get<SplitContainer>(d, "mLayoutSplitter").Panel2.Controls[0];
                     if (options is LayoutGridControl)
                         Assert.True(Get<CheckBox>(options, "mOverrideHeader").Right <= Get<TextBox>(options, "mHeaderBox").Left);
+                    // The heading box takes text only while its override is ticked.
+                    if (options is LayoutSectionControl || options is LayoutListControl || options is LayoutGridControl)
+                        Assert.Equal(Get<CheckBox>(options, "mOverrideHeader").Checked, Get<TextBox>(options, "mHeaderBox").Enabled);
                 }
                 int row2 = grid.Rows.Count - 2;
                 order = new[] { sections[row2].PropertyType, sections[row2 - 1].PropertyType };

@@ -51,11 +51,12 @@ namespace Jaltetor.TechWriter.Common
         {
             mGridLayout.Bind(setting.Settings, property.Properties, null, true, false);
             BindField(mOmitIfEmpty, "Checked", setting, "OmitMissing");
-            // A null Heading means the default header is used.
-            mOverrideHeader.Checked = (setting.Heading != null);
             BindField(mHeaderBox, "Text", setting, "Heading");
             // Unticked, the cleared box writes null back: the default header.
             mHeaderBox.DataBindings[0].Parse += delegate(object sender, ConvertEventArgs e) { if (!mOverrideHeader.Checked) e.Value = null; };
+            // A null Heading means the default header is used; set after the binding, as in the list control.
+            mOverrideHeader.Checked = (setting.Heading != null);
+            mHeaderBox.Enabled = mOverrideHeader.Checked;
         }
 
         private void BindField(Control control, string property, object source, string member)

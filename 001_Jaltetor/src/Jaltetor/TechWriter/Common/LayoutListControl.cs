@@ -51,12 +51,14 @@ namespace Jaltetor.TechWriter.Common
       OrderedDictionary<string, LayoutProperty> properties = property.Properties;
       mListingLayout.Bind(setting.Settings, properties, null, false, false);
       BindField(mOmitIfEmpty, "Checked", setting, "OmitMissing");
-      // A null Heading means the default header is used. The checkbox is set before the text
-      // binding so the box starts enabled or disabled to match.
-      mOverrideHeader.Checked = (setting.Heading != null);
       BindField(mHeaderBox, "Text", setting, "Heading");
       // Unticked, the cleared box writes null back: the default header.
       mHeaderBox.DataBindings[0].Parse += delegate(object sender, ConvertEventArgs e) { if (!mOverrideHeader.Checked) e.Value = null; };
+      // A null Heading means the default header is used. The checkbox is set after the text
+      // binding, so clearing the box clears this setting's Heading and no other's, and the box
+      // is enabled to match even when the checkbox does not change.
+      mOverrideHeader.Checked = (setting.Heading != null);
+      mHeaderBox.Enabled = mOverrideHeader.Checked;
     }
 
     private void BindField(Control control, string property, object source, string member)

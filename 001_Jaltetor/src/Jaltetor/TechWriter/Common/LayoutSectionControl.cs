@@ -40,6 +40,8 @@ namespace Jaltetor.TechWriter.Common
 			// ticks the override box. Unticked, the cleared box writes null back.
 			mHeaderBox.DataBindings[0].Parse += delegate(object sender, ConvertEventArgs e) { if (!mOverrideHeader.Checked) e.Value = null; };
 			mOverrideHeader.Checked = setting.Heading != null;
+			// Set here too, since an unchanged checkbox raises no CheckedChanged.
+			mHeaderBox.Enabled = mOverrideHeader.Checked;
 
 			// Column settings have no omit-if-empty option, so that checkbox is hidden.
 			if (isColumn)
