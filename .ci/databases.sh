@@ -24,6 +24,8 @@ CREATE VIEW big_orders AS SELECT o.id, c.name FROM orders o JOIN customer c ON c
 CREATE FUNCTION order_count(cid integer) RETURNS bigint AS 'SELECT count(*) FROM orders WHERE customer_id = cid' LANGUAGE sql;
 COMMENT ON TABLE customer IS 'People who order.'; COMMENT ON COLUMN customer.name IS 'Full name.';
 COMMENT ON VIEW big_orders IS 'Orders over 100.';
+CREATE FUNCTION tagged(names varchar[]) RETURNS integer AS 'SELECT 1' LANGUAGE sql;
+CREATE SCHEMA other; CREATE VIEW other.big_orders AS SELECT 1 AS x;
 SQL
 mysql <<'SQL'
 DROP DATABASE IF EXISTS twtest; CREATE DATABASE twtest;

@@ -170,9 +170,12 @@ namespace Jaltetor.TechWriter.Database
             // listing sections.
             content = FormatComments(block, commentModel, notes);
             // Single quotes are doubled because the text goes inside a SQL string literal; for
-            // example it's becomes it''s.
-            writer.WriteLine(string.Format("COMMENT ON DATABASE {1} IS '{0}';", content.Replace("'", "''"), DatabaseName));
-            writer.WriteLine();
+            // example it's becomes it''s. A layout with no sections gives no content and no line.
+            if (content != null)
+            {
+                writer.WriteLine(string.Format("COMMENT ON DATABASE {1} IS '{0}';", content.Replace("'", "''"), DatabaseName));
+                writer.WriteLine();
+            }
 
             // These listing names tell FormatComments which sections of the table block are
             // listings, so they are kept out of the table's own comment text.
@@ -390,7 +393,7 @@ namespace Jaltetor.TechWriter.Database
                             if (parameterTypes[index].Contains("[]"))
                             {
                                 string[] typeSplit = parameterTypes[index].Split(new char[1] { '[' });
-                                signature.Append("\""+ typeSplit[0].Trim() + "\"[]");
+                                signature.Append("\""+ typeSplit[0].Trim() + "\"[])");
                             }
                             else
                             {
@@ -995,7 +998,8 @@ namespace Jaltetor.TechWriter.Database
             Dictionary<string, string> descriptions = new Dictionary<string, string>();
             string sql = "SELECT v.viewname, v.definition, descr.description " +
                 "FROM pg_views v " +
-                "JOIN pg_class c ON (c.relname = v.viewname and c.relkind = 'v') " +
+                "JOIN pg_catalog.pg_namespace n ON n.nspname = v.schemaname " +
+                "JOIN pg_class c ON (c.relname = v.viewname and c.relkind = 'v' AND n.oid = c.relnamespace) " +
                 "LEFT JOIN pg_catalog.pg_description descr on (descr.objoid = c.oid and descr.objsubid = 0) " + 
                 "WHERE v.schemaname = :schemaName " +
                 "ORDER BY v.viewname;";
@@ -1037,13 +1041,15 @@ namespace Jaltetor.TechWriter.Database
                     "columns.column_default, columns.is_nullable, t.typname, columns.character_maximum_length, " +
                     "columns.numeric_precision, columns.numeric_scale,  descr.description " +
                     "FROM information_schema.columns columns " +
-                    "JOIN pg_catalog.pg_class c ON (columns.table_name = c.relname AND c.relkind = 'v') " +
+                    "JOIN pg_catalog.pg_namespace n ON n.nspname = columns.table_schema " +
+                    "JOIN pg_catalog.pg_class c ON (columns.table_name = c.relname AND c.relkind = 'v' AND n.oid = c.relnamespace) " +
                     "JOIN pg_attribute a on columns.column_name = a.attname and a.attrelid = c.oid " +
                     "JOIN pg_type t on a.atttypid = t.oid " + 
                     "LEFT JOIN pg_catalog.pg_description descr " +
                     "ON (descr.objoid = c.oid AND descr.objsubid = columns.ordinal_position) " +
-                    "WHERE columns.table_name = :viewName order by columns.ordinal_position;";
+                    "WHERE columns.table_schema = :schemaName AND columns.table_name = :viewName order by columns.ordinal_position;";
                 command.Parameters.Clear();
+                AddParameter(command, "schemaName", SchemaName);
                 AddParameter(command, "viewName", view.Name);
 
                 reader = command.ExecuteReader();
@@ -1171,7 +1177,7 @@ namespace Jaltetor.TechWriter.Database
                         {
                             // Unnamed parameters get the names $0, $1 and so on, counted only over
                             // the unnamed ones.
-                            string paramName = functionReader.GetString(0);
+                            string paramName = functionReader.IsDBNull(0) ? null : functionReader.GetString(0);
                             // Assign arbitrary names to unnamed parameters
                             if (String.IsNullOrEmpty(paramName))
                             {

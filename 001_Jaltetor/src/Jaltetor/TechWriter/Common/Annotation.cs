@@ -606,6 +606,12 @@ namespace Jaltetor.TechWriter.Common
 
 				char[] characters = line.ToCharArray();
 
+				// An empty line inside an open quoted field is a blank line of its text.
+				if (insideQuote && characters.Length == 0)
+				{
+					tempValue.Append("\n");
+				}
+
 				for (int i = 0; i < characters.Length; i++)
 				{
 					end = false;
