@@ -2339,7 +2339,7 @@ namespace Jaltetor.TechWriter
                     {
                         Directory.CreateDirectory(mProject.OutputPath);
                     }
-                    catch (IOException ex)
+                    catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException || ex is NotSupportedException)
                     {
                         string info = "TechWriter was unable to create your output path due to the following system error: \n\n" + ex.Message + "\n\nThis problem is usually caused by an invalid Output Path. Please update your\nOutput Path and try the build again.";
                         MessageBox.Show(info, "Important Notice", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -2402,6 +2402,7 @@ namespace Jaltetor.TechWriter
                 if (result == DialogResult.Yes)
                 {
                     SaveProjectAs();
+                    if (mProject.Name == null) return;
                 }
                 else
                 {
@@ -2834,7 +2835,7 @@ namespace Jaltetor.TechWriter
 					}
 				}
 				UpdateUI();
-				return true;
+				return mProject.Path != null;
 			}
             catch (UnauthorizedAccessException ex)
             {
@@ -3546,7 +3547,10 @@ namespace Jaltetor.TechWriter
                         }
                         else if (result == DialogResult.Yes)
                         {
-                            SaveProject();
+                            if (!SaveProject())
+                            {
+                                return;
+                            }
                         }
                     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -188,16 +189,16 @@ namespace TechWriter.Tests
         }
 
         [Theory]
-        [InlineData("Comma-Delimited", null, "notes.csv")]
-        [InlineData("XML", "XHTML", "notes.xml")]
-        public void ExportedAnnotationsImportBack(string format, string model, string name)
+        [InlineData("Comma-Delimited", null, "notes.csv", "Autumn\n\ncatalogue")]   // a blank line inside a quoted field is kept
+        [InlineData("XML", "XHTML", "notes.xml", "Autumn catalogue")]
+        public void ExportedAnnotationsImportBack(string format, string model, string name, string autumn)
         {
             string shop = Shop(), file = Path.Combine(mFolder, name), exported = null, imported = null;
             Project project = null;
             Run(shop, form =>
             {
                 Click(form, "mExportItem");
-                File.WriteAllText(file, File.ReadAllText(file).Replace("Spring", "Autumn"));
+                File.WriteAllText(file, File.ReadAllText(file).Replace("Spring catalogue", autumn));
                 Click(form, "mImportItem");
                 project = Get<Project>(form, "mProject");
             }, d =>
@@ -218,7 +219,7 @@ namespace TechWriter.Tests
             });
             Assert.StartsWith("Export successfully completed.", exported);
             Assert.Equal("All annotations successfully imported.", imported);
-            Assert.Contains("Autumn catalogue", project.Annotations.Single(a => a.ItemType == "CoverPage").Xml.ToString());
+            Assert.Contains(autumn, project.Annotations.Single(a => a.ItemType == "CoverPage").Xml.ToString());
         }
     
         [Theory]
@@ -235,6 +236,8 @@ namespace TechWriter.Tests
             string text = File.ReadAllText(kind == "xsd" ? Path.Combine(location, "order.xsd") : location);
             Assert.Contains(kind == "xsd" ? "Spring order" : "People who order.", text);
             Assert.True(kind == "xsd" || text.Contains("COMMENT ON DATABASE " + pg.DatabaseName + " IS"));   // the database's name, not the source's
+            // A last array parameter keeps the closing parenthesis; the view of another schema with the same name is not mixed in.
+            Assert.True(kind == "xsd" || text.Contains("\"tagged\"(\"varchar\"[]) IS") && !text.Contains("\"big_orders\".\"x\""));
         }
 
         /// <summary>Sources tab Add... picks WSDL, types Data/WebService/shop.wsdl, merges its imported schemas, finishes.</summary>
@@ -337,6 +340,35 @@ namespace TechWriter.Tests
                 Click(form, "Build Page");
             });
             Assert.True(File.Exists(Path.Combine(folder, "shop.html")));
+            // A folder that cannot be made (access denied) is reported, and the window stays.
+            var messages = new List<string>();
+            Run(shop, form => { Get<Project>(form, "mProject").OutputPath = "/sys/twout"; Click(form, "mBuildProjectItem"); }, d => { messages.Add(Message(d)); return false; });
+            Assert.Contains(messages, m => m != null && m.StartsWith("TechWriter was unable to create your output path"));
+        }
+
+        [Fact]
+        public void BuildOfAnUnsavedProjectStopsWhenItsSaveIsCancelled()
+        {
+            var messages = new List<string>();
+            Project project = null;
+            Run(null, form =>
+            {
+                // An untitled project with a source, as the Sources tab leaves it; then an output added on the Output tab.
+                project = Get<Project>(form, "mProject");
+                project.Sources.Add(new XsdSource { Name = "Orders", SchemaPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Schema", "order.xsd") });
+                form.UpdateUI();
+                ShowOutputTab(form);
+                Click(Get<OutputTab>(form, "mOutputTab"), "mAddButton");
+                Click(form, "Build " + project.Outputs[0].Name);
+            }, d =>
+            {
+                if (d is OutputWizard) return AddOutput(d, "HtmlOutput");
+                messages.Add(Message(d) ?? "file dialog");
+                return false;
+            });
+            Assert.Null(project.Path);
+            Assert.Contains("Project must be saved before it can be built. Would you like to save the project and continue?", messages);
+            Assert.DoesNotContain(messages, m => m.StartsWith("Output folder"));
         }
     }
 }

@@ -26,8 +26,16 @@ namespace TechWriter.Tests
             return Path.Combine(mFolder, name);
         }
 
+        /// <summary>Answers No when asked to save the untitled project the window starts with (showing the Sources tab marks it changed).</summary>
+        private static bool DontSave(Form dialog)
+        {
+            var no = dialog.GetType().Name == "MessageBoxForm" ? Get<Button[]>(dialog, "buttons").FirstOrDefault(b => b != null && b.Text.Replace("&", "") == "No") : null;
+            no?.PerformClick();
+            return no != null;
+        }
+
         /// <summary>Answers the open dialog (File > Open Project) with path.</summary>
-        private static Func<Form, bool> Open(string path) => d => Get<object>(d, "owner") is OpenFileDialog && AnswerFile(d, path);
+        private static Func<Form, bool> Open(string path) => d => DontSave(d) || Get<object>(d, "owner") is OpenFileDialog && AnswerFile(d, path);
         private static Func<Form, bool> SaveTo(string path) => d => Get<object>(d, "owner") is SaveFileDialog && AnswerFile(d, path);
         private static Project Current(MainForm form) => Get<Project>(form, "mProject");
 
@@ -40,7 +48,7 @@ namespace TechWriter.Tests
                 first = Current(form);
                 Click(form, "mNewProjectItem");
                 second = Current(form);
-            });
+            }, DontSave);
             Assert.NotNull(first);
             Assert.NotSame(first, second);
             Assert.Empty(second.Sources);
@@ -83,6 +91,9 @@ namespace TechWriter.Tests
             Project project = null;
             Run(Shop(TechWriterProject.Create(), "shop.techwriter"), form => { Click(form, "mCloseProjectItem"); project = Current(form); });
             Assert.Null(project);
+            // Yes to saving a changed untitled project, then Cancel in the file dialog: the project stays open.
+            Run(null, form => { Current(form).IsDirty = true; Click(form, "mCloseProjectItem"); project = Current(form); });
+            Assert.NotNull(project);
         }
 
         [Fact]
@@ -97,7 +108,7 @@ namespace TechWriter.Tests
                 Assert.Contains(path, new[] { 0, 1, 2, 3, 4 }.Select(i => form.Settings["RecentProject" + i]));
                 Click(form, path);
                 project = Current(form);
-            });
+            }, DontSave);
             Assert.Equal(path, project.Path);
         }
 
