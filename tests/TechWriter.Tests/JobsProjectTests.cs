@@ -27,12 +27,7 @@ namespace TechWriter.Tests
         }
 
         /// <summary>Answers No when asked to save the untitled project the window starts with (showing the Sources tab marks it changed).</summary>
-        private static bool DontSave(Form dialog)
-        {
-            var no = dialog.GetType().Name == "MessageBoxForm" ? Get<Button[]>(dialog, "buttons").FirstOrDefault(b => b != null && b.Text.Replace("&", "") == "No") : null;
-            no?.PerformClick();
-            return no != null;
-        }
+        private static bool DontSave(Form dialog) => AnswerMessage(dialog, "No");
 
         /// <summary>Answers the open dialog (File > Open Project) with path.</summary>
         private static Func<Form, bool> Open(string path) => d => DontSave(d) || Get<object>(d, "owner") is OpenFileDialog && AnswerFile(d, path);

@@ -84,13 +84,17 @@ namespace TechWriter.Tests
             }
             catch (Exception ex) { sError = sError ?? ex; }
             if (dialog.IsDisposed || !dialog.Visible) return;
-            if (dialog.GetType().FullName == "System.Windows.Forms.MessageBox+MessageBoxForm")
-            {
-                var texts = closing ? new[] { "No", "OK" } : new[] { "OK", "Yes" };
-                var button = Get<Button[]>(dialog, "buttons").FirstOrDefault(b => b != null && texts.Contains(b.Text.Replace("&", "")));
-                if (button != null) { button.PerformClick(); return; }
-            }
+            if (AnswerMessage(dialog, closing ? new[] { "No", "OK" } : new[] { "OK", "Yes" })) return;
             dialog.DialogResult = DialogResult.Cancel;
+        }
+
+        /// <summary>Presses the first button of a message box whose text is one of texts; false for any other dialog.</summary>
+        public static bool AnswerMessage(Form dialog, params string[] texts)
+        {
+            if (dialog.GetType().FullName != "System.Windows.Forms.MessageBox+MessageBoxForm") return false;
+            var button = Get<Button[]>(dialog, "buttons").FirstOrDefault(b => b != null && texts.Contains(b.Text.Replace("&", "")));
+            button?.PerformClick();
+            return button != null;
         }
 
         /// <summary>Answers a file dialog (Mono's dialog form) with a full path, as a user types it and presses Open/Save.</summary>
